@@ -1,0 +1,25 @@
+using System;
+
+[System.Serializable]
+public class MailItem
+{
+    public UInt32 ID;
+
+    public UInt16 DataID;
+
+    public string Subject;
+
+    public string Content;
+
+    public DateTimeValue Time = default(DateTimeValue);
+
+    public R_MailMsg GetData()
+    {
+        return R_MailMsg.GetData(DataID);
+    }
+
+    public ushort GetMessageID()
+    {
+        return GetData().MessageID;
+    }
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class MailMsgList
+{
+    public List<MailItem> items;
+}
