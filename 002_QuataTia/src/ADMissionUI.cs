@@ -29,7 +29,7 @@ public class ADMissionUI : UIController, IGameListener
     }
     protected override void OnBackPressed()
     {
-        AudioClipManager.Instance.PlaySound(SoundType.QAUITrigger);
+        AudioClipManager.Instance.PlaySound(eSoundItem.QAUITrigger);
         if (_admission.Selection.activeSelf)
         {
             return;
@@ -48,7 +48,7 @@ public class ADMissionUI : UIController, IGameListener
     }
     void IGameListener.OnMessage(int observer)
     {
-        if (observer == ClientObserver.DownloadList)
+        if (observer == (int)ClientObserver.DownloadList)
         {
             QAManager.Instance.CheckFinishedMission();
             _admission.Init();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using MessageDialog;
 
 public class ADUI : UIController {
 
@@ -54,7 +53,7 @@ public class ADUI : UIController {
             if (c < 2)
             {
                 // With c at 0 the message shows 2 remaining, with c at 1 it shows 1.
-                MessageDialog.MessageDialog.ShowContent(601, new object[] { 2 - c }, null, ShowPlayGroundUI, null);
+                MessageDialog.ShowContent(601, new object[] { 2 - c }, null, ShowPlayGroundUI, null);
             }
         }
             

@@ -55,7 +55,7 @@ public class BuildEnergy : MonoBehaviour,  IGameListener
 	{
 		switch (observer) 
 		{
-		case ClientObserver.PlayerGold:
+		case (int)ClientObserver.PlayerGold:
 			if( EnergyTxt != null)
 			{
 				EnergyTxt.text = string.Empty;

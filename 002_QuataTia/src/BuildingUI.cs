@@ -37,7 +37,7 @@ public class BuildingUI : UIController , IGameListener
 	{
 		switch( observer )
 		{
-		case  ClientObserver.BuildFriend:
+		case  (int)ClientObserver.BuildFriend:
 			_building.ResetFriend();
 			break;
 		}

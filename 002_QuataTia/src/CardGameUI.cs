@@ -313,7 +313,7 @@ public class CardGameUI : UIController, IGameListener
     }
     void IGameListener.OnMessage(int observer)
     {
-        if (observer == ClientObserver.CardGameResult)
+        if (observer == (int)ClientObserver.CardGameResult)
         {
             // Only a result for a round started from this form is shown; StartGameByMode sets the
             // lock to 0 before a new round.

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using CydaVex_PBSpace;
 
 /// <summary>
 /// Renders one chat entry by activating one of five layouts: A1, A2 and A3 for text or sticker

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using SetClip = AudioSettings.Clip;
 public class ChatRoomUI : UIController, IGameListener
 {
     public Vector3 LineInitPos;//訊息顯示第一排
@@ -42,7 +41,7 @@ public class ChatRoomUI : UIController, IGameListener
             {
                 RoomCloseClick();
             }
-            AudioClipManager.Instance.PlaySound((int)SetClip.CancelBotton);
+            AudioClipManager.Instance.PlaySound((int)eSoundItem.CancelBotton);
         });
 
         //開啟繪藝開副本
@@ -53,7 +52,7 @@ public class ChatRoomUI : UIController, IGameListener
             // create the room twice on one tap.
             _view.SignupBtn.onClick.RemoveAllListeners();
             _view.SignupBtn.onClick.AddListener(RoomOpenClick);
-            AudioClipManager.Instance.PlaySound((int)SetClip.CancelBotton);
+            AudioClipManager.Instance.PlaySound((int)eSoundItem.CancelBotton);
         });
 
         //取消開繪藝開副本
@@ -440,7 +439,7 @@ public class ChatRoomUI : UIController, IGameListener
         if (ChatRoom.Instance._ChatRoomInfo.SN == 0)
             return;
 
-        AudioClipManager.Instance.PlaySound((int)SetClip.CancelBotton);
+        AudioClipManager.Instance.PlaySound((int)eSoundItem.CancelBotton);
 
         string ig_MessageStr = _view.InputMsg.text;
 

@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using Facebook.Unity;
 using UnityEngine;
 using MarchingBytes;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
-using Extensions;
 
 public class ContactWidget : IC
 {
@@ -47,7 +46,7 @@ public class ContactWidget : IC
 	{
 		// The option lists come from newline-separated strings, 202 or 203 depending on the
 		// target. The first option is preselected.
-		if (_contact.Target == ContactTargets.Sydevia)
+		if (_contact.Target == ContactTargets.需要幫忙)
 		{
 			ic_Explanation.text = R_String.Get(201);
 			ic_Question.ClearOptions();

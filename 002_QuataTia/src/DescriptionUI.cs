@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using MarchingBytes;
-using Extensions;
 
 /// <summary>
 /// FAQ viewer with up to three category tabs. _categories, the toggles, the pools and the scroll

@@ -105,7 +105,7 @@ public class DoMissionAsk : MonoBehaviour
         PauseVideoBtn.onClick.AddListener(() => PauseClick());
         PlayVideoBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(SoundType.QAUITrigger);
+            AudioClipManager.Instance.PlaySound(eSoundItem.QAUITrigger);
             _ctrl.Play();
             PlayVideoBtn.gameObject.SetActive(false);
             PauseVideoBtn.gameObject.SetActive(true);
@@ -156,11 +156,11 @@ public class DoMissionAsk : MonoBehaviour
         Failed.SetActive(!Corr);
         if (Corr)
         {
-            AudioClipManager.Instance.PlaySound(SoundType.QACorr);
+            AudioClipManager.Instance.PlaySound(eSoundItem.QACorr);
         }
         else
         {
-            AudioClipManager.Instance.PlaySound(SoundType.QAWrong);
+            AudioClipManager.Instance.PlaySound(eSoundItem.QAWrong);
 
             if (CorrObj != null)
             {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// Paging link from a Graph API friends response; next is empty on the last page.

@@ -84,7 +84,7 @@ public class FinalBanner : MonoBehaviour, IGameListener
 	{
 		switch (observer)
 		{
-		case ClientObserver.FinalBanner:
+		case (int)ClientObserver.FinalBanner:
 			Init();
 			break;
 		}

@@ -1,4 +1,3 @@
-using Belsadex;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Newtonsoft.Json;
 
 #region 同城聊天
 /// <summary>

@@ -103,6 +103,16 @@ public struct DecimalTime
     public byte Hour;
     public byte Minute;
     public byte Second;
+
+    public DecimalTime(UInt16 year, byte month, byte day, byte hour, byte minute, byte second)
+    {
+        Year = year;
+        Month = month;
+        Day = day;
+        Hour = hour;
+        Minute = minute;
+        Second = second;
+    }
 }
 public enum DecodeToByteResult
 {

@@ -202,15 +202,15 @@ public class GashaponUI : UIController,IGameListener {
     /// </summary>
     void IGameListener.OnMessage(int observer)
     {
-        if (observer == ClientObserver.PlayerDiamond)
+        if (observer == (int)ClientObserver.PlayerDiamond)
         {
             _View.Gold.text = _player.Diamond.ToString();
         }
-        if (observer == ClientObserver.PlayerGold)
+        if (observer == (int)ClientObserver.PlayerGold)
         {
             _View.Money.text = _player.Gold.ToString();
         }
-        if (observer == ClientObserver.PlayerPoint)
+        if (observer == (int)ClientObserver.PlayerPoint)
         {
             _View.StarPoint.text = _player.StarPoint.ToString();
         }

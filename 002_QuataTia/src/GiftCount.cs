@@ -1,5 +1,4 @@
 using UnityEngine;
-using SProtocol;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using SProtocol;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SProtocol;
 
 /// <summary>
 /// The gift panel. It shows currency totals, the gift list, and the close guard while a batch is

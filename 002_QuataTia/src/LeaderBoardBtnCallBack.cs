@@ -1,4 +1,3 @@
-using TcpProtocol;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -28,7 +28,7 @@ public class LiveGridCallBack : MonoBehaviour {
   /// field is reset from the list chosen by the current tab.
   /// </summary>
   private void ScrollCellIndex(int idx) {
-    if (Live.Instance.ClickKind == LiveType.HOT) {
+    if (Live.Instance.ClickKind == Live.ToggleClick.Hot_Live) {
       data = Live.Instance.LiveList_Hot[idx];
     } else {
       data = Live.Instance.LiveList_Track[idx];

@@ -2125,7 +2125,7 @@ public class LiveUI : UIController, IGameListener
     /// </summary>
     void IGameListener.OnMessage(int observer)
     {
-        if (ClientObserver.GetGiftLight == observer)
+        if ((int)ClientObserver.GetGiftLight == observer)
         {
             _UI.CheckGiftLight();
         }

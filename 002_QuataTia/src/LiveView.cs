@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using newproto;
 using uTools;
 using UnityEngine;
 using UnityEngine.UI;

@@ -153,7 +153,7 @@ public class Login
         if (player.IsGameServerConnected == false)
         {
             isConnecting = false;
-            if (loginType == LOGIN_WAY.FRIST_LOGIN)
+            if (loginType == LOGIN_WAY.NORMAL)
             {
                 if (IsKeepDisconnectScreen)
                 {

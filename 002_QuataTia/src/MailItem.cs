@@ -11,7 +11,7 @@ public class MailItem
 
     public string Content;
 
-    public DateTimeValue Time = default(DateTimeValue);
+    public DecimalTime Time = default(DecimalTime);
 
     public R_MailMsg GetData()
     {

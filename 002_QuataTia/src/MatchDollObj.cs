@@ -1,6 +1,5 @@
 using UnityEngine;
 using uTools;
-using UniRx;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;

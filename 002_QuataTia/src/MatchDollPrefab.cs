@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UniRx;
 using UnityEngine.UI;
 using uTools;
 using System.Collections;

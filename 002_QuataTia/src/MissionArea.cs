@@ -70,22 +70,22 @@ public class MissionArea : MonoBehaviour , ITimerProcess, IGameListener{
                 if (!_TrunRoult)
                 {
                     MessageDialog.ShowFloatText(Message_133);
-                    AudioClipManager.Instance.PlaySound((int)AudioClip.ButtonDisabled);
+                    AudioClipManager.Instance.PlaySound((int)eSoundItem.ButtonDisabled);
                 }
                 else
                 {
-                    AudioClipManager.Instance.PlaySound((int)AudioClip.Button3);
+                    AudioClipManager.Instance.PlaySound((int)eSoundItem.Button3);
                     RouReward.gameObject.SetActive(true);
                 }
                 break;
             case 1:
-                AudioClipManager.Instance.PlaySound((int)AudioClip.Button3);
+                AudioClipManager.Instance.PlaySound((int)eSoundItem.Button3);
                 QAManager.Instance.ShowUIKind = 0;
                 UIStation.Class<ADMissionUI>().Show();
                 break;
             case 2:
                 UIStation.Class<PlayGroundUI>().Show();
-                AudioClipManager.Instance.PlaySound((int)AudioClip.Button3);
+                AudioClipManager.Instance.PlaySound((int)eSoundItem.Button3);
                 break;
         }
 

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 using LitJson;
 using Facebook.Unity;
-using Core;
 
 public class PersonalStage
 {
@@ -391,7 +390,7 @@ public class PersonalStage
 
         IEnumerator OpenLoading()
         {
-            CommonObject<Loading>.Object.Show(LoadingKind.ReadData);
+            CommonObject<Loading>.Object.Show(LoadingKind.ReadData, true);
             // The loading overlay is hidden after a fixed 5 seconds, whether or not the data has
             // arrived.
             yield return new WaitForSeconds(5);
@@ -656,7 +655,7 @@ public class PersonalStage
             msgCount = (uint)MessageList.Count;
             totalMsgCount += 1;
 
-            _UI.RefreshView((uint)1);
+            _UI.RefreshView(1);
         }
 
         public void AddReplyMessage(uint cardID, MessageData data)

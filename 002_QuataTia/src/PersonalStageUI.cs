@@ -1835,7 +1835,7 @@ public class PersonalStageUI : UIController, IGameListener {
     {
         switch (observer)
         {
-            case ClientObserver.GetGiftLight:
+            case (int)ClientObserver.GetGiftLight:
                 if (!_personal.IsSelf)
                 {
                     return;

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using EZObjectPools;
 using UnityEngine;
-using UTypeLibrary;
 using Plugins.Android;
 
 

@@ -389,13 +389,13 @@ public class PlayGroundUI : UIController, IGameListener
     }
     void IGameListener.OnMessage(int observer)
     {
-        if (observer == ClientObserver.CardGameLeaderBoard)
+        if (observer == (int)ClientObserver.CardGameLeaderBoard)
         {
             // Draws the stage last asked for; ShowLeaderBoard drops it if the board was closed
             // meanwhile.
             ShowLeaderBoard(UnitAllLeaderBoard.Instance.singleLeaderBoard[UnitAllLeaderBoard.Instance.leaderBoardStageToSee]);
         }
-        if(observer == ClientObserver.CardGameCanGetIn)
+        if(observer == (int)ClientObserver.CardGameCanGetIn)
         {
             StartGameByMode(CardGameCanGetIn.Instance.getIN);
         }

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SimpleJSON;
-using HedgehogTeam.EasyTouch;
-using Newtonsoft.Json;
 
 public class PlayerData
 {

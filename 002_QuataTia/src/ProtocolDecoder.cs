@@ -4,8 +4,6 @@ using System.Text;
 using System;
 using System.Collections.Generic;
 using Facebook.Unity;
-using MessagePanel;
-using Protocol;
 using Object = UnityEngine.Object;
 
 public class ProtocolDecoder : MonoBehaviour
@@ -71,179 +69,179 @@ public class ProtocolDecoder : MonoBehaviour
     public void SetUpAllReceiveProtocol()
     {
         //Login
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 1, Protocol_Login_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 2, Protocol_Login_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 3, Protocol_Login_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 4, Protocol_Login_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 5, Protocol_Login_5);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 6, Protocol_Login_6);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 7, Protocol_Login_7);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 8, Protocol_Login_8);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 11, Protocol_Login_11);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 12, Protocol_Login_12);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Login, 13, Protocol_Login_13);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 1, Protocol_Login_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 2, Protocol_Login_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 3, Protocol_Login_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 4, Protocol_Login_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 5, Protocol_Login_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 6, Protocol_Login_6);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 7, Protocol_Login_7);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 8, Protocol_Login_8);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 11, Protocol_Login_11);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 12, Protocol_Login_12);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 13, Protocol_Login_13);
 
         //System
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 1, Protocol_System_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 2, Protocol_System_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 3, Protocol_System_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 4, Protocol_System_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 5, Protocol_System_5);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 6, Protocol_System_6);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 7, Protocol_System_7);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 8, Protocol_System_8);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 9, Protocol_System_9);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 10, Protocol_System_10);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 11, Protocol_System_11);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 1, Protocol_System_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 2, Protocol_System_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 3, Protocol_System_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 4, Protocol_System_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 5, Protocol_System_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 6, Protocol_System_6);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 7, Protocol_System_7);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 8, Protocol_System_8);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 9, Protocol_System_9);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 10, Protocol_System_10);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 11, Protocol_System_11);
 
         //Character
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 13, Protocol_Character_GetFansList);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 14, Protocol_Character_GetTrackList);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 15, Protocol_Character_SetTarck);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 16, Protocol_Character_GetPersonalData);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 17, Protocol_Character_GetGiftBox);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 18, Protocol_Character_GetSearch);
-        PlayerPacket.AddProtocolCallback(ProtocolType.System, 19, Protocol_Character_GetSearch_Song);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 13, Protocol_Character_GetFansList);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 14, Protocol_Character_GetTrackList);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 15, Protocol_Character_SetTarck);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 16, Protocol_Character_GetPersonalData);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 17, Protocol_Character_GetGiftBox);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 18, Protocol_Character_GetSearch);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SYSTEM, 19, Protocol_Character_GetSearch_Song);
 
         //TV
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 1, Protocol_TV_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 2, Protocol_TV_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 3, Protocol_TV_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 4, Protocol_TV_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 5, Protocol_TV_5);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 6, Protocol_TV_6);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 7, Protocol_TV_7);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 8, Protocol_TV_8);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 9, Protocol_TV_9);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 10, Protocol_TV_10);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 11, Protocol_TV_11);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 12, Protocol_TV_12);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 13, Protocol_TV_13);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 14, Protocol_TV_14);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 15, Protocol_TV_15);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 21, Protocol_TV_21);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 22, Protocol_TV_22);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 23, Protocol_TV_23);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 24, Protocol_TV_24);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 25, Protocol_TV_25);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 26, Protocol_TV_26);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 27, Protocol_TV_27);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 28, Protocol_TV_28);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 29, Protocol_TV_29);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 30, Protocol_TV_30);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 31, Protocol_TV_31);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 32, Protocol_TV_32);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 33, Protocol_TV_33);
-        PlayerPacket.AddProtocolCallback(ProtocolType.TV, 34, Protocol_TV_34);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 1, Protocol_TV_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 2, Protocol_TV_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 3, Protocol_TV_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 4, Protocol_TV_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 5, Protocol_TV_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 6, Protocol_TV_6);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 7, Protocol_TV_7);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 8, Protocol_TV_8);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 9, Protocol_TV_9);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 10, Protocol_TV_10);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 11, Protocol_TV_11);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 12, Protocol_TV_12);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 13, Protocol_TV_13);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 14, Protocol_TV_14);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 15, Protocol_TV_15);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 21, Protocol_TV_21);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 22, Protocol_TV_22);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 23, Protocol_TV_23);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 24, Protocol_TV_24);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 25, Protocol_TV_25);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 26, Protocol_TV_26);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 27, Protocol_TV_27);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 28, Protocol_TV_28);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 29, Protocol_TV_29);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 30, Protocol_TV_30);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 31, Protocol_TV_31);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 32, Protocol_TV_32);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 33, Protocol_TV_33);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_TV, 34, Protocol_TV_34);
 
         //Consume
-        PlayerPacket.AddProtocolCallback(ProtocolType.Consume, 1, Protocol_CONSUME_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Consume, 2, Protocol_CONSUME_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Consume, 3, Protocol_CONSUME_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Consume, 4, Protocol_CONSUME_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Consume, 5, Protocol_CONSUME_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_CONSUME, 1, Protocol_CONSUME_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_CONSUME, 2, Protocol_CONSUME_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_CONSUME, 3, Protocol_CONSUME_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_CONSUME, 4, Protocol_CONSUME_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_CONSUME, 5, Protocol_CONSUME_5);
 
         //Player
-        PlayerPacket.AddProtocolCallback(ProtocolType.Player, 1, Protocol_Player_Data_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Player, 2, Protocol_Player_Data_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Player, 3, Protocol_Player_Data_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PLAYER_DATA, 1, Protocol_Player_Data_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PLAYER_DATA, 2, Protocol_Player_Data_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PLAYER_DATA, 3, Protocol_Player_Data_3);
 
         //Mail
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mail, 1, Protocol_Mail_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mail, 3, Protocol_Mail_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mail, 4, Protocol_Mail_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_MAIL, 1, Protocol_Mail_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_MAIL, 3, Protocol_Mail_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_MAIL, 4, Protocol_Mail_4);
 
         //Stage
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 1, Protocol_Stage_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 2, Protocol_Stage_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 3, Protocol_Stage_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 4, Protocol_Stage_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 5, Protocol_Stage_5);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 6, Protocol_Stage_6);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 7, Protocol_Stage_7);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 8, Protocol_Stage_8);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Stage, 9, Protocol_Stage_9);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 1, Protocol_Stage_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 2, Protocol_Stage_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 3, Protocol_Stage_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 4, Protocol_Stage_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 5, Protocol_Stage_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 6, Protocol_Stage_6);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 7, Protocol_Stage_7);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 8, Protocol_Stage_8);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_PERSONAL_STAGE, 9, Protocol_Stage_9);
 
         //SignUp
-        PlayerPacket.AddProtocolCallback(ProtocolType.SignUp, 1, Protocol_SignUp_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.SignUp, 2, Protocol_SignUp_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.SignUp, 3, Protocol_SignUp_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.SignUp, 4, Protocol_SignUp_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SIGNUP, 1, Protocol_SignUp_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SIGNUP, 2, Protocol_SignUp_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SIGNUP, 3, Protocol_SignUp_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_SIGNUP, 4, Protocol_SignUp_4);
 
         //LeaderBoard
-        PlayerPacket.AddProtocolCallback(ProtocolType.Board, 1, Protocol_Board_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Board, 2, Protocol_Board_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Board, 3, Protocol_Board_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Board, 4, Protocol_Board_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Board, 5, Protocol_Board_5);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Board, 6, Protocol_Board_6);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Board, 7, Protocol_Board_7);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Board, 1, Protocol_Board_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Board, 2, Protocol_Board_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Board, 3, Protocol_Board_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Board, 4, Protocol_Board_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Board, 5, Protocol_Board_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Board, 6, Protocol_Board_6);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Board, 7, Protocol_Board_7);
 
         //ChatRoom 
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 1, Protocol_ChatRoom_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 2, Protocol_ChatRoom_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 3, Protocol_ChatRoom_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 4, Protocol_ChatRoom_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 5, Protocol_ChatRoom_5);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 6, Protocol_ChatRoom_6);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 7, Protocol_ChatRoom_7);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 8, Protocol_ChatRoom_8);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 9, Protocol_ChatRoom_9);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 10, Protocol_ChatRoom_10);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 11, Protocol_ChatRoom_11);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 12, Protocol_ChatRoom_12);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 13, Protocol_ChatRoom_13);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 14, Protocol_ChatRoom_14);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 15, Protocol_ChatRoom_15);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 16, Protocol_ChatRoom_16);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 17, Protocol_ChatRoom_17);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 18, Protocol_ChatRoom_18);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 19, Protocol_ChatRoom_19);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 20, Protocol_ChatRoom_20);
-        PlayerPacket.AddProtocolCallback(ProtocolType.ChatRoom, 21, Protocol_ChatRoom_21);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 1, Protocol_ChatRoom_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 2, Protocol_ChatRoom_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 3, Protocol_ChatRoom_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 4, Protocol_ChatRoom_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 5, Protocol_ChatRoom_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 6, Protocol_ChatRoom_6);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 7, Protocol_ChatRoom_7);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 8, Protocol_ChatRoom_8);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 9, Protocol_ChatRoom_9);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 10, Protocol_ChatRoom_10);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 11, Protocol_ChatRoom_11);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 12, Protocol_ChatRoom_12);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 13, Protocol_ChatRoom_13);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 14, Protocol_ChatRoom_14);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 15, Protocol_ChatRoom_15);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 16, Protocol_ChatRoom_16);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 17, Protocol_ChatRoom_17);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 18, Protocol_ChatRoom_18);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 19, Protocol_ChatRoom_19);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 20, Protocol_ChatRoom_20);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ChatRoom, 21, Protocol_ChatRoom_21);
 
         //Mission 
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mission, 1, Protocol_Mission_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mission, 2, Protocol_Mission_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mission, 3, Protocol_Mission_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mission, 4, Protocol_Mission_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mission, 6, Protocol_Mission_6);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mission, 7, Protocol_Mission_7);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Mission, 8, Protocol_Mission_8);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Mission, 1, Protocol_Mission_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Mission, 2, Protocol_Mission_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Mission, 3, Protocol_Mission_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Mission, 4, Protocol_Mission_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Mission, 6, Protocol_Mission_6);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Mission, 7, Protocol_Mission_7);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Mission, 8, Protocol_Mission_8);
 
         //Live
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 1, Protocol_Live_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 2, Protocol_Live_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 3, Protocol_Live_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 4, Protocol_Live_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 5, Protocol_Live_5);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 6, Protocol_Live_6);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 7, Protocol_Live_7);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 8, Protocol_Live_8);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 9, Protocol_Live_9);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 10, Protocol_Live_10);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 11, Protocol_Live_11);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 12, Protocol_Live_12);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 13, Protocol_Live_13);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 14, Protocol_Live_14);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Live, 15, Protocol_Live_15);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 1, Protocol_Live_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 2, Protocol_Live_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 3, Protocol_Live_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 4, Protocol_Live_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 5, Protocol_Live_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 6, Protocol_Live_6);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 7, Protocol_Live_7);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 8, Protocol_Live_8);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 9, Protocol_Live_9);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 10, Protocol_Live_10);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 11, Protocol_Live_11);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 12, Protocol_Live_12);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 13, Protocol_Live_13);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 14, Protocol_Live_14);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_Live, 15, Protocol_Live_15);
 
         //Item
-        PlayerPacket.AddProtocolCallback(ProtocolType.Item, 1, Protocol_Item_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Item, 2, Protocol_Item_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Item, 3, Protocol_Item_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ITEM, 1, Protocol_Item_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ITEM, 2, Protocol_Item_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_ITEM, 3, Protocol_Item_3);
 
         //Gacha
-        PlayerPacket.AddProtocolCallback(ProtocolType.Gacha, 1, Protocol_Gacha_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Gacha, 2, Protocol_Gacha_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Gacha, 3, Protocol_Gacha_3);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Gacha, 4, Protocol_Gacha_4);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Gacha, 5, Protocol_Gacha_5);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_GACHA, 1, Protocol_Gacha_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_GACHA, 2, Protocol_Gacha_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_GACHA, 3, Protocol_Gacha_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_GACHA, 4, Protocol_Gacha_4);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_GACHA, 5, Protocol_Gacha_5);
 
         //Bar
-        PlayerPacket.AddProtocolCallback(ProtocolType.Bar, 1, PROTOCOL_BAR_1);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Bar, 2, PROTOCOL_BAR_2);
-        PlayerPacket.AddProtocolCallback(ProtocolType.Bar, 3, PROTOCOL_BAR_3);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_BAR, 1, PROTOCOL_BAR_1);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_BAR, 2, PROTOCOL_BAR_2);
+        PlayerPacket.AddProtocolCallback(GlobalConst.PROTOCOL_BAR, 3, PROTOCOL_BAR_3);
     }
 
     static bool IsValidIndex(ICollection list, int index)
@@ -464,7 +462,7 @@ public class ProtocolDecoder : MonoBehaviour
     /// </summary>
     void Protocol_Login_6()
     {
-        _control.SendToServer(ProtocolType.Login, 6);
+        _control.SendToServer(GlobalConst.PROTOCOL_LOGIN, 6);
         _control.HeartbeatState.CheckResetPing();
     }
 
@@ -1443,7 +1441,7 @@ public class ProtocolDecoder : MonoBehaviour
         }
         while (!UIStation.Class<BigMapUI>().MapReady)
         {
-            yield return new WaitSeconds(.5f);
+            yield return new WaitForSeconds(.5f);
         }
 
         ushort MsgID513 = 513;
@@ -1988,7 +1986,7 @@ public class ProtocolDecoder : MonoBehaviour
                         MailItem mail = new MailItem();
                         mail.ID = PlayerPacket.DecodeUInt32();
                         mail.DataID = PlayerPacket.DecodeUInt16();
-                        mail.Time = new DateTimeValue(PlayerPacket.DecodeUInt16(),
+                        mail.Time = new DecimalTime(PlayerPacket.DecodeUInt16(),
                                                     PlayerPacket.DecodeUInt8(),
                                                     PlayerPacket.DecodeUInt8(),
                                                     PlayerPacket.DecodeUInt8(), PlayerPacket.DecodeUInt8(), 0);
@@ -2008,7 +2006,7 @@ public class ProtocolDecoder : MonoBehaviour
                         MailItem mail = new MailItem();
                         mail.Subject = PlayerPacket.DecodeString();
                         mail.Content = PlayerPacket.DecodeString();
-                        mail.Time = new DateTimeValue(PlayerPacket.DecodeUInt16(),
+                        mail.Time = new DecimalTime(PlayerPacket.DecodeUInt16(),
                                           PlayerPacket.DecodeUInt8(),
                                           PlayerPacket.DecodeUInt8(),
                                           PlayerPacket.DecodeUInt8(), PlayerPacket.DecodeUInt8(), 0);
@@ -2081,7 +2079,7 @@ public class ProtocolDecoder : MonoBehaviour
             _item.IsApplied = PlayerPacket.DecodeUInt8() == 1;
             _item.FacebookUserID = PlayerPacket.DecodeString();
             _item.AliasName = PlayerPacket.DecodeString();
-            _item.Time = new DateTimeValue(PlayerPacket.DecodeUInt16(),
+            _item.Time = new DecimalTime(PlayerPacket.DecodeUInt16(),
                                             PlayerPacket.DecodeUInt8(),
                                             PlayerPacket.DecodeUInt8(),
                                             PlayerPacket.DecodeUInt8(),
@@ -2185,12 +2183,12 @@ public class ProtocolDecoder : MonoBehaviour
                     {
                         byte giftID = PlayerPacket.DecodeUInt8();
                         uint giftAmount = PlayerPacket.DecodeUInt32();
-                        var data = new GiftData();
-                        data.Gift = TableData.GetData<R_Gift>(giftID);
-                        data.Count = giftAmount;
+                        var giftData = new GiftData();
+                        giftData.Gift = TableData.GetData<R_Gift>(giftID);
+                        giftData.Count = giftAmount;
 
-                        donation.CharmValue += data.Gift.Charm * data.Count;
-                        donation.Gift.Add(data);
+                        donation.CharmValue += giftData.Gift.Charm * giftData.Count;
+                        donation.Gift.Add(giftData);
                     }
                     donationDataList.Add(donation);
                 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Lotto;
 
 public enum QAStatus {
     NotAPP_And_NotReward = 1,//피보상유저가 미설치상태
@@ -13,6 +12,7 @@ public enum QAStatus {
 };
 public class QAManager
 {
+    public enum DloadKind : byte { K11 = 11, K111 = 111 }
     static QAManager _instance;
     List<R_admission> DownLoad = new List<R_admission>();
     List<R_admission> ADMission = new List<R_admission>();
@@ -106,9 +106,9 @@ public class QAManager
                 }
                 ResList.Clear();
 
-                MessageDialog.Show(181,
+                MessageDialog.Show(181, 2, new string[] {
                     string.Format("{0}", ShowRes[i].RewordNum * (1+ correctNum)),
-                    CStr.RewardKind[(int)ShowRes[i].RKind]);
+                    CStr.RewardKind[(int)ShowRes[i].RKind] });
 
                 return;
             }

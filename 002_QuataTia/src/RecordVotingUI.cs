@@ -1,3 +1,4 @@
+using UnityEngine;
 /*─────┤介面> 投票紀錄流程 <├─────*/
 public class RecordVotingUI : UIController
 {
@@ -50,7 +51,7 @@ public class RecordVotingUI : UIController
                     if (isOn)
                     {
                         OpenBoard(0);
-                        AudioClipManager.Instance.PlaySound(ESystemSound.Button_Normal);
+                        AudioClipManager.Instance.PlaySound(eSoundItem.Button_Normal);
                     }
                 }
             );
@@ -61,7 +62,7 @@ public class RecordVotingUI : UIController
                     if (isOn)
                     {
                         OpenBoard(1);
-                        AudioClipManager.Instance.PlaySound(ESystemSound.Button_Normal);
+                        AudioClipManager.Instance.PlaySound(eSoundItem.Button_Normal);
                     }
                 }
             );

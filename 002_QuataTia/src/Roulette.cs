@@ -1,11 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameLogic;
-using GameTable.Char;
-using GameTable.System;
-using Metadata;
-using SmileGameClient.Struct;
-using GameTable;
 using System;
 
 public class Roulette : MonoBehaviour,  IGameListener
@@ -164,7 +158,7 @@ public class Roulette : MonoBehaviour,  IGameListener
         if (OnPlay) return;
         else
         {
-            AudioClipManager.Instance.PlaySound((int)AudioClip.Button3);
+            AudioClipManager.Instance.PlaySound((int)eSoundItem.Button3);
         }
         StartBtn.enabled = false;
         PlayerControl.CurrentControl.Send_Turn_Roulette();
@@ -195,12 +189,12 @@ public class Roulette : MonoBehaviour,  IGameListener
         if (moveangle >= RewardAngle)
         {
             RotateAngle = Quaternion.Angle(Quaternion.Euler(Vector3.zero), TrunObj.transform.localRotation);
-            AudioClipManager.Instance.PlaySound((int)AudioClip.RouletteRun);
+            AudioClipManager.Instance.PlaySound((int)eSoundItem.RouletteRun);
         }
     }
     void PlayFinish()
     {
-        AudioClipManager.Instance.PlaySound((int)AudioClip.RouletteRun);
+        AudioClipManager.Instance.PlaySound((int)eSoundItem.RouletteRun);
         Cells[ShopTicketManager.Instance.rewardIndex - 1].transform.SetParent(RewardLevel.transform);
         HideObj1.SetActive(false);
         HideObj2.SetActive(false);
@@ -212,32 +206,32 @@ public class Roulette : MonoBehaviour,  IGameListener
             case (byte)RewardKinds.Gold:
                 GetRewardMsg.text = R_String.Get(STRING_266);
                 GetRewardAct.text = R_String.Get(STRING_270);
-                AudioClipManager.Instance.PlaySound((int)AudioClip.ActGoldGet);
+                AudioClipManager.Instance.PlaySound((int)eSoundItem.ActGoldGet);
                 RouletteObj.onClick.RemoveAllListeners();
                 RouletteObj.onClick.AddListener(BtnOnClick);
                 break;
             case (byte)RewardKinds.Diamond:
                 GetRewardMsg.text = R_String.Get(STRING_266);
                 GetRewardAct.text = R_String.Get(STRING_270);
-                AudioClipManager.Instance.PlaySound((int)AudioClip.ActGoldGet);
+                AudioClipManager.Instance.PlaySound((int)eSoundItem.ActGoldGet);
                 RouletteObj.onClick.RemoveAllListeners();
                 RouletteObj.onClick.AddListener(BtnOnClick);
                 break;
             case (byte)RewardKinds.Special:
                 GetRewardMsg.text = R_String.Get(STRING_267);
                 GetRewardAct.text = R_String.Get(STRING_270);
-                AudioClipManager.Instance.PlaySound((int)AudioClip.ActGoldGet);
+                AudioClipManager.Instance.PlaySound((int)eSoundItem.ActGoldGet);
                 RouletteObj.onClick.RemoveAllListeners();
                 RouletteObj.onClick.AddListener(BtnOnClick);
                 break;
             case (byte)RewardKinds.Fail:
                 GetRewardAct.text = R_String.Get(STRING_270);
-                AudioClipManager.Instance.PlaySound((int)AudioClip.RouletteFail);
+                AudioClipManager.Instance.PlaySound((int)eSoundItem.RouletteFail);
                 RouletteObj.onClick.RemoveAllListeners();
                 RouletteObj.onClick.AddListener(BtnOnClick);
                 break;
             case (byte)RewardKinds.Extra:
-                AudioClipManager.Instance.PlaySound((int)AudioClip.ActGoldGet);
+                AudioClipManager.Instance.PlaySound((int)eSoundItem.ActGoldGet);
                 if (!CommonObject<PhoneLogin>.Object.AccountIsTied)
                 {
                     GetRewardMsg.text = R_String.Get(STRING_269);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Metadata;
 
 public class ShopItem : MonoBehaviour , IGameListener{
 
@@ -75,7 +74,7 @@ public class ShopItem : MonoBehaviour , IGameListener{
     }
     void BtnOnClick()
     {
-        AudioClipManager.Instance.PlaySound((int)AudioClip.Button3);
+        AudioClipManager.Instance.PlaySound((int)eSoundItem.Button3);
         ShopTicketManager.Instance.BuyShopItem(data.ItemID);
     }
 

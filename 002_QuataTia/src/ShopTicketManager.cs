@@ -268,7 +268,7 @@ public class ShopTicketManager : IGameListener
     {
         switch (observer)
         {
-            case ClientObserver.GSTimeUpdate:
+            case (int)ClientObserver.GSTimeUpdate:
                 // Refresh first so the prompts follow the new server time.
                 ListReflash();
                 CheckTicket();

@@ -21,7 +21,6 @@ public class ShopTicketUI : UIController, IGameListener
 
     UI_ShopTicket shopTicketUI;
     LoopVerticalScrollRect VerticalScrollRect;
-    GetTicket UpperObj;
     PlayerData _player;
 
     public ShopTicketUI()
@@ -78,11 +77,11 @@ public class ShopTicketUI : UIController, IGameListener
     /// </summary>
     void IGameListener.OnMessage(int observer)
     {
-        if (observer == ClientObserver.PlayerDiamond)
+        if (observer == (int)ClientObserver.PlayerDiamond)
         {
             shopTicketUI.Diamond.text = _player.Diamond +"";
         }
-        if (observer == ClientObserver.PlayerGold)
+        if (observer == (int)ClientObserver.PlayerGold)
         {
             shopTicketUI.Gold.text = _player.Gold + "";
         }

@@ -103,14 +103,14 @@ public class SignUpUI : UIController
 
         signUPmain.SelectVideoBtn.onClick.AddListener(() =>
         {
-            VideoPick.Instant.OpenUI(VideoPick.VideoPickState.SignUP);
+            VideoPick.Instant.OpenUI(VideoPick.VideoPickState.SignUP, 0);
             AudioClipManager.Instance.PlaySound(1);
         });
 
         signUPmain.RecordBtn.onClick.AddListener(() =>
         {
             AudioClipManager.Instance.PlaySound(1);
-            RecordedVideo.Instant.OpenUI(RecordedVideo.RecordedVideoState.SignUP);
+            RecordedVideo.Instant.OpenUI(RecordedVideo.RecordedVideoState.SignUP, 0);
         });
 
         // Sizes the loop scroll rect to the event list and binds every cell again.

@@ -47,8 +47,8 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
 
     private void OnDestroy()
     {
-        ClientListener.Object.RemoveListener(this, (int) ClientObserver.MeiliUpdate);
-		ClientListener.Object.RemoveListener(this, (int) ClientObserver.BuyGiftResult);
+        CommonObject<ClientListener>.Object.RemoveListener(this, (int) ClientObserver.MeiliUpdate);
+		CommonObject<ClientListener>.Object.RemoveListener(this, (int) ClientObserver.BuyGiftResult);
     }
 
     private void Awake()
@@ -72,8 +72,8 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
         this.view.OpenPresent.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OpenPresentClick));
         this.view.PresentSelfBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OpenPresentClick));
 
-        ClientListener.Object.AddListener(this, (int) ClientObserver.MeiliUpdate);
-		ClientListener.Object.AddListener(this, (int) ClientObserver.BuyGiftResult);
+        CommonObject<ClientListener>.Object.AddListener(this, (int) ClientObserver.MeiliUpdate);
+		CommonObject<ClientListener>.Object.AddListener(this, (int) ClientObserver.BuyGiftResult);
 
         this.LongPress = new UnityEngine.Events.UnityEvent();
         this.LongPress.AddListener(new UnityEngine.Events.UnityAction(this.longPress));

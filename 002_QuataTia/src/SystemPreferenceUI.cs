@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ZennoDex.libUI;
 
 /// <summary>
 /// Settings panel: each on/off pair sits in a toggle group, and every change is written through

@@ -1,8 +1,6 @@
 // 會員卡
 using UnityEngine;
 using UnityEngine.UI;
-using Newtonsoft.Json;
-using ZennoDex.libUI;
 
 /// <summary>
 /// DataIdx is stored before Show so Create can pass it on; a later index goes through NextActivity

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using uTools;
 using UnityEngine.Events;
-using MessageDialog;
-using MiniJSON;
 
 public class UI_ADMission : MonoBehaviour, IGameListener
 {
@@ -107,7 +105,7 @@ public class UI_ADMission : MonoBehaviour, IGameListener
 
     void OnReport()
     {
-        MessageDialog.MessageDialog.Show(34, null, () =>
+        MessageDialog.Show(34, null, () =>
         {
             // 自定義打開網頁按鈕
             Application.OpenURL("https://www.facebook.com/000000000000000");

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using Kogarasi.WebView;
 using UnityEngine.UI;
 using Ironwood;
-using HV.Memory;
-using Ironwood.ExtensionMethod;
 
 /// <summary>
 /// Main map screen. It keeps the inner horizontal scroll rects in step with MainScroll, runs the
@@ -80,7 +78,6 @@ public class UI_BigMap : MonoBehaviour
     public GameObject GiftObj;
     public Image GiftPic;
     private Canvas[] OrderObj;
-    private ChangOrder[] CngOrderObj;
     private List<int> OrderSheet = new List<int>();
     public Action HideAction;
 
@@ -196,7 +193,6 @@ public class UI_BigMap : MonoBehaviour
         m_callback = new WebViewCallbackTest();
 
         FadeOut();
-        MessageDialog.UI.ic_Marquee.GetComponent<UI_Marquee>().InitComponent();
     }
 
     void Start()

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SProtocol;
 
 public class UI_Gift : MonoBehaviour
 {

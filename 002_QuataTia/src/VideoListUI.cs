@@ -1,9 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using uTools;
-using DataAccess;
 using UnityEngine.UI;
-using I2.Loc;
 
 public class VideoListUI : UIController
 {

@@ -1,6 +1,3 @@
-namespace QuataTia
-
-{
     /// <summary>
     /// Shared entry state for card games. The public constructor allows instances apart from
     /// Instance.
@@ -67,4 +64,3 @@ namespace QuataTia
             gameStart = false;
         }
     }
-}

@@ -1,0 +1,5 @@
+// 公告種類
+public enum Announce_Kind : byte
+{
+    YoutuBe = 3,
+}

@@ -1,0 +1,4 @@
+// 公仔強化數值
+public enum DollState : byte
+{
+}

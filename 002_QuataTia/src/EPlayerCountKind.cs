@@ -1,0 +1,5 @@
+// StaticSignCount 的計數編號
+public enum EPlayerCountKind : byte
+{
+    Voting,
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Xml;
+using UnityEngine;
+
+// 檔案更新: 依更新列表從檔案伺服器下載檔案, 完成後載入資料表 (FtpLoadingUI 輪詢顯示)
+public class FileUpdate
+{
+    public string Text = string.Empty;
+    public float Progress;
+    // 詢問中(下載失敗時詢問重試)
+    public bool IsAsk;
+    public Action AskAction;
+    public R_Message MessageData;
+
+    private WWW _www;
+
+    public IEnumerator Process(FileServerData server)
+    {
+        if (server != null)
+        {
+            string url = (Client.IsHttpsFileIP ? "https://" : GlobalPath.URI_HTTP) + server.IP + "/" + GlobalPath.DIR_FILE_TARGET + "/";
+            Text = "檢查更新";
+            yield return Download(url + GlobalPath.UPDATE_LIST_XML);
+
+            XmlDocument doc = new XmlDocument();
+            doc.Load(new MemoryStream(_www.bytes));
+            XmlNodeList files = doc.DocumentElement.SelectNodes("File");
+            for (int i = 0; i < files.Count; i++)
+            {
+                string path = ((XmlElement)files[i]).GetAttribute("Path");
+                Text = string.Format("下載檔案 {0}", path);
+                yield return Download(url + path);
+
+                string file = Path.Combine(Application.persistentDataPath, path);
+                GlobalPath.CreateDir(Path.GetDirectoryName(file));
+                File.WriteAllBytes(file, _www.bytes);
+                Progress = (float)(i + 1) / files.Count;
+            }
+        }
+
+        Text = "載入資料表";
+        GameTableLoader.Instance.Load();
+        while (GameTableLoader.Instance.IsFinished == false)
+        {
+            yield return null;
+        }
+        Progress = 1;
+    }
+
+    IEnumerator Download(string url)
+    {
+        while (true)
+        {
+            _www = new WWW(url);
+            yield return _www;
+            if (string.IsNullOrEmpty(_www.error))
+            {
+                yield break;
+            }
+
+            // 下載失敗, 等待玩家按下重試
+            Debug.LogError(string.Format("{0}: {1}", url, _www.error));
+            Text = _www.error;
+            IsAsk = true;
+            AskAction = () => { IsAsk = false; };
+            while (IsAsk)
+            {
+                yield return null;
+            }
+        }
+    }
+}

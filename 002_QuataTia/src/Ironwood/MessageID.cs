@@ -1,0 +1,11 @@
+namespace Ironwood
+{
+    /// <summary>
+    /// R_Message 編號
+    /// </summary>
+    public static class MessageID
+    {
+        public const ushort ConfirmGoToFans = 401;
+        public const ushort WarningUnValidating = 402;
+    }
+}

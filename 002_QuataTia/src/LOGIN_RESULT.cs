@@ -1,0 +1,4 @@
+public enum LOGIN_RESULT : byte
+{
+    SUCCESS = 0,
+}

@@ -1,0 +1,5 @@
+// 跑馬燈種類
+public enum MarqueeKind : byte
+{
+    system,
+}

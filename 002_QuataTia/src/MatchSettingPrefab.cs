@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 比賽畫面的設定面板
+/// </summary>
+public class MatchSettingPrefab : MonoBehaviour
+{
+    public Button LeaveBtn;     //離開比賽
+
+    public void SetInit()
+    {
+        LeaveBtn.onClick.AddListener(() =>
+        {
+            AudioClipManager.Instance.PlaySound(1);
+            MatchManager.Instance.CloseMatchUI();
+        });
+    }
+}

@@ -1,0 +1,5 @@
+// 直播間封鎖操作
+public static class ShieldType
+{
+    public const byte Cancel = 0;
+}

@@ -1,0 +1,6 @@
+// 排行榜種類
+public enum eBoardType : byte
+{
+    Hot,
+    Popular = 7,
+}

@@ -1,0 +1,15 @@
+// Stand-in for Easy Movie Texture (SeekBarCtrl sample): the movie seek bar; a drag only raises DragAction
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class SeekBarCtrl : MonoBehaviour, IDragHandler
+{
+    public Action DragAction;
+
+    public void OnDrag(PointerEventData eventData)
+    {
+        if (DragAction != null)
+            DragAction();
+    }
+}

@@ -1,0 +1,229 @@
+// Stand-in for the Unity engine (UnityEngine): Resources, AssetBundle, AsyncOperation — every asset is a blank placeholder
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    // 空白替身：缺少的元件、子物件與欄位在被要求時以空白物件補上，名稱取自欄位名稱。
+    // 陣列欄位（UnityEngine.Object 或 [Serializable] 類別的元素）為 null 或空時補一個元素（名稱「欄位[0]」）；List<> 欄位維持空的（多為執行期集合）。
+    static class Placeholder
+    {
+        const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        static int s_Depth;
+
+        internal static GameObject Create(string name)
+        {
+            return new GameObject(name, true) { m_Placeholder = true };
+        }
+
+        internal static GameObject Child(GameObject parent, string name)
+        {
+            var go = Create(name);
+            go.m_Transform.SetParentRaw(parent.m_Transform);
+            go.m_Asset = false;
+            return go;
+        }
+
+        internal static Type Concrete(Type type)
+        {
+            if (type == typeof(Graphic) || type == typeof(MaskableGraphic)) return typeof(Image);
+            if (type == typeof(Selectable)) return typeof(Button);
+            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
+            return type;
+        }
+
+        internal static Object Asset(Type type, string name)
+        {
+            if (type == typeof(Object) || type == typeof(GameObject)) return Create(name);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                var c = Concrete(type);
+                return c == null ? null : Create(name).GetComponent(c);
+            }
+            if (type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+            var o = (Object)Activator.CreateInstance(type, true);
+            o.name = name;
+            return o;
+        }
+
+        static bool Inspected(FieldInfo f)
+        {
+            return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+        }
+
+        static string FieldName(FieldInfo f) { return f.Name.StartsWith("m_") ? f.Name.Substring(2) : f.Name; }
+
+        internal static void Fill(Component c) { Fill(c, c.gameObject); }
+
+        static void Fill(object target, GameObject owner)
+        {
+            if (s_Depth > 8) return;
+            s_Depth++;
+            try
+            {
+                for (var t = target.GetType(); t != null && !Cloner.IsEngineBase(t); t = t.BaseType)
+                {
+                    foreach (var f in t.GetFields(Flags))
+                    {
+                        if (!Inspected(f)) continue;
+                        var v = f.GetValue(target);
+                        var v2 = Blank(f.FieldType, v, FieldName(f), owner);
+                        if (!ReferenceEquals(v, v2)) f.SetValue(target, v2);
+                    }
+                }
+            }
+            finally
+            {
+                s_Depth--;
+            }
+        }
+
+        static object Blank(Type type, object current, string name, GameObject owner)
+        {
+            if (typeof(Object).IsAssignableFrom(type))
+                return current != null ? current : Make(type, name, owner);
+            if (type == typeof(string)) return current ?? "";
+            if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
+            {
+                var a = (Array)current;
+                if (a == null || a.Length == 0) a = Array.CreateInstance(type.GetElementType(), 1);
+                for (int i = 0; i < a.Length; i++)
+                    if (a.GetValue(i) == null) a.SetValue(Make(type.GetElementType(), name + "[" + i + "]", owner), i);
+                return a;
+            }
+            if (type.IsArray && Cloner.IsSerializableClass(type.GetElementType()) && type.GetElementType().GetConstructor(Type.EmptyTypes) != null)
+            {
+                var a = (Array)current;
+                if (a == null || a.Length == 0) a = Array.CreateInstance(type.GetElementType(), 1);
+                for (int i = 0; i < a.Length; i++)
+                    if (a.GetValue(i) == null) a.SetValue(Blank(type.GetElementType(), null, name + "[" + i + "]", owner), i);
+                return a;
+            }
+            if (current != null) return current;
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (typeof(UnityEventBase).IsAssignableFrom(type) && !type.IsAbstract) return Activator.CreateInstance(type, true);
+            if (Cloner.IsSerializableClass(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                var o = Activator.CreateInstance(type);
+                Fill(o, Child(owner, name));
+                return o;
+            }
+            return null;
+        }
+
+        static Object Make(Type type, string name, GameObject owner)
+        {
+            if (type == typeof(GameObject)) return Child(owner, name);
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return Child(owner, name).transform;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                // 遊戲自身類型的欄位若指向上層已有的同型元件，就用它（避免無窮巢狀）
+                for (var t = owner.m_Transform; t != null && type.Assembly != typeof(Object).Assembly; t = t.m_Parent)
+                {
+                    var found = t.m_GameObject.FindComponent(type);
+                    if (found != null) return found;
+                }
+                var concrete = Concrete(type);
+                return concrete == null ? null : Child(owner, name).AddComponent(concrete);
+            }
+            return Asset(type, name);
+        }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = systemTypeInstance.FullName + ":" + path;
+            Object o;
+            if (!s_Cache.TryGetValue(key, out o) || !o)
+                s_Cache[key] = o = Placeholder.Asset(systemTypeInstance, Path.GetFileName(path));
+            return o;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+        internal static void Clear() { s_Cache.Clear(); }
+    }
+
+    public class AsyncOperation : YieldInstruction
+    {
+        public virtual bool isDone { get { return true; } }
+        public virtual float progress { get { return isDone ? 1f : 0f; } }
+        public bool allowSceneActivation = true;
+        public int priority;
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        internal Object m_Asset;
+        public Object asset { get { return m_Asset; } }
+        public Object[] allAssets { get { return new[] { m_Asset }; } }
+    }
+
+    public class AssetBundleCreateRequest : AsyncOperation
+    {
+        internal AssetBundle m_Bundle;
+        public AssetBundle assetBundle { get { return m_Bundle; } }
+    }
+
+    // 不讀取檔案內容：任何路徑都得到一個空白資產包，其中的資產皆為空白替身
+    public class AssetBundle : Object
+    {
+        readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
+
+        public static AssetBundle LoadFromFile(string path) { return new AssetBundle { name = Path.GetFileName(path) }; }
+
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { m_Bundle = LoadFromFile(path) }; }
+
+        public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle { name = "memory" }; }
+
+        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest { m_Bundle = LoadFromMemory(binary) }; }
+
+        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
+
+        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
+
+        public Object LoadAsset(string name, Type type)
+        {
+            string key = type.FullName + ":" + name;
+            Object o;
+            if (!m_Assets.TryGetValue(key, out o) || !o)
+                m_Assets[key] = o = Placeholder.Asset(type, name);
+            return o;
+        }
+
+        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
+
+        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
+
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { m_Asset = LoadAsset(name, type) }; }
+
+        public bool Contains(string name) { return true; }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects)
+                foreach (var o in m_Assets.Values) DestroyImmediate(o, true);
+            m_Assets.Clear();
+            m_Destroyed = true;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get { return ""; } }
+        public byte[] bytes { get { return new byte[0]; } }
+    }
+}
