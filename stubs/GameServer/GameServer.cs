@@ -15,14 +15,13 @@ public static class GameServer
     private static readonly List<Socket> _clients = new List<Socket>();
     private static readonly Dictionary<string, uint> _cardIDs = new Dictionary<string, uint>();
 
+    // 每個收到的封包 "MAIN SUB [hex]"，依序
+    public static readonly List<string> Received = new List<string>();
+
     public static void Main(string[] args)
     {
-        int port = args.Length > 0 ? int.Parse(args[0]) : 1536;
-        TcpListener listener = new TcpListener(IPAddress.Loopback, port);
-        listener.Start();
-        Console.WriteLine("game server stand-in listening on 127.0.0.1:" + port);
+        TcpListener listener = Start(args.Length > 0 ? int.Parse(args[0]) : 1536);
         Console.WriteLine(USAGE);
-        new Thread(() => Accept(listener)) { IsBackground = true }.Start();
 
         while (true)
         {
@@ -49,11 +48,35 @@ public static class GameServer
         listener.Stop();
     }
 
+    /// <summary>
+    /// 在 127.0.0.1:port 開始接受連線 (port 0 = 任一空閒埠，實際埠見 LocalEndpoint)。
+    /// </summary>
+    public static TcpListener Start(int port)
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        Console.WriteLine("game server stand-in listening on " + listener.LocalEndpoint);
+        new Thread(() => Accept(listener)) { IsBackground = true }.Start();
+        return listener;
+    }
+
     private static void Accept(TcpListener listener)
     {
         while (true)
         {
-            Socket client = listener.AcceptSocket();
+            Socket client;
+            try
+            {
+                client = listener.AcceptSocket();
+            }
+            catch (SocketException)
+            {
+                return;
+            }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
             client.NoDelay = true;
             lock (_clients)
             {
@@ -82,7 +105,12 @@ public static class GameServer
                 byte[] body;
                 while (PlayerPacket.SplitFrame(stream, out mainKind, out subKind, out body))
                 {
-                    Console.WriteLine("recv {0} {1} [{2}]", mainKind, subKind, BitConverter.ToString(body));
+                    string text = string.Format("{0} {1} [{2}]", mainKind, subKind, BitConverter.ToString(body));
+                    lock (Received)
+                    {
+                        Received.Add(text);
+                    }
+                    Console.WriteLine("recv " + text);
                     packet.Dispatch(mainKind, subKind, body);
                 }
             }
@@ -171,7 +199,7 @@ public static class GameServer
     /// <summary>
     /// send MAIN SUB u8:N u16:N u32:N u64:N s:TEXT ...  → 推送給所有連線中的 client。
     /// </summary>
-    private static void Command(string line)
+    public static void Command(string line)
     {
         MatchCollection tokens = Regex.Matches(line, "(?:[^\\s\"]|\"[^\"]*\")+");
         if (tokens.Count == 0)

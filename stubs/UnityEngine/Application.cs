@@ -287,7 +287,7 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel { get { return "Stand-in"; } }
-        public static string operatingSystem { get { return "Android OS (stand-in)"; } }
+        public static string operatingSystem { get { return "Android OS 7.0 / API-24 (stand-in)"; } }
         public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
     }
 

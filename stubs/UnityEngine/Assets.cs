@@ -10,7 +10,8 @@ using UnityEngine.UI;
 namespace UnityEngine
 {
     // 空白替身：缺少的元件、子物件與欄位在被要求時以空白物件補上，名稱取自欄位名稱。
-    // 陣列欄位（UnityEngine.Object 或 [Serializable] 類別的元素）為 null 或空時補一個元素（名稱「欄位[0]」）；List<> 欄位維持空的（多為執行期集合）。
+    // 陣列欄位（引擎物件或 [Serializable] 類別的元素）為 null 或空時補一個元素（名稱「欄位[0]」）；
+    // 遊戲自身元件的陣列與 List<> 欄位維持空的（多由程式依資料或子物件填入）。
     static class Placeholder
     {
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -88,7 +89,7 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(type))
                 return current != null ? current : Make(type, name, owner);
             if (type == typeof(string)) return current ?? "";
-            if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
+            if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()) && type.GetElementType().Assembly == typeof(Object).Assembly)
             {
                 var a = (Array)current;
                 if (a == null || a.Length == 0) a = Array.CreateInstance(type.GetElementType(), 1);
@@ -105,6 +106,7 @@ namespace UnityEngine
                 return a;
             }
             if (current != null) return current;
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (typeof(UnityEventBase).IsAssignableFrom(type) && !type.IsAbstract) return Activator.CreateInstance(type, true);
             if (Cloner.IsSerializableClass(type) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
@@ -116,10 +118,16 @@ namespace UnityEngine
             return null;
         }
 
+        // 欄位替身放在自己的空白父物件「[欄位]」下，像預製物件裡的巢狀節點（程式會用 transform.parent）
+        static GameObject FieldChild(GameObject owner, string name)
+        {
+            return Child(Child(owner, "[" + name + "]"), name);
+        }
+
         static Object Make(Type type, string name, GameObject owner)
         {
-            if (type == typeof(GameObject)) return Child(owner, name);
-            if (type == typeof(Transform) || type == typeof(RectTransform)) return Child(owner, name).transform;
+            if (type == typeof(GameObject)) return FieldChild(owner, name);
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return FieldChild(owner, name).transform;
             if (typeof(Component).IsAssignableFrom(type))
             {
                 // 遊戲自身類型的欄位若指向上層已有的同型元件，就用它（避免無窮巢狀）
@@ -129,7 +137,7 @@ namespace UnityEngine
                     if (found != null) return found;
                 }
                 var concrete = Concrete(type);
-                return concrete == null ? null : Child(owner, name).AddComponent(concrete);
+                return concrete == null ? null : FieldChild(owner, name).AddComponent(concrete);
             }
             return Asset(type, name);
         }

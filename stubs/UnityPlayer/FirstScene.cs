@@ -8,7 +8,7 @@ public static class FirstScene
     public static void Load()
     {
         var objects = new List<GameObject>();
-        GameObject webView = Create(objects, "Objects", typeof(Kogarasi.WebView.WebViewBehavior));
+        GameObject webView = Create(objects, "Objects", typeof(WebViewBehavior));
         Create(objects, "App", typeof(App)).GetComponent<App>().Objects = webView;
         Create(objects, "UIStation", typeof(UIStation));
         Create(objects, "EtceteraPlugin", typeof(EtceteraPlugin));

@@ -75,7 +75,8 @@ public static class Program
         }
     }
 
-    static void Run(string line)
+    // 傳回指令是否找到其對象
+    public static bool Run(string line)
     {
         string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         string arg = parts.Length > 1 ? parts[1] : string.Empty;
@@ -84,32 +85,36 @@ public static class Program
         {
             case "click":
                 var button = Find<Button>(arg, out go);
-                if (button != null)
+                if (button == null)
                 {
-                    button.onClick.Invoke();
+                    return false;
                 }
+                button.onClick.Invoke();
                 break;
             case "type":
                 var input = Find<InputField>(arg, out go);
-                if (input != null)
+                if (input == null)
                 {
-                    input.text = parts.Length > 2 ? parts[2] : string.Empty;
-                    input.onEndEdit.Invoke(input.text);
+                    return false;
                 }
+                input.text = parts.Length > 2 ? parts[2] : string.Empty;
+                input.onEndEdit.Invoke(input.text);
                 break;
             case "pick":
                 var dropdown = Find<Dropdown>(arg, out go);
-                if (dropdown != null && parts.Length > 2)
+                if (dropdown == null || parts.Length < 3)
                 {
-                    dropdown.value = int.Parse(parts[2], CultureInfo.InvariantCulture);
+                    return false;
                 }
+                dropdown.value = int.Parse(parts[2], CultureInfo.InvariantCulture);
                 break;
             case "toggle":
                 var toggle = Find<Toggle>(arg, out go);
-                if (toggle != null)
+                if (toggle == null)
                 {
-                    toggle.isOn = !toggle.isOn;
+                    return false;
                 }
+                toggle.isOn = !toggle.isOn;
                 break;
             case "back":
                 EngineLoop.PressKey(KeyCode.Escape);
@@ -118,20 +123,27 @@ public static class Program
                 s_WaitUntil = s_Clock.Elapsed.TotalSeconds + double.Parse(arg, CultureInfo.InvariantCulture);
                 break;
             case "tree":
-                var sb = new StringBuilder();
-                foreach (GameObject root in EngineLoop.Roots)
-                {
-                    Print(sb, root.transform, 0);
-                }
-                Console.Write(sb.ToString());
+                Console.Write(Tree());
                 break;
             case "quit":
                 Application.Quit();
                 break;
             default:
                 Console.WriteLine(Help);
-                break;
+                return false;
         }
+        return true;
+    }
+
+    // 目前啟用中的階層與每個 Text 的文字
+    public static string Tree()
+    {
+        var sb = new StringBuilder();
+        foreach (GameObject root in EngineLoop.Roots)
+        {
+            Print(sb, root.transform, 0);
+        }
+        return sb.ToString();
     }
 
     // PATH: 以 '/' 連接的名稱路徑, 唯一的結尾即可
@@ -192,7 +204,40 @@ public static class Program
             return;
         }
         sb.Append(' ', depth * 2).Append(t.name);
-        foreach (Component c in t.gameObject.GetComponents<Component>())
+        string marks = Marks(t.gameObject);
+        List<Transform> children = ActiveChildren(t);
+        // 沒有標記且只有一個子物件時接在同一行, 成為名稱路徑
+        while (marks.Length == 0 && children.Count == 1)
+        {
+            t = children[0];
+            sb.Append('/').Append(t.name);
+            marks = Marks(t.gameObject);
+            children = ActiveChildren(t);
+        }
+        sb.Append(marks).Append('\n');
+        foreach (Transform child in children)
+        {
+            Print(sb, child, depth + 1);
+        }
+    }
+
+    static List<Transform> ActiveChildren(Transform t)
+    {
+        var children = new List<Transform>();
+        for (int i = 0; i < t.childCount; i++)
+        {
+            if (t.GetChild(i).gameObject.activeSelf)
+            {
+                children.Add(t.GetChild(i));
+            }
+        }
+        return children;
+    }
+
+    static string Marks(GameObject go)
+    {
+        var sb = new StringBuilder();
+        foreach (Component c in go.GetComponents<Component>())
         {
             if (c is Text)
             {
@@ -215,10 +260,6 @@ public static class Program
                 sb.Append(" [Dropdown ").Append(((Dropdown)c).value).Append(']');
             }
         }
-        sb.Append('\n');
-        for (int i = 0; i < t.childCount; i++)
-        {
-            Print(sb, t.GetChild(i), depth + 1);
-        }
+        return sb.ToString();
     }
 }

@@ -1,23 +1,103 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// 測試共用：每個測試從乾淨的引擎狀態開始，逐格執行直到條件成立
+// 測試共用：從乾淨的引擎狀態啟動第一個場景 (如同 stubs/UnityPlayer)，
+// 遊戲伺服器替身與檔案伺服器開在空閒的本機埠，逐格執行直到條件成立
 public static class Harness
 {
-    static Harness()
+    public static readonly string Repo = FindRepo();
+    static int _gamePort;
+    static int _filePort;
+
+    static string FindRepo()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "quatatia-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+        string dir = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "QuataTia.csproj")))
+            dir = Path.GetDirectoryName(dir);
+        return dir;
     }
 
+    // 乾淨的引擎狀態與空的 persistentDataPath
     public static void Reset()
     {
         EngineLoop.Reset();
+        string dir = Path.Combine(Path.GetTempPath(), "quatatia-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+        ClientTask.Instance.State = ClientState.ConnectNone;
+        lock (GameServer.Received)
+            GameServer.Received.Clear();
+    }
+
+    // 啟動到登入畫面
+    public static LoginUI Boot()
+    {
+        Reset();
+        StartServers();
+        string data = Path.Combine(Path.GetTempPath(), "quatatia-tests", "data-" + _gamePort);
+        Directory.CreateDirectory(Path.Combine(data, "StreamingAssets"));
+        File.WriteAllText(Path.Combine(data, "StreamingAssets", GlobalPath.GAME_IP_XML),
+            "<GameIP><Server Name=\"Local\" IP=\"127.0.0.1:" + _gamePort + "\" /></GameIP>");
+        File.WriteAllText(Path.Combine(data, "StreamingAssets", GlobalPath.FILE_IP_XML),
+            "<FileIP><Server Name=\"Local\" IP=\"127.0.0.1:" + _filePort + "\" /></FileIP>");
+        Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
+
+        FirstScene.Load();
+        LoginUI login = null;
+        Until(() => UIStation.Exist<LoginUI>() && (login = UIStation.Class<LoginUI>()).IsReady && login.Visible, 30);
+        return login;
+    }
+
+    // 啟動並以帳號登入，直到主地圖出現
+    public static BigMapUI Login(string account = "alice", string password = "secret")
+    {
+        Boot();
+        Run("type ic_Account " + account);
+        Run("type ic_Password " + password);
+        Run("click ic_UserLogin");
+        BigMapUI map = null;
+        Until(() => UIStation.Exist<BigMapUI>() && (map = UIStation.Class<BigMapUI>()).IsReady, 30);
+        return map;
+    }
+
+    // 玩家輸入的指令 (click/type/pick/toggle/back)
+    public static void Run(string command)
+    {
+        Assert.True(Program.Run(command), command);
+    }
+
+    // 目前畫面 (同玩家的 tree)
+    public static string Tree()
+    {
+        return Program.Tree();
+    }
+
+    // 由遊戲伺服器替身推送封包，例如 Send("2 18 u8:0 u32:1 s:Alice")
+    public static void Send(string fields)
+    {
+        GameServer.Command("send " + fields);
+    }
+
+    // 等到伺服器收到 (main, sub) 的封包，傳回其內容 "main sub [hex]"
+    public static string Received(byte main, byte sub, double seconds = 10)
+    {
+        string prefix = main + " " + sub + " [";
+        string found = null;
+        Until(() =>
+        {
+            lock (GameServer.Received)
+                found = GameServer.Received.Find(p => p.StartsWith(prefix));
+            return found != null;
+        }, seconds);
+        return found;
     }
 
     public static void Frames(int count)
@@ -33,9 +113,48 @@ public static class Harness
         while (!condition())
         {
             if (DateTime.Now > end)
-                throw new TimeoutException("condition not met within " + seconds + " s");
+                throw new TimeoutException("condition not met within " + seconds + " s\n" + Tree());
             EngineLoop.RunFrame();
-            System.Threading.Thread.Sleep(5);
+            Thread.Sleep(5);
         }
+    }
+
+    static void StartServers()
+    {
+        if (_gamePort != 0)
+            return;
+        _gamePort = ((IPEndPoint)GameServer.Start(0).LocalEndpoint).Port;
+        _filePort = StartFileServer(Path.Combine(Repo, "002_QuataTia", "data", "FileServer"));
+    }
+
+    // 靜態檔案伺服器 (同 start.sh 的 python3 -m http.server)
+    static int StartFileServer(string root)
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var http = new HttpListener();
+        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        http.Start();
+        new Thread(() =>
+        {
+            while (true)
+            {
+                HttpListenerContext context = http.GetContext();
+                string file = Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/'));
+                if (File.Exists(file))
+                {
+                    byte[] bytes = File.ReadAllBytes(file);
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                }
+                else
+                {
+                    context.Response.StatusCode = 404;
+                }
+                context.Response.Close();
+            }
+        }) { IsBackground = true }.Start();
+        return port;
     }
 }
