@@ -56,10 +56,11 @@ public static class Harness
         return login;
     }
 
-    // 啟動並以帳號登入，直到主地圖出現
+    // 啟動、接受使用條款並以帳號登入，直到主地圖出現
     public static BigMapUI Login(string account = "alice", string password = "secret")
     {
         Boot();
+        Run("click [ic_Button_2]");  // 接受使用條款
         Run("type ic_Account " + account);
         Run("type ic_Password " + password);
         Run("click ic_UserLogin");
