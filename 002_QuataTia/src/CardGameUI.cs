@@ -32,10 +32,9 @@ public class CardGameUI : UIController, IGameListener
     private void InitGameTimer(int stageTime)
     {
         //Create and init GameTimer
-        if (PrefabObject.GetComponent<CardGameTimer>() == null)
+        _cardGameTimer = PrefabObject.GetComponent<CardGameTimer>();
+        if (_cardGameTimer == null)
         {
-            // The field is assigned only when the component is added here, so it relies on Destroy
-            // in the score-board handlers removing the old timer before the next round.
             _cardGameTimer = PrefabObject.AddComponent<CardGameTimer>();
         }
         _cardGameTimer.timeNow = System.DateTime.Now;
@@ -112,10 +111,9 @@ public class CardGameUI : UIController, IGameListener
     private void InitGameControler()
     {
         //Create and init cardGameControler
-        if (PrefabObject.GetComponent<CardGameControler>() == null)
+        _cardGameControler = PrefabObject.GetComponent<CardGameControler>();
+        if (_cardGameControler == null)
         {
-            // Like the timer, the controller is created only if the component is missing, so the
-            // cached field must already hold it when the component survives.
             _cardGameControler = PrefabObject.AddComponent<CardGameControler>();
         }
         _cardGameControler.LoadStageData();

@@ -287,6 +287,7 @@ public class EtceteraPlugin : MonoBehaviour
     {
         if (pause)
         {
+            PushNotification();
         }
     }
 }

@@ -13,7 +13,7 @@ public class FinalsRatingRankView : MonoBehaviour
 	public Text ic_prize;
 	public Text ic_Rule;
 
-    public GameObject[] ic_LevelObj;
+    public GameObject[] ic_LevelObj = new GameObject[5];
     
     public Image[] ic_StringA = new Image[5];
     public Text[] ic_StringB = new Text[5];

@@ -8,8 +8,8 @@ using UnityEngine.UI;
 /// </summary>
 public class FinalsSupRank : MonoBehaviour
 {
-    public GameObject[] SingerObj;
-    public RawImage[] Head;
+    public GameObject[] SingerObj = new GameObject[3];
+    public RawImage[] Head = new RawImage[3];
     public Text _TipText;
     public Button _Obj;
 

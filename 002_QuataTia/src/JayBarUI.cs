@@ -27,11 +27,12 @@ public class JayBarUI : UIController, IGameListener
         EventHandler.OnHideForm = OnHideForm;
     }
 
+    // BarManager 建立時會送出 BarReflash，所以先 Refresh 再聽
     void OnShowForm()
     {
+        Refresh();
         CommonObject<ClientListener>.Object.AddListener(this, ClientObserver.BarMission);
         CommonObject<ClientListener>.Object.AddListener(this, ClientObserver.BarReflash);
-        Refresh();
     }
 
     void OnHideForm()

@@ -6,10 +6,10 @@ using UnityEngine.UI;
 /// </summary>
 public class MatchSupFastPrefab : MonoBehaviour
 {
-    public GameObject[] ic_SingerObj;
-    public Text[] ic_Name;
-    public Text[] ic_Votes;
-    public Text[] ic_Meili;
+    public GameObject[] ic_SingerObj = new GameObject[4];
+    public Text[] ic_Name = new Text[4];
+    public Text[] ic_Votes = new Text[4];
+    public Text[] ic_Meili = new Text[4];
 
     public void InitUI()
     {

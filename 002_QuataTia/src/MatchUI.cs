@@ -71,6 +71,7 @@ public class MatchUI : UIController, ITimerProcess
         _VotingUI.SetInit();
 
         _BarrageInputUI = _UI.BarrageInputUI;
+        _BarrageInputUI.ic_Chat = _UI.ChatBtn;
         _BarrageOutputUI = _UI.BarrageOutputUI;
         _BarrageInputUI.SetInit();
         _BarrageOutputUI.SetInit();

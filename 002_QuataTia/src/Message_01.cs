@@ -31,6 +31,8 @@ public class Message_01 : MonoBehaviour, IMessageDialog
 	void IMessageDialog.SetDialog(MessageDialog dialog)
 	{
         _dialog = dialog;
+		ic_Button_1.transform.parent.GetComponent<Button>().onClick.RemoveListener(Click_1);
+		ic_Button_1.transform.parent.GetComponent<Button>().onClick.AddListener(Click_1);
 		if (dialog == null)
 		{
 			return;

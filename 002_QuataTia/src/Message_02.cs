@@ -36,6 +36,10 @@ public class Message_02 : MonoBehaviour, IMessageDialog
 	void IMessageDialog.SetDialog(MessageDialog dialog)
 	{
         _dialog = dialog;
+		ic_Button_1.transform.parent.GetComponent<Button>().onClick.RemoveListener(Click_1);
+		ic_Button_1.transform.parent.GetComponent<Button>().onClick.AddListener(Click_1);
+		ic_Button_2.transform.parent.GetComponent<Button>().onClick.RemoveListener(Click_2);
+		ic_Button_2.transform.parent.GetComponent<Button>().onClick.AddListener(Click_2);
 		if (dialog == null)
 		{
 			return;

@@ -25,7 +25,7 @@ public class QAManager
 
 
     public int ShowUIKind = 0;
-    byte Finalidx;
+    byte Finalidx = (byte)DloadKind.K11;
 
     #region Instance
     QAManager() {

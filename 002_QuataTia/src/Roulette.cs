@@ -176,6 +176,8 @@ public class Roulette : MonoBehaviour,  IGameListener
 
         RotObj.ResetToBeginning();
         RotObj.to = (Vector3.back) * 60 * Cells.Length * 10 + (Vector3.back) * (ShopTicketManager.Instance.rewardIndex - 1) * 60;
+        RotObj.onFinished.RemoveListener(PlayFinish);
+        RotObj.onFinished.AddListener(PlayFinish);
         RotObj.Play();
         OnPlay = true;
     }

@@ -10,11 +10,11 @@ public class VotingPrefabSimple : MonoBehaviour
 {
     private MatchManager _Match;
 
-    public GameObject[] _SingerObj;
-    public Button[] _Singer;
-    public RawImage[] _Head;
-    public Image[] _Picfield;
-    public Text[] _Name;
+    public GameObject[] _SingerObj = new GameObject[4];
+    public Button[] _Singer = new Button[4];
+    public RawImage[] _Head = new RawImage[4];
+    public Image[] _Picfield = new Image[4];
+    public Text[] _Name = new Text[4];
     public Text _TipText;
 
     const int String_765 = 765;

@@ -238,7 +238,7 @@ public static class GameServer
                 Send(client, frame);
             }
             Console.WriteLine("sent {0} {1} [{2}] to {3} client(s)", tokens[1].Value, tokens[2].Value,
-                BitConverter.ToString(frame, PlayerPacket.HEADER_SIZE), _clients.Count);
+                frame.Length > PlayerPacket.HEADER_SIZE ? BitConverter.ToString(frame, PlayerPacket.HEADER_SIZE) : "", _clients.Count);
         }
     }
 }

@@ -38,6 +38,29 @@ namespace UnityEngine
             return type;
         }
 
+        // 抽象類型的欄位：預製物件裡放的是某個具體子類，替身取已載入組件中全名排序最前的一個
+        static Type Derived(Type type)
+        {
+            Type found = null;
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = assembly.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types; }
+                foreach (Type t in types)
+                    if (t != null && t.IsSubclassOf(type) && !t.IsAbstract && !t.ContainsGenericParameters && (found == null || string.CompareOrdinal(t.FullName, found.FullName) < 0))
+                        found = t;
+            }
+            return found;
+        }
+
+        // 介面或抽象型別：取與物件同名（不含 "(Clone)"）且實作它的元件型別，如預製物件 Message_01 上的 Message_01
+        internal static Type Named(Type type, string name)
+        {
+            var t = type.Assembly.GetType(name.Replace("(Clone)", string.Empty).Trim());
+            return t != null && type.IsAssignableFrom(t) && Concrete(t) == t ? t : null;
+        }
+
         internal static Object Asset(Type type, string name)
         {
             if (type == typeof(Object) || type == typeof(GameObject)) return Create(name);
@@ -89,7 +112,8 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(type))
                 return current != null ? current : Make(type, name, owner);
             if (type == typeof(string)) return current ?? "";
-            if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()) && type.GetElementType().Assembly == typeof(Object).Assembly)
+            // 遊戲自己的組件型別的陣列：只補程式碼已定長度 (如 new PrefabSlot[11]) 的空格
+            if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()) && (type.GetElementType().Assembly == typeof(Object).Assembly || current != null && ((Array)current).Length > 0))
             {
                 var a = (Array)current;
                 if (a == null || a.Length == 0) a = Array.CreateInstance(type.GetElementType(), 1);
@@ -136,7 +160,7 @@ namespace UnityEngine
                     var found = t.m_GameObject.FindComponent(type);
                     if (found != null) return found;
                 }
-                var concrete = Concrete(type);
+                var concrete = Concrete(type) ?? Concrete(Derived(type) ?? type);
                 return concrete == null ? null : FieldChild(owner, name).AddComponent(concrete);
             }
             return Asset(type, name);

@@ -9,6 +9,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_Roots = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
+        static float s_FixedTime;
 
         // 場景中的根物件（含未啟用者），依建立順序
         public static GameObject[] Roots { get { return s_Roots.ToArray(); } }
@@ -29,6 +30,9 @@ namespace UnityEngine
                 }
             }
             var live = s_Behaviours.ToArray();
+            // 固定時間步：追上 Time.time，每步一次 FixedUpdate
+            for (; s_FixedTime + Time.fixedDeltaTime <= Time.time; s_FixedTime += Time.fixedDeltaTime)
+                Send(live, "FixedUpdate");
             Send(live, "Update");
             Scheduler.RunInvokes();
             Scheduler.Resume(false);
@@ -74,6 +78,7 @@ namespace UnityEngine
             Scheduler.Clear();
             Resources.Clear();
             Time.Reset();
+            s_FixedTime = 0f;
             Input.Reset();
             PlayerPrefs.Clear();
             QuitRequested = false;

@@ -91,7 +91,7 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c)) return c;
             if (m_Placeholder && !m_Destroyed)
             {
-                var concrete = Placeholder.Concrete(type);
+                var concrete = Placeholder.Concrete(type) ?? Placeholder.Named(type, name);
                 if (concrete != null) return AddComponent(concrete);
             }
             return null;

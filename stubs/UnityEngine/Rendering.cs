@@ -25,7 +25,8 @@ namespace UnityEngine
         public FilterMode filterMode { get; set; }
         public TextureWrapMode wrapMode { get; set; }
 
-        public IntPtr GetNativeTexturePtr() { return IntPtr.Zero; }
+        // 每張貼圖各有自己的原生指標 (替身以物件編號代之)
+        public IntPtr GetNativeTexturePtr() { return new IntPtr(GetInstanceID()); }
     }
 
     public class Texture2D : Texture

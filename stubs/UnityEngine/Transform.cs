@@ -82,7 +82,13 @@ namespace UnityEngine
             else if (!m_GameObject.m_Asset && !m_GameObject.m_Destroyed) EngineLoop.s_Roots.Add(m_GameObject);
         }
 
-        public Transform GetChild(int index) { return m_Children[index]; }
+        // 替身物件缺少的子物件以空白子物件補上（名稱為其索引），同 Find
+        public Transform GetChild(int index)
+        {
+            while (m_GameObject.m_Placeholder && index >= m_Children.Count)
+                Placeholder.Child(m_GameObject, m_Children.Count.ToString());
+            return m_Children[index];
+        }
 
         // 依名稱路徑（以 '/' 分隔）尋找子物件，含未啟用者；替身物件缺少時補上空白子物件
         public Transform Find(string n)

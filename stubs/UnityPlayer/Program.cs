@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Text;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -84,12 +85,27 @@ public static class Program
         switch (parts[0])
         {
             case "click":
-                var button = Find<Button>(arg, out go);
-                if (button == null)
+                if (Find<Transform>(arg, out go) == null)
                 {
                     return false;
                 }
-                button.onClick.Invoke();
+                var button = go.GetComponents<Button>();
+                if (button.Length != 0)
+                {
+                    button[0].onClick.Invoke();
+                    break;
+                }
+                // 沒有 Button 時如同觸控：交給物件的 IPointerClickHandler (例如地圖建築 MapInfo)
+                var handlers = go.GetComponents<IPointerClickHandler>();
+                if (handlers.Length == 0)
+                {
+                    Console.WriteLine(PathOf(go) + " has no Button or click handler");
+                    return false;
+                }
+                foreach (IPointerClickHandler handler in handlers)
+                {
+                    handler.OnPointerClick(new PointerEventData(EventSystem.current));
+                }
                 break;
             case "type":
                 var input = Find<InputField>(arg, out go);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -25,22 +26,48 @@ public static class Harness
         return dir;
     }
 
-    // 乾淨的引擎狀態與空的 persistentDataPath
+    // 乾淨的引擎狀態、遊戲與替身的靜態狀態如新啟動的程式，以及空的 persistentDataPath
     public static void Reset()
     {
         EngineLoop.Reset();
+        ResetStatics(typeof(UIStation).Assembly);
+        ResetStatics(typeof(Facebook.Unity.FB).Assembly);
         string dir = Path.Combine(Path.GetTempPath(), "quatatia-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        ClientTask.Instance.State = ClientState.ConnectNone;
         lock (GameServer.Received)
             GameServer.Received.Clear();
     }
 
-    // 啟動到登入畫面
-    public static LoginUI Boot()
+    static void ResetStatics(Assembly assembly)
+    {
+        foreach (Type type in assembly.GetTypes())
+        {
+            if (type.IsGenericTypeDefinition || type.IsEnum)
+                continue;
+            Clear(type);
+            if (!type.IsAbstract || !type.IsSealed)
+                Clear(typeof(CommonObject<>).MakeGenericType(type));
+        }
+    }
+
+    static void Clear(Type type)
+    {
+        foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        {
+            if (!field.IsLiteral)
+                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+        }
+        if (type.TypeInitializer != null)
+            type.TypeInitializer.Invoke(null, null);
+    }
+
+    // 啟動到登入畫面 (setUp 在重設之後、場景載入之前執行)
+    public static LoginUI Boot(Action setUp = null)
     {
         Reset();
+        if (setUp != null)
+            setUp();
         StartServers();
         string data = Path.Combine(Path.GetTempPath(), "quatatia-tests", "data-" + _gamePort);
         Directory.CreateDirectory(Path.Combine(data, "StreamingAssets"));

@@ -216,7 +216,8 @@ namespace UnityEngine.UI
         public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         [SerializeField] Text m_TextComponent;
-        [SerializeField] Graphic m_Placeholder;
+        // 預設的輸入框以 Text 當提示文字
+        [SerializeField] Text m_Placeholder;
         [SerializeField] string m_Text = "";
         public int characterLimit;
         public ContentType contentType;
@@ -224,7 +225,7 @@ namespace UnityEngine.UI
 
         public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
 
-        public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; } }
+        public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value as Text; } }
 
         public bool isFocused { get; private set; }
 

@@ -1,0 +1,279 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Xml;
+using UnityEngine;
+using Xunit;
+
+// 工作 1-9：檔案伺服器選擇、更新、資料表、等待遮罩、對話框與跑馬燈、連線訊號、踢線與公告、推播 token、本機提醒
+public class Jobs01_09StartupTests
+{
+    static string s_GameIP;
+    static string s_FileIP;
+
+    // 以自己的檔案伺服器列表啟動第一個場景 ({0} = 測試檔案伺服器的位址)
+    static void BootWith(string fileServers)
+    {
+        if (s_GameIP == null)
+        {
+            Harness.Boot();
+            string shipped = Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA_PATH"), "StreamingAssets");
+            s_GameIP = File.ReadAllText(Path.Combine(shipped, GlobalPath.GAME_IP_XML));
+            s_FileIP = Regex.Match(File.ReadAllText(Path.Combine(shipped, GlobalPath.FILE_IP_XML)), "IP=\"([^\"]+)\"").Groups[1].Value;
+        }
+        Harness.Reset();
+        string data = Path.Combine(Path.GetTempPath(), "quatatia-tests", "data-j9-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(data, "StreamingAssets"));
+        File.WriteAllText(Path.Combine(data, "StreamingAssets", GlobalPath.GAME_IP_XML), s_GameIP);
+        File.WriteAllText(Path.Combine(data, "StreamingAssets", GlobalPath.FILE_IP_XML), "<FileIP>" + string.Format(fileServers, s_FileIP) + "</FileIP>");
+        Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
+        FirstScene.Load();
+    }
+
+    static bool LoginShown()
+    {
+        return UIStation.Exist<LoginUI>() && UIStation.Class<LoginUI>().IsReady && UIStation.Class<LoginUI>().Visible;
+    }
+
+    static FtpUpdateIC UpdateScreen()
+    {
+        return UIStation.Exist<FtpLoadingUI>() && UIStation.Class<FtpLoadingUI>().IsReady ? UnityEngine.Object.FindObjectOfType<FtpUpdateIC>() : null;
+    }
+
+    static GameObject Dialog(string kind)
+    {
+        GameObject go = GameObject.Find(kind + "(Clone)");
+        return go && go.activeInHierarchy ? go : null;
+    }
+
+    [Fact]
+    public void TwoFileServersAreOfferedAndOnlyTheChosenOneIsUsed()
+    {
+        const string servers = "<Server Name=\"Far\" IP=\"127.0.0.1:1\" /><Server Name=\"Local\" IP=\"{0}\" />";
+        BootWith(servers);
+        Harness.Until(() => UIStation.Exist<FileIPUI>() && UIStation.Class<FileIPUI>().IsReady && UIStation.Class<FileIPUI>().Visible);
+        Assert.Contains("[Dropdown 0]", Harness.Tree());
+        // 勾選 HTTPS：這台伺服器只有 HTTP，更新停在詢問重試
+        Harness.Run("pick ic_Dropdown 1");
+        Harness.Run("toggle ic_SupportHttps");
+        Harness.Run("click ic_Start");
+        Harness.Until(() => UpdateScreen() && UpdateScreen().GoMessage.activeSelf);
+        Assert.True(Client.IsHttpsFileIP);
+        Assert.False(UIStation.Class<FileIPUI>().Visible);
+
+        BootWith(servers);
+        Harness.Until(() => UIStation.Exist<FileIPUI>() && UIStation.Class<FileIPUI>().IsReady && UIStation.Class<FileIPUI>().Visible);
+        Harness.Run("pick ic_Dropdown 1");
+        Harness.Run("click ic_Start");
+        Harness.Until(LoginShown, 30);
+        Assert.False(Client.IsHttpsFileIP);
+        Assert.Equal("Local", PlayerPrefs.GetString("DEBUG_FILE_IP"));
+        Assert.Equal(new[] { "Local" }, GameLaunchTask.Instance.FileServerList.ConvertAll(s => s.Name).ToArray());
+    }
+
+    [Fact]
+    public void UpdateAsksToRetryWhileTheFileServerIsDownThenDownloadsWithProgress()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        BootWith("<Server Name=\"Backup\" IP=\"127.0.0.1:" + port + "\" />");
+        Harness.Until(() => UpdateScreen() && UpdateScreen().GoMessage.activeSelf);
+        Assert.False(UpdateScreen().ic_LoadingText.gameObject.activeSelf);
+
+        // 伺服器恢復後按下重試
+        var http = new HttpListener();
+        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        http.Start();
+        string root = Path.Combine(Harness.Repo, "002_QuataTia", "data", "FileServer");
+        new Thread(() =>
+        {
+            while (http.IsListening)
+            {
+                HttpListenerContext context = http.GetContext();
+                byte[] bytes = File.ReadAllBytes(Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/')));
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }) { IsBackground = true }.Start();
+        try
+        {
+            Harness.Run("click ic_Update");
+            var seen = new HashSet<string>();
+            Harness.Until(() =>
+            {
+                FtpUpdateIC screen = UpdateScreen();
+                if (screen && screen.gameObject.activeInHierarchy)
+                {
+                    seen.Add(screen.ic_LoadingText.text);
+                    seen.Add(screen.ic_Persent.text);
+                }
+                return LoginShown();
+            }, 30);
+            Assert.Contains(seen, text => text.StartsWith("下載檔案 dat/"));
+            Assert.Contains(seen, text => text.EndsWith("%"));
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "dat", "R_Message.dat")));
+        }
+        finally
+        {
+            http.Close();
+        }
+    }
+
+    [Fact]
+    public void EveryListedTableIsDownloadedAndLoaded()
+    {
+        Harness.Boot();
+        string android = Path.Combine(Harness.Repo, "002_QuataTia", "data", "FileServer", "android");
+        var list = new XmlDocument();
+        list.Load(Path.Combine(android, GlobalPath.UPDATE_LIST_XML));
+        foreach (XmlElement file in list.DocumentElement.SelectNodes("File"))
+        {
+            string path = file.GetAttribute("Path");
+            Assert.Equal(File.ReadAllBytes(Path.Combine(android, path)), File.ReadAllBytes(Path.Combine(Application.persistentDataPath, path)));
+        }
+        Assert.Equal("Connection lost. Reconnect?", TableData.GetData<R_Message>(2).Msg1);
+        Assert.Equal("The contest starts soon.", TableData.GetData<R_Marquee>(2).Content);
+        Assert.Equal(3, TableData.GetList<R_Push>().Count);
+        Assert.Null(TableData.GetData<R_Message>(60000));
+    }
+
+    [Fact]
+    public void WaitOverlayCoversTheLoginAndStaysUntilEveryRequesterIsDone()
+    {
+        Harness.Boot();
+        Harness.Run("click [ic_Button_2]");
+        Harness.Run("type ic_Account alice");
+        Harness.Run("type ic_Password secret");
+        Harness.Run("click ic_UserLogin");
+        Harness.Until(() => UIStation.Exist<LoadingUI>() && UIStation.Class<LoadingUI>().Visible);
+        Harness.Until(() => UIStation.Exist<BigMapUI>() && UIStation.Class<BigMapUI>().IsReady, 30);
+        Assert.False(UIStation.Class<LoadingUI>().Visible);
+
+        Loading loading = CommonObject<Loading>.Object;
+        loading.Show(LoadingKind.ReadData, true);
+        loading.Show(LoadingKind.Connect, true);
+        loading.Show(LoadingKind.ReadData, false);
+        Assert.True(UIStation.Class<LoadingUI>().Visible);
+        Assert.True(loading.ContainsKind(LoadingKind.Connect));
+        Assert.False(loading.ContainsKind(LoadingKind.ReadData));
+        loading.Show(LoadingKind.ReadData, false);
+        Assert.True(UIStation.Class<LoadingUI>().Visible);
+        loading.Show(LoadingKind.Connect, false);
+        Assert.False(UIStation.Class<LoadingUI>().Visible);
+    }
+
+    [Fact]
+    public void ServerMessagesShowAsDialogsAndMarqueeLines()
+    {
+        Harness.Login();
+        MessageDialog.Hide();  // 對話框佇列是靜態的，清掉前一個測試留下的
+        Harness.Send("2 7 s:Maintenance");
+        Harness.Until(() => Dialog("Message_01"));
+        Assert.Contains("\"Maintenance\"", Harness.Tree());
+        Harness.Run("click Message_01(Clone)/[ic_Button_1]");
+        Assert.Null(Dialog("Message_01"));
+
+        // 表格訊息 173 有兩個按鈕
+        Harness.Send("2 9 u16:173");
+        Harness.Until(() => Dialog("Message_02"));
+        string tree = Harness.Tree();
+        Assert.Contains("\"Cannot connect to the server.\"", tree);
+        Assert.Contains("\"OK\"", tree);
+        Harness.Run("click Message_02(Clone)/[ic_Button_2]");
+        Assert.Null(Dialog("Message_02"));
+
+        Harness.Send("2 2 s:Hello");
+        Harness.Send("2 8 u16:60000");  // 沒有這列跑馬燈：不播
+        Harness.Send("2 8 u16:2");
+        Harness.Until(() => Marquee.Instance.MessageCount == 2);
+        Harness.Until(() => Harness.Tree().Contains("\"Hello\""));
+        Assert.Equal("The contest starts soon.", Marquee.Instance.Messages[1]);
+    }
+
+    [Fact]
+    public void HeartbeatKeepsAGoodSignalAndALostConnectionShowsTheWarning()
+    {
+        Harness.Login();
+        Harness.Received(1, 8, 10);
+        Heartbeat heartbeat = PlayerControl.CurrentControl.HeartbeatState;
+        Harness.Frames(5);
+        Assert.True(heartbeat.IsConnected);
+        Assert.True(heartbeat.IsGoodSignal);
+        Assert.Null(Dialog("Message_06"));
+
+        PlayerControl.CurrentControl.Disconnect();
+        Harness.Until(() => Dialog("Message_06"));
+        Assert.False(heartbeat.IsConnected);
+        Assert.Contains("\"Connection lost. Reconnect?\"", Harness.Tree());
+    }
+
+    [Fact]
+    public void ServerSettingsNoticesAndAKickReachThePlayer()
+    {
+        Harness.Login();
+        MessageDialog.Hide();  // 對話框佇列是靜態的，清掉前一個測試留下的
+        Harness.Send("2 4 u8:3 u8:2");
+        Harness.Send("2 6 u8:1 u8:20 u8:0");
+        Harness.Send("2 11 u8:0 u32:3000000");
+        Harness.Until(() => Dialog("Message_02"));
+        Assert.Contains("\"Gold compensation received.\"", Harness.Tree());
+        PlayerData player = PlayerControl.CurrentControl.PlayerData;
+        Assert.Equal(3, player.ServerNo);
+        Assert.Equal(2, player.ServerFlow);
+        Assert.True(player.IsBuyOpen);
+        Assert.Equal(20, player.DepositBonus);
+        Harness.Run("click Message_02(Clone)/[ic_Button_2]");
+
+        Harness.Send("2 11 u8:1");
+        Harness.Until(() => Dialog("Message_01") && Harness.Tree().Contains("\"You have played for a long time. Please take a rest.\""));
+        Harness.Run("click Message_01(Clone)/[ic_Button_1]");
+
+        Harness.Send("2 1 u8:2");
+        Harness.Until(() => ClientTask.Instance.State == ClientState.ConnectNone);
+        Harness.Until(() => Dialog("Message_01") && Harness.Tree().Contains("\"This account is locked\""));
+        Assert.False(PlayerControl.CurrentControl.IsGameServerConnected);
+    }
+
+    [Fact]
+    public void EnteringTheGameSendsTheDeviceToken()
+    {
+        Harness.Login();
+        Assert.Equal("1 13 [00-00]", Harness.Received(1, 13));
+    }
+
+    [Fact]
+    public void LeavingTheAppSchedulesTheRemindersOfTheTables()
+    {
+        Harness.Boot();
+        DateTime now = DateTime.Now;
+        EngineLoop.SendToAll("OnApplicationPause", true);
+        string first = PlayerPrefs.GetString("PUSH_NOTIFICATION");
+        EngineLoop.SendToAll("OnApplicationPause", true);
+        Assert.Equal(first, PlayerPrefs.GetString("PUSH_NOTIFICATION"));
+
+        var daily = new List<DateTime>();
+        var weekly = new List<DateTime>();
+        foreach (string record in first.Split('\n'))
+        {
+            string[] item = record.Split(':');
+            Assert.NotEqual("1", item[0]);  // 開始年份已過
+            (item[0] == "2" ? daily : weekly).Add(new DateTime(long.Parse(item[1])));
+        }
+        // 每日 20:00 提前 10 分鐘；週一、三、五 12:00
+        DateTime evening = now.Date.AddHours(20) > now ? now.Date.AddHours(20) : now.Date.AddDays(1).AddHours(20);
+        Assert.Equal(evening.AddMinutes(-10) > now ? new List<DateTime> { evening } : new List<DateTime>(), daily);
+        Assert.Equal(3, weekly.Count);
+        foreach (DateTime time in weekly)
+        {
+            Assert.Contains(time.DayOfWeek, new[] { DayOfWeek.Monday, DayOfWeek.Wednesday, DayOfWeek.Friday });
+            Assert.Equal(new TimeSpan(12, 0, 0), time.TimeOfDay);
+            Assert.InRange(time, now, now.AddDays(7));
+        }
+    }
+}

@@ -1,0 +1,217 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// 主地圖與其建築、看板、娃娃、收禮特效、公告、FAQ、系統設定、客服、信件、聊天室邀請
+public class Jobs18_27MapTests
+{
+    static BigMapUI Map()
+    {
+        Harness.Boot();
+        Harness.Run("click [ic_Button_2]");  // 接受使用條款
+        Harness.Run("type ic_Account alice");
+        Harness.Run("type ic_Password secret");
+        Harness.Run("click ic_UserLogin");
+        BigMapUI map = null;
+        Harness.Until(() => UIStation.Exist<BigMapUI>() && (map = UIStation.Class<BigMapUI>()).IsReady, 30);
+        return map;
+    }
+
+    // 地圖預製物件中的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息
+    static void Buildings(BigMapUI map, params string[] msgs)
+    {
+        var parent = new GameObject("Buildings");
+        parent.transform.SetParent(map.bigmap.MainScroll.content, false);
+        foreach (string msg in msgs)
+        {
+            var go = new GameObject(msg);
+            go.transform.SetParent(parent.transform, false);
+            MapInfo info = go.AddComponent<MapInfo>();
+            info.MapUI = map.bigmap;
+            info.Msg = msg;
+            info.BuildObj = map.bigmap.gameObject;
+            info.MainObj = map.bigmap.MainScroll;
+            info.LinkObj = map.bigmap.HorizontalScrollRect;
+        }
+    }
+
+    static bool Shown<T>() where T : UIController
+    {
+        return UIStation.Exist<T>() && UIStation.Class<T>().IsReady && UIStation.Class<T>().Visible;
+    }
+
+    // 18
+    [Fact]
+    public void MapBuildingsAndMenuButtonsOpenTheirScreens()
+    {
+        BigMapUI map = Map();
+        Buildings(map, "Arena", "contest", "Scout");
+
+        // 未綁定手機不能進擂台：提示 (訊息 402) 而不送出 (4,21)
+        Harness.Run("click Buildings/Arena");
+        Harness.Frames(5);
+        lock (GameServer.Received)
+            Assert.DoesNotContain(GameServer.Received, p => p.StartsWith("4 21 ["));
+
+        Harness.Run("click Buildings/contest");
+        Assert.NotNull(Harness.Received(4, 1));
+
+        Harness.Run("click Buildings/Scout");
+        Harness.Until(() => Shown<VideoListUI>());
+
+        Harness.Run("click BigMapUI/[System]/System");
+        Harness.Until(() => Shown<SystemPreferenceUI>());
+    }
+
+    // 19
+    [Fact]
+    public void BillboardAsksForTheSlotsVideosAndRotatesTheAnswer()
+    {
+        Map();
+        // 下午的時段 (R_Announcement 2, 種類 1) 向伺服器要該種類的看板影片；上午是 YouTube 種類，不問
+        if (PlayerControl.CurrentControl.ServerTime.Hour >= 12)
+            Assert.Equal("11 5 [01]", Harness.Received(11, 5));
+
+        Harness.Send("11 5 u8:1 u8:2 u32:1002 s:https://youtu.be/aaa u32:1003 s:https://youtu.be/bbb");
+        Harness.Until(() => MapManager.Instance.HasVideoData && MapManager.Instance.GetVideoData().kind == 1);
+        uint first = MapManager.Instance.GetVideoData().CardID;
+        uint second = MapManager.Instance.NextVideo().CardID;
+        Assert.Equal(2005u, first + second);
+        Assert.Equal(first, MapManager.Instance.NextVideo().CardID);
+        Assert.Equal(second, MapManager.Instance.PreVideo().CardID);
+    }
+
+    // 20
+    [Fact]
+    public void MapDollListsArePaddedToThreeFromTheOthers()
+    {
+        Map();
+        // 已報名 Ann、可報名 Fay、已出局無、其他 Bo Cy Di Ed Gus
+        Harness.Send("1 13 u8:1 u32:1002 s:Ann u16:1 u8:1 u8:1 u32:1007 s:Fay u16:2 u8:0 u8:0 "
+                   + "u8:5 u32:1003 s:Bo u16:2 u8:0 u32:1004 s:Cy u16:3 u8:0 u32:1005 s:Di u16:1 u8:0 u32:1006 s:Ed u16:2 u8:0 u32:1008 s:Gus u16:3 u8:0");
+        Harness.Until(() => MapManager.Instance.DollData.Count == 7);
+        List<ImageDollData> dolls = MapManager.Instance.DollData;
+        Assert.Equal(new[] { "Ann", "Bo", "Cy", "Fay", "Di", "Ed", "Gus" }, dolls.ConvertAll(d => d.NickName).ToArray());
+        Assert.Equal(1, dolls[0].Applied);
+    }
+
+    // 21
+    [Fact]
+    public void GiftsSentToMeFlyOverTheMap()
+    {
+        BigMapUI map = Map();
+        Harness.Send("12 14 s:Bob u8:2 u8:1");
+        Harness.Send("14 13 s:Cy u8:1 u8:1");
+        Harness.Until(() => map.bigmap.transform.Find("2") != null && map.bigmap.transform.Find("1") != null);
+    }
+
+    [Fact]
+    public void GiftQueueShowsOneGiftKindAtATime()
+    {
+        GiftManager gifts = GiftManager.Instance;
+        List<byte> shown;
+        while (gifts.TryShowGetGiftLight(out shown)) { }
+        Assert.False(gifts.TryShowGetGiftLight(out shown));
+        Assert.Null(shown);
+        foreach (byte id in new byte[] { 3, 5, 3, 7 })
+            gifts.SetGiftList(id);
+        Assert.True(gifts.TryShowGetGiftLight(out shown));
+        Assert.Equal(new byte[] { 3, 3 }, shown.ToArray());
+        Assert.Equal(new byte[] { 5 }, gifts.ShowGetGift().ToArray());
+        Assert.Equal(new byte[] { 7 }, gifts.ShowGetGift().ToArray());
+        Assert.False(gifts.HasShow);
+    }
+
+    // 22
+    [Fact]
+    public void PostOpensTheBulletinsAndMarksThemSeen()
+    {
+        Map();
+        Assert.True(CommonObject<NoticeSave>.Object.CheckBulliten());
+        Harness.Run("click BigMapUI/[post]/post");
+        Harness.Until(() => Shown<BulletinUI>());
+        Assert.False(CommonObject<NoticeSave>.Object.CheckBulliten());
+        Harness.Run("click BulletinUI/[BackBtn]/BackBtn");
+        Assert.False(UIStation.Class<BulletinUI>().Visible);
+    }
+
+    // 23
+    [Fact]
+    public void HelpAndAgreementOpenTheirFaqPages()
+    {
+        Map();
+        Harness.Run("click BigMapUI/[QA]/QA");
+        Harness.Until(() => Shown<DescriptionUI>());
+        Assert.Contains("\"App\"", Harness.Tree());
+        Assert.DoesNotContain("\"Terms of service\"", Harness.Tree());
+        Harness.Run("click DescriptionUI/[ic_Close]/ic_Close");
+        Harness.Until(() => !UIStation.Exist<DescriptionUI>());
+
+        Harness.Run("click BigMapUI/[Contract]/Contract");
+        Harness.Until(() => Shown<DescriptionUI>() && Harness.Tree().Contains("\"Terms of service\""));
+    }
+
+    // 24, 27
+    [Fact]
+    public void ChatRoomInvitationsShowUnlessTurnedOffInPreferences()
+    {
+        Map();
+        Harness.Send("12 15 u8:3 u32:1002 s:Bob s:Come_and_sing");
+        Harness.Until(() => Harness.Tree().Contains("ic_NickName \"Bob\""));
+        Assert.Contains("ic_Title \"Come_and_sing\"", Harness.Tree());
+        Harness.Run("click ic_Join");
+        Assert.Equal("12 3 [03-EA-03-00-00]", Harness.Received(12, 3));
+
+        Harness.Run("click BigMapUI/[System]/System");
+        Harness.Until(() => Shown<SystemPreferenceUI>());
+        Harness.Run("toggle ic_ChatRoomMsgOff");
+        Assert.Equal("12 15 [01]", Harness.Received(12, 15));
+        Harness.Run("toggle ic_Video720");
+        Assert.Contains("\"ChatRoomMsgIsOn\":false", PlayerPrefs.GetString("SystemPreference"));
+        Assert.Contains("\"VideoQuality\":720", PlayerPrefs.GetString("SystemPreference"));
+        Harness.Run("click SystemPreferenceUI/[ic_Close]/ic_Close");
+
+        Harness.Send("12 15 u8:4 u32:1003 s:Cy s:Duet");
+        Harness.Frames(20);
+        Assert.DoesNotContain("\"Cy\"", Harness.Tree());
+
+        SystemPreference.Self.ChatRoomMsgIsOn = true;
+        SystemPreference.Self.VideoQuality = 360;
+        SystemPreference.Self.SavePrefs();
+    }
+
+    // 25
+    [Fact]
+    public void ContactListsTheQuestionsOfItsTarget()
+    {
+        Map();
+        CommonObject<Contact>.Object.OpenUI(ContactTargets.廠商合作);
+        Harness.Until(() => Shown<ContactUI>());
+        Dropdown question = UIStation.Class<ContactUI>().widget.ic_Question;
+        Assert.Equal("Business contact", question.options[0].text);
+        Harness.Run("click ic_Submit");
+        Assert.False(UIStation.Class<ContactUI>().Visible);
+    }
+
+    // 26
+    [Fact]
+    public void NewMailLightsTheMailButtonUntilTheMailboxIsOpened()
+    {
+        BigMapUI map = Map();
+        Harness.Run("click BigMapUI/[Mail]/Mail");
+        Assert.False(map.bigmap.MailLight.activeSelf);
+        Harness.Send("8 1 u8:3 u8:2 s:Hello s:Welcome u16:2024 u8:5 u8:6 u8:7 u8:8 s:Prize s:Well_done u16:2024 u8:5 u8:7 u8:9 u8:0");
+        Harness.Until(() => map.bigmap.MailLight.activeSelf);
+        Assert.Equal(2, CommonObject<MailBox>.Object.GetNewNum());
+
+        Harness.Run("click BigMapUI/[Mail]/Mail");
+        Assert.Equal(0, CommonObject<MailBox>.Object.GetNewNum());
+        Assert.False(map.bigmap.MailLight.activeSelf);
+
+        // 領取附件失敗 (已達金幣上限)：信件留著
+        Harness.Send("8 3 u8:3");
+        Harness.Frames(10);
+        Assert.Equal(2, PlayerControl.CurrentControl.PlayerData.MailList.Count);
+    }
+}

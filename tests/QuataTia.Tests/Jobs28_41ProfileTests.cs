@@ -1,0 +1,423 @@
+using System;
+using System.IO;
+using MarchingBytes;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// 個人卡片與社交：卡片、編輯、頭像、關注、粉絲/關注清單、禮物盒、搜尋、檢舉、分享、公仔與物品、送物、包裹、投票紀錄、推薦
+public class Jobs28_41ProfileTests
+{
+    // 啟動、接受條款並登入到主地圖
+    static UI_BigMap Map()
+    {
+        Harness.Boot();
+        Harness.Run("click [ic_Button_2]");
+        Harness.Run("type ic_Account alice");
+        Harness.Run("type ic_Password secret");
+        Harness.Run("click ic_UserLogin");
+        BigMapUI map = null;
+        Harness.Until(() => UIStation.Exist<BigMapUI>() && (map = UIStation.Class<BigMapUI>()).IsReady, 30);
+        // 對話框佇列是靜態的：清掉前一個測試留下、已隨引擎重置消失的對話框
+        MessageDialog.Hide();
+        return map.bigmap;
+    }
+
+    // 主地圖上點「車」建築 (MapInfo 送出的訊息)：開啟自己的個人卡片
+    static CharacterUI OwnCard(UI_BigMap map)
+    {
+        map.SendMessage("Car");
+        return Shown<CharacterUI>();
+    }
+
+    static T Shown<T>() where T : UIController
+    {
+        T ui = null;
+        Harness.Until(() => UIStation.Exist<T>() && (ui = UIStation.Class<T>()).IsReady && ui.Visible);
+        return ui;
+    }
+
+    // 替身沒有預製物件：以畫面的格子樣板加上格子元件，當作清單物件池裡的預製物件
+    static void Cells<T>(LoopScrollRect scroll, GameObject item) where T : Component
+    {
+        item.AddComponent<T>();
+        EasyObjectPool pool = scroll.gameObject.AddComponent<EasyObjectPool>();
+        pool.poolInfo = new[] { new PoolInfo { poolName = typeof(T).Name, prefab = item } };
+        scroll.prefabPoolName = typeof(T).Name;
+    }
+
+    // 對話框顯示訊息 id，按一個按鈕關閉 (開著的對話框會擋住下一個)
+    static void Dialog(ushort id, int button = 1)
+    {
+        R_Message data = TableData.GetData<R_Message>(id);
+        Harness.Until(() => Harness.Tree().Contains("\"" + data.Msg1 + "\""));
+        Harness.Run("click Message_0" + data.UIKind + "(Clone)/[ic_Button_" + button + "]");
+    }
+
+    // 清單格子名為 "Cell N"：名稱含空白，玩家的 PATH 寫不出來，直接取該格
+    static T Cell<T>(LoopScrollRect scroll, int index) where T : Component
+    {
+        Transform cell = null;
+        Harness.Until(() => (cell = scroll.content.Find("Cell " + index)) != null);
+        return cell.GetComponent<T>();
+    }
+
+    static void Sent(byte main, byte sub, string hex)
+    {
+        Assert.Equal(main + " " + sub + " [" + hex + "]", Harness.Received(main, sub));
+    }
+
+    // 等一下，伺服器仍沒收到 (main, sub)
+    static void NotSent(byte main, byte sub)
+    {
+        DateTime end = DateTime.Now.AddSeconds(0.5);
+        Harness.Until(() => DateTime.Now > end);
+        lock (GameServer.Received)
+            Assert.DoesNotContain(GameServer.Received, p => p.StartsWith(main + " " + sub + " ["));
+    }
+
+    static void Clear()
+    {
+        lock (GameServer.Received)
+            GameServer.Received.Clear();
+    }
+
+    [Fact]
+    public void Job28_ProfileCardShowsOwnDataAndAsksTheServerForOthers()
+    {
+        UI_BigMap map = Map();
+        CharacterUI card = OwnCard(map);
+        Assert.Equal("alice", card.view.ic_AliasName.text);
+        Assert.Equal("1001", card.view.ic_ID.text);
+        Assert.False(card.view.ic_Trace.gameObject.activeSelf);
+
+        CommonObject<Character>.Object.OpenUI(2002u);
+        Sent(2, 16, "D2-07-00-00");
+        Assert.False(card.view.ic_Fans_Button.gameObject.activeSelf);
+        Harness.Send("2 16 u8:1 s: u32:2002 s:Bob u8:0 u8:2 u8:30 u8:3 u32:0 u32:120 u32:5 u32:6 u16:3 u32:50 u16:1 u32:9 u8:0 u32:4 u16:1");
+        Harness.Until(() => card.view.ic_ID.text == "2002");
+        Assert.Equal("Bob", card.view.ic_AliasName.text);
+        Assert.Equal("30", card.view.ic_Age.text);
+        Assert.Equal("5", card.view.ic_Fans.text);
+        Assert.True(card.view.ic_Trace.gameObject.activeSelf);
+        Assert.Equal(R_String.Get(81), card.view.ic_Trace_Text.text);
+    }
+
+    [Fact]
+    public void Job29_EditProfileChecksTheFieldsThenSendsAndWritesBack()
+    {
+        UI_BigMap map = Map();
+        OwnCard(map);
+        Harness.Run("click ic_Edited_Button");
+        CharacterEditUI edit = Shown<CharacterEditUI>();
+
+        Harness.Run("type CharacterEditUI/[ic_AliasName]/ic_AliasName Alicia12345");
+        Harness.Run("click ic_Save");
+        Dialog(CharacterEdit.MESSAGE_18);
+        Harness.Run("type CharacterEditUI/[ic_AliasName]/ic_AliasName Alicia");
+        Harness.Run("type ic_Introduction I sing badword songs");
+        Harness.Run("click ic_Save");
+        Dialog(CharacterEdit.MESSAGE_20);
+        NotSent(1, 2);
+
+        Harness.Run("type ic_Introduction I sing");
+        Harness.Run("click ic_Save");
+        // 名字、性別 1、2000/1/1、星座 12 (摩羯)、城市 1、自我介紹
+        Sent(1, 2, "06-00-41-6C-69-63-69-61-01-D0-07-01-01-0C-01-06-00-49-20-73-69-6E-67");
+        Harness.Send("1 3 u8:10");
+        Dialog(CharacterEdit.MESSAGE_17);
+        Assert.Equal("Alicia", PlayerControl.CurrentControl.PlayerData.AliasName);
+        Assert.Equal("I sing", PlayerControl.CurrentControl.PlayerData.Introduction);
+        Assert.False(edit.Visible);
+    }
+
+    [Fact]
+    public void BirthDateMustBeRealAndNotInTheFuture()
+    {
+        Map();
+        CharacterEdit edit = CommonObject<CharacterEdit>.Object;
+        R_Date date;
+        byte star;
+        Assert.True(edit.Check_Birth("2000", "3", "21", out date, out star, false));
+        Assert.Equal(2000, date.Year);
+        Assert.Equal(PlayerData.GetStar(3, 21), star);
+        Assert.False(edit.Check_Birth("2001", "2", "29", out date, out star, false));
+        Assert.False(edit.Check_Birth("", "5", "1", out date, out star, false));
+        string next = (PlayerControl.CurrentControl.ServerTime.Year + 1).ToString();
+        Assert.False(edit.Check_Birth(next, "1", "1", out date, out star, false));
+        Assert.False(edit.Check_Birth("1700", "1", "1", out date, out star, false));
+    }
+
+    [Fact]
+    public void Job30_AvatarPickerScansTheDeviceGallery()
+    {
+        UI_BigMap map = Map();
+        OwnCard(map);
+        Harness.Run("click ic_Edited_Button");
+        Shown<CharacterEditUI>();
+        Harness.Run("click ic_SelectPicture");
+        Shown<PicturePickUI>();
+        Harness.Until(() => CommonObject<PicturePick>.Object.IsDoneGetAll);
+        Assert.Empty(CommonObject<PicturePick>.Object.Items);
+    }
+
+    [Fact]
+    public void Job31_FollowSendsAtOnceAndUnfollowAsksFirst()
+    {
+        UI_BigMap map = Map();
+        CharacterUI card = OwnCard(map);
+        CommonObject<Character>.Object.OpenUI(2002u);
+        Harness.Send("2 16 u8:0 s: u32:2002 s:Bob u8:0 u8:2 u8:30 u8:3 u32:0 u32:120 u32:5 u32:6 u16:3 u32:50 u16:1 u32:9 u8:0 u32:4 u16:1");
+        Harness.Until(() => card.view.ic_Trace.gameObject.activeInHierarchy);
+
+        Harness.Run("click ic_Trace");
+        Sent(2, 15, "D2-07-00-00-01");
+        Harness.Send("2 15 u8:0 u32:2002 u8:1");
+        Harness.Until(() => card.view.ic_Trace_Text.text == R_String.Get(82));
+
+        Clear();
+        Harness.Run("click ic_Trace");
+        NotSent(2, 15);
+        Dialog(11);
+        Sent(2, 15, "D2-07-00-00-00");
+    }
+
+    [Fact]
+    public void Job32_FansListShowsTheFansAndAsksForMissingPages()
+    {
+        UI_BigMap map = Map();
+        OwnCard(map);
+        Harness.Run("click ic_Fans_Button");
+        FansListUI list = Shown<FansListUI>();
+        Sent(2, 13, "E9-03-00-00-01-00-00-00");
+        Cells<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
+
+        // 共 102 人，第一頁只來了兩人
+        Clear();
+        Harness.Send("2 13 u32:1001 u32:102 u32:1 u16:2 u8:0 s: u32:2002 s:Bob u8:0 u8:20 u8:1 u8:1 u8:1 s: u32:2003 s:Cat u8:1 u8:0 u8:0 u8:0");
+        Harness.Until(() => list.view.ic_ListCount.text == R_String.Get(84) + "102");
+        Assert.Equal(102, CommonObject<FansList>.Object.Items.Count);
+        string tree = Harness.Tree();
+        Assert.Contains("\"Bob\"", tree);
+        Assert.Contains("\"" + CStr.CityName[1] + "，20\"", tree);
+        Assert.Contains("\"Cat\"", tree);
+        // 第 3 格還沒有資料：向伺服器要第 101 筆開始的那一頁 (每頁 100 筆，只有頁首的格子會要)
+        Sent(2, 13, "E9-03-00-00-65-00-00-00");
+    }
+
+    [Fact]
+    public void Job33_GiftBoxAddsUpTheReceivedGifts()
+    {
+        UI_BigMap map = Map();
+        OwnCard(map);
+        Harness.Run("click ic_Gifts_Button");
+        GiftBoxUI box = Shown<GiftBoxUI>();
+        Sent(2, 17, "E9-03-00-00");
+        Harness.Send("2 17 u32:1001 u32:7 u16:2 u8:1 u32:5 u8:2 u32:2");
+        Harness.Until(() => box.view.ic_Gifts.text == "7");
+        Assert.False(box.view.ic_EmptyText.gameObject.activeSelf);
+
+        Harness.Send("2 17 u32:1001 u32:0 u16:0");
+        Harness.Until(() => box.view.ic_Gifts.text == "0");
+        Assert.True(box.view.ic_EmptyText.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void Job34_SearchByNicknameListsPlayersAndOpensTheirCard()
+    {
+        Map();
+        Harness.Run("click Search");
+        CharacterSearchUI search = Shown<CharacterSearchUI>();
+        CharacterSearchUIPrefab view = search.PrefabObject.GetComponent<CharacterSearchUIPrefab>();
+        Cells<CharacterSearchViewItem>(view.ic_ScrollRect, view.ic_ScrollItem);
+
+        Harness.Run("type ic_Input    ");
+        Harness.Run("click ic_Search");
+        Dialog(161);
+
+        Harness.Run("type ic_Input Bob");
+        Harness.Run("click ic_Search");
+        Sent(2, 18, "00-00-00-00-03-00-42-6F-62");
+        Harness.Send("2 18 u8:0 u32:2 u8:0 s: u32:2002 s:Bob u8:1 s: u32:2004 s:Bobby");
+        Harness.Until(() => view.ic_ResultNum.text == "2");
+        Assert.Contains("\"Bobby\"", Harness.Tree());
+
+        Clear();
+        Cell<CharacterSearchViewItem>(view.ic_ScrollRect, 1).ic_Button.onClick.Invoke();
+        Sent(2, 16, "D4-07-00-00");
+        Shown<CharacterUI>();
+    }
+
+    [Fact]
+    public void SearchByIdSendsOnlyAValidNumber()
+    {
+        Map();
+        Harness.Run("click Search");
+        CharacterSearchUI search = Shown<CharacterSearchUI>();
+        CharacterSearchUIPrefab view = search.PrefabObject.GetComponent<CharacterSearchUIPrefab>();
+        // 預製物件裡三個條件同屬 ic_ToggleGroup
+        view.ic_Condition_AliasName.group = view.ic_Condition_ID.group = view.ic_Condition_Song.group = view.ic_ToggleGroup;
+        Harness.Run("toggle ic_Condition_ID");
+
+        Harness.Run("type ic_Input abc");
+        Harness.Run("click ic_Search");
+        Assert.Equal("0", view.ic_ResultNum.text);
+        Assert.True(view.ic_EmptyText.gameObject.activeSelf);
+        NotSent(2, 18);
+
+        Harness.Run("type ic_Input 2002");
+        Harness.Run("click ic_Search");
+        Sent(2, 18, "D2-07-00-00");
+
+        Harness.Run("toggle ic_Condition_Song");
+        Harness.Run("type ic_Input Moon");
+        Harness.Run("click ic_Search");
+        Sent(2, 19, "04-00-4D-6F-6F-6E");
+    }
+
+    [Fact]
+    public void Job35_ReportFromAnotherCardOpensAMailToService()
+    {
+        UI_BigMap map = Map();
+        CharacterUI card = OwnCard(map);
+        CommonObject<Character>.Object.OpenUI(2002u);
+        Harness.Send("2 16 u8:0 s: u32:2002 s:Bob u8:0 u8:2 u8:30 u8:3 u32:0 u32:120 u32:5 u32:6 u16:3 u32:50 u16:1 u32:9 u8:0 u32:4 u16:1");
+        Harness.Until(() => card.view.ic_Trace.gameObject.activeInHierarchy);
+
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Harness.Run("click ic_MenuItem[3]");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("OpenURL: mailto:" + GlobalConst.SERVICE_MAIL + "?subject=Report%202002%20Bob", output.ToString());
+    }
+
+    [Fact]
+    public void Job36_ShareRewardIsAskedOnlyWhileTheShareMissionIsOpen()
+    {
+        Map();
+        BarManager.Instance.CheckAndSend();
+        Sent(17, 2, "");
+
+        Clear();
+        R_BarMission share = TableData.GetList<R_BarMission>().Find(m => m.No == 11);
+        PlayerControl.CurrentControl.PlayerData.StaticSign.Update(share.EndMark, 1);
+        BarManager.Instance.CheckAndSend();
+        NotSent(17, 2);
+    }
+
+    [Fact]
+    public void Job37_DollsShowTheWornDollAndEquipAnother()
+    {
+        UI_BigMap map = Map();
+        Harness.Send("3 1 u8:16 u16:1 u8:1");
+        Harness.Send("3 1 u8:16 u16:2 u8:1");
+        Harness.Send("3 1 u8:15 u16:2");
+        Harness.Until(() => PlayerControl.CurrentControl.PlayerData.DollID == 2);
+        MessageDialog.Hide();   // 前一個測試留下的 CharacterDoll.UsedID 會先跳出 281
+        OwnCard(map);
+        Harness.Run("click ic_DollUI");
+        CharacterDollUI dolls = Shown<CharacterDollUI>();
+        CharacterDollUIPrefab view = dolls.PrefabObject.GetComponent<CharacterDollUIPrefab>();
+        Sent(15, 3, "");
+        Assert.Equal("NO.2", view.ic_ID.text);
+        Assert.False(view.ic_SetSelect.interactable);
+
+        // 公仔格子 (DollListItemView) 被選時做的事
+        CommonObject<CharacterDoll>.Object.SelectID = 1;
+        CommonObject<CharacterDoll>.Object.UpdateSelectDoll();
+        Assert.Equal("NO.1", view.ic_ID.text);
+        Harness.Run("click ic_SetSelect");
+        Sent(3, 5, "01-00");
+        Harness.Send("3 1 u8:15 u16:1");
+        Harness.Until(() => PlayerControl.CurrentControl.PlayerData.DollID == 1);
+        Dialog(281);
+        Assert.False(view.ic_SetSelect.interactable);
+    }
+
+    [Fact]
+    public void Job38_SendAnItemToAFollowedPlayer()
+    {
+        UI_BigMap map = Map();
+        Harness.Send("3 2 u16:2 u16:1 u16:1 u8:1 u16:2 u16:3 u8:1");
+        Harness.Until(() => PlayerControl.CurrentControl.PlayerData.ItemBag.Count() == 2);
+        CharacterUI card = OwnCard(map);
+        Harness.Run("click ic_Tracks_Button");
+        FansListUI list = Shown<FansListUI>();
+        Cells<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
+        Sent(2, 14, "E9-03-00-00-01-00-00-00");
+        Harness.Send("2 14 u32:1001 u32:1 u32:1 u16:1 u8:0 s: u32:2002 s:Bob u8:0 u8:20 u8:1 u8:1 u8:0");
+        Harness.Until(() => Harness.Tree().Contains("\"Bob\""));
+
+        Cell<FansListPrefabCell>(list.view.ic_ScrollRect, 0).ic_Send.onClick.Invoke();
+        Shown<ItemSendUI>();
+        ItemSendControl send = CommonObject<ItemSendControl>.Object;
+        Assert.Single(send.Items);                     // 只有可送的物品 (R_Item.CanSend)
+        Harness.Run("click ItemSendUI/[ic_Send]/ic_Send");
+        NotSent(15, 1);      // 還沒選物品
+
+        send.SelectField = send.Items[0];
+        Harness.Run("click ItemSendUI/[ic_Send]/ic_Send");
+        Sent(15, 1, "D2-07-00-00-01-00-01-00");
+        Harness.Send("15 2 u8:0");
+        Dialog(287);
+    }
+
+    [Fact]
+    public void Job39_CollectAllParcelItems()
+    {
+        UI_BigMap map = Map();
+        Harness.Send("15 1 u8:2 u8:1 u16:1 u32:2002 s: u8:0 s:Bob u8:2 u16:2 u32:2003 s: u8:0 s:Cat");
+        Harness.Send("3 1 u8:15 u16:1");
+        Harness.Until(() => CommonObject<ItemParcelControl>.Object.HasCount() && PlayerControl.CurrentControl.PlayerData.DollID == 1);
+        OwnCard(map);
+        Harness.Run("click ic_DollUI");
+        CharacterDollUI dolls = Shown<CharacterDollUI>();
+        // 兩個同名的 ic_ParcelButton/ic_Open 在同一個畫面上：按物品頁 (ItemPrefab) 的那個
+        dolls.PrefabObject.GetComponent<ItemPrefab>().ic_ParcelButton.ic_Open.onClick.Invoke();
+        Shown<ItemParcelUI>();
+        Assert.Equal(2, CommonObject<ItemParcelControl>.Object.ShowItems.Count);
+
+        Clear();
+        Harness.Run("click ic_GetAll");
+        Dialog(289, 2);
+        Harness.Until(() => GameServer.Received.FindAll(p => p.StartsWith("15 4 ")).Count == 2);
+        Assert.Equal("15 4 [01-01-00]", Harness.Received(15, 4));
+    }
+
+    [Fact]
+    public void Job40_VoteRecordsListTheMostSupportedSingers()
+    {
+        UI_BigMap map = Map();
+        Harness.Send("3 1 u8:6 u16:" + (int)EPlayerCountKind.Voting + " u16:3");
+        Harness.Until(() => PlayerControl.CurrentControl.PlayerData.StaticSignCount.GetCount((byte)EPlayerCountKind.Voting) == 3);
+        Harness.Run("click Vote");
+        RecordVotingUI records = Shown<RecordVotingUI>();
+        Sent(9, 8, "");
+        Assert.Equal("3", records.view.ic_Ticket_Count.text);
+        Harness.Send("9 9 u8:2 s: u32:2002 s:Bob u32:2 s: u32:2003 s:Cat u32:1 u8:1 s: u32:2004 s:Dan");
+        Harness.Until(() => RecordVoting.Instance.IsGetDone);
+        Assert.Equal(2, RecordVoting.Instance.Items.Count);
+        Assert.Equal("Bob", RecordVoting.Instance.Items[0].AliasName);
+        Assert.Equal("Dan", RecordVoting.Instance.MixList[0].AliasName);
+    }
+
+    [Fact]
+    public void Job41_FriendRecommendationsScreenShowsItsEmptyRecommendPage()
+    {
+        Map();
+        FRecommended.Instance.OpenRecommendUI();
+        FRecommendedUI ui = Shown<FRecommendedUI>();
+        FRecommendedView view = ui.PrefabObject.GetComponent<FRecommendedView>();
+        // 沒有任何程式填入推薦名單：顯示空清單訊息
+        Assert.True(view.ic_EmptyText.gameObject.activeSelf);
+        Assert.Equal(R_String.Get(3512), view.ic_EmptyText.text);
+        Assert.False(view.RecommendGrid.activeSelf);
+    }
+}

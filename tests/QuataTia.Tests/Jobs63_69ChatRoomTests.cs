@@ -1,0 +1,276 @@
+using UnityEngine;
+using Xunit;
+
+// 粉絲聊天室：瀏覽與加入、開房、留言表情與成員、擴散、離開、房內問答、從聊天投票
+public class Jobs63_69ChatRoomTests
+{
+    const string Rooms = "12 1 u8:2 u8:1 u32:2001 s: u8:1 s:MainRoom s:Amy u8:1 u8:20 u32:100 u8:2 u32:2002 s: u8:0 s:BobRoom s:Bob u8:0 u8:22 u32:7";
+    // 主房間：兩位粉絲頭像、兩句舊留言 (第二句是替 Amy 拉票的投票貼)
+    const string MainRoom = "12 3 u8:0 u8:1 u32:2001 s: s:Amy s:MainRoom u32:101 u8:2 u32:2001 s: u32:2003 s: u8:2 u32:2001 s: u8:1 s:Amy s:hi u16:0 u32:0 u32:2003 s: u8:0 s:Cat s:vote u16:0 u32:2001 s: s:Amy";
+
+    // 登入到主地圖；前一個測試留下的對話框佇列 (MessageDialog 的靜態清單) 先清掉
+    static BigMapUI Map()
+    {
+        BigMapUI map = Harness.Login();
+        MessageDialog.Hide();
+        return map;
+    }
+
+    // 地圖建築「聊天室」：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息
+    static void OpenChatRooms()
+    {
+        BigMapUI map = Map();
+        var go = new GameObject("LiveChat");
+        go.transform.SetParent(map.bigmap.MainScroll.content, false);
+        MapInfo info = go.AddComponent<MapInfo>();
+        info.MapUI = map.bigmap;
+        info.Msg = "LiveChat";
+        info.BuildObj = map.bigmap.gameObject;
+        info.MainObj = map.bigmap.MainScroll;
+        info.LinkObj = map.bigmap.HorizontalScrollRect;
+        Harness.Run("click LiveChat");
+        Harness.Until(() => UIStation.Exist<ChatRoomUI>() && UIStation.Class<ChatRoomUI>().Visible);
+        Harness.Received(12, 1);
+        Harness.Send(Rooms);
+        ShowsText("\"MainRoom\"");
+    }
+
+    static ChatRoomView JoinMainRoom()
+    {
+        OpenChatRooms();
+        Harness.Run("click Add_MainChatRoom");
+        Harness.Received(12, 3);
+        Harness.Send(MainRoom);
+        Harness.Until(() => View().ChatRoomUIInfo.activeSelf);
+        return View();
+    }
+
+    // 列表的一格：預製物件的格子是空白替身，掛上格子元件後如捲動清單般送出 ScrollCellIndex
+    static T Cell<T>(int idx) where T : Component
+    {
+        var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>(typeof(T).Name));
+        T cell = go.AddComponent<T>();
+        Harness.Frames(1);
+        go.SendMessage("ScrollCellIndex", idx);
+        return cell;
+    }
+
+    static ChatRoomView View()
+    {
+        return UIStation.Class<ChatRoomUI>()._view;
+    }
+
+    static void ShowsText(string text)
+    {
+        Harness.Until(() => Harness.Tree().Contains(text), 5);
+    }
+
+    static void Wait(double seconds)
+    {
+        System.DateTime end = System.DateTime.Now.AddSeconds(seconds);
+        Harness.Until(() => System.DateTime.Now > end, seconds + 5);
+    }
+
+    // 63
+    [Fact]
+    public void RoomListShowsTheMainRoomAndJoiningShowsItsTalk()
+    {
+        OpenChatRooms();
+        Assert.Equal("100", View().main_Count.text);
+        ChatRoomItem cell = Cell<ChatRoomItem>(0);
+        Assert.Equal("BobRoom", cell.ic_Title.text);
+        cell.Add_ChatRoom.onClick.Invoke();
+        Assert.Equal("12 3 [02-D2-07-00-00]", Harness.Received(12, 3));
+        Harness.Send("12 3 u8:1");
+        ShowsText("Message 254.");  // 無法加入
+        Harness.Run("click [ic_Button_1]");
+
+        Harness.Run("click Add_MainChatRoom");
+        Harness.Send(MainRoom);
+        Harness.Until(() => View().ChatRoomUIInfo.activeSelf);
+        Assert.True(ChatRoom.Instance.IsDone);
+        Assert.False(View().PartyInfo.activeSelf);
+        Assert.Equal("MainRoom", View().m_Title.text);
+        Assert.Equal(2, View().ic_ChatRoomScrollRect.totalCount);
+        Harness.Send("12 4 u32:102");
+        Harness.Until(() => View().m_Count.text == "102");
+    }
+
+    // 63 規則：250 人以上的房間不能加入
+    [Fact]
+    public void AFullMainRoomHidesItsJoinButton()
+    {
+        OpenChatRooms();
+        Assert.True(View().Add_MainChatRoom.gameObject.activeSelf);
+        Harness.Send("12 1 u8:1 u8:1 u32:2001 s: u8:1 s:MainRoom s:Amy u8:1 u8:20 u32:250");
+        Harness.Until(() => !View().Add_MainChatRoom.gameObject.activeSelf);
+        Assert.True(View().main_TableFull.enabled);
+    }
+
+    // 64
+    [Fact]
+    public void OpeningMyRoomChecksTheNameAndEntersIt()
+    {
+        OpenChatRooms();
+        Harness.Run("click Open_ChatRoom");
+        Harness.Run("click SignupBtn");
+        ShowsText("Message 263.");  // 空名稱
+        Harness.Run("click [ic_Button_1]");
+        Harness.Run("type SignupChatRoomName badword room");
+        Harness.Run("click SignupBtn");
+        ShowsText("Message 255.");  // 禁用字
+        Harness.Run("click [ic_Button_1]");
+        Assert.Equal("badword room", View().SignupChatRoomName.text);
+
+        Harness.Run("type SignupChatRoomName My Room");
+        Harness.Run("click SignupBtn");
+        Assert.Equal("12 2 [07-00-4D-79-20-52-6F-6F-6D]", Harness.Received(12, 2));
+        Harness.Send("12 2 u8:0 s: u8:3");
+        Assert.Equal("12 3 [03-E9-03-00-00]", Harness.Received(12, 3));
+        Assert.False(View().SignupChatRoomUI.activeSelf);
+        Harness.Send("12 3 u8:0 u8:3 u32:1001 s: s:alice s:MyRoom u32:1 u8:0 u8:0");
+        Harness.Until(() => View().ChatRoomUIInfo.activeSelf);
+        Assert.True(View().ic_Management.gameObject.activeSelf);  // 房主才有管理
+    }
+
+    // 65
+    [Fact]
+    public void TalkEmojiDollsAndAMembersCardWithFollowAndHide()
+    {
+        ChatRoomView view = JoinMainRoom();
+        Harness.Run("type InputMsg hello");
+        Harness.Run("click SendBtn");
+        Assert.Equal("12 6 [01-05-00-68-65-6C-6C-6F]", Harness.Received(12, 6));
+        Harness.Run("click Emoji_Btn[2]");
+        Assert.Equal("12 13 [01-03-00]", Harness.Received(12, 13));
+        Harness.Send("12 6 u32:1001 s: u8:0 s:alice s:hello");
+        Harness.Send("12 13 u32:1001 s: u8:0 s:alice u16:3");
+        Harness.Until(() => ChatRoom.Instance._TalkItems.Count == 4);
+        Assert.Equal(4, view.ic_ChatRoomScrollRect.totalCount);
+
+        Assert.Equal("12 5 [01]", Harness.Received(12, 5));  // 進房即要訪客娃娃
+        Harness.Send("12 5 u8:2 u32:1001 u16:4 s:alice u8:0 u32:2003 u16:3 s:Cat u8:0");
+        ShowsText("\"Cat\"");
+        Harness.Run("click ic_DollButton[0]");  // 自己：不查
+        Harness.Run("click ic_DollButton[1]");
+        Assert.Equal("12 7 [D3-07-00-00]", Harness.Received(12, 7));
+        lock (GameServer.Received)
+            Assert.Single(GameServer.Received.FindAll(p => p.StartsWith("12 7 ")));
+        Harness.Send("12 7 u32:2003 s: u8:0 s:Cat u8:1 u8:30 u8:0");
+        Harness.Until(() => view.ab_Name.text == "Cat");
+        Assert.True(view.AboutPersonInfo.activeSelf);
+
+        Harness.Run("click ab_TrackOffBtn");
+        Assert.Equal("2 15 [D3-07-00-00-01]", Harness.Received(2, 15));
+        Harness.Run("click ab_HideBtn");
+        ShowsText("Message 261.");
+        Harness.Run("click [ic_Button_2]");
+        Assert.Equal("12 9 [01-D3-07-00-00-01]", Harness.Received(12, 9));
+    }
+
+    // 65 規則：禁用字與同一句連送第四次被擋
+    [Fact]
+    public void ChatRoomRefusesBannedWordsAndTheFourthRepeat()
+    {
+        JoinMainRoom();
+        Harness.Run("type InputMsg spam here");
+        Harness.Run("click SendBtn");
+        ShowsText("Message 260.");
+        Harness.Run("click [ic_Button_1]");
+        for (int n = 0; n < 4; n++)
+        {
+            Harness.Run("type InputMsg again");
+            Harness.Run("click SendBtn");
+        }
+        ShowsText("Message 259.");
+        lock (GameServer.Received)
+            Assert.Equal(3, GameServer.Received.FindAll(p => p.StartsWith("12 6 ")).Count);
+    }
+
+    // 66
+    [Fact]
+    public void SpreadAPaidMessageToOneOfMyFans()
+    {
+        ChatRoomView view = JoinMainRoom();
+        Harness.Run("click SpreadBtn");
+        Assert.Equal("12 19 []", Harness.Received(12, 19));
+        Harness.Send("12 19 u16:2 u32:3001 s: u32:3002 s:");
+        Harness.Until(() => view.ic_Fans.options.Count == 3);  // 空白一項 + 兩位粉絲
+        Assert.True(view.SpreadObj.activeSelf);
+
+        Harness.Run("type InputSpreadMsg come");
+        Harness.Run("click SendSpreadBtn");
+        ShowsText("Message 269.");  // 沒選粉絲
+        Harness.Run("click [ic_Button_1]");
+        Harness.Run("pick ic_Fans 2");
+        Harness.Run("click SendSpreadBtn");
+        Assert.Equal("12 20 [01-BA-0B-00-00-04-00-63-6F-6D-65]", Harness.Received(12, 20));
+        Harness.Send("12 20 u8:0");
+        ShowsText("Message 266.");
+    }
+
+    // 67
+    [Fact]
+    public void LeavingTheRoomAsksThenReturnsToTheList()
+    {
+        ChatRoomView view = JoinMainRoom();
+        if (view.ManageRoomInfo.activeSelf)
+            Harness.Run("click BackBtn");  // 空白預製物件的管理面板先關
+        Harness.Run("click BackBtn");
+        ShowsText("Message 257.");
+        Harness.Run("click [ic_Button_2]");
+        Assert.Equal("12 11 [01-01]", Harness.Received(12, 11));
+        lock (GameServer.Received)
+            GameServer.Received.Clear();
+        Harness.Send("12 11 u8:1");  // 房主關房
+        ShowsText("Message 264.");
+        Harness.Until(() => view.PartyInfo.activeSelf && !view.ChatRoomUIInfo.activeSelf);
+        Assert.False(ChatRoom.Instance.IsDone);
+        Assert.Equal("12 1 []", Harness.Received(12, 1));
+    }
+
+    // 68
+    [Fact]
+    public void RoomQuizShowsQuestionAnswerThenCloses()
+    {
+        ChatRoomView view = JoinMainRoom();
+        Harness.Send("12 16 s:Who?");
+        Harness.Until(() => view.QuestionsInfo.activeSelf && view.Questions.text == "Who?");
+        Harness.Send("12 17 s:Amy");
+        Harness.Until(() => view.AnswerInfo.activeSelf && !view.QuestionsInfo.activeSelf);
+        Assert.Equal("Amy", view.Answer.text);
+        Harness.Send("12 18");
+        Harness.Until(() => view.Questions.text == "Text 520" && !view.AnswerInfo.activeSelf);
+        Wait(5.5);
+        Assert.False(view.QuestionsInfo.activeSelf);
+    }
+
+    // 69
+    [Fact]
+    public void VotingFromAChatPostChecksPhoneVoteLogThenTicket()
+    {
+        JoinMainRoom();
+        ChatRoomTalkItem post = Cell<ChatRoomTalkItem>(1);
+        Assert.True(post.B1.activeSelf || post.B2.activeSelf);
+        Button(post).onClick.Invoke();
+        ShowsText("Message 101.");  // 未綁定手機
+        Harness.Run("click [ic_Button_1]");
+
+        Harness.Send("1 12 u8:0");  // 手機驗證成功
+        Harness.Until(() => PlayerControl.CurrentControl.PlayerData.PhoneIsTied);
+        Harness.Send("9 8 u8:1 u8:1 u32:2001");  // 投票紀錄：已投過 Amy
+        Harness.Frames(5);
+        Button(post).onClick.Invoke();
+        ShowsText("Message 114.");
+        Harness.Run("click [ic_Button_1]");
+        Harness.Send("9 8 u8:0");
+        Harness.Frames(5);
+        Button(post).onClick.Invoke();
+        ShowsText("Message 115.");  // 還沒領票
+    }
+
+    static UnityEngine.UI.Button Button(ChatRoomTalkItem post)
+    {
+        return post.B1.activeSelf ? post.B1_VoteBtn : post.B2_VoteBtn;
+    }
+}

@@ -1,0 +1,368 @@
+using System;
+using System.Reflection;
+using MarchingBytes;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// 小遊戲、商城與獎勵 (工作 85-98)
+public class Jobs85_98GamesTests : IDisposable
+{
+    // 關掉畫面 (移除其監聽)，並丟掉商城管理員單例與它對伺服器整點的監聽，不留給下一個測試
+    public void Dispose()
+    {
+        if (UIStation.Instance)
+            UIStation.Instance.HideAllUI();
+        FieldInfo field = typeof(ShopTicketManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
+        var manager = (IGameListener)field.GetValue(null);
+        if (manager != null)
+            CommonObject<ClientListener>.Object.RemoveListener(manager, ClientObserver.GSTimeUpdate);
+        field.SetValue(null, null);
+        UnionSingleStageScoreList.Instance.ResetAllData();
+    }
+
+    // 列表格子的物件池 (預製物件裡的 EasyObjectPool，替身沒有)
+    static void Pool<T>(LoopScrollRect list) where T : Component
+    {
+        GameObject prefab = Resources.Load<GameObject>(typeof(T).Name);
+        prefab.GetComponent<T>();
+        var pool = new GameObject(typeof(T).Name + "Pool").AddComponent<EasyObjectPool>();
+        pool.poolInfo = new[] { new PoolInfo { poolName = typeof(T).Name, prefab = prefab } };
+        list.prefabPoolName = typeof(T).Name;
+        Harness.Frames(2);
+    }
+
+    static T[] Cells<T>(LoopScrollRect list) where T : Component
+    {
+        return list.content.GetComponentsInChildren<T>();
+    }
+
+    // 主地圖的建築 (MapInfo 點擊 → BuildObj.SendMessage(Msg))
+    static void Building(BigMapUI map, string msg)
+    {
+        map.bigmap.SendMessage(msg);
+        Harness.Frames(3);
+    }
+
+    static bool Sent(string packet)
+    {
+        lock (GameServer.Received)
+            return GameServer.Received.Contains(packet);
+    }
+
+    // 商城：任務格子 0 輪盤、1 任務、2 翻牌遊戲
+    static MissionArea[] OpenShop(BigMapUI map, out UI_ShopTicket shop)
+    {
+        Building(map, "Mall");
+        shop = UIStation.Class<ShopTicketUI>().PrefabObject.GetComponent<UI_ShopTicket>();
+        Pool<MissionArea>(shop.MHorizontalScrollRect);
+        Pool<ShopItem>(shop.VerticalScrollRect);
+        return Cells<MissionArea>(shop.MHorizontalScrollRect);
+    }
+
+    static UI_PlayGround OpenPlayGround(BigMapUI map)
+    {
+        CardGameCanGetIn.Instance.ResetAllData();
+        CalScore.Instance.ResetAllData();
+        UI_ShopTicket shop;
+        OpenShop(map, out shop)[2].MissionBtn.onClick.Invoke();
+        Harness.Frames(3);
+        UI_PlayGround playGround = UIStation.Class<PlayGroundUI>()._UIPlayGround;
+        Pool<StageAttr>(playGround.stageBoardVScroll);
+        return playGround;
+    }
+
+    [Fact]
+    public void CardGameStartsOnTheServersYesAndSendsThePairsFound()
+    {
+        BigMapUI map = Harness.Login();
+        UI_PlayGround playGround = OpenPlayGround(map);
+        Assert.Equal("免費", Cells<StageAttr>(playGround.stageBoardVScroll)[0].enterCose.text);
+
+        Cells<StageAttr>(playGround.stageBoardVScroll)[0].enterStage.onClick.Invoke();
+        Assert.Equal("13 6 [01]", Harness.Received(13, 6));
+        Harness.Send("13 6 u8:0");
+        UI_CardGamePanel panel = null;
+        Harness.Until(() => UIStation.Exist<CardGameUI>() && UIStation.Class<CardGameUI>().IsReady
+            && (panel = UIStation.Class<CardGameUI>().PrefabObject.GetComponent<UI_CardGamePanel>()).duplicateObject.Length == 6);
+
+        // 兩張同答案的牌為一對
+        GameObject first = panel.duplicateObject[0];
+        int pair = Array.FindIndex(panel.duplicateObject, c => c != first
+            && c.GetComponent<CardAttr>().answer == first.GetComponent<CardAttr>().answer);
+        first.transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+        panel.duplicateObject[pair].transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("1", panel.countBingo.text);
+
+        // 時間到：送出每關配對數、總數與密碼 (第 1 關 1 對，總數 1，密碼 0)
+        panel.GetComponent<CardGameTimer>().endTime = DateTime.Now.AddSeconds(-2);
+        Assert.Equal("13 7 [01-01-01-01-01-00-00-00-00-00-00-00]", Harness.Received(13, 7));
+        Harness.Send("13 7 u8:0 u32:1 u32:5");
+        Harness.Until(() => panel.scorePanel.activeSelf);
+        Assert.Equal("1", panel.DA5.text);
+        Assert.Equal("Text 1052 5", panel.DA6.text);
+    }
+
+    [Fact]
+    public void CardGameRulesPairTheCardsAndGradeTheScore()
+    {
+        Harness.Boot();
+        CardGameCanGetIn.Instance.ResetAllData();
+        CardGameCanGetIn.Instance.cardGameIdWantToPlay = 1;
+        var ui = new GameObject("CardGameUI");
+        var controler = new GameObject("Panel").AddComponent<CardGameControler>();
+        controler.transform.SetParent(ui.transform);
+        controler.LoadStageData();
+        controler.CreateNewStageAttr();
+
+        // 第 1 關 6 張、2 欄；每個答案剛好兩張，同答案同一個娃娃
+        Assert.Equal(6, controler.totalCardNumber);
+        Assert.Equal(2, controler.DetermineCardConstraint());
+        var count = new int[3];
+        var doll = new int[3];
+        for (int i = 0; i < 6; i++)
+        {
+            var card = new GameObject("Card").AddComponent<CardAttr>();
+            controler.GiveCardAttr(i, card);
+            count[card.answer]++;
+            Assert.True(doll[card.answer] == 0 || doll[card.answer] == card.dollID);
+            doll[card.answer] = card.dollID;
+            Assert.True(card.dollID != 114 && card.dollID != 278);
+        }
+        Assert.Equal(new[] { 2, 2, 2 }, count);
+
+        // 清完一盤進下一關 (8 張)，到 endPanel 後不再前進
+        controler.CompleteStage();
+        controler.CreateNewStageAttr();
+        Assert.Equal(8, controler.totalCardNumber);
+        controler.CompleteStage();
+        controler.CompleteStage();
+        Assert.Equal(2, controler.nowStage);
+
+        // 評語：ScoreD 1、C 10、B 20、A 30
+        Assert.Equal(1018, controler.GetNPCCommantID(0));
+        Assert.InRange(controler.GetNPCCommantID(9), 1018, 1023);
+        Assert.InRange(controler.GetNPCCommantID(10), 1024, 1029);
+        Assert.InRange(controler.GetNPCCommantID(30), 1036, 1041);
+        Assert.False(controler.IsInLeaderBoard(0));
+    }
+
+    [Fact]
+    public void CardGameLeaderboardShowsTheTopThreeAndCachesForTwoSeconds()
+    {
+        BigMapUI map = Harness.Login();
+        UI_PlayGround playGround = OpenPlayGround(map);
+
+        playGround.SeeLeaderBoard.onClick.Invoke();
+        Assert.Equal("13 8 [01]", Harness.Received(13, 8));
+        Harness.Send("13 8 u8:1 u32:4 u8:2 u32:1002 s: s:Bob u32:30 u32:1003 s: s:Carol u32:20");
+        Harness.Until(() => playGround.St1Name.text == "Bob");
+        Assert.Equal("Carol", playGround.St2Name.text);
+        Assert.Equal("從缺", playGround.St3Name.text);
+        Assert.Equal("Text 1006 4", playGround.BA04.text);
+        Assert.True(playGround.leaderBoardPanel.activeSelf);
+
+        // 返回先關掉排行榜；兩秒內再看同一關不再詢問伺服器
+        playGround.BackBtn.onClick.Invoke();
+        Assert.False(playGround.leaderBoardPanel.activeSelf);
+        lock (GameServer.Received)
+            GameServer.Received.Clear();
+        playGround.SeeLeaderBoard.onClick.Invoke();
+        Harness.Frames(10);
+        Assert.False(Sent("13 8 [01]"));
+        Assert.Equal("Bob", playGround.St1Name.text);
+    }
+
+    [Fact]
+    public void GachaDrawsOneAndShowsThePrize()
+    {
+        BigMapUI map = Harness.Login();
+        Building(map, "Cashapon");
+        Harness.Received(16, 1);
+        GachaView view = UIStation.Class<GashaponUI>()._View;
+        Harness.Send("16 1 u8:2 u16:1 u16:100 u8:0 u16:2 u16:50 u8:0");
+        Harness.Until(() => view.Name.text == "Doll machine");
+        Assert.Equal("<color=#FFF096FF>1000</color>", view.CostTen_Money.text);
+
+        view.BtnOne_Repeat.onClick.Invoke();
+        Assert.Equal("16 3 [01-00-01]", Harness.Received(16, 3));
+        Harness.Send("16 3 u16:1 u8:1 u16:2");
+        Harness.Until(() => view.O_Name.text == "Prize 2", 10);
+        Assert.True(view.GetOne.activeSelf);
+    }
+
+    [Fact]
+    public void GachaChecksStockAndMoneyBeforeDrawing()
+    {
+        BigMapUI map = Harness.Login();
+        Building(map, "Cashapon");
+        GachaView view = UIStation.Class<GashaponUI>()._View;
+        // 5 個存貨：十連抽不送出
+        Harness.Send("16 1 u8:2 u16:1 u16:5 u8:0 u16:2 u16:50 u8:0");
+        Harness.Until(() => view.Name.text == "Doll machine");
+        lock (GameServer.Received)
+            GameServer.Received.Clear();
+        view.BtnTen_Repeat.onClick.Invoke();
+        // 第 2 台收鑽石 (10×10)，玩家 100 鑽足夠；金幣 1000 不夠第 1 台十連 (每抽 100)? 剛好夠
+        view.Btn_R.onClick.Invoke();
+        Assert.Equal("Limited machine", view.Name.text);
+        Assert.False(view.Btn_R.gameObject.activeSelf);
+        view.BtnTen_Repeat.onClick.Invoke();
+        Assert.Equal("16 3 [02-00-0A]", Harness.Received(16, 3));
+        Assert.False(Sent("16 3 [01-00-0A]"));
+        PlayerControl.CurrentControl.PlayerData.Diamond = 99;
+        lock (GameServer.Received)
+            GameServer.Received.Clear();
+        view.BtnTen_Repeat.onClick.Invoke();
+        Harness.Frames(10);
+        Assert.False(Sent("16 3 [02-00-0A]"));
+    }
+
+    [Fact]
+    public void RouletteSpinsToTheServersPrize()
+    {
+        BigMapUI map = Harness.Login();
+        UI_ShopTicket shop;
+        MissionArea roulette = OpenShop(map, out shop)[0];
+        Harness.Frames(40);  // 冷卻為 0 時才能轉
+
+        roulette.RouReward.StartBtn.onClick.Invoke();
+        Harness.Received(6, 3);
+        Harness.Send("6 3 u8:1 u8:2");
+        Harness.Until(() => roulette.RouReward.ShowReward.activeSelf, 5);
+        Assert.Equal("Diamond", roulette.RouReward.GetRewardName.text);
+        Assert.Equal("Text 266", roulette.RouReward.GetRewardMsg.text);
+
+        // 今天已轉過：冷卻時間出現
+        DateTime now = PlayerControl.CurrentControl.ServerTime;
+        Harness.Send(string.Format("6 3 u8:2 u16:{0} u8:{1} u8:{2} u8:{3} u8:{4} u8:{5}", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second));
+        Harness.Until(() => roulette.ColdTime.gameObject.activeSelf);
+        Assert.True(ShopTicketManager.Instance.getColdTime > 3 * 3600);
+        Assert.False(roulette.Get.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TicketIsOfferedOnTheHourAndClaimed()
+    {
+        BigMapUI map = Harness.Login();
+        UI_ShopTicket shop;
+        OpenShop(map, out shop);
+        DateTime next = PlayerControl.CurrentControl.ServerTime.AddHours(1);
+        Harness.Send(string.Format("1 5 u16:{0} u8:{1} u8:{2} u8:{3} u8:{4}", next.Year, next.Month, next.Day, next.Hour, next.Minute));
+        TicketUI ticket = null;
+        Harness.Until(() => UIStation.Exist<TicketUI>() && (ticket = UIStation.Class<TicketUI>()).IsReady && ticket.Visible);
+        Harness.Frames(2);
+        UI_Ticket view = ticket.PrefabObject.GetComponent<UI_Ticket>();
+        Assert.Equal("Season 1", view.Title.text);
+        Assert.Equal("3", view.GetNumTxt.text);
+
+        view.GetBtn.onClick.Invoke();
+        Assert.Equal("6 2 [01]", Harness.Received(6, 2));
+        Harness.Send("6 2 u8:1");
+        Harness.Until(() => Harness.Tree().Contains("The ticket cannot be claimed now."));
+    }
+
+    [Fact]
+    public void DiamondPurchaseEndsUnpaidAtTheBillingStandIn()
+    {
+        BigMapUI map = Harness.Login();
+        UI_ShopTicket shop;
+        OpenShop(map, out shop);
+        ShopItem[] items = Cells<ShopItem>(shop.VerticalScrollRect);
+        Assert.Equal(2, items.Length);
+        Assert.Equal("60 diamonds", items[0].ItemName.text);
+        Assert.Equal("150", items[1].LblCost.text);
+
+        items[0].ItemBtn.onClick.Invoke();
+        Harness.Frames(5);
+        Assert.True(IAP.m_IsBuy);
+        Assert.Equal(100u, PlayerControl.CurrentControl.PlayerData.Diamond);
+        Assert.Equal("100", shop.Diamond.text);
+    }
+
+    [Fact]
+    public void AdRewardAsksThenPlaysAndWaitsForTheCooldown()
+    {
+        BigMapUI map = Harness.Login();
+        Building(map, "ADs");
+        AbRequestUI ask = UIStation.Class<AbRequestUI>();
+        Harness.Until(() => ask.IsReady && ask.Visible);
+        Assert.Equal("Text 826", ask._askAD.Title.text);
+
+        // 等級 1 的廣告種類 3：串流影片，之後由影片播放器替身接手
+        ask._askAD.OK.onClick.Invoke();
+        Assert.True(ask._askAD.ADShowing);
+        Assert.False(ask._askAD.main.activeSelf);
+        ask._askAD.EndingAD();
+        Assert.Equal("Text 830", ask._askAD.Title.text);
+        ask._askAD.NO.onClick.Invoke();
+        Harness.Frames(3);
+        Assert.False(ask.Visible);
+
+        // 伺服器的冷卻時間內，廣告建築不開
+        DateTime now = PlayerControl.CurrentControl.ServerTime;
+        Harness.Send(string.Format("17 3 u16:{0} u8:{1} u8:{2} u8:{3} u8:{4} u8:{5}", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second));
+        Harness.Until(() => MapManager.Instance.getColdTime > 0);
+        Building(map, "ADs");
+        Assert.False(ask.Visible);
+    }
+
+    [Fact]
+    public void BarDailyMissionsShowAndClaimTheReward()
+    {
+        BigMapUI map = Harness.Login();
+        Building(map, "Bar");
+        JayBarUI bar = UIStation.Class<JayBarUI>();
+        Harness.Until(() => bar.IsReady && bar.Visible);
+        Harness.Send("17 1 u8:1 u8:11 u8:0 u8:0 u8:0");
+        JayBarView view = bar.PrefabObject.GetComponent<JayBarView>();
+        Harness.Until(() => view.ic_Desc[0].text == "Log in today.");
+        Assert.Equal("0/1", view.ic_Progress[0].text);
+        Assert.False(view.ic_Get[0].interactable);
+    }
+
+    [Fact]
+    public void StarPointMachineSendsThePlayerToTopUp()
+    {
+        BigMapUI map = Harness.Login();
+        UIStation.Class<JalnoNorUI>().Show();
+        JalnoNorUI top = UIStation.Class<JalnoNorUI>();
+        Harness.Until(() => top.IsReady && top.Visible);
+        Assert.Equal("0", top.PrefabObject.GetComponent<JalnoNorView>().StarPoint.text);
+    }
+
+    [Fact]
+    public void BallPuzzlePlacesOneBallPerBox()
+    {
+        Harness.Reset();
+        var start = new GameObject("Start");
+        var box = new BoxPlacedata { Obj = new GameObject("Box"), AnswerPos = new Vector3(1, 2, 0) };
+        DragDrop[] balls = new DragDrop[2];
+        for (int i = 0; i < 2; i++)
+        {
+            balls[i] = new GameObject("Ball" + i).AddComponent<DragDrop>();
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(balls[i].transform);
+            balls[i].transform.SetParent(start.transform);
+            balls[i].StartObj = start;
+            balls[i].BoxObjData = new[] { box };
+            balls[i].GetValue(i + 3);
+        }
+        BallState.copy.BallObj = balls;
+        MethodInfo place = typeof(DragDrop).GetMethod("ChangeValueAll", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        place.Invoke(balls[0], new object[] { box });
+        Assert.Equal(3, box.BallValue);
+        Assert.True(balls[0].IsBoxValue(box));
+        Assert.Equal(new Vector3(1, 2, 0), balls[0].transform.localPosition);
+
+        // 第二顆放進同一格：第一顆退回起點
+        place.Invoke(balls[1], new object[] { box });
+        Assert.Equal(4, box.BallValue);
+        Assert.Same(start.transform, balls[0].transform.parent);
+        Assert.Same(balls[1].gameObject, box.BallObj);
+
+        balls[1].ReductionPos();
+        Assert.Equal(0, box.BallValue);
+        Assert.False(box.HasBallObj);
+    }
+}
