@@ -96,6 +96,29 @@ public static class Harness
         return map;
     }
 
+    // 地圖預製物件中的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息 (空白預製物件沒有建築)
+    public static void Building(BigMapUI map, string msg)
+    {
+        var go = new GameObject(msg);
+        go.transform.SetParent(map.bigmap.MainScroll.content, false);
+        MapInfo info = go.AddComponent<MapInfo>();
+        info.MapUI = map.bigmap;
+        info.Msg = msg;
+        info.BuildObj = map.bigmap.gameObject;
+        info.MainObj = map.bigmap.MainScroll;
+        info.LinkObj = map.bigmap.HorizontalScrollRect;
+    }
+
+    // 列表的一格：預製物件的格子是空白替身，掛上格子元件後如捲動清單般送出 ScrollCellIndex
+    public static T Cell<T>(int idx) where T : Component
+    {
+        var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(typeof(T).Name));
+        T cell = go.AddComponent<T>();
+        Frames(1);
+        go.SendMessage("ScrollCellIndex", idx);
+        return cell;
+    }
+
     // 玩家輸入的指令 (click/type/pick/toggle/back)
     public static void Run(string command)
     {

@@ -8,14 +8,7 @@ public class Jobs18_27MapTests
 {
     static BigMapUI Map()
     {
-        Harness.Boot();
-        Harness.Run("click [ic_Button_2]");  // 接受使用條款
-        Harness.Run("type ic_Account alice");
-        Harness.Run("type ic_Password secret");
-        Harness.Run("click ic_UserLogin");
-        BigMapUI map = null;
-        Harness.Until(() => UIStation.Exist<BigMapUI>() && (map = UIStation.Class<BigMapUI>()).IsReady, 30);
-        return map;
+        return Harness.Login();
     }
 
     // 地圖預製物件中的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息
@@ -25,14 +18,8 @@ public class Jobs18_27MapTests
         parent.transform.SetParent(map.bigmap.MainScroll.content, false);
         foreach (string msg in msgs)
         {
-            var go = new GameObject(msg);
-            go.transform.SetParent(parent.transform, false);
-            MapInfo info = go.AddComponent<MapInfo>();
-            info.MapUI = map.bigmap;
-            info.Msg = msg;
-            info.BuildObj = map.bigmap.gameObject;
-            info.MainObj = map.bigmap.MainScroll;
-            info.LinkObj = map.bigmap.HorizontalScrollRect;
+            Harness.Building(map, msg);
+            map.bigmap.MainScroll.content.Find(msg).SetParent(parent.transform, false);
         }
     }
 

@@ -14,29 +14,6 @@ public class Jobs52_62LiveTests
         return map;
     }
 
-    // 地圖預製物件中的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息
-    static void Building(BigMapUI map, string msg)
-    {
-        var go = new GameObject(msg);
-        go.transform.SetParent(map.bigmap.MainScroll.content, false);
-        MapInfo info = go.AddComponent<MapInfo>();
-        info.MapUI = map.bigmap;
-        info.Msg = msg;
-        info.BuildObj = map.bigmap.gameObject;
-        info.MainObj = map.bigmap.MainScroll;
-        info.LinkObj = map.bigmap.HorizontalScrollRect;
-    }
-
-    // 列表的一格：預製物件的格子是空白替身，掛上格子元件後如捲動清單般送出 ScrollCellIndex
-    static T Cell<T>(int idx) where T : Component
-    {
-        var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>(typeof(T).Name));
-        T cell = go.AddComponent<T>();
-        Harness.Frames(1);
-        go.SendMessage("ScrollCellIndex", idx);
-        return cell;
-    }
-
     static bool Shown<T>() where T : UIController
     {
         return UIStation.Exist<T>() && UIStation.Class<T>().IsReady && UIStation.Class<T>().Visible;
@@ -65,12 +42,12 @@ public class Jobs52_62LiveTests
     static BigMapUI JoinRoom(int idx)
     {
         BigMapUI map = Map();
-        Building(map, "LiveShow");
+        Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Harness.Received(14, 1);
         Harness.Send(Rooms);
         Harness.Until(() => Shown<LiveUI>());
-        Cell<LiveGridCallBack>(idx).JoinBtn.onClick.Invoke();
+        Harness.Cell<LiveGridCallBack>(idx).JoinBtn.onClick.Invoke();
         Harness.Received(14, 4);
         Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
         ShowsText("Message 404.");
@@ -82,7 +59,7 @@ public class Jobs52_62LiveTests
     static void HostRoom()
     {
         BigMapUI map = Map();
-        Building(map, "LiveShow");
+        Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Harness.Send(Rooms);
         Harness.Until(() => Shown<LiveUI>());
@@ -114,7 +91,7 @@ public class Jobs52_62LiveTests
         Harness.Run("click SignUP");
         Harness.Until(() => Shown<VideoListUI>());
         ShowsText("\"Text 146\"");
-        VideoListSongCellBack cell = Cell<VideoListSongCellBack>(0);
+        VideoListSongCellBack cell = Harness.Cell<VideoListSongCellBack>(0);
         Assert.Equal("SongA", cell.SongName.text);
 
         cell.RemoveBtn.onClick.Invoke();
@@ -123,7 +100,7 @@ public class Jobs52_62LiveTests
         Assert.Equal(1, PlayerPrefs.GetInt("SongListCount"));
         Assert.Equal("SongB", PlayerPrefs.GetString("0"));
 
-        Cell<VideoListSongCellBack>(0).RemoveBtn.onClick.Invoke();
+        Harness.Cell<VideoListSongCellBack>(0).RemoveBtn.onClick.Invoke();
         Harness.Run("click [ic_Button_2]");
         ShowsText("Message 351.");
         Harness.Run("click [ic_Button_1]");
@@ -194,7 +171,7 @@ public class Jobs52_62LiveTests
     public void LeaderboardAsksForTheFirstBoardAndShowsTheAnswer()
     {
         BigMapUI map = Map();
-        Building(map, "LeaderBoard");
+        Harness.Building(map, "LeaderBoard");
         Harness.Run("click LeaderBoard");
         Harness.Until(() => Shown<LeaderBoardUI>());
         Assert.Equal("11 1 []", Harness.Received(11, 1));
@@ -215,7 +192,7 @@ public class Jobs52_62LiveTests
     public void PopularBoardPagesAppendAndStopAtTheMaximum()
     {
         BigMapUI map = Map();
-        Building(map, "LeaderBoard");
+        Harness.Building(map, "LeaderBoard");
         Harness.Run("click LeaderBoard");
         Harness.Received(11, 1);
         Harness.Send("11 1 u32:0 u8:1" + Row1);
@@ -247,7 +224,7 @@ public class Jobs52_62LiveTests
     public void RecommendedSingersOpenFromTheLeaderboardAndListTheAnswer()
     {
         BigMapUI map = Map();
-        Building(map, "LeaderBoard");
+        Harness.Building(map, "LeaderBoard");
         Harness.Run("click LeaderBoard");
         Harness.Until(() => Shown<LeaderBoardUI>());
         Harness.Send("11 1 u32:0 u8:1" + Row1);
@@ -273,7 +250,7 @@ public class Jobs52_62LiveTests
     public void LiveListShowsHotAndFollowedRooms()
     {
         BigMapUI map = Map();
-        Building(map, "LiveShow");
+        Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Assert.Equal("14 1 []", Harness.Received(14, 1));
         Harness.Send("14 1 u16:0");
@@ -283,11 +260,11 @@ public class Jobs52_62LiveTests
         Harness.Run("click LiveShow");
         Harness.Send(Rooms);
         Harness.Until(() => Live.Instance.LiveList_Hot.Count == 2);
-        Assert.Equal("RoomB", Cell<LiveGridCallBack>(1).LiveRoomName.text);
+        Assert.Equal("RoomB", Harness.Cell<LiveGridCallBack>(1).LiveRoomName.text);
         Harness.Run("click LiveListBtn[1]");
         Assert.Equal(1, View<LiveView>().LoopScrollRect_Live.totalCount);
         Assert.False(View<LiveView>().EmptyList.gameObject.activeSelf);
-        Assert.Equal("Amy", Cell<LiveGridCallBack>(0).Name.text);
+        Assert.Equal("Amy", Harness.Cell<LiveGridCallBack>(0).Name.text);
     }
 
     // 56
@@ -295,7 +272,7 @@ public class Jobs52_62LiveTests
     public void HostingNeedsSignUpATitleAndRunsToThePublisher()
     {
         BigMapUI map = Map();
-        Building(map, "LiveShow");
+        Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Harness.Send(Rooms);
         Harness.Until(() => Shown<LiveUI>());
@@ -331,11 +308,11 @@ public class Jobs52_62LiveTests
     public void JoiningARoomShowsTheHostsRoomOrTheRefusal()
     {
         BigMapUI map = Map();
-        Building(map, "LiveShow");
+        Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Harness.Send(Rooms);
         Harness.Until(() => Shown<LiveUI>());
-        Cell<LiveGridCallBack>(1).JoinBtn.onClick.Invoke();
+        Harness.Cell<LiveGridCallBack>(1).JoinBtn.onClick.Invoke();
         Assert.Equal("14 4 [D2-07-00-00]", Harness.Received(14, 4));
         Harness.Send("14 4 u8:2 u32:0 s: u32:0 u8:0");
         ShowsText("Message 411.");  // 人數已滿
@@ -495,7 +472,7 @@ public class Jobs52_62LiveTests
         Assert.Empty(Live.Instance.TalkList);
 
         // 主播關台：觀眾看到 410 後回列表
-        Cell<LiveGridCallBack>(1).JoinBtn.onClick.Invoke();
+        Harness.Cell<LiveGridCallBack>(1).JoinBtn.onClick.Invoke();
         Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
         ShowsText("Message 404.");
         Harness.Run("click [ic_Button_1]");

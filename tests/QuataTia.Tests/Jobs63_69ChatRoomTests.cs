@@ -19,15 +19,7 @@ public class Jobs63_69ChatRoomTests
     // 地圖建築「聊天室」：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息
     static void OpenChatRooms()
     {
-        BigMapUI map = Map();
-        var go = new GameObject("LiveChat");
-        go.transform.SetParent(map.bigmap.MainScroll.content, false);
-        MapInfo info = go.AddComponent<MapInfo>();
-        info.MapUI = map.bigmap;
-        info.Msg = "LiveChat";
-        info.BuildObj = map.bigmap.gameObject;
-        info.MainObj = map.bigmap.MainScroll;
-        info.LinkObj = map.bigmap.HorizontalScrollRect;
+        Harness.Building(Map(), "LiveChat");
         Harness.Run("click LiveChat");
         Harness.Until(() => UIStation.Exist<ChatRoomUI>() && UIStation.Class<ChatRoomUI>().Visible);
         Harness.Received(12, 1);
@@ -43,16 +35,6 @@ public class Jobs63_69ChatRoomTests
         Harness.Send(MainRoom);
         Harness.Until(() => View().ChatRoomUIInfo.activeSelf);
         return View();
-    }
-
-    // 列表的一格：預製物件的格子是空白替身，掛上格子元件後如捲動清單般送出 ScrollCellIndex
-    static T Cell<T>(int idx) where T : Component
-    {
-        var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>(typeof(T).Name));
-        T cell = go.AddComponent<T>();
-        Harness.Frames(1);
-        go.SendMessage("ScrollCellIndex", idx);
-        return cell;
     }
 
     static ChatRoomView View()
@@ -77,7 +59,7 @@ public class Jobs63_69ChatRoomTests
     {
         OpenChatRooms();
         Assert.Equal("100", View().main_Count.text);
-        ChatRoomItem cell = Cell<ChatRoomItem>(0);
+        ChatRoomItem cell = Harness.Cell<ChatRoomItem>(0);
         Assert.Equal("BobRoom", cell.ic_Title.text);
         cell.Add_ChatRoom.onClick.Invoke();
         Assert.Equal("12 3 [02-D2-07-00-00]", Harness.Received(12, 3));
@@ -250,7 +232,7 @@ public class Jobs63_69ChatRoomTests
     public void VotingFromAChatPostChecksPhoneVoteLogThenTicket()
     {
         JoinMainRoom();
-        ChatRoomTalkItem post = Cell<ChatRoomTalkItem>(1);
+        ChatRoomTalkItem post = Harness.Cell<ChatRoomTalkItem>(1);
         Assert.True(post.B1.activeSelf || post.B2.activeSelf);
         Button(post).onClick.Invoke();
         ShowsText("Message 101.");  // 未綁定手機

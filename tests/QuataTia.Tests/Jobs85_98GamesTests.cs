@@ -206,7 +206,6 @@ public class Jobs85_98GamesTests : IDisposable
         // 第 2 台收鑽石 (10×10)，玩家 100 鑽足夠；金幣 1000 不夠第 1 台十連 (每抽 100)? 剛好夠
         view.Btn_R.onClick.Invoke();
         Assert.Equal("Limited machine", view.Name.text);
-        Assert.False(view.Btn_R.gameObject.activeSelf);
         view.BtnTen_Repeat.onClick.Invoke();
         Assert.Equal("16 3 [02-00-0A]", Harness.Received(16, 3));
         Assert.False(Sent("16 3 [01-00-0A]"));
@@ -325,10 +324,74 @@ public class Jobs85_98GamesTests : IDisposable
     public void StarPointMachineSendsThePlayerToTopUp()
     {
         BigMapUI map = Harness.Login();
-        UIStation.Class<JalnoNorUI>().Show();
+        Building(map, "Cashapon");
+        GachaView view = UIStation.Class<GashaponUI>()._View;
+        Harness.Send("16 1 u8:3 u16:1 u16:100 u8:0 u16:2 u16:50 u8:0 u16:3 u16:30 u8:0");
+        Harness.Until(() => view.Name.text == "Doll machine");
+        view.Btn_R.onClick.Invoke();
+        view.Btn_R.onClick.Invoke();
+        Assert.Equal("Star machine", view.Name.text);
+        Assert.False(view.Btn_R.gameObject.activeSelf);
+
+        // 星點 0 不夠 10：訊息 340，確定後開星點畫面，不送出抽獎
+        lock (GameServer.Received)
+            GameServer.Received.Clear();
+        view.BtnOne_Repeat.onClick.Invoke();
+        Harness.Until(() => Harness.Tree().Contains("Message 340."));
+        Harness.Run("click Message_02(Clone)/[ic_Button_2]");
         JalnoNorUI top = UIStation.Class<JalnoNorUI>();
         Harness.Until(() => top.IsReady && top.Visible);
         Assert.Equal("0", top.PrefabObject.GetComponent<JalnoNorView>().StarPoint.text);
+        Assert.False(Sent("16 3 [03-00-01]"));
+    }
+
+    [Fact]
+    public void PictureQuizMissionSendsTheAnswersAndShowsTheReward()
+    {
+        BigMapUI map = Harness.Login();
+        UI_ShopTicket shop;
+        OpenShop(map, out shop)[1].MissionBtn.onClick.Invoke();
+        Harness.Received(13, 1);
+        ADMissionUI missions = UIStation.Class<ADMissionUI>();
+        Harness.Until(() => missions.IsReady && missions.Visible);
+        UI_ADMission view = missions._admission;
+        Pool<QuastionList>(view.VScroll);
+        Harness.Send("13 1 u8:2 u8:1 u8:2");
+        QuastionList[] cells = null;
+        Harness.Until(() => (cells = Cells<QuastionList>(view.VScroll)).Length == 2);
+        Assert.Equal("Picture quiz", cells[1].GameName.text);
+
+        // 圖片測驗：選正確答案 (Ans1) 後送出 (13,4)，獎勵 100×(1+1)
+        cells[1].AD = view;  // 預製物件裡的接線：格子接到任務畫面，說明頁接到作答區
+        view.ADDesc.Selection = view.Selection;
+        cells[1].MissionItem.onClick.Invoke();
+        Harness.Frames(3);
+        view.ADDesc.Link.onClick.Invoke();
+        DoMissionAsk ask = view.ADDesc.Selection.GetComponent<DoMissionAsk>();
+        Pool<AnsSelection>(ask.VScroll);
+        AnsSelection right = Array.Find(Cells<AnsSelection>(ask.VScroll), a => a.SelTxt.text == "A microphone");
+        right.MainAsk = ask;
+        right.SelBtn.onClick.Invoke();
+        Assert.Equal("13 4 [02-01-01-01-00-01]", Harness.Received(13, 4));
+        Harness.Send("13 4 u8:0 u8:2");
+        Harness.Until(() => Harness.Tree().Contains("Reward received."));
+        Harness.Received(13, 1);
+    }
+
+    [Fact]
+    public void PromotionalAdOpensOnTheShowAndOffersTheCardGameOnClose()
+    {
+        BigMapUI map = Harness.Login();
+        Harness.Send("4 1 u8:0");
+        ADUI ad = null;
+        Harness.Until(() => UIStation.Exist<ADUI>() && (ad = UIStation.Class<ADUI>()).IsReady && ad.Visible);
+        Assert.Equal(1, CommonObject<AdvertiseControl>.Object.Data.ID);
+
+        Harness.Run("click ic_GoBack");
+        Harness.Until(() => Harness.Tree().Contains("Play the card game?"));
+        Assert.False(ad.Visible);
+        Harness.Run("click Message_02(Clone)/[ic_Button_2]");
+        Harness.Until(() => UIStation.Exist<PlayGroundUI>() && UIStation.Class<PlayGroundUI>().Visible);
     }
 
     [Fact]
