@@ -94,10 +94,8 @@ namespace UnityEngine
         public string deviceName { get; set; }
 
         public bool isPlaying { get; private set; }
-        public AudioClip clip;
 
         public void Play() { isPlaying = true; }
-        public void PlayOneShot(AudioClip clip) { }
 
         public void Stop() { isPlaying = false; }
 

@@ -175,24 +175,43 @@ public static class Harness
         if (_gamePort != 0)
             return;
         _gamePort = ((IPEndPoint)GameServer.Start(0).LocalEndpoint).Port;
-        _filePort = StartFileServer(Path.Combine(Repo, "002_QuataTia", "data", "FileServer"));
+        _filePort = FreePort();
+        ServeFiles(_filePort);
     }
 
-    // 靜態檔案伺服器 (同 start.sh 的 python3 -m http.server)
-    static int StartFileServer(string root)
+    // 靜態檔案伺服器 (同 start.sh 的 python3 -m http.server)，服務 002_QuataTia/data/FileServer
+    public static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
+        return port;
+    }
+
+    public static HttpListener ServeFiles(int port)
+    {
+        string root = Path.Combine(Repo, "002_QuataTia", "data", "FileServer");
         var http = new HttpListener();
         http.Prefixes.Add("http://127.0.0.1:" + port + "/");
         http.Start();
         new Thread(() =>
         {
-            while (true)
+            while (http.IsListening)
             {
-                HttpListenerContext context = http.GetContext();
+                HttpListenerContext context;
+                try
+                {
+                    context = http.GetContext();
+                }
+                catch (HttpListenerException)
+                {
+                    return;
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
                 string file = Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/'));
                 if (File.Exists(file))
                 {
@@ -206,6 +225,6 @@ public static class Harness
                 context.Response.Close();
             }
         }) { IsBackground = true }.Start();
-        return port;
+        return http;
     }
 }

@@ -78,29 +78,13 @@ public class Jobs01_09StartupTests
     [Fact]
     public void UpdateAsksToRetryWhileTheFileServerIsDownThenDownloadsWithProgress()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = Harness.FreePort();
         BootWith("<Server Name=\"Backup\" IP=\"127.0.0.1:" + port + "\" />");
         Harness.Until(() => UpdateScreen() && UpdateScreen().GoMessage.activeSelf);
         Assert.False(UpdateScreen().ic_LoadingText.gameObject.activeSelf);
 
         // 伺服器恢復後按下重試
-        var http = new HttpListener();
-        http.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        http.Start();
-        string root = Path.Combine(Harness.Repo, "002_QuataTia", "data", "FileServer");
-        new Thread(() =>
-        {
-            while (http.IsListening)
-            {
-                HttpListenerContext context = http.GetContext();
-                byte[] bytes = File.ReadAllBytes(Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/')));
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
-            }
-        }) { IsBackground = true }.Start();
+        HttpListener http = Harness.ServeFiles(port);
         try
         {
             Harness.Run("click ic_Update");

@@ -55,18 +55,26 @@ public class Jobs18_27MapTests
     [Fact]
     public void BillboardAsksForTheSlotsVideosAndRotatesTheAnswer()
     {
-        Map();
+        BigMapUI map = Map();
         // 下午的時段 (R_Announcement 2, 種類 1) 向伺服器要該種類的看板影片；上午是 YouTube 種類，不問
         if (PlayerControl.CurrentControl.ServerTime.Hour >= 12)
             Assert.Equal("11 5 [01]", Harness.Received(11, 5));
 
-        Harness.Send("11 5 u8:1 u8:2 u32:1002 s:https://youtu.be/aaa u32:1003 s:https://youtu.be/bbb");
+        // 影片 ID 須為 11 字元，解不出連結的影片會被看板自己移除 (上午的 video01 即如此，等看板換回公告)
+        Harness.Until(() => MapManager.Instance.GetVideoData().kind == 0);
+        Harness.Send("11 5 u8:1 u8:2 u32:1002 s:https://youtu.be/aaaaaaaaaaa u32:1003 s:https://youtu.be/bbbbbbbbbbb");
         Harness.Until(() => MapManager.Instance.HasVideoData && MapManager.Instance.GetVideoData().kind == 1);
         uint first = MapManager.Instance.GetVideoData().CardID;
         uint second = MapManager.Instance.NextVideo().CardID;
         Assert.Equal(2005u, first + second);
         Assert.Equal(first, MapManager.Instance.NextVideo().CardID);
         Assert.Equal(second, MapManager.Instance.PreVideo().CardID);
+
+        // 公告輪播 5 秒後換成參賽者影片；點看板開啟該參賽者的舞台 (9,1)
+        Harness.Until(() => !map.bigmap.VideoPic.activeSelf);
+        Buildings(map, "Board");
+        Harness.Run("click Buildings/Board");
+        Assert.Contains(Harness.Received(9, 1), new[] { "9 1 [EA-03-00-00]", "9 1 [EB-03-00-00]" });
     }
 
     // 20
@@ -88,9 +96,15 @@ public class Jobs18_27MapTests
     public void GiftsSentToMeFlyOverTheMap()
     {
         BigMapUI map = Map();
-        Harness.Send("12 14 s:Bob u8:2 u8:1");
+        // 同一封包兩個蛋糕各飛一個，另一人的花也同時飛
+        Harness.Send("12 14 s:Bob u8:2 u8:2");
         Harness.Send("14 13 s:Cy u8:1 u8:1");
-        Harness.Until(() => map.bigmap.transform.Find("2") != null && map.bigmap.transform.Find("1") != null);
+        Harness.Until(() => Flying("2") == 2 && Flying("1") == 1);
+    }
+
+    static int Flying(string giftId)
+    {
+        return System.Array.FindAll(Harness.Tree().Split('\n'), l => l.Trim() == giftId + "/0").Length;
     }
 
     [Fact]

@@ -448,6 +448,14 @@ public class Jobs52_62LiveTests
         Harness.Frames(10);  // 十分鐘未到：不要求
         lock (GameServer.Received)
             Assert.DoesNotContain(GameServer.Received, p => p.StartsWith("14 14 "));
+        // 開播時 GetRewardTime 記下 Now+10 分；往前撥 10 分鐘即看滿十分鐘，Update 送出一次
+        System.Reflection.FieldInfo rewardTime = typeof(LiveUI).GetField("_GetRewardTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        LiveUI ui = UIStation.Class<LiveUI>();
+        rewardTime.SetValue(ui, ((System.DateTime)rewardTime.GetValue(ui)).AddMinutes(-10));
+        Assert.Equal("14 14 []", Harness.Received(14, 14));
+        Harness.Frames(10);
+        lock (GameServer.Received)
+            Assert.Single(GameServer.Received, p => p.StartsWith("14 14 "));
         Harness.Send("14 14 u8:2");
         ShowsText("尚未10分鐘");
         Harness.Run("click [ic_Button_1]");
