@@ -228,18 +228,25 @@ public class Jobs42_51StageTests
         Assert.Equal(5u, PersonalStage.Instance.VoteCount);
     }
 
-    // 工作 46：送禮；同一禮物的連續點擊合併送出，鑽石不足的一下被拒
-    [Fact]
-    public void Job46_SendGiftsInBatches()
+    // 自己的舞台開啟送禮畫面 (已領首次免費道具)，補上禮物列表的格子
+    static GiftUI OpenGifts()
     {
-        PersonalStageUI ui = OpenOwnStage();
-        Harness.Send("3 3 u8:1 u16:1 u16:16 u8:1");  // 已領首次免費道具
+        OpenOwnStage();
+        Harness.Send("3 3 u8:1 u16:1 u16:16 u8:1");
         Harness.Frames(5);
         Harness.Run("click GiftBtn");
         GiftUI gift = null;
         Harness.Until(() => (gift = UIStation.Class<GiftUI>()).IsReady && gift.Visible);
         Cells(gift.PrefabObject.GetComponent<UI_Gift>().HorizontalScrollRect, "GiftCell", typeof(GiftItemCallBack));
         Harness.Frames(2);
+        return gift;
+    }
+
+    // 工作 46：送禮；同一禮物的連續點擊合併送出，鑽石不足的一下被拒
+    [Fact]
+    public void Job46_SendGiftsInBatches()
+    {
+        GiftUI gift = OpenGifts();
         GiftItemCallBack[] cells = gift.PrefabObject.GetComponentsInChildren<GiftItemCallBack>();
         Assert.Equal(GiftManager.Instance.GiftNum, cells.Length);
 
@@ -260,14 +267,7 @@ public class Jobs42_51StageTests
     [Fact]
     public void Job47_ExchangeDiamondsForGoldWhenGoldRunsShort()
     {
-        PersonalStageUI ui = OpenOwnStage();
-        Harness.Send("3 3 u8:1 u16:1 u16:16 u8:1");
-        Harness.Frames(5);
-        Harness.Run("click GiftBtn");
-        GiftUI gift = null;
-        Harness.Until(() => (gift = UIStation.Class<GiftUI>()).IsReady && gift.Visible);
-        Cells(gift.PrefabObject.GetComponent<UI_Gift>().HorizontalScrollRect, "GiftCell", typeof(GiftItemCallBack));
-        Harness.Frames(2);
+        GiftUI gift = OpenGifts();
         GiftItemCallBack cake = gift.PrefabObject.GetComponentsInChildren<GiftItemCallBack>()[1];
 
         for (int i = 0; i < 3; i++)
