@@ -121,7 +121,7 @@ public class Jobs01_09StartupTests
             string path = file.GetAttribute("Path");
             Assert.Equal(File.ReadAllBytes(Path.Combine(android, path)), File.ReadAllBytes(Path.Combine(Application.persistentDataPath, path)));
         }
-        Assert.Equal("Connection lost. Reconnect?", TableData.GetData<R_Message>(2).Msg1);
+        Assert.Equal("Connection lost. Reconnecting...", TableData.GetData<R_Message>(2).Msg1);
         Assert.Equal("The contest starts soon.", TableData.GetData<R_Marquee>(2).Content);
         Assert.Equal(3, TableData.GetList<R_Push>().Count);
         Assert.Null(TableData.GetData<R_Message>(60000));
@@ -181,7 +181,7 @@ public class Jobs01_09StartupTests
     }
 
     [Fact]
-    public void HeartbeatKeepsAGoodSignalAndALostConnectionShowsTheWarning()
+    public void HeartbeatKeepsAGoodSignalAndALostConnectionReconnects()
     {
         Harness.Login();
         Harness.Received(1, 8, 10);
@@ -191,10 +191,18 @@ public class Jobs01_09StartupTests
         Assert.True(heartbeat.IsGoodSignal);
         Assert.Null(Dialog("Message_06"));
 
+        lock (GameServer.Received) GameServer.Received.Clear();
         PlayerControl.CurrentControl.Disconnect();
         Harness.Until(() => Dialog("Message_06"));
         Assert.False(heartbeat.IsConnected);
-        Assert.Contains("\"Connection lost. Reconnect?\"", Harness.Tree());
+        Assert.Contains("\"Connection lost. Reconnecting...\"", Harness.Tree());
+
+        // 警告三秒後關閉並重新登入: 再送一次 (1,1)，伺服器回應後連線恢復、警告不再出現
+        Assert.StartsWith("1 1 [", Harness.Received(1, 1, 15));
+        Harness.Until(() => ClientTask.Instance.State == ClientState.Entered && heartbeat.IsConnected);
+        Harness.Frames(5);
+        Assert.Null(Dialog("Message_06"));
+        Assert.True(UIStation.Class<BigMapUI>().Visible);
     }
 
     [Fact]
