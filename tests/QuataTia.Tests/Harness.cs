@@ -135,6 +135,7 @@ public static class Harness
     public static void Send(string fields)
     {
         GameServer.Command("send " + fields);
+        Thread.Sleep(20);  // 讓用戶端的接收執行緒收下封包，之後的畫格才會解出它
     }
 
     // 等到伺服器收到 (main, sub) 的封包，傳回其內容 "main sub [hex]"
