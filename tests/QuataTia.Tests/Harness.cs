@@ -35,8 +35,7 @@ public static class Harness
         string dir = Path.Combine(Path.GetTempPath(), "quatatia-tests", Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        ClearReceived();
     }
 
     static void ResetStatics(Assembly assembly)
@@ -150,6 +149,39 @@ public static class Harness
             return found != null;
         }, seconds);
         return found;
+    }
+
+    // 清掉伺服器替身收到的封包紀錄
+    public static void ClearReceived()
+    {
+        lock (GameServer.Received)
+            GameServer.Received.Clear();
+    }
+
+    // 伺服器收到 (main, sub) 封包的次數
+    public static int Count(byte main, byte sub)
+    {
+        string prefix = main + " " + sub + " [";
+        lock (GameServer.Received)
+            return GameServer.Received.FindAll(p => p.StartsWith(prefix)).Count;
+    }
+
+    public static bool Shown<T>() where T : UIController
+    {
+        return UIStation.Exist<T>() && UIStation.Class<T>().IsReady && UIStation.Class<T>().Visible;
+    }
+
+    // 等到畫面上出現這段文字
+    public static void ShowsText(string text)
+    {
+        Until(() => Tree().Contains(text), 5);
+    }
+
+    // 讓畫格照常執行 seconds 秒
+    public static void Wait(double seconds)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        Until(() => DateTime.Now > end, seconds + 5);
     }
 
     public static void Frames(int count)

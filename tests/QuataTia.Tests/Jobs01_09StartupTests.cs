@@ -156,7 +156,6 @@ public class Jobs01_09StartupTests
     public void ServerMessagesShowAsDialogsAndMarqueeLines()
     {
         Harness.Login();
-        MessageDialog.Hide();  // 對話框佇列是靜態的，清掉前一個測試留下的
         Harness.Send("2 7 s:Maintenance");
         Harness.Until(() => Dialog("Message_01"));
         Assert.Contains("\"Maintenance\"", Harness.Tree());
@@ -191,7 +190,7 @@ public class Jobs01_09StartupTests
         Assert.True(heartbeat.IsGoodSignal);
         Assert.Null(Dialog("Message_06"));
 
-        lock (GameServer.Received) GameServer.Received.Clear();
+        Harness.ClearReceived();
         PlayerControl.CurrentControl.Disconnect();
         Harness.Until(() => Dialog("Message_06"));
         Assert.False(heartbeat.IsConnected);
@@ -209,7 +208,6 @@ public class Jobs01_09StartupTests
     public void ServerSettingsNoticesAndAKickReachThePlayer()
     {
         Harness.Login();
-        MessageDialog.Hide();  // 對話框佇列是靜態的，清掉前一個測試留下的
         Harness.Send("2 4 u8:3 u8:2");
         Harness.Send("2 6 u8:1 u8:20 u8:0");
         Harness.Send("2 11 u8:0 u32:3000000");

@@ -35,12 +35,6 @@ public class Jobs10_17LoginTests
         return BitConverter.ToString(Encoding.UTF8.GetBytes(text));
     }
 
-    static int Count(byte main, byte sub)
-    {
-        lock (GameServer.Received)
-            return GameServer.Received.FindAll(p => p.StartsWith(main + " " + sub + " [")).Count;
-    }
-
     // 工作 10：未接受條款時登入被擋下 (訊息 171)；拒絕後仍被擋，接受後記住
     [Fact]
     public void TermsMustBeAcceptedBeforeLoggingIn()
@@ -266,8 +260,7 @@ public class Jobs10_17LoginTests
         Harness.Until(() => done);
         Assert.True(PlayerControl.CurrentControl.PlayerData.PhoneIsTied);
         Assert.False(ui.Visible);
-        Assert.Equal(1, Count(1, 12));
-        Harness.Until(() => MessageDialog.GetFloatDialogCount() == 0);   // 浮動文字佇列是靜態的
+        Assert.Equal(1, Harness.Count(1, 12));
     }
 
     // 工作 17：登入畫面按返回鍵詢問是否離開；返回關閉詢問，確認則結束程式
@@ -287,6 +280,5 @@ public class Jobs10_17LoginTests
         Harness.Until(() => Shows("Quit the game?"));
         Harness.Run("click Message_07(Clone)/[ic_Button_1]");
         Assert.True(EngineLoop.QuitRequested);
-        Harness.Frames(2);                                  // 對話框佇列是靜態的：讓它看到視窗已關
     }
 }

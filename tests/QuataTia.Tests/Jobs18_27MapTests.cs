@@ -6,11 +6,6 @@ using Xunit;
 // 主地圖與其建築、看板、娃娃、收禮特效、公告、FAQ、系統設定、客服、信件、聊天室邀請
 public class Jobs18_27MapTests
 {
-    static BigMapUI Map()
-    {
-        return Harness.Login();
-    }
-
     // 地圖預製物件中的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息
     static void Buildings(BigMapUI map, params string[] msgs)
     {
@@ -23,16 +18,11 @@ public class Jobs18_27MapTests
         }
     }
 
-    static bool Shown<T>() where T : UIController
-    {
-        return UIStation.Exist<T>() && UIStation.Class<T>().IsReady && UIStation.Class<T>().Visible;
-    }
-
     // 18
     [Fact]
     public void MapBuildingsAndMenuButtonsOpenTheirScreens()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Buildings(map, "Arena", "contest", "Scout");
 
         // 未綁定手機不能進擂台：提示 (訊息 402) 而不送出 (4,21)
@@ -45,17 +35,17 @@ public class Jobs18_27MapTests
         Assert.NotNull(Harness.Received(4, 1));
 
         Harness.Run("click Buildings/Scout");
-        Harness.Until(() => Shown<VideoListUI>());
+        Harness.Until(() => Harness.Shown<VideoListUI>());
 
         Harness.Run("click BigMapUI/[System]/System");
-        Harness.Until(() => Shown<SystemPreferenceUI>());
+        Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
     }
 
     // 19
     [Fact]
     public void BillboardAsksForTheSlotsVideosAndRotatesTheAnswer()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         // 下午的時段 (R_Announcement 2, 種類 1) 向伺服器要該種類的看板影片；上午是 YouTube 種類，不問
         if (PlayerControl.CurrentControl.ServerTime.Hour >= 12)
             Assert.Equal("11 5 [01]", Harness.Received(11, 5));
@@ -81,7 +71,7 @@ public class Jobs18_27MapTests
     [Fact]
     public void MapDollListsArePaddedToThreeFromTheOthers()
     {
-        Map();
+        Harness.Login();
         // 已報名 Ann、可報名 Fay、已出局無、其他 Bo Cy Di Ed Gus
         Harness.Send("1 13 u8:1 u32:1002 s:Ann u16:1 u8:1 u8:1 u32:1007 s:Fay u16:2 u8:0 u8:0 "
                    + "u8:5 u32:1003 s:Bo u16:2 u8:0 u32:1004 s:Cy u16:3 u8:0 u32:1005 s:Di u16:1 u8:0 u32:1006 s:Ed u16:2 u8:0 u32:1008 s:Gus u16:3 u8:0");
@@ -95,7 +85,7 @@ public class Jobs18_27MapTests
     [Fact]
     public void GiftsSentToMeFlyOverTheMap()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         // 同一封包兩個蛋糕各飛一個，另一人的花也同時飛
         Harness.Send("12 14 s:Bob u8:2 u8:2");
         Harness.Send("14 13 s:Cy u8:1 u8:1");
@@ -128,10 +118,10 @@ public class Jobs18_27MapTests
     [Fact]
     public void PostOpensTheBulletinsAndMarksThemSeen()
     {
-        Map();
+        Harness.Login();
         Assert.True(CommonObject<NoticeSave>.Object.CheckBulliten());
         Harness.Run("click BigMapUI/[post]/post");
-        Harness.Until(() => Shown<BulletinUI>());
+        Harness.Until(() => Harness.Shown<BulletinUI>());
         Assert.False(CommonObject<NoticeSave>.Object.CheckBulliten());
         Harness.Run("click BulletinUI/[BackBtn]/BackBtn");
         Assert.False(UIStation.Class<BulletinUI>().Visible);
@@ -141,23 +131,23 @@ public class Jobs18_27MapTests
     [Fact]
     public void HelpAndAgreementOpenTheirFaqPages()
     {
-        Map();
+        Harness.Login();
         Harness.Run("click BigMapUI/[QA]/QA");
-        Harness.Until(() => Shown<DescriptionUI>());
+        Harness.Until(() => Harness.Shown<DescriptionUI>());
         Assert.Contains("\"App\"", Harness.Tree());
         Assert.DoesNotContain("\"Terms of service\"", Harness.Tree());
         Harness.Run("click DescriptionUI/[ic_Close]/ic_Close");
         Harness.Until(() => !UIStation.Exist<DescriptionUI>());
 
         Harness.Run("click BigMapUI/[Contract]/Contract");
-        Harness.Until(() => Shown<DescriptionUI>() && Harness.Tree().Contains("\"Terms of service\""));
+        Harness.Until(() => Harness.Shown<DescriptionUI>() && Harness.Tree().Contains("\"Terms of service\""));
     }
 
     // 24, 27
     [Fact]
     public void ChatRoomInvitationsShowUnlessTurnedOffInPreferences()
     {
-        Map();
+        Harness.Login();
         Harness.Send("12 15 u8:3 u32:1002 s:Bob s:Come_and_sing");
         Harness.Until(() => Harness.Tree().Contains("ic_NickName \"Bob\""));
         Assert.Contains("ic_Title \"Come_and_sing\"", Harness.Tree());
@@ -165,7 +155,7 @@ public class Jobs18_27MapTests
         Assert.Equal("12 3 [03-EA-03-00-00]", Harness.Received(12, 3));
 
         Harness.Run("click BigMapUI/[System]/System");
-        Harness.Until(() => Shown<SystemPreferenceUI>());
+        Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
         Harness.Run("toggle ic_ChatRoomMsgOff");
         Assert.Equal("12 15 [01]", Harness.Received(12, 15));
         Harness.Run("toggle ic_Video720");
@@ -186,9 +176,9 @@ public class Jobs18_27MapTests
     [Fact]
     public void ContactListsTheQuestionsOfItsTarget()
     {
-        Map();
+        Harness.Login();
         CommonObject<Contact>.Object.OpenUI(ContactTargets.廠商合作);
-        Harness.Until(() => Shown<ContactUI>());
+        Harness.Until(() => Harness.Shown<ContactUI>());
         Dropdown question = UIStation.Class<ContactUI>().widget.ic_Question;
         Assert.Equal("Business contact", question.options[0].text);
         Harness.Run("click ic_Submit");
@@ -199,7 +189,7 @@ public class Jobs18_27MapTests
     [Fact]
     public void NewMailLightsTheMailButtonUntilTheMailboxIsOpened()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Run("click BigMapUI/[Mail]/Mail");
         Assert.False(map.bigmap.MailLight.activeSelf);
         Harness.Send("8 1 u8:3 u8:2 s:Hello s:Welcome u16:2024 u8:5 u8:6 u8:7 u8:8 s:Prize s:Well_done u16:2024 u8:5 u8:7 u8:9 u8:0");

@@ -11,16 +11,7 @@ public class Jobs28_41ProfileTests
     // 啟動、接受條款並登入到主地圖
     static UI_BigMap Map()
     {
-        Harness.Boot();
-        Harness.Run("click [ic_Button_2]");
-        Harness.Run("type ic_Account alice");
-        Harness.Run("type ic_Password secret");
-        Harness.Run("click ic_UserLogin");
-        BigMapUI map = null;
-        Harness.Until(() => UIStation.Exist<BigMapUI>() && (map = UIStation.Class<BigMapUI>()).IsReady, 30);
-        // 對話框佇列是靜態的：清掉前一個測試留下、已隨引擎重置消失的對話框
-        MessageDialog.Hide();
-        return map.bigmap;
+        return Harness.Login().bigmap;
     }
 
     // 主地圖上點「車」建築 (MapInfo 送出的訊息)：開啟自己的個人卡片
@@ -70,16 +61,9 @@ public class Jobs28_41ProfileTests
     // 等一下，伺服器仍沒收到 (main, sub)
     static void NotSent(byte main, byte sub)
     {
-        DateTime end = DateTime.Now.AddSeconds(0.5);
-        Harness.Until(() => DateTime.Now > end);
+        Harness.Wait(0.5);
         lock (GameServer.Received)
             Assert.DoesNotContain(GameServer.Received, p => p.StartsWith(main + " " + sub + " ["));
-    }
-
-    static void Clear()
-    {
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
     }
 
     [Fact]
@@ -175,7 +159,7 @@ public class Jobs28_41ProfileTests
         Harness.Send("2 15 u8:0 u32:2002 u8:1");
         Harness.Until(() => card.view.ic_Trace_Text.text == R_String.Get(82));
 
-        Clear();
+        Harness.ClearReceived();
         Harness.Run("click ic_Trace");
         NotSent(2, 15);
         Dialog(11);
@@ -193,7 +177,7 @@ public class Jobs28_41ProfileTests
         Cells<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
 
         // 共 102 人，第一頁只來了兩人
-        Clear();
+        Harness.ClearReceived();
         Harness.Send("2 13 u32:1001 u32:102 u32:1 u16:2 u8:0 s: u32:2002 s:Bob u8:0 u8:20 u8:1 u8:1 u8:1 s: u32:2003 s:Cat u8:1 u8:0 u8:0 u8:0");
         Harness.Until(() => list.view.ic_ListCount.text == R_String.Get(84) + "102");
         Assert.Equal(102, CommonObject<FansList>.Object.Items.Count);
@@ -242,7 +226,7 @@ public class Jobs28_41ProfileTests
         Harness.Until(() => view.ic_ResultNum.text == "2");
         Assert.Contains("\"Bobby\"", Harness.Tree());
 
-        Clear();
+        Harness.ClearReceived();
         Cell<CharacterSearchViewItem>(view.ic_ScrollRect, 1).ic_Button.onClick.Invoke();
         Sent(2, 16, "D4-07-00-00");
         Shown<CharacterUI>();
@@ -305,7 +289,7 @@ public class Jobs28_41ProfileTests
         BarManager.Instance.CheckAndSend();
         Sent(17, 2, "");
 
-        Clear();
+        Harness.ClearReceived();
         R_BarMission share = TableData.GetList<R_BarMission>().Find(m => m.No == 11);
         PlayerControl.CurrentControl.PlayerData.StaticSign.Update(share.EndMark, 1);
         BarManager.Instance.CheckAndSend();
@@ -320,7 +304,6 @@ public class Jobs28_41ProfileTests
         Harness.Send("3 1 u8:16 u16:2 u8:1");
         Harness.Send("3 1 u8:15 u16:2");
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.DollID == 2);
-        MessageDialog.Hide();   // 前一個測試留下的 CharacterDoll.UsedID 會先跳出 281
         OwnCard(map);
         Harness.Run("click ic_DollUI");
         CharacterDollUI dolls = Shown<CharacterDollUI>();
@@ -384,7 +367,7 @@ public class Jobs28_41ProfileTests
         Shown<ItemParcelUI>();
         Assert.Equal(2, CommonObject<ItemParcelControl>.Object.ShowItems.Count);
 
-        Clear();
+        Harness.ClearReceived();
         Harness.Run("click ic_GetAll");
         Dialog(289, 2);
         Harness.Until(() => GameServer.Received.FindAll(p => p.StartsWith("15 4 ")).Count == 2);

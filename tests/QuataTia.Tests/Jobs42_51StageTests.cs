@@ -21,27 +21,10 @@ public class Jobs42_51StageTests
         + " u8:0 u64:10000 u8:0 s: u32:3003 s:Carol s:Yo u16:2020 u8:1 u8:2 u8:3 u8:4 u64:0"
         + " u32:1 u8:0 u64:20001 u8:0 s: u32:1001 s:alice s:Thanks u16:2020 u8:1 u8:2 u8:3 u8:5";
 
-    static void LogIn()
-    {
-        PersonalStage.Instance.IsOpen = false;  // 兩秒點擊鎖的協程隨前一個測試的 App 一起結束
-        // 前一個測試留下的 ShopTicketManager 會在地圖載入前開登入廣告 (ADUI.Create 呼叫尚未載入的 BigMapUI.HideOrder)
-        const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
-        object tickets = typeof(ShopTicketManager).GetField("_instance", Hidden).GetValue(null);
-        if (tickets != null)
-            typeof(ShopTicketManager).GetField("LoginCheck", Hidden).SetValue(tickets, false);
-        Harness.Boot();
-        MessageDialog.Hide();  // 前一個測試未關的對話框仍在靜態佇列裡，而清佇列的協程已隨前一個 App 結束
-        Harness.Run("click [ic_Button_2]");  // 接受使用條款
-        Harness.Run("type ic_Account alice");
-        Harness.Run("type ic_Password secret");
-        Harness.Run("click ic_UserLogin");
-        Harness.Until(() => UIStation.Exist<BigMapUI>() && UIStation.Class<BigMapUI>().IsReady, 30);
-    }
-
     // 登入 → 地圖的車 (自己的角色) → 舞台按鈕 → 伺服器回覆舞台、打賞榜與留言
     static PersonalStageUI OpenOwnStage(string stage = OwnStage)
     {
-        LogIn();
+        Harness.Login();
         UIStation.Class<BigMapUI>().bigmap.SendMessage("Car");  // 地圖建築 MapInfo 的點擊
         Harness.Until(() => UIStation.Exist<CharacterUI>() && UIStation.Class<CharacterUI>().IsReady, 30);
         Harness.Run("click ic_Stage");
@@ -123,8 +106,7 @@ public class Jobs42_51StageTests
 
     static bool Sent(byte main, byte sub)
     {
-        lock (GameServer.Received)
-            return GameServer.Received.Exists(p => p.StartsWith(main + " " + sub + " ["));
+        return Harness.Count(main, sub) > 0;
     }
 
     // 確認對話框的「確定」(Message_02 的第二個按鈕)
@@ -132,12 +114,6 @@ public class Jobs42_51StageTests
     {
         Harness.Until(() => Program.Run("click Message_02(Clone)/[ic_Button_2]"));
         Harness.Frames(2);
-    }
-
-    static void ClearSent()
-    {
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
     }
 
     // 工作 42：開啟舞台，顯示個人資料、影片、打賞榜與留言
@@ -253,7 +229,7 @@ public class Jobs42_51StageTests
         for (int i = 0; i < 3; i++)
             Click(cells[0].Btn);  // Flower 100 金幣
         Assert.Equal(Packet(6, 1, (byte)1, (byte)3, 1001u), Harness.Received(6, 1));
-        ClearSent();
+        Harness.ClearReceived();
         Harness.Frames(40);  // 冷卻
 
         for (int i = 0; i < 3; i++)

@@ -5,52 +5,27 @@ using Xunit;
 // 播放清單、排行榜、推薦歌手、直播間 (瀏覽、開播、加入、留言與表情、娃娃與屏蔽、追蹤/投票/送禮、觀看獎勵、離開)
 public class Jobs52_62LiveTests
 {
-    // 登入到主地圖；前一個測試留下的對話框佇列與直播間資料 (靜態) 先清掉
-    static BigMapUI Map()
-    {
-        BigMapUI map = Harness.Login();
-        MessageDialog.Hide();
-        Live.Instance.ClearData();
-        return map;
-    }
-
-    static bool Shown<T>() where T : UIController
-    {
-        return UIStation.Exist<T>() && UIStation.Class<T>().IsReady && UIStation.Class<T>().Visible;
-    }
-
-    static void ShowsText(string text)
-    {
-        Harness.Until(() => Harness.Tree().Contains(text), 5);
-    }
-
     static T View<T>() where T : Component
     {
         return Object.FindObjectOfType<T>();
     }
 
     // 讓畫格照真實時間跑過 seconds 秒 (聊天冷卻等)
-    static void Wait(double seconds)
-    {
-        System.DateTime end = System.DateTime.Now.AddSeconds(seconds);
-        Harness.Until(() => System.DateTime.Now > end, seconds + 5);
-    }
-
     const string Rooms = "14 1 u16:2 u8:1 u32:2001 s: u8:1 s:RoomA s:Amy u8:20 u8:1 u32:5 u32:0 u8:0 u32:2002 s: u8:0 s:RoomB s:Bob u8:22 u8:0 u32:7 u32:0";
 
     // 開直播列表並以第 idx 格加入 (Bob 的 RoomB 為 1)
     static BigMapUI JoinRoom(int idx)
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Harness.Received(14, 1);
         Harness.Send(Rooms);
-        Harness.Until(() => Shown<LiveUI>());
+        Harness.Until(() => Harness.Shown<LiveUI>());
         Harness.Cell<LiveGridCallBack>(idx).JoinBtn.onClick.Invoke();
         Harness.Received(14, 4);
         Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
-        ShowsText("Message 404.");
+        Harness.ShowsText("Message 404.");
         Harness.Run("click [ic_Button_1]");
         return map;
     }
@@ -58,11 +33,11 @@ public class Jobs52_62LiveTests
     // 已報名的玩家開直播間 (伺服器答應 (14,2) 0) 並開播 (開播外掛回覆串流代號，伺服器答應 (14,3) 0)
     static void HostRoom()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Harness.Send(Rooms);
-        Harness.Until(() => Shown<LiveUI>());
+        Harness.Until(() => Harness.Shown<LiveUI>());
         Harness.Send("10 4 u8:1");
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.IsApplied);
         Harness.Run("click CreateBtn");
@@ -74,7 +49,7 @@ public class Jobs52_62LiveTests
         Harness.Run("click StartLiveBtn");
         UIStation.Class<LiveUI>().gameObject.SendMessage("OnLiveReply", "Start: abc");
         Harness.Send("14 3 u8:0 s:abc");
-        ShowsText("Message 408.");
+        Harness.ShowsText("Message 408.");
         Harness.Run("click [ic_Button_1]");
     }
 
@@ -82,29 +57,29 @@ public class Jobs52_62LiveTests
     [Fact]
     public void PlaylistListsSavedSongsRemovesOneAndOffersTheLeaderboardWhenEmpty()
     {
-        Map();
+        Harness.Login();
         VideoList.Instance.GetData = new List<SongData>();  // 新安裝：沒有存過的歌
         string result;
         Assert.True(VideoList.Instance.AddList(new SongData { SongName = "SongA", Url = "https://youtu.be/aaa", CardID = 2001, FBID = "" }, out result));
         Assert.True(VideoList.Instance.AddList(new SongData { SongName = "SongB", Url = "https://youtu.be/bbb", CardID = 2002, FBID = "" }, out result));
 
         Harness.Run("click SignUP");
-        Harness.Until(() => Shown<VideoListUI>());
-        ShowsText("\"Text 146\"");
+        Harness.Until(() => Harness.Shown<VideoListUI>());
+        Harness.ShowsText("\"Text 146\"");
         VideoListSongCellBack cell = Harness.Cell<VideoListSongCellBack>(0);
         Assert.Equal("SongA", cell.SongName.text);
 
         cell.RemoveBtn.onClick.Invoke();
-        ShowsText("Message 352.");
+        Harness.ShowsText("Message 352.");
         Harness.Run("click [ic_Button_2]");
         Assert.Equal(1, PlayerPrefs.GetInt("SongListCount"));
         Assert.Equal("SongB", PlayerPrefs.GetString("0"));
 
         Harness.Cell<VideoListSongCellBack>(0).RemoveBtn.onClick.Invoke();
         Harness.Run("click [ic_Button_2]");
-        ShowsText("Message 351.");
+        Harness.ShowsText("Message 351.");
         Harness.Run("click [ic_Button_1]");
-        Harness.Until(() => Shown<LeaderBoardUI>());
+        Harness.Until(() => Harness.Shown<LeaderBoardUI>());
         Assert.False(UIStation.Class<VideoListUI>().Visible);
     }
 
@@ -170,12 +145,12 @@ public class Jobs52_62LiveTests
     [Fact]
     public void LeaderboardAsksForTheFirstBoardAndShowsTheAnswer()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Building(map, "LeaderBoard");
         Harness.Run("click LeaderBoard");
-        Harness.Until(() => Shown<LeaderBoardUI>());
+        Harness.Until(() => Harness.Shown<LeaderBoardUI>());
         Assert.Equal("11 1 []", Harness.Received(11, 1));
-        ShowsText("\"Text 301\"");
+        Harness.ShowsText("\"Text 301\"");
 
         Harness.Send("11 1 u32:12 u8:2 u8:1 s: u32:2001 s:Amy s:SongA u16:1 u8:1 u32:50 u8:1 u8:2 s: u32:2002 s:Bob s:SongB u16:1 u8:2 u32:40 u8:0");
         Harness.Until(() => LeaderBoard.Instance.LeaderList.Count == 2);
@@ -191,7 +166,7 @@ public class Jobs52_62LiveTests
     [Fact]
     public void PopularBoardPagesAppendAndStopAtTheMaximum()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Building(map, "LeaderBoard");
         Harness.Run("click LeaderBoard");
         Harness.Received(11, 1);
@@ -204,15 +179,13 @@ public class Jobs52_62LiveTests
         Harness.Until(() => board.LatestKind == 7);
         Assert.Equal(2, board.LeaderList.Count);  // 前一榜不是 7：換掉
         Assert.Equal(2, board.TargetBoard.No);    // 人氣榜用第 2 列
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         board.SendProtocol_ViewBoard(7);
         Assert.Equal("11 7 [02-00]", Harness.Received(11, 7));
 
         Harness.Send("11 7 u16:3 u32:0 u8:1" + Row7);
         Harness.Until(() => board.LeaderList.Count == 3);  // 接在後面
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         board.SendProtocol_ViewBoard(7);
         Harness.Frames(10);
         lock (GameServer.Received)
@@ -223,14 +196,14 @@ public class Jobs52_62LiveTests
     [Fact]
     public void RecommendedSingersOpenFromTheLeaderboardAndListTheAnswer()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Building(map, "LeaderBoard");
         Harness.Run("click LeaderBoard");
-        Harness.Until(() => Shown<LeaderBoardUI>());
+        Harness.Until(() => Harness.Shown<LeaderBoardUI>());
         Harness.Send("11 1 u32:0 u8:1" + Row1);
         Harness.Until(() => LeaderBoard.Instance.LatestKind == 1);
         Harness.Run("toggle Button[1]/[toggle]/toggle");
-        Harness.Until(() => Shown<RecommendUI>());
+        Harness.Until(() => Harness.Shown<RecommendUI>());
         Harness.Received(11, 6);
 
         string five = "";
@@ -242,20 +215,20 @@ public class Jobs52_62LiveTests
         Assert.Equal(2, View<RecommendView>().VerticalScrollRect.totalCount);
 
         Harness.Run("click RecommendUI/[BackBtn]/BackBtn");
-        Harness.Until(() => !Shown<RecommendUI>() && !Shown<LeaderBoardUI>());
+        Harness.Until(() => !Harness.Shown<RecommendUI>() && !Harness.Shown<LeaderBoardUI>());
     }
 
     // 55
     [Fact]
     public void LiveListShowsHotAndFollowedRooms()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Assert.Equal("14 1 []", Harness.Received(14, 1));
         Harness.Send("14 1 u16:0");
-        Harness.Until(() => Shown<LiveUI>());
-        ShowsText("\"Text 681\"");  // 沒有直播
+        Harness.Until(() => Harness.Shown<LiveUI>());
+        Harness.ShowsText("\"Text 681\"");  // 沒有直播
 
         Harness.Run("click LiveShow");
         Harness.Send(Rooms);
@@ -271,20 +244,20 @@ public class Jobs52_62LiveTests
     [Fact]
     public void HostingNeedsSignUpATitleAndRunsToThePublisher()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Harness.Send(Rooms);
-        Harness.Until(() => Shown<LiveUI>());
+        Harness.Until(() => Harness.Shown<LiveUI>());
         Harness.Run("click CreateBtn");
-        ShowsText("Only contestants can use this.");  // 401 未報名
+        Harness.ShowsText("Only contestants can use this.");  // 401 未報名
         Harness.Run("click [ic_Button_1]");
 
         Harness.Send("10 4 u8:1");  // 已報名
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.IsApplied);
         Harness.Run("click CreateBtn");
         Harness.Run("click ClickCreate");
-        ShowsText("Message 411.");  // 空標題
+        Harness.ShowsText("Message 411.");  // 空標題
         Harness.Run("click [ic_Button_1]");
         Harness.Run("type CreateTitle My Show");
         Harness.Run("click ClickCreate");
@@ -292,13 +265,13 @@ public class Jobs52_62LiveTests
 
         Harness.Send("14 2 u8:0");
         Harness.Until(() => Live.Instance.IsMaster);
-        ShowsText("\"Text 683\"");
+        Harness.ShowsText("\"Text 683\"");
         Harness.Run("click StartLiveBtn");
         // 開播外掛 (Android LivePublisher 替身) 以 UnitySendMessage 回覆串流代號
         UIStation.Class<LiveUI>().gameObject.SendMessage("OnLiveReply", "Start: abc123");
         Assert.Equal("14 3 [06-00-61-62-63-31-32-33]", Harness.Received(14, 3));
         Harness.Send("14 3 u8:0 s:abc123");
-        ShowsText("Message 408.");
+        Harness.ShowsText("Message 408.");
         Assert.Equal("My Show", Live.Instance.LiveMaster.LiveListData.Title);
         Assert.True(Live.Instance.LiveRoomDone);
     }
@@ -307,21 +280,21 @@ public class Jobs52_62LiveTests
     [Fact]
     public void JoiningARoomShowsTheHostsRoomOrTheRefusal()
     {
-        BigMapUI map = Map();
+        BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
         Harness.Run("click LiveShow");
         Harness.Send(Rooms);
-        Harness.Until(() => Shown<LiveUI>());
+        Harness.Until(() => Harness.Shown<LiveUI>());
         Harness.Cell<LiveGridCallBack>(1).JoinBtn.onClick.Invoke();
         Assert.Equal("14 4 [D2-07-00-00]", Harness.Received(14, 4));
         Harness.Send("14 4 u8:2 u32:0 s: u32:0 u8:0");
-        ShowsText("Message 411.");  // 人數已滿
+        Harness.ShowsText("Message 411.");  // 人數已滿
         Harness.Run("click [ic_Button_1]");
 
         Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
         Harness.Until(() => Live.Instance.LiveRoomDone);
-        ShowsText("\"Text 684 Bob\"");
-        ShowsText("Message 404.");
+        Harness.ShowsText("\"Text 684 Bob\"");
+        Harness.ShowsText("Message 404.");
         Assert.False(Live.Instance.IsMaster);
         Assert.Equal("vid2002", Live.Instance.LiveMaster.UrlID);
         Assert.True(View<LiveView>().TrackBtn.gameObject.activeSelf);
@@ -342,15 +315,15 @@ public class Jobs52_62LiveTests
         Assert.Equal(2, View<LiveView>().ChatScrollRect.totalCount);
 
         Harness.Run("click Emoji[2]");  // 兩秒內再送
-        ShowsText("Message 258.");
+        Harness.ShowsText("Message 258.");
         Harness.Run("click [ic_Button_1]");
-        Wait(2.1);
+        Harness.Wait(2.1);
         Harness.Run("click Emoji[2]");
         Assert.Equal("14 12 [03-00]", Harness.Received(14, 12));
 
         Harness.Run("type ChatInput badword");
         Harness.Run("click SendMsgBtn");
-        ShowsText("Message 260.");  // 禁用字
+        Harness.ShowsText("Message 260.");  // 禁用字
     }
 
     // 58 規則：同一句連送第四次被擋，且兩秒冷卻
@@ -361,11 +334,11 @@ public class Jobs52_62LiveTests
         for (int n = 0; n < 4; n++)
         {
             if (n > 0)
-                Wait(2.1);
+                Harness.Wait(2.1);
             Harness.Run("type ChatInput again");
             Harness.Run("click SendMsgBtn");
         }
-        ShowsText("Message 259.");
+        Harness.ShowsText("Message 259.");
         Harness.Frames(5);
         lock (GameServer.Received)
             Assert.Equal(3, GameServer.Received.FindAll(p => p.StartsWith("14 7 ")).Count);
@@ -377,7 +350,7 @@ public class Jobs52_62LiveTests
     {
         HostRoom();
         Harness.Send("14 5 u32:1001 u16:3 s:alice u8:1 u32:3001 u16:4 s:Rig u8:1 u32:3002 u16:6 s:Fan2");
-        ShowsText("\"Fan2\"");
+        Harness.ShowsText("\"Fan2\"");
         Harness.Run("click ic_Doll_Pic_Front[0]");  // 主播點自己：不查
         Harness.Run("click ic_Doll_Pic_Back[0]");
         Assert.Equal("14 8 [BA-0B-00-00]", Harness.Received(14, 8));
@@ -397,15 +370,14 @@ public class Jobs52_62LiveTests
         Harness.Until(() => View<LiveView>().FrameObj.activeSelf);
         Assert.True(View<LiveView>().FrameShieldBtn.gameObject.activeSelf);  // 主播才有屏蔽鈕
         Harness.Run("click FrameShieldBtn");
-        ShowsText("Message 407.");
+        Harness.ShowsText("Message 407.");
         Harness.Run("click [ic_Button_2]");
         Assert.Equal("14 9 [BA-0B-00-00-01]", Harness.Received(14, 9));
         Harness.Send("14 9 u8:0 u32:3002");
         Harness.Until(() => Live.Instance.ShieldList.Count == 1);
         Harness.Run("click [ic_Button_1]");  // 262
 
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         Harness.Run("click ic_Doll_Pic_Back[0]");
         Harness.Send("14 8 u32:3002 s: u8:0 s:Fan2 u8:1 u8:25 u8:0");
         Harness.Until(() => View<LiveView>().FrameObj.activeSelf);
@@ -428,15 +400,15 @@ public class Jobs52_62LiveTests
         Assert.Equal("14 7 [08-00-54-65-78-74-20-36-39-34]", Harness.Received(14, 7, 5));  // 追蹤後留言 694
 
         Harness.Run("click VoteBtn");
-        ShowsText("Message 101.");  // 未綁定手機
+        Harness.ShowsText("Message 101.");  // 未綁定手機
         Harness.Run("click [ic_Button_1]");
 
         Harness.Send("9 7 u32:2002 u8:0 u32:51");  // 投票成功
-        ShowsText("Message 118.");
+        Harness.ShowsText("Message 118.");
         Harness.Run("click [ic_Button_1]");
 
         Harness.Run("click GiftBtn");
-        Harness.Until(() => Shown<GiftUI>());
+        Harness.Until(() => Harness.Shown<GiftUI>());
         Assert.Equal(2002u, GiftManager.Instance.NowCardID);
     }
 
@@ -457,10 +429,10 @@ public class Jobs52_62LiveTests
         lock (GameServer.Received)
             Assert.Single(GameServer.Received, p => p.StartsWith("14 14 "));
         Harness.Send("14 14 u8:2");
-        ShowsText("尚未10分鐘");
+        Harness.ShowsText("尚未10分鐘");
         Harness.Run("click [ic_Button_1]");
         Harness.Send("14 14 u8:1");
-        ShowsText("已領過");
+        Harness.ShowsText("已領過");
     }
 
     // 62
@@ -469,11 +441,10 @@ public class Jobs52_62LiveTests
     {
         JoinRoom(1);
         Harness.Run("click BackBtn");
-        ShowsText("Message 406.");
+        Harness.ShowsText("Message 406.");
         Harness.Run("click [ic_Button_2]");
         Assert.Equal("14 11 [01]", Harness.Received(14, 11));
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         Harness.Send("14 11 u8:0");
         Harness.Until(() => !Live.Instance.LiveRoomDone);
         Assert.Equal("14 1 []", Harness.Received(14, 1));
@@ -482,9 +453,9 @@ public class Jobs52_62LiveTests
         // 主播關台：觀眾看到 410 後回列表
         Harness.Cell<LiveGridCallBack>(1).JoinBtn.onClick.Invoke();
         Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
-        ShowsText("Message 404.");
+        Harness.ShowsText("Message 404.");
         Harness.Run("click [ic_Button_1]");
         Harness.Send("14 11 u8:1");
-        ShowsText("Message 410.");
+        Harness.ShowsText("Message 410.");
     }
 }

@@ -8,23 +8,15 @@ public class Jobs63_69ChatRoomTests
     // 主房間：兩位粉絲頭像、兩句舊留言 (第二句是替 Amy 拉票的投票貼)
     const string MainRoom = "12 3 u8:0 u8:1 u32:2001 s: s:Amy s:MainRoom u32:101 u8:2 u32:2001 s: u32:2003 s: u8:2 u32:2001 s: u8:1 s:Amy s:hi u16:0 u32:0 u32:2003 s: u8:0 s:Cat s:vote u16:0 u32:2001 s: s:Amy";
 
-    // 登入到主地圖；前一個測試留下的對話框佇列 (MessageDialog 的靜態清單) 先清掉
-    static BigMapUI Map()
-    {
-        BigMapUI map = Harness.Login();
-        MessageDialog.Hide();
-        return map;
-    }
-
     // 地圖建築「聊天室」：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息
     static void OpenChatRooms()
     {
-        Harness.Building(Map(), "LiveChat");
+        Harness.Building(Harness.Login(), "LiveChat");
         Harness.Run("click LiveChat");
         Harness.Until(() => UIStation.Exist<ChatRoomUI>() && UIStation.Class<ChatRoomUI>().Visible);
         Harness.Received(12, 1);
         Harness.Send(Rooms);
-        ShowsText("\"MainRoom\"");
+        Harness.ShowsText("\"MainRoom\"");
     }
 
     static ChatRoomView JoinMainRoom()
@@ -42,17 +34,6 @@ public class Jobs63_69ChatRoomTests
         return UIStation.Class<ChatRoomUI>()._view;
     }
 
-    static void ShowsText(string text)
-    {
-        Harness.Until(() => Harness.Tree().Contains(text), 5);
-    }
-
-    static void Wait(double seconds)
-    {
-        System.DateTime end = System.DateTime.Now.AddSeconds(seconds);
-        Harness.Until(() => System.DateTime.Now > end, seconds + 5);
-    }
-
     // 63
     [Fact]
     public void RoomListShowsTheMainRoomAndJoiningShowsItsTalk()
@@ -64,7 +45,7 @@ public class Jobs63_69ChatRoomTests
         cell.Add_ChatRoom.onClick.Invoke();
         Assert.Equal("12 3 [02-D2-07-00-00]", Harness.Received(12, 3));
         Harness.Send("12 3 u8:1");
-        ShowsText("Message 254.");  // 無法加入
+        Harness.ShowsText("Message 254.");  // 無法加入
         Harness.Run("click [ic_Button_1]");
 
         Harness.Run("click Add_MainChatRoom");
@@ -96,11 +77,11 @@ public class Jobs63_69ChatRoomTests
         OpenChatRooms();
         Harness.Run("click Open_ChatRoom");
         Harness.Run("click SignupBtn");
-        ShowsText("Message 263.");  // 空名稱
+        Harness.ShowsText("Message 263.");  // 空名稱
         Harness.Run("click [ic_Button_1]");
         Harness.Run("type SignupChatRoomName badword room");
         Harness.Run("click SignupBtn");
-        ShowsText("Message 255.");  // 禁用字
+        Harness.ShowsText("Message 255.");  // 禁用字
         Harness.Run("click [ic_Button_1]");
         Assert.Equal("badword room", View().SignupChatRoomName.text);
 
@@ -132,7 +113,7 @@ public class Jobs63_69ChatRoomTests
 
         Assert.Equal("12 5 [01]", Harness.Received(12, 5));  // 進房即要訪客娃娃
         Harness.Send("12 5 u8:2 u32:1001 u16:4 s:alice u8:0 u32:2003 u16:3 s:Cat u8:0");
-        ShowsText("\"Cat\"");
+        Harness.ShowsText("\"Cat\"");
         Harness.Run("click ic_DollButton[0]");  // 自己：不查
         Harness.Run("click ic_DollButton[1]");
         Assert.Equal("12 7 [D3-07-00-00]", Harness.Received(12, 7));
@@ -145,7 +126,7 @@ public class Jobs63_69ChatRoomTests
         Harness.Run("click ab_TrackOffBtn");
         Assert.Equal("2 15 [D3-07-00-00-01]", Harness.Received(2, 15));
         Harness.Run("click ab_HideBtn");
-        ShowsText("Message 261.");
+        Harness.ShowsText("Message 261.");
         Harness.Run("click [ic_Button_2]");
         Assert.Equal("12 9 [01-D3-07-00-00-01]", Harness.Received(12, 9));
     }
@@ -157,14 +138,14 @@ public class Jobs63_69ChatRoomTests
         JoinMainRoom();
         Harness.Run("type InputMsg spam here");
         Harness.Run("click SendBtn");
-        ShowsText("Message 260.");
+        Harness.ShowsText("Message 260.");
         Harness.Run("click [ic_Button_1]");
         for (int n = 0; n < 4; n++)
         {
             Harness.Run("type InputMsg again");
             Harness.Run("click SendBtn");
         }
-        ShowsText("Message 259.");
+        Harness.ShowsText("Message 259.");
         lock (GameServer.Received)
             Assert.Equal(3, GameServer.Received.FindAll(p => p.StartsWith("12 6 ")).Count);
     }
@@ -182,13 +163,13 @@ public class Jobs63_69ChatRoomTests
 
         Harness.Run("type InputSpreadMsg come");
         Harness.Run("click SendSpreadBtn");
-        ShowsText("Message 269.");  // 沒選粉絲
+        Harness.ShowsText("Message 269.");  // 沒選粉絲
         Harness.Run("click [ic_Button_1]");
         Harness.Run("pick ic_Fans 2");
         Harness.Run("click SendSpreadBtn");
         Assert.Equal("12 20 [01-BA-0B-00-00-04-00-63-6F-6D-65]", Harness.Received(12, 20));
         Harness.Send("12 20 u8:0");
-        ShowsText("Message 266.");
+        Harness.ShowsText("Message 266.");
     }
 
     // 67
@@ -199,13 +180,12 @@ public class Jobs63_69ChatRoomTests
         if (view.ManageRoomInfo.activeSelf)
             Harness.Run("click BackBtn");  // 空白預製物件的管理面板先關
         Harness.Run("click BackBtn");
-        ShowsText("Message 257.");
+        Harness.ShowsText("Message 257.");
         Harness.Run("click [ic_Button_2]");
         Assert.Equal("12 11 [01-01]", Harness.Received(12, 11));
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         Harness.Send("12 11 u8:1");  // 房主關房
-        ShowsText("Message 264.");
+        Harness.ShowsText("Message 264.");
         Harness.Until(() => view.PartyInfo.activeSelf && !view.ChatRoomUIInfo.activeSelf);
         Assert.False(ChatRoom.Instance.IsDone);
         Assert.Equal("12 1 []", Harness.Received(12, 1));
@@ -223,7 +203,7 @@ public class Jobs63_69ChatRoomTests
         Assert.Equal("Amy", view.Answer.text);
         Harness.Send("12 18");
         Harness.Until(() => view.Questions.text == "Text 520" && !view.AnswerInfo.activeSelf);
-        Wait(5.5);
+        Harness.Wait(5.5);
         Assert.False(view.QuestionsInfo.activeSelf);
     }
 
@@ -235,7 +215,7 @@ public class Jobs63_69ChatRoomTests
         ChatRoomTalkItem post = Harness.Cell<ChatRoomTalkItem>(1);
         Assert.True(post.B1.activeSelf || post.B2.activeSelf);
         Button(post).onClick.Invoke();
-        ShowsText("Message 101.");  // 未綁定手機
+        Harness.ShowsText("Message 101.");  // 未綁定手機
         Harness.Run("click [ic_Button_1]");
 
         Harness.Send("1 12 u8:0");  // 手機驗證成功
@@ -243,12 +223,12 @@ public class Jobs63_69ChatRoomTests
         Harness.Send("9 8 u8:1 u8:1 u32:2001");  // 投票紀錄：已投過 Amy
         Harness.Frames(5);
         Button(post).onClick.Invoke();
-        ShowsText("Message 114.");
+        Harness.ShowsText("Message 114.");
         Harness.Run("click [ic_Button_1]");
         Harness.Send("9 8 u8:0");
         Harness.Frames(5);
         Button(post).onClick.Invoke();
-        ShowsText("Message 115.");  // 還沒領票
+        Harness.ShowsText("Message 115.");  // 還沒領票
     }
 
     static UnityEngine.UI.Button Button(ChatRoomTalkItem post)

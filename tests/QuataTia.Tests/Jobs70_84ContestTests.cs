@@ -9,13 +9,6 @@ public class Jobs70_84ContestTests
     const string Stream = "https://www.youtube.com/watch?v=abcdefghijk";
 
     // 伺服器收到 (main, sub) 封包的次數
-    static int Count(byte main, byte sub)
-    {
-        string prefix = main + " " + sub + " [";
-        lock (GameServer.Received)
-            return GameServer.Received.FindAll(p => p.StartsWith(prefix)).Count;
-    }
-
     static T View<T>(UIController ui) where T : Component
     {
         return ui.PrefabObject.GetComponent<T>();
@@ -24,7 +17,7 @@ public class Jobs70_84ContestTests
     // 點地圖的比賽建築 (MapInfo 送出 "contest")，伺服器送來演唱者與串流網址
     static MatchUI EnterContest()
     {
-        BigMapUI map = Login();
+        BigMapUI map = Harness.Login();
         map.bigmap.SendMessage("contest");
         Assert.Equal("4 1 []", Harness.Received(4, 1));
         Harness.Send("4 2 u8:2 u8:2 u8:1 s:fb1 u32:1001 s:Alice u8:2 s:fb2 u32:1002 s:Bob");
@@ -37,8 +30,7 @@ public class Jobs70_84ContestTests
     // 已綁定手機的玩家點地圖的決賽建築 (MapInfo 送出 "Arena")，伺服器送來決賽狀態
     static FinalsUI EnterFinals(out BigMapUI map)
     {
-        map = Login();
-        FinalsControl.Instance.SupCostkind = 0;   // 應援幣種留在單例上 (前一個測試可能換成鑽石)
+        map = Harness.Login();
         PlayerControl.CurrentControl.PlayerData.PhoneIsTied = true;
         map.bigmap.SendMessage("Arena");
         Assert.Equal("4 21 []", Harness.Received(4, 21));
@@ -50,15 +42,7 @@ public class Jobs70_84ContestTests
         return ui;
     }
 
-    // 登入到主地圖；清掉前一個測試留在靜態佇列裡的對話框
-    static BigMapUI Login()
-    {
-        BigMapUI map = Harness.Login();
-        MessageDialog.Hide();
-        return map;
-    }
-
-    // 按對話框的按鈕；等它的佇列收掉 (佇列是靜態的，留下的對話框會擋住之後的測試)
+    // 按對話框的按鈕；等它的佇列收掉
     static void Close(string button)
     {
         Harness.Run("click " + button);
@@ -74,7 +58,7 @@ public class Jobs70_84ContestTests
     [Fact]
     public void Job70_ContestBuildingAsksForTheShowAndTheStreamOpensTheMatchScreen()
     {
-        BigMapUI map = Login();
+        BigMapUI map = Harness.Login();
         Harness.Send("4 1 u8:0");   // 比賽未開：複賽宣傳廣告
         Harness.Until(() => UIStation.Exist<ADUI>() && UIStation.Class<ADUI>().Visible);
         Assert.Equal(3, (int)CommonObject<AdvertiseControl>.Object.Data.Show);
@@ -84,7 +68,7 @@ public class Jobs70_84ContestTests
         Harness.Send("4 10");       // 沒有資格：訊息 471，按確定再問一次
         Harness.Until(() => Harness.Tree().Contains("You are not qualified for this contest."));
         Close("Message_02(Clone)/[ic_Button_2]");
-        Harness.Until(() => Count(4, 1) == 2);
+        Harness.Until(() => Harness.Count(4, 1) == 2);
 
         Harness.Send("4 2 u8:1 s:" + Stream);
         MatchUI ui = null;
@@ -133,7 +117,7 @@ public class Jobs70_84ContestTests
         Harness.Run("click _Singer[1]");        // 手機未綁定：訊息 473，不送票
         Harness.Until(() => Harness.Tree().Contains("Message 473."));
         Close("Message_02(Clone)/[ic_Button_1]");
-        Assert.Equal(0, Count(4, 4));
+        Assert.Equal(0, Harness.Count(4, 4));
 
         PlayerControl.CurrentControl.PlayerData.PhoneIsTied = true;
         Harness.Run("click _Singer[1]");
@@ -182,7 +166,7 @@ public class Jobs70_84ContestTests
         Harness.Run("type BarrageInputUI/[ic_Input]/ic_Input hi");   // 2 秒內再送：提示 755
         Harness.Run("click BarrageInputUI/[ic_Send]/ic_Send");
         Harness.Until(() => view.BarrageInputUI.ic_SendPrompt.text == "Text 755");
-        Assert.Equal(1, Count(4, 9));
+        Assert.Equal(1, Harness.Count(4, 9));
 
         Harness.Send("4 9 s:Bravo");
         Harness.Until(() => Harness.Tree().Contains("ic_Text1(Clone) \"Bravo\""));
@@ -203,7 +187,7 @@ public class Jobs70_84ContestTests
         Assert.Equal(4, answers.Count);
 
         Harness.Run("click AnsBtn[" + right + "]");   // 廣告還沒播完：不作答
-        Assert.Equal(0, Count(4, 15));
+        Assert.Equal(0, Harness.Count(4, 15));
 
         ad.MediaPlayer.OnEnd();                        // 影片替身播完
         Assert.True(ad.Q_Object.activeSelf);
@@ -249,10 +233,10 @@ public class Jobs70_84ContestTests
     [Fact]
     public void Job78_ArenaNeedsATiedPhoneThenTheFinalsOpenOverTheMapAndClose()
     {
-        BigMapUI map = Login();
+        BigMapUI map = Harness.Login();
         map.bigmap.SendMessage("Arena");                 // 未綁定手機：訊息 402
         Harness.Until(() => Harness.Tree().Contains("Please verify your phone number first."));
-        Assert.Equal(0, Count(4, 21));
+        Assert.Equal(0, Harness.Count(4, 21));
         Close("Message_01(Clone)/[ic_Button_1]");   // 前往綁定手機
         Harness.Until(() => UIStation.Exist<PhoneLoginUI>());
 
@@ -315,7 +299,7 @@ public class Jobs70_84ContestTests
         Harness.Until(() => !CommonObject<FinalsControl>.Object.Data.CanInvest && Harness.Tree().Contains("已停止押注"));
         Close("Message_01(Clone)/[ic_Button_1]");
         Harness.Run("click G_No/[ic_Button]/ic_Button");
-        Assert.Equal(1, Count(4, 25));
+        Assert.Equal(1, Harness.Count(4, 25));
 
         Harness.Send("4 26 u8:1 u8:2 u32:200");              // 結算
         Harness.Until(() => CommonObject<FinalsControl>.Object.Data.Frame == FinalsFrame.押注結算);
@@ -365,7 +349,7 @@ public class Jobs70_84ContestTests
         Harness.Until(() => Harness.Tree().Contains("Message 532."));
         Assert.Equal(1, FinalsControl.Instance.SupCostkind);
         Assert.Equal("1", view.ic_SupUI.Cost[0].text);       // R_Gift 114 鑽石
-        Assert.Equal(0, Count(6, 1));
+        Assert.Equal(0, Harness.Count(6, 1));
 
         Close("Message_01(Clone)/[ic_Button_1]");
         cell.SendMessage("ClickOn");
@@ -390,7 +374,7 @@ public class Jobs70_84ContestTests
         Harness.Run("click ic_Send_Effect");                 // 200 鑽石 > 100：訊息 526
         Harness.Until(() => Harness.Tree().Contains("Message 526."));
         Close("Message_02(Clone)/[ic_Button_1]");
-        Assert.Equal(0, Count(4, 29));
+        Assert.Equal(0, Harness.Count(4, 29));
 
         Harness.Run("click ic_Send_Small");
         Assert.Equal("4 29 [01-08-00-47-6F-20-41-6C-69-63-65]", Harness.Received(4, 29));
@@ -407,7 +391,7 @@ public class Jobs70_84ContestTests
         Harness.Run("type ic_BarrageInput/[ic_Input]/ic_Input again");
         Harness.Run("click ic_Send_Small");
         Harness.Until(() => Harness.Tree().Contains("Message 524."));
-        Assert.Equal(1, Count(4, 29));
+        Assert.Equal(1, Harness.Count(4, 29));
         Close("Message_01(Clone)/[ic_Button_1]");
     }
 
@@ -429,7 +413,7 @@ public class Jobs70_84ContestTests
         Harness.Send("4 27 s:10.0.0.1 s:Again");
         Harness.Until(() => view.ic_CallOut.gameObject.activeSelf);
         Harness.Run("click ic_Refuse");
-        Harness.Until(() => Count(4, 28) == 2 && !view.ic_CallOut.gameObject.activeSelf);
+        Harness.Until(() => Harness.Count(4, 28) == 2 && !view.ic_CallOut.gameObject.activeSelf);
     }
 
     [Fact]

@@ -165,8 +165,7 @@ public class Jobs85_98GamesTests : IDisposable
         // 返回先關掉排行榜；兩秒內再看同一關不再詢問伺服器
         playGround.BackBtn.onClick.Invoke();
         Assert.False(playGround.leaderBoardPanel.activeSelf);
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         playGround.SeeLeaderBoard.onClick.Invoke();
         Harness.Frames(10);
         Assert.False(Sent("13 8 [01]"));
@@ -200,8 +199,7 @@ public class Jobs85_98GamesTests : IDisposable
         // 5 個存貨：十連抽不送出
         Harness.Send("16 1 u8:2 u16:1 u16:5 u8:0 u16:2 u16:50 u8:0");
         Harness.Until(() => view.Name.text == "Doll machine");
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         view.BtnTen_Repeat.onClick.Invoke();
         // 第 2 台收鑽石 (10×10)，玩家 100 鑽足夠；金幣 1000 不夠第 1 台十連 (每抽 100)? 剛好夠
         view.Btn_R.onClick.Invoke();
@@ -210,8 +208,7 @@ public class Jobs85_98GamesTests : IDisposable
         Assert.Equal("16 3 [02-00-0A]", Harness.Received(16, 3));
         Assert.False(Sent("16 3 [01-00-0A]"));
         PlayerControl.CurrentControl.PlayerData.Diamond = 99;
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         view.BtnTen_Repeat.onClick.Invoke();
         Harness.Frames(10);
         Assert.False(Sent("16 3 [02-00-0A]"));
@@ -334,8 +331,7 @@ public class Jobs85_98GamesTests : IDisposable
         Assert.False(view.Btn_R.gameObject.activeSelf);
 
         // 星點 0 不夠 10：訊息 340，確定後開星點畫面，不送出抽獎
-        lock (GameServer.Received)
-            GameServer.Received.Clear();
+        Harness.ClearReceived();
         view.BtnOne_Repeat.onClick.Invoke();
         Harness.Until(() => Harness.Tree().Contains("Message 340."));
         Harness.Run("click Message_02(Clone)/[ic_Button_2]");
