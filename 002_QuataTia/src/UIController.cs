@@ -180,7 +180,7 @@ public class UIController : MonoBehaviour
             for (int i = layer.childCount - 1; i >= 0; i--)
             {
                 UIController ui = layer.GetChild(i).GetComponent<UIController>();
-                if (!ui || !ui.Visible || ui.name == "CommonUI" || ui.name == "MessageUI")
+                if (!ui || !ui.Visible || ui.name == "CommonUI" || ui.name == "MessageUI" || ui.name == "NewMessageUI")
                     continue;
 
                 // 讀取中不處理返回鍵

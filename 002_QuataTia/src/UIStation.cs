@@ -309,7 +309,7 @@ public class UIStation : MonoBehaviour
         UIcount = 0;
         foreach (UIController ui in _allUI.Values)
         {
-            if (!ui)
+            if (!ui || !ui.Visible)
                 continue;
             if (ui.name != "CommonUI" && ui.name != "MessageUI" && ui.name != "NewMessageUI")
             {

@@ -269,7 +269,6 @@ public class Jobs10_17LoginTests
     {
         Boot();
         Harness.Run("click [ic_Button_2]");
-        Harness.Until(() => !UIStation.Exist<FtpLoadingUI>());   // 更新畫面隱藏 3 秒後卸載
         Harness.Run("back");
         Harness.Until(() => Shows("Quit the game?"));
         Harness.Run("back");

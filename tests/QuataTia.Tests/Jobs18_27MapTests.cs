@@ -23,6 +23,16 @@ public class Jobs18_27MapTests
     public void MapBuildingsAndMenuButtonsOpenTheirScreens()
     {
         BigMapUI map = Harness.Login();
+        // 返回鍵關閉地圖上的畫面，只剩地圖時詢問是否離開；詢問關閉後地圖回到前景 (收到的禮物會飛)
+        Harness.Run("click BigMapUI/[System]/System");
+        Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
+        Harness.Run("back");
+        Harness.Until(() => !UIStation.Class<SystemPreferenceUI>().Visible);
+        Harness.Run("back");
+        Harness.ShowsText("\"Quit the game?\"");
+        Harness.Run("back");
+        Harness.Send("12 14 s:Bob u8:2 u8:1");
+        Harness.Until(() => Flying("2") == 1);
         Buildings(map, "Arena", "contest", "Scout");
 
         // 未綁定手機不能進擂台：提示 (訊息 402) 而不送出 (4,21)
@@ -148,6 +158,11 @@ public class Jobs18_27MapTests
     public void ChatRoomInvitationsShowUnlessTurnedOffInPreferences()
     {
         Harness.Login();
+        // 返回鍵關閉系統設定，邀請照常顯示
+        Harness.Run("click BigMapUI/[System]/System");
+        Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
+        Harness.Run("back");
+        Harness.Until(() => !UIStation.Class<SystemPreferenceUI>().Visible);
         Harness.Send("12 15 u8:3 u32:1002 s:Bob s:Come_and_sing");
         Harness.Until(() => Harness.Tree().Contains("ic_NickName \"Bob\""));
         Assert.Contains("ic_Title \"Come_and_sing\"", Harness.Tree());
