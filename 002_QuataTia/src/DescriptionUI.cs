@@ -28,14 +28,33 @@ public class DescriptionUI : UIController
 			UIStation.Class<DescriptionUI>().Hide();
 		});
 
-		// 1. 配置取得內容類別 byte 資料
-		int defaultIndex;
-		_faq.GetPageCategories(out _categories, out defaultIndex);
-
 		// 2. 配置 Toggle
 		_toggles[0] = view.ic_Page_01_Switch;
 		_toggles[1] = view.ic_Page_02_Switch;
 		_toggles[2] = view.ic_Page_03_Switch;
+
+		_toggles[0].toggle.onValueChanged.AddListener((bool isOn) =>
+		{
+			ToggleCommand(0, isOn);
+		});
+		_toggles[1].toggle.onValueChanged.AddListener((bool isOn) =>
+		{
+			ToggleCommand(1, isOn);
+		});
+		_toggles[2].toggle.onValueChanged.AddListener((bool isOn) =>
+		{
+			ToggleCommand(2, isOn);
+		});
+
+		// 每次開啟都依 FAQ 目前的類別配置
+		EventHandler.OnShowForm = ShowPages;
+	}
+
+	private void ShowPages()
+	{
+		// 1. 配置取得內容類別 byte 資料
+		int defaultIndex;
+		_faq.GetPageCategories(out _categories, out defaultIndex);
 
 		string label;
 		for (int i = 0; i < _categories.Length; i++)
@@ -55,19 +74,6 @@ public class DescriptionUI : UIController
 				_toggles[i].labelOn.text = label;
 			}
 		}
-
-		_toggles[0].toggle.onValueChanged.AddListener((bool isOn) =>
-		{
-			ToggleCommand(0, isOn);
-		});
-		_toggles[1].toggle.onValueChanged.AddListener((bool isOn) =>
-		{
-			ToggleCommand(1, isOn);
-		});
-		_toggles[2].toggle.onValueChanged.AddListener((bool isOn) =>
-		{
-			ToggleCommand(2, isOn);
-		});
 
 		// 3. 配置說明文字內容
 		InitContent();

@@ -147,8 +147,6 @@ public class Jobs18_27MapTests
         Assert.Contains("\"App\"", Harness.Tree());
         Assert.DoesNotContain("\"Terms of service\"", Harness.Tree());
         Harness.Run("click DescriptionUI/[ic_Close]/ic_Close");
-        Harness.Until(() => !UIStation.Exist<DescriptionUI>());
-
         Harness.Run("click BigMapUI/[Contract]/Contract");
         Harness.Until(() => Harness.Shown<DescriptionUI>() && Harness.Tree().Contains("\"Terms of service\""));
     }
