@@ -10,7 +10,9 @@ public static class CommonObject<T>
     {
         get
         {
-            if (typeof(Component).IsAssignableFrom(typeof(T)))
+            // 畫面的元件 (欄位由預製物件填入，如 UI_Bulletin) 不另建物件，只做一般實體
+            if (typeof(Component).IsAssignableFrom(typeof(T))
+                && !Array.Exists(typeof(T).GetFields(), f => typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)))
             {
                 // 元件被銷毀後重新建立
                 if (!(_object as Component))

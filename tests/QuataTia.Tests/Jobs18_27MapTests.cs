@@ -132,6 +132,7 @@ public class Jobs18_27MapTests
         Assert.True(CommonObject<NoticeSave>.Object.CheckBulliten());
         Harness.Run("click BigMapUI/[post]/post");
         Harness.Until(() => Harness.Shown<BulletinUI>());
+        Assert.Null(GameObject.Find("UI_Bulletin"));    // 畫面元件不另建物件 (否則 Awake 時欄位都是空的)
         Assert.False(CommonObject<NoticeSave>.Object.CheckBulliten());
         Harness.Run("click BulletinUI/[BackBtn]/BackBtn");
         Assert.False(UIStation.Class<BulletinUI>().Visible);
