@@ -62,8 +62,12 @@ public class ContactWidget : IC
 		}
 	}
 
+	// 表單以郵件寄給客服
 	private void GotoNextStep()
 	{
+		string subject = EscapeUri(ic_Question.options[ic_Question.value].text);
+		string body = EscapeUri(ic_Name.text + "\n" + ic_Email.text + "\n" + ic_Content.text);
+		Application.OpenURL("mailto:" + GlobalConst.SERVICE_MAIL + "?subject=" + subject + "&body=" + body);
 	}
 
 

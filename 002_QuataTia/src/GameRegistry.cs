@@ -48,6 +48,7 @@ public class GameRegistry
         typeof(LiveUI),
         typeof(LoadingUI),
         typeof(LoginUI),
+        typeof(MailBoxUI),
         typeof(MatchUI),
         typeof(MessageUI),
         typeof(NewMessageUI),

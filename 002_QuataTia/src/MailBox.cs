@@ -11,6 +11,7 @@ public class MailBox
 
     public uint MailID;     //要領取附件的信件
     private int _readNum;
+    private MailBoxUI _UI;
 
     string Key
     {
@@ -22,19 +23,24 @@ public class MailBox
         get { return PlayerControl.CurrentControl.PlayerData.MailList; }
     }
 
-    // 信箱的畫面不在專案內：開啟時只把信件與通知標為已讀
+    // 開啟信箱畫面，信件與通知標為已讀
     public void OpenUI()
     {
         _readNum = MailList.Count;
         PlayerPrefs.SetInt(Key + "Read", _readNum);
         CommonObject<MailNotice>.Object.MarkRead();
         CommonObject<ClientListener>.Object.Send(ClientObserver.Notice);
+        if (!_UI)
+            _UI = UIStation.Class<MailBoxUI>();
+        _UI.Show();
     }
 
-    // 從信箱開啟的客服頁一起關閉
+    // 關閉信箱，從信箱開啟的客服頁一起關閉
     public void CloseUI()
     {
         CommonObject<Contact>.Object.CloseUI();
+        if (_UI)
+            _UI.Hide();
     }
 
     public void LoadList()

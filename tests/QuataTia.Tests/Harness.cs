@@ -124,6 +124,23 @@ public static class Harness
         Assert.True(Program.Run(command), command);
     }
 
+    // 執行指令時印到主控台的文字 (例如 Application.OpenURL 印出的網址)
+    public static string Printed(string command)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Run(command);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
     // 目前畫面 (同玩家的 tree)
     public static string Tree()
     {

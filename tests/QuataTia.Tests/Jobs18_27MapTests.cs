@@ -195,11 +195,13 @@ public class Jobs18_27MapTests
         Harness.Until(() => Harness.Shown<ContactUI>());
         Dropdown question = UIStation.Class<ContactUI>().widget.ic_Question;
         Assert.Equal("Business contact", question.options[0].text);
-        Harness.Run("click ic_Submit");
+        Harness.Run("type ic_Name Tom");
+        // 表單以郵件寄給客服
+        Assert.Contains("OpenURL: mailto:" + GlobalConst.SERVICE_MAIL + "?subject=Business%20contact&body=Tom%0A", Harness.Printed("click ic_Submit"));
         Assert.False(UIStation.Class<ContactUI>().Visible);
     }
 
-    // 26
+    // 26, 25
     [Fact]
     public void NewMailLightsTheMailButtonUntilTheMailboxIsOpened()
     {
@@ -214,9 +216,30 @@ public class Jobs18_27MapTests
         Assert.Equal(0, CommonObject<MailBox>.Object.GetNewNum());
         Assert.False(map.bigmap.MailLight.activeSelf);
 
-        // 領取附件失敗 (已達金幣上限)：信件留著
+        // 信箱：選信閱讀，領取有編號的信的附件 (8,3)
+        List<MailItem> mails = PlayerControl.CurrentControl.PlayerData.MailList;
+        Harness.Run("pick ic_Mail 1");
+        Assert.Contains("ic_Content \"Well_done\"", Harness.Tree());
+        Harness.Send("8 1 u8:2 u8:1 u32:77 u16:4 u16:2024 u8:5 u8:7 u8:9 u8:10");
+        Harness.Until(() => mails.Count == 3);
+        Harness.Run("pick ic_Mail 2");
+        Harness.Run("click ic_GetBonus");
+        Assert.Equal("8 3 [4D-00-00-00]", Harness.Received(8, 3));
+
+        // 領取附件失敗 (已達金幣上限)：信件留著；成功則移除
         Harness.Send("8 3 u8:3");
         Harness.Frames(10);
-        Assert.Equal(2, PlayerControl.CurrentControl.PlayerData.MailList.Count);
+        Assert.Equal(3, mails.Count);
+        Harness.Send("8 3 u8:0");
+        Harness.Until(() => mails.Count == 2 && mails.TrueForAll(mail => mail.ID != 77));
+
+        // 從信箱開啟客服頁，返回一起關閉，地圖回到前景 (收到的禮物會飛)
+        Harness.Run("click ic_Contact");
+        Harness.Until(() => Harness.Shown<ContactUI>());
+        Harness.Run("click ic_Return");
+        Assert.DoesNotContain("ContactUI", Harness.Tree());
+        Assert.DoesNotContain("MailBoxUI", Harness.Tree());
+        Harness.Send("12 14 s:Bob u8:2 u8:1");
+        Harness.Until(() => Flying("2") == 1);
     }
 }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using MarchingBytes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -268,18 +266,7 @@ public class Jobs28_41ProfileTests
         Harness.Send("2 16 u8:0 s: u32:2002 s:Bob u8:0 u8:2 u8:30 u8:3 u32:0 u32:120 u32:5 u32:6 u16:3 u32:50 u16:1 u32:9 u8:0 u32:4 u16:1");
         Harness.Until(() => card.view.ic_Trace.gameObject.activeInHierarchy);
 
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Harness.Run("click ic_MenuItem[3]");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("OpenURL: mailto:" + GlobalConst.SERVICE_MAIL + "?subject=Report%202002%20Bob", output.ToString());
+        Assert.Contains("OpenURL: mailto:" + GlobalConst.SERVICE_MAIL + "?subject=Report%202002%20Bob", Harness.Printed("click ic_MenuItem[3]"));
     }
 
     [Fact]
