@@ -307,5 +307,11 @@ public class Jobs42_51StageTests
         Harness.Send("10 3 u8:1");
         Harness.Until(() => PersonalStage.Instance.EditVideo[0].IsMaster);
         Assert.False(PersonalStage.Instance.EditVideo[1].IsMaster);
+
+        // 編輯已審核的第 2 首：先問 (127)，按編輯才開選擇視窗
+        Harness.Until(() => Program.Run("click Message_01(Clone)/[ic_Button_1]"));  // 訊息 121
+        Click(tracks[1].B02);
+        Harness.Until(() => Program.Run("click Message_02(Clone)/[ic_Button_1]"));
+        Assert.True(edit.PrefabObject.GetComponent<EditSongUIView>().SelectObj.activeSelf);
     }
 }
