@@ -255,7 +255,7 @@ public class Jobs85_98GamesTests : IDisposable
         view.GetBtn.onClick.Invoke();
         Assert.Equal("6 2 [01]", Harness.Received(6, 2));
         Harness.Send("6 2 u8:1");
-        Harness.Until(() => Harness.Tree().Contains("The ticket cannot be claimed now."));
+        Harness.Until(() => Harness.Tree().Contains("Message 132."));
     }
 
     [Fact]
