@@ -212,7 +212,7 @@ public class Jobs01_09StartupTests
         Harness.Send("2 6 u8:1 u8:20 u8:0");
         Harness.Send("2 11 u8:0 u32:3000000");
         Harness.Until(() => Dialog("Message_02"));
-        Assert.Contains("\"Gold compensation received.\"", Harness.Tree());
+        Assert.Contains("\"Gold compensation received: 3000000.\"", Harness.Tree());
         PlayerData player = PlayerControl.CurrentControl.PlayerData;
         Assert.Equal(3, player.ServerNo);
         Assert.Equal(2, player.ServerFlow);

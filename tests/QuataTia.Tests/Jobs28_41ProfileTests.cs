@@ -336,7 +336,7 @@ public class Jobs28_41ProfileTests
         Harness.Run("click ItemSendUI/[ic_Send]/ic_Send");
         Sent(15, 1, "D2-07-00-00-01-00-01-00");
         Harness.Send("15 2 u8:0");
-        Dialog(287);
+        Harness.ShowsText("\"Microphone was sent to Bob.\"");
     }
 
     [Fact]

@@ -70,7 +70,7 @@ public class Jobs52_62LiveTests
         Assert.Equal("SongA", cell.SongName.text);
 
         cell.RemoveBtn.onClick.Invoke();
-        Harness.ShowsText("Message 352.");
+        Harness.ShowsText("Remove SongA from the list?");
         Harness.Run("click [ic_Button_2]");
         Assert.Equal(1, PlayerPrefs.GetInt("SongListCount"));
         Assert.Equal("SongB", PlayerPrefs.GetString("0"));

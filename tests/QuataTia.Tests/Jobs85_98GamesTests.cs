@@ -370,7 +370,7 @@ public class Jobs85_98GamesTests : IDisposable
         right.SelBtn.onClick.Invoke();
         Assert.Equal("13 4 [02-01-01-01-00-01]", Harness.Received(13, 4));
         Harness.Send("13 4 u8:0 u8:2");
-        Harness.Until(() => Harness.Tree().Contains("Reward received."));
+        Harness.Until(() => Harness.Tree().Contains("Reward received: 200 "));
         Harness.Received(13, 1);
     }
 
