@@ -5,7 +5,7 @@ namespace Ironwood
     /// </summary>
     public static class MessageID
     {
-        public const ushort ConfirmGoToFans = 401;
-        public const ushort WarningUnValidating = 402;
+        public const ushort ConfirmGoToFans = 701;
+        public const ushort WarningUnValidating = 702;
     }
 }
