@@ -56,12 +56,14 @@ public class Jobs18_27MapTests
     public void BillboardAsksForTheSlotsVideosAndRotatesTheAnswer()
     {
         BigMapUI map = Harness.Login();
-        // 下午的時段 (R_Announcement 2, 種類 1) 向伺服器要該種類的看板影片；上午是 YouTube 種類，不問
-        if (PlayerControl.CurrentControl.ServerTime.Hour >= 12)
+        // 下午的時段 (R_Announcement 2, 種類 1) 向伺服器要該種類的看板影片；上午是 YouTube 種類，不問，播 R_VideoAD 的影片
+        bool morning = PlayerControl.CurrentControl.ServerTime.Hour < 12;
+        MediaPlayerCtrl player = map.bigmap.Youtube.GetComponent<MediaPlayerCtrl>();
+        if (morning)
+            Harness.Until(() => player.m_strFileName == "http://youtube.com/watch?v=videoad0001");
+        else
             Assert.Equal("11 5 [01]", Harness.Received(11, 5));
 
-        // 影片 ID 須為 11 字元，解不出連結的影片會被看板自己移除 (上午的 video01 即如此，等看板換回公告)
-        Harness.Until(() => MapManager.Instance.GetVideoData().kind == 0);
         Harness.Send("11 5 u8:1 u8:2 u32:1002 s:https://youtu.be/aaaaaaaaaaa u32:1003 s:https://youtu.be/bbbbbbbbbbb");
         Harness.Until(() => MapManager.Instance.HasVideoData && MapManager.Instance.GetVideoData().kind == 1);
         uint first = MapManager.Instance.GetVideoData().CardID;
@@ -70,7 +72,9 @@ public class Jobs18_27MapTests
         Assert.Equal(first, MapManager.Instance.NextVideo().CardID);
         Assert.Equal(second, MapManager.Instance.PreVideo().CardID);
 
-        // 公告輪播 5 秒後換成參賽者影片；點看板開啟該參賽者的舞台 (9,1)
+        // 公告輪播 5 秒後 (上午：影片替身播完) 換成參賽者影片；點看板開啟該參賽者的舞台 (9,1)
+        if (morning)
+            player.OnEnd();
         Harness.Until(() => !map.bigmap.VideoPic.activeSelf);
         Buildings(map, "Board");
         Harness.Run("click Buildings/Board");
