@@ -5,9 +5,7 @@ namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        readonly string m_ClassName;
-
-        public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
 
         // 回傳 Java 物件時給一個空的替身，方便呼叫端繼續串接；其他型別為預設值
         static T Blank<T>(string name)
@@ -20,17 +18,9 @@ namespace UnityEngine
 
         public T Call<T>(string methodName, params object[] args) { return Blank<T>(methodName); }
 
-        public void CallStatic(string methodName, params object[] args) { }
-
-        public T CallStatic<T>(string methodName, params object[] args) { return Blank<T>(methodName); }
-
         public T Get<T>(string fieldName) { return Blank<T>(fieldName); }
 
         public T GetStatic<T>(string fieldName) { return Blank<T>(fieldName); }
-
-        public void Set<T>(string fieldName, T val) { }
-
-        public void SetStatic<T>(string fieldName, T val) { }
 
         public void Dispose() { }
     }

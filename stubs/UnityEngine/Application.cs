@@ -9,14 +9,8 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        Android = 11
     }
 
     public static class Application
@@ -51,12 +45,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
-        public static string version { get { return "1.0"; } }
-
-        public static int targetFrameRate { get; set; }
-
-        public static bool runInBackground { get; set; }
-
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
 
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod) { return false; }
@@ -74,7 +62,6 @@ namespace UnityEngine
         static double s_LastFrame;
 
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static int frameCount { get; private set; }
@@ -84,14 +71,11 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 
-        public static float timeSinceLevelLoad { get { return time; } }
-
         internal static void BeginFrame()
         {
             double now = s_Clock.Elapsed.TotalSeconds;
             float real = (float)(now - s_LastFrame);
             s_LastFrame = now;
-            unscaledDeltaTime = real;
             unscaledTime += real;
             deltaTime = Math.Min(real, maximumDeltaTime) * timeScale;
             time += deltaTime;
@@ -102,7 +86,7 @@ namespace UnityEngine
         {
             s_Clock = Stopwatch.StartNew();
             s_LastFrame = 0;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+            deltaTime = time = unscaledTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -110,18 +94,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Menu = 319,
-        Mouse0 = 323
+        Q = 113
     }
 
     public static class Input
@@ -133,19 +107,7 @@ namespace UnityEngine
 
         public static bool multiTouchEnabled = true;
 
-        public static int touchCount { get { return 0; } }
-
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-
-        public static bool GetKey(KeyCode key) { return s_Down.Contains(key); }
-
-        public static bool GetKeyUp(KeyCode key) { return false; }
-
-        public static bool GetMouseButtonDown(int button) { return false; }
-
-        public static bool GetMouseButtonUp(int button) { return false; }
-
-        public static bool GetMouseButton(int button) { return false; }
 
         internal static void Press(KeyCode key) { s_Next.Add(key); }
 
@@ -168,19 +130,9 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
 
-        public static void Log(object message, Object context) { Log(message); }
-
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-
-        public static void LogError(object message, Object context) { LogError(message); }
-
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
     }
@@ -206,7 +158,6 @@ namespace UnityEngine
                         if (p.Length != 3) continue;
                         string key = Unescape(p[0]), v = Unescape(p[2]);
                         if (p[1] == "i") s_Values[key] = int.Parse(v);
-                        else if (p[1] == "f") s_Values[key] = float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
                         else s_Values[key] = v;
                     }
                 }
@@ -233,9 +184,8 @@ namespace UnityEngine
             var sb = new StringBuilder();
             foreach (var kv in Values)
             {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string v = kv.Value is float ? ((float)kv.Value).ToString("R", System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString();
-                sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(v)).Append('\n');
+                string type = kv.Value is int ? "i" : "s";
+                sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(kv.Value.ToString())).Append('\n');
             }
             File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
         }
@@ -254,24 +204,15 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return Get(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-        public static float GetFloat(string key) { return Get(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void DeleteKey(string key)
         {
             if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
         }
 
         internal static void Clear() { s_Values = null; }
@@ -281,7 +222,6 @@ namespace UnityEngine
     {
         public static int width = 640;
         public static int height = 1136;
-        public static int sleepTimeout;
     }
 
     public static class SystemInfo
@@ -289,11 +229,5 @@ namespace UnityEngine
         public static string deviceModel { get { return "Stand-in"; } }
         public static string operatingSystem { get { return "Android OS 7.0 / API-24 (stand-in)"; } }
         public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 }

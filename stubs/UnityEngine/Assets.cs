@@ -32,7 +32,7 @@ namespace UnityEngine
 
         internal static Type Concrete(Type type)
         {
-            if (type == typeof(Graphic) || type == typeof(MaskableGraphic)) return typeof(Image);
+            if (type == typeof(Graphic)) return typeof(Image);
             if (type == typeof(Selectable)) return typeof(Button);
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface || type.ContainsGenericParameters) return null;
             return type;
@@ -171,8 +171,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         public static Object Load(string path, Type systemTypeInstance)
@@ -192,16 +190,12 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public virtual bool isDone { get { return true; } }
-        public virtual float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
-        public int priority;
     }
 
     public class AssetBundleRequest : AsyncOperation
     {
         internal Object m_Asset;
         public Object asset { get { return m_Asset; } }
-        public Object[] allAssets { get { return new[] { m_Asset }; } }
     }
 
     public class AssetBundleCreateRequest : AsyncOperation
@@ -219,14 +213,6 @@ namespace UnityEngine
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { m_Bundle = LoadFromFile(path) }; }
 
-        public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle { name = "memory" }; }
-
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest { m_Bundle = LoadFromMemory(binary) }; }
-
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-
-        public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-
         public Object LoadAsset(string name, Type type)
         {
             string key = type.FullName + ":" + name;
@@ -236,13 +222,9 @@ namespace UnityEngine
             return o;
         }
 
-        public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
-
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
 
         public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { m_Asset = LoadAsset(name, type) }; }
-
-        public bool Contains(string name) { return true; }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -251,11 +233,5 @@ namespace UnityEngine
             m_Assets.Clear();
             m_Destroyed = true;
         }
-    }
-
-    public class TextAsset : Object
-    {
-        public string text { get { return ""; } }
-        public byte[] bytes { get { return new byte[0]; } }
     }
 }

@@ -13,13 +13,6 @@ namespace UnityEngine
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly object Skip = new object();
 
-        internal static Transform TransformOf(Object o)
-        {
-            if (o is GameObject) return ((GameObject)o).transform;
-            if (o is Component) return ((Component)o).transform;
-            return null;
-        }
-
         internal static Object Clone(Object original, Transform parent)
         {
             var srcGo = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);

@@ -35,9 +35,8 @@ namespace UnityEngine
                 Send(live, "FixedUpdate");
             Send(live, "Update");
             Scheduler.RunInvokes();
-            Scheduler.Resume(false);
+            Scheduler.Resume();
             Send(live, "LateUpdate");
-            Scheduler.Resume(true);
             foreach (var d in s_Destroys.ToArray())
             {
                 if (d.Value > Time.time) continue;

@@ -72,13 +72,6 @@ namespace UnityEngine
             sb.Append('"');
         }
 
-        public static T FromJson<T>(string json)
-        {
-            var obj = Activator.CreateInstance(typeof(T), true);
-            FromJsonOverwrite(json, obj);
-            return (T)obj;
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (string.IsNullOrEmpty(json)) return;

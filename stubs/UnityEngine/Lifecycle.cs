@@ -67,7 +67,7 @@ namespace UnityEngine
             var m = FindNoArgs(target.GetType(), name);
             if (m == null) return;
             var r = Call(target, m, null) as IEnumerator;
-            if (r != null && name == "Start" && target && target.gameObject.activeInHierarchy) Scheduler.Start(target, r, null);
+            if (r != null && name == "Start" && target && target.gameObject.activeInHierarchy) Scheduler.Start(target, r);
         }
     }
 

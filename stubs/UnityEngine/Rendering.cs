@@ -4,26 +4,19 @@ using System.Collections;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum FilterMode { Point = 0 }
 
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5 }
 
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum WrapMode { }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum TextAnchor { MiddleLeft = 3 }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
-
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
+    public enum FullScreenMovieControlMode { Full = 0 }
 
     public class Texture : Object
     {
-        public int width { get; set; }
-        public int height { get; set; }
         public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
 
         // 每張貼圖各有自己的原生指標 (替身以物件編號代之)
         public IntPtr GetNativeTexturePtr() { return new IntPtr(GetInstanceID()); }
@@ -33,42 +26,19 @@ namespace UnityEngine
     {
         internal Texture2D() { }
 
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { }
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
-
-        // 讀取 PNG 的寬高；其他內容不解碼
-        public bool LoadImage(byte[] data)
-        {
-            if (data == null || data.Length < 24) return false;
-            if (data[0] == 0x89 && data[1] == 0x50)
-            {
-                width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-                height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-            }
-            return true;
-        }
-
-        public void Apply() { }
-
-        public byte[] EncodeToPNG() { return new byte[0]; }
-
-        public byte[] EncodeToJPG() { return new byte[0]; }
-
-        public void ReadPixels(Rect source, int destX, int destY) { }
+        // 不解碼內容
+        public bool LoadImage(byte[] data) { return data != null && data.Length >= 24; }
     }
 
     public class RenderTexture : Texture
     {
         internal RenderTexture() { }
 
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-
-        public static RenderTexture active { get; set; }
+        public RenderTexture(int width, int height, int depth) { }
 
         public bool Create() { return true; }
-
-        public void Release() { }
     }
 
     public struct WebCamDevice
@@ -82,24 +52,13 @@ namespace UnityEngine
     {
         internal WebCamTexture() { }
 
-        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
-        {
-            this.deviceName = deviceName;
-            width = requestedWidth;
-            height = requestedHeight;
-        }
+        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS) { }
 
         public static WebCamDevice[] devices { get { return new WebCamDevice[0]; } }
 
-        public string deviceName { get; set; }
+        public void Play() { }
 
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
-
-        public void Stop() { isPlaying = false; }
-
-        public void Pause() { isPlaying = false; }
+        public void Stop() { }
     }
 
     public sealed class Shader : Object
@@ -111,32 +70,18 @@ namespace UnityEngine
     {
         internal Material() { }
 
-        public Material(Shader shader) { this.shader = shader; }
-
-        public Shader shader { get; set; }
-        public Color color { get; set; }
-        public Texture mainTexture { get; set; }
+        public Material(Shader shader) { }
     }
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; internal set; }
         public Rect rect { get; internal set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect };
-        }
     }
-
-    public class Font : Object { }
 
     public class Camera : Behaviour
     {
         public Color backgroundColor;
         public RenderTexture targetTexture;
-        public float orthographicSize = 5f;
-        public float depth;
 
         public static Camera main { get { return (Camera)FindObjectOfType(typeof(Camera)); } }
 
@@ -151,72 +96,29 @@ namespace UnityEngine
     {
         public bool overrideSorting;
         public int sortingOrder;
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public float planeDistance = 100f;
     }
 
-    public sealed class CanvasGroup : Behaviour
-    {
-        public float alpha = 1f;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
-    }
-
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-        public Material material;
-        public int sortingOrder;
-    }
-
-    public sealed class SpriteRenderer : Renderer
+    public sealed class SpriteRenderer : Component
     {
         public Color color = Color.white;
-        public Sprite sprite;
     }
 
-    public class TrackedReference { }
-
-    public sealed class AnimationState : TrackedReference
+    public sealed class AnimationState
     {
         public string name;
-        public float speed = 1f;
-        public float time;
-        public WrapMode wrapMode;
     }
 
-    public class Motion : Object { }
-
-    public sealed class AnimationClip : Motion { }
+    public sealed class AnimationClip : Object { }
 
     public sealed class Animation : Behaviour, IEnumerable
     {
-        public AnimationClip clip;
-        public WrapMode wrapMode;
-
         public IEnumerator GetEnumerator() { return new AnimationState[0].GetEnumerator(); }
 
         public bool IsPlaying(string name) { return false; }
-
-        public bool isPlaying { get { return false; } }
-
-        public bool Play() { return true; }
-
-        public bool Play(string animation) { return true; }
-
-        public void Stop() { }
     }
 
     public class Animator : Behaviour
     {
-        public float speed = 1f;
-
-        public void SetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
-        public void SetInteger(string name, int value) { }
-        public void SetFloat(string name, float value) { }
-        public void Play(string stateName) { }
     }
 
     public sealed class AudioClip : Object
@@ -225,29 +127,25 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public float volume = 1f;
         public bool loop;
         public bool mute;
-        public bool isPlaying { get; private set; }
         public AudioClip clip;
 
-        public void Play() { isPlaying = true; }
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        public void Stop() { }
+        public void Pause() { }
     }
 
     public class Collider2D : Behaviour { }
 
     public sealed class BoxCollider2D : Collider2D
     {
-        public Vector2 size;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get { return null; } }
-        public Transform transform { get { return null; } }
     }
 
     public static class Physics2D
@@ -280,7 +178,5 @@ namespace UnityEngine
             Debug.Log("PlayFullScreenMovie: " + path);
             return true;
         }
-
-        public static void Vibrate() { }
     }
 }

@@ -55,12 +55,6 @@ namespace UnityEngine
             m_Done = true;
         }
 
-        public string url { get { return m_Url; } }
-
-        public bool isDone { get { return m_Done; } }
-
-        public float progress { get { return m_Done ? 1f : 0f; } }
-
         public string error { get { return m_Done ? m_Error : null; } }
 
         public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
@@ -78,8 +72,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_Done; } }
 
         public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-
-        public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 
         public void Dispose() { }
     }

@@ -6,10 +6,4 @@ using UnityEngine.EventSystems;
 public class SeekBarCtrl : MonoBehaviour, IDragHandler
 {
     public Action DragAction;
-
-    public void OnDrag(PointerEventData eventData)
-    {
-        if (DragAction != null)
-            DragAction();
-    }
 }

@@ -6,8 +6,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -15,8 +13,6 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> m_Calls = new List<Delegate>();
 
         public void RemoveAllListeners() { m_Calls.Clear(); }
-
-        public int GetPersistentEventCount() { return 0; }
 
         internal void Add(Delegate d) { m_Calls.Add(d); }
 
@@ -46,19 +42,6 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in m_Calls.ToArray()) call(arg0);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { Add(call); }
-
-        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            foreach (UnityAction<T0, T1> call in m_Calls.ToArray()) call(arg0, arg1);
         }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] Color m_Color = Color.white;
-        public bool raycastTarget = true;
-        public Material material;
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 
@@ -18,47 +16,26 @@ namespace UnityEngine.UI
 
         // 立即套用目標透明度
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { m_Color.a = alpha; }
-
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { m_Color = targetColor; }
-
-        public virtual void SetAllDirty() { }
-
-        public virtual void SetNativeSize() { }
     }
 
-    public abstract class MaskableGraphic : Graphic
+    public class Image : Graphic
     {
-        public bool maskable = true;
-    }
-
-    public class Image : MaskableGraphic
-    {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-
         public Sprite sprite;
-        public Sprite overrideSprite;
-        public Type type;
         public float fillAmount = 1f;
-        public bool preserveAspect;
 
         public float preferredWidth { get { return sprite != null ? sprite.rect.width : 0f; } }
-
-        public float preferredHeight { get { return sprite != null ? sprite.rect.height : 0f; } }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
-        public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] string m_Text = "";
-        public Font font;
         public int fontSize = 14;
         public TextAnchor alignment;
-        public bool supportRichText = true;
         public float lineSpacing = 1f;
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
@@ -192,8 +169,6 @@ namespace UnityEngine.UI
 
         public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
 
-        public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.FindAll(t => t.isOn); }
-
         public void SetAllTogglesOff()
         {
             bool old = allowSwitchOff;
@@ -211,8 +186,6 @@ namespace UnityEngine.UI
         [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
-        public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
-
         public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         [SerializeField] Text m_TextComponent;
@@ -220,14 +193,8 @@ namespace UnityEngine.UI
         [SerializeField] Text m_Placeholder;
         [SerializeField] string m_Text = "";
         public int characterLimit;
-        public ContentType contentType;
-        public bool readOnly;
-
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
 
         public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value as Text; } }
-
-        public bool isFocused { get; private set; }
 
         public string text
         {
@@ -243,9 +210,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ActivateInputField() { isFocused = true; }
-
-        public void DeactivateInputField() { isFocused = false; }
+        public void ActivateInputField() { }
     }
 
     public class Dropdown : Selectable
@@ -254,12 +219,9 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text;
-            public Sprite image;
 
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
 
         [Serializable]
@@ -269,7 +231,6 @@ namespace UnityEngine.UI
         [SerializeField] int m_Value;
         List<OptionData> m_Options = new List<OptionData>();
         public DropdownEvent onValueChanged = new DropdownEvent();
-        public Text itemText;
 
         public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
 
@@ -292,12 +253,6 @@ namespace UnityEngine.UI
         public void RefreshShownValue()
         {
             if (m_CaptionText != null) m_CaptionText.text = m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
-        }
-
-        public void AddOptions(List<OptionData> options)
-        {
-            m_Options.AddRange(options);
-            RefreshShownValue();
         }
 
         public void AddOptions(List<string> options)
@@ -337,34 +292,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-
-        public float normalizedValue
-        {
-            get { return maxValue == minValue ? 0f : (m_Value - minValue) / (maxValue - minValue); }
-            set { this.value = minValue + (maxValue - minValue) * value; }
-        }
-    }
-
-    public class Scrollbar : Selectable
-    {
-        [Serializable]
-        public class ScrollEvent : UnityEvent<float> { }
-
-        public ScrollEvent onValueChanged = new ScrollEvent();
-        public float size = 0.2f;
-        [SerializeField] float m_Value;
-
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp01(value);
-                if (m_Value == v) return;
-                m_Value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
     }
 
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
@@ -373,13 +300,8 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         [SerializeField] RectTransform m_Content;
-        public RectTransform viewport;
         public bool horizontal = true;
-        public bool vertical = true;
-        public Scrollbar horizontalScrollbar;
-        public Scrollbar verticalScrollbar;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-        public Vector2 velocity;
         Vector2 m_Normalized = new Vector2(0f, 1f);
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
@@ -401,14 +323,6 @@ namespace UnityEngine.UI
             set { normalizedPosition = new Vector2(value, m_Normalized.y); }
         }
 
-        public float verticalNormalizedPosition
-        {
-            get { return m_Normalized.y; }
-            set { normalizedPosition = new Vector2(m_Normalized.x, value); }
-        }
-
-        public void StopMovement() { velocity = Vector2.zero; }
-
         public virtual void OnBeginDrag(PointerEventData eventData) { }
 
         public virtual void OnDrag(PointerEventData eventData) { }
@@ -416,57 +330,18 @@ namespace UnityEngine.UI
         public virtual void OnEndDrag(PointerEventData eventData) { }
     }
 
-    public class Mask : UIBehaviour
-    {
-        public bool showMaskGraphic = true;
-    }
-
-    public class RectMask2D : UIBehaviour { }
-
     public class LayoutElement : UIBehaviour
     {
-        public bool ignoreLayout;
-        public float minWidth = -1f;
-        public float minHeight = -1f;
         public float preferredWidth = -1f;
         public float preferredHeight = -1f;
-        public float flexibleWidth = -1f;
-        public float flexibleHeight = -1f;
     }
 
-    public abstract class LayoutGroup : UIBehaviour
+    public class GridLayoutGroup : UIBehaviour
     {
-        public RectOffset padding = new RectOffset();
-        public TextAnchor childAlignment;
-    }
+        public enum Constraint { FixedColumnCount = 1 }
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-        public bool childForceExpandWidth = true;
-        public bool childForceExpandHeight = true;
-    }
-
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
-
-        public Vector2 cellSize = new Vector2(100f, 100f);
-        public Vector2 spacing;
         public Constraint constraint;
         public int constraintCount = 2;
-    }
-
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained = 0, MinSize = 1, PreferredSize = 2 }
-
-        public FitMode horizontalFit;
-        public FitMode verticalFit;
     }
 
     public static class LayoutUtility
@@ -489,43 +364,5 @@ namespace UnityEngine.UI
             if (text != null) return text.preferredWidth;
             return rect.sizeDelta.x;
         }
-    }
-
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
-    }
-
-    public class CanvasScaler : UIBehaviour { }
-
-    public class GraphicRaycaster : UIBehaviour { }
-
-    public class Outline : UIBehaviour
-    {
-        public Color effectColor = Color.black;
-    }
-
-    public class Shadow : UIBehaviour
-    {
-        public Color effectColor = Color.black;
-    }
-}
-
-namespace UnityEngine
-{
-    [Serializable]
-    public class RectOffset
-    {
-        public int left, right, top, bottom;
-
-        public RectOffset() { }
-
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-
-        public int horizontal { get { return left + right; } }
-
-        public int vertical { get { return top + bottom; } }
     }
 }
