@@ -60,7 +60,7 @@ public class CommonUI : UIController
 
     public void ShowReconnectObject(bool value)
     {
-        // The retry button starts a new login with the argument true.
+        // Message_06 closes the warning after 3 s and then starts a new login with the argument true.
         MessageDialog.ShowReconnect(value, () =>
             {
                 Login.Instance.DoLogin(true);
