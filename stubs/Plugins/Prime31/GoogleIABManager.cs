@@ -28,22 +28,10 @@ namespace Prime31
                 queryInventorySucceededEvent(purchases, skus);
         }
 
-        internal static void PurchaseSucceeded(GooglePurchase purchase)
-        {
-            if (purchaseSucceededEvent != null)
-                purchaseSucceededEvent(purchase);
-        }
-
         internal static void PurchaseFailed(string error, int response)
         {
             if (purchaseFailedEvent != null)
                 purchaseFailedEvent(error, response);
-        }
-
-        internal static void ConsumePurchaseSucceeded(GooglePurchase purchase)
-        {
-            if (consumePurchaseSucceededEvent != null)
-                consumePurchaseSucceededEvent(purchase);
         }
 
         internal static void ConsumePurchaseFailed(string error)
