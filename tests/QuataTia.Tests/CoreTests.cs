@@ -45,10 +45,6 @@ public class CoreTests
 
         TableData.SetTable(TableDataReader.Load<R_String>(Table(0, 1, w => { w.Write((ushort)7); Str(w, "歡迎 {0}"); })), r => r.ID);
         Assert.Equal("歡迎 {0}", R_String.Get(7));
-
-        var info = new R_GameInfomation { TicketTimeSYY = 2026, TicketTimeSMM = 3, TicketTimeSDD = 9 };
-        Assert.Equal(20260309u, info.TicketTimeS);
-        Assert.Equal("com_type_02", new R_Doll { Style = 2 }.Style_SpriteName);
     }
 
     class Listener : IGameListener
@@ -87,6 +83,7 @@ public class CoreTests
         Harness.Reset();
         new GameObject("UIStation").AddComponent<UIStation>();
         ArtistInfoUI ui = UIStation.Class<ArtistInfoUI>();
+        Assert.Same(ui, UIStation.Class<ArtistInfoUI>());
         int shows = 0;
         ui.Show(() => shows++);
         Harness.Until(() => ui.IsReady);

@@ -5,7 +5,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using MarchingBytes;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -95,7 +98,7 @@ public static class Harness
         return map;
     }
 
-    // 地圖預製物件中的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息 (空白預製物件沒有建築)
+    // 點地圖上的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息 (空白預製物件沒有建築，放一棟再點它)
     public static void Building(BigMapUI map, string msg)
     {
         var go = new GameObject(msg);
@@ -106,16 +109,29 @@ public static class Harness
         info.BuildObj = map.bigmap.gameObject;
         info.MainObj = map.bigmap.MainScroll;
         info.LinkObj = map.bigmap.HorizontalScrollRect;
+        info.OnPointerClick(new PointerEventData(EventSystem.current));
+        Frames(3);
     }
 
-    // 列表的一格：預製物件的格子是空白替身，掛上格子元件後如捲動清單般送出 ScrollCellIndex
-    public static T Cell<T>(int idx) where T : Component
+    // 清單的物件池 (預製物件裡有，空白替身沒有)：格子樣板 (預設為格子元件同名的空白預製物件) 掛上格子元件當作池裡的預製物件，清單重新填入
+    public static void Pool<T>(LoopScrollRect list, GameObject item = null) where T : Component
     {
-        var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(typeof(T).Name));
-        T cell = go.AddComponent<T>();
-        Frames(1);
-        go.SendMessage("ScrollCellIndex", idx);
-        return cell;
+        item = item ?? Resources.Load<GameObject>(typeof(T).Name);
+        if (!item.GetComponent<T>())
+            item.AddComponent<T>();
+        var pool = new GameObject(typeof(T).Name + "Pool").AddComponent<EasyObjectPool>();
+        pool.poolInfo = new[] { new PoolInfo { poolName = typeof(T).Name, prefab = item } };
+        list.prefabPoolName = typeof(T).Name;
+        list.RefillCells();
+        Frames(2);
+    }
+
+    // 清單的第 index 格
+    public static T Cell<T>(LoopScrollRect list, int index) where T : Component
+    {
+        T[] cells = null;
+        Until(() => (cells = list.content.GetComponentsInChildren<T>()).Length > index);
+        return cells[index];
     }
 
     // 玩家輸入的指令 (click/type/pick/toggle/back)
@@ -181,6 +197,13 @@ public static class Harness
         string prefix = main + " " + sub + " [";
         lock (GameServer.Received)
             return GameServer.Received.FindAll(p => p.StartsWith(prefix)).Count;
+    }
+
+    // 伺服器已收到這個封包 "main sub [hex]"
+    public static bool Sent(string packet)
+    {
+        lock (GameServer.Received)
+            return GameServer.Received.Contains(packet);
     }
 
     public static bool Shown<T>() where T : UIController

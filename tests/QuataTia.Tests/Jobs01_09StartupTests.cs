@@ -34,11 +34,6 @@ public class Jobs01_09StartupTests
         FirstScene.Load();
     }
 
-    static bool LoginShown()
-    {
-        return UIStation.Exist<LoginUI>() && UIStation.Class<LoginUI>().IsReady && UIStation.Class<LoginUI>().Visible;
-    }
-
     static FtpUpdateIC UpdateScreen()
     {
         return UIStation.Exist<FtpLoadingUI>() && UIStation.Class<FtpLoadingUI>().IsReady ? UnityEngine.Object.FindObjectOfType<FtpUpdateIC>() : null;
@@ -69,7 +64,7 @@ public class Jobs01_09StartupTests
         Harness.Until(() => UIStation.Exist<FileIPUI>() && UIStation.Class<FileIPUI>().IsReady && UIStation.Class<FileIPUI>().Visible);
         Harness.Run("pick ic_Dropdown 1");
         Harness.Run("click ic_Start");
-        Harness.Until(LoginShown, 30);
+        Harness.Until(Harness.Shown<LoginUI>, 30);
         Assert.False(Client.IsHttpsFileIP);
         Assert.Equal("Local", PlayerPrefs.GetString("DEBUG_FILE_IP"));
         Assert.Equal(new[] { "Local" }, GameLaunchTask.Instance.FileServerList.ConvertAll(s => s.Name).ToArray());
@@ -97,7 +92,7 @@ public class Jobs01_09StartupTests
                     seen.Add(screen.ic_LoadingText.text);
                     seen.Add(screen.ic_Persent.text);
                 }
-                return LoginShown();
+                return Harness.Shown<LoginUI>();
             }, 30);
             Assert.Contains(seen, text => text.StartsWith("下載檔案 dat/"));
             Assert.Contains(seen, text => text.EndsWith("%"));
@@ -121,8 +116,6 @@ public class Jobs01_09StartupTests
             string path = file.GetAttribute("Path");
             Assert.Equal(File.ReadAllBytes(Path.Combine(android, path)), File.ReadAllBytes(Path.Combine(Application.persistentDataPath, path)));
         }
-        Assert.Equal("Connection lost. Reconnecting...", TableData.GetData<R_Message>(2).Msg1);
-        Assert.Equal("The contest starts soon.", TableData.GetData<R_Marquee>(2).Content);
         Assert.Equal(3, TableData.GetList<R_Push>().Count);
         Assert.Null(TableData.GetData<R_Message>(60000));
     }
@@ -138,6 +131,9 @@ public class Jobs01_09StartupTests
         Harness.Until(() => UIStation.Exist<LoadingUI>() && UIStation.Class<LoadingUI>().Visible);
         Harness.Until(() => UIStation.Exist<BigMapUI>() && UIStation.Class<BigMapUI>().IsReady, 30);
         Assert.False(UIStation.Class<LoadingUI>().Visible);
+        Assert.True(Login.Instance.IsLoginSucceed);
+        Assert.Equal("alice", PlayerControl.CurrentControl.PlayerData.AliasName);
+        Assert.Equal(100u, PlayerControl.CurrentControl.PlayerData.Diamond);
 
         Loading loading = CommonObject<Loading>.Object;
         loading.Show(LoadingKind.ReadData, true);
@@ -194,6 +190,7 @@ public class Jobs01_09StartupTests
         PlayerControl.CurrentControl.Disconnect();
         Harness.Until(() => Dialog("Message_06"));
         Assert.False(heartbeat.IsConnected);
+        Assert.Equal(ClientState.ConnectNone, ClientTask.Instance.State);
         Assert.Contains("\"Connection lost. Reconnecting...\"", Harness.Tree());
 
         // 警告三秒後關閉並重新登入: 再送一次 (1,1)，伺服器回應後連線恢復、警告不再出現

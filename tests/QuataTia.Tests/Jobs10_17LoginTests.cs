@@ -216,7 +216,8 @@ public class Jobs10_17LoginTests
         Assert.False(login.form.page_GameIP.activeSelf);
         Assert.Equal("Local", login.form.ic_SelectIP.options[0].text);
         List<GameServerData> servers = Login.Instance.ServerList;
-        servers.Add(new GameServerData { Name = "Second", IP = servers[0].IP });
+        TcpListener second = GameServer.Start(0);
+        servers.Add(new GameServerData { Name = "Second", IP = "127.0.0.1:" + ((IPEndPoint)second.LocalEndpoint).Port });
 
         Harness.Run("click [ic_Button_2]");
         Harness.Run("type ic_Account alice");
@@ -227,6 +228,7 @@ public class Jobs10_17LoginTests
         Assert.InRange(id, 1, 2);
         Assert.Equal(servers[id - 1].IP, Client.GameServerIP);
         UntilMap();
+        second.Stop();
     }
 
     // 工作 16：綁定手機：送出號碼與姓名 (1,11)，依回覆顯示驗證欄，送出驗證碼 (1,12)，成功後標記已綁定

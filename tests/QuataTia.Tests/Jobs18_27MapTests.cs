@@ -6,18 +6,6 @@ using Xunit;
 // 主地圖與其建築、看板、娃娃、收禮特效、公告、FAQ、系統設定、客服、信件、聊天室邀請
 public class Jobs18_27MapTests
 {
-    // 地圖預製物件中的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息
-    static void Buildings(BigMapUI map, params string[] msgs)
-    {
-        var parent = new GameObject("Buildings");
-        parent.transform.SetParent(map.bigmap.MainScroll.content, false);
-        foreach (string msg in msgs)
-        {
-            Harness.Building(map, msg);
-            map.bigmap.MainScroll.content.Find(msg).SetParent(parent.transform, false);
-        }
-    }
-
     // 18
     [Fact]
     public void MapBuildingsAndMenuButtonsOpenTheirScreens()
@@ -33,18 +21,17 @@ public class Jobs18_27MapTests
         Harness.Run("back");
         Harness.Send("12 14 s:Bob u8:2 u8:1");
         Harness.Until(() => Flying("2") == 1);
-        Buildings(map, "Arena", "contest", "Scout");
 
         // 未綁定手機不能進擂台：提示 (訊息 402) 而不送出 (4,21)
-        Harness.Run("click Buildings/Arena");
+        Harness.Building(map, "Arena");
         Harness.Frames(5);
         lock (GameServer.Received)
             Assert.DoesNotContain(GameServer.Received, p => p.StartsWith("4 21 ["));
 
-        Harness.Run("click Buildings/contest");
+        Harness.Building(map, "contest");
         Assert.NotNull(Harness.Received(4, 1));
 
-        Harness.Run("click Buildings/Scout");
+        Harness.Building(map, "Scout");
         Harness.Until(() => Harness.Shown<VideoListUI>());
 
         Harness.Run("click BigMapUI/[System]/System");
@@ -56,13 +43,10 @@ public class Jobs18_27MapTests
     public void BillboardAsksForTheSlotsVideosAndRotatesTheAnswer()
     {
         BigMapUI map = Harness.Login();
-        // 下午的時段 (R_Announcement 2, 種類 1) 向伺服器要該種類的看板影片；上午是 YouTube 種類，不問，播 R_VideoAD 的影片
-        bool morning = PlayerControl.CurrentControl.ServerTime.Hour < 12;
-        MediaPlayerCtrl player = map.bigmap.Youtube.GetComponent<MediaPlayerCtrl>();
-        if (morning)
-            Harness.Until(() => player.m_strFileName == "http://youtube.com/watch?v=videoad0001");
-        else
-            Assert.Equal("11 5 [01]", Harness.Received(11, 5));
+        // 伺服器時間為中午：下午的時段 (R_Announcement 2, 種類 1) 向伺服器要該種類的看板影片 (上午是 YouTube 種類，不問)
+        System.DateTime noon = System.DateTime.Today.AddHours(12);
+        Harness.Send(string.Format("1 5 u16:{0} u8:{1} u8:{2} u8:12 u8:0", noon.Year, noon.Month, noon.Day));
+        Assert.Equal("11 5 [01]", Harness.Received(11, 5));
 
         Harness.Send("11 5 u8:1 u8:2 u32:1002 s:https://youtu.be/aaaaaaaaaaa u32:1003 s:https://youtu.be/bbbbbbbbbbb");
         Harness.Until(() => MapManager.Instance.HasVideoData && MapManager.Instance.GetVideoData().kind == 1);
@@ -72,12 +56,9 @@ public class Jobs18_27MapTests
         Assert.Equal(first, MapManager.Instance.NextVideo().CardID);
         Assert.Equal(second, MapManager.Instance.PreVideo().CardID);
 
-        // 公告輪播 5 秒後 (上午：影片替身播完) 換成參賽者影片；點看板開啟該參賽者的舞台 (9,1)
-        if (morning)
-            player.OnEnd();
+        // 公告輪播 5 秒後換成參賽者影片；點看板開啟該參賽者的舞台 (9,1)
         Harness.Until(() => !map.bigmap.VideoPic.activeSelf);
-        Buildings(map, "Board");
-        Harness.Run("click Buildings/Board");
+        Harness.Building(map, "Board");
         Assert.Contains(Harness.Received(9, 1), new[] { "9 1 [EA-03-00-00]", "9 1 [EB-03-00-00]" });
     }
 

@@ -1,4 +1,3 @@
-using MarchingBytes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,18 +20,8 @@ public class Jobs28_41ProfileTests
 
     static T Shown<T>() where T : UIController
     {
-        T ui = null;
-        Harness.Until(() => UIStation.Exist<T>() && (ui = UIStation.Class<T>()).IsReady && ui.Visible);
-        return ui;
-    }
-
-    // 替身沒有預製物件：以畫面的格子樣板加上格子元件，當作清單物件池裡的預製物件
-    static void Cells<T>(LoopScrollRect scroll, GameObject item) where T : Component
-    {
-        item.AddComponent<T>();
-        EasyObjectPool pool = scroll.gameObject.AddComponent<EasyObjectPool>();
-        pool.poolInfo = new[] { new PoolInfo { poolName = typeof(T).Name, prefab = item } };
-        scroll.prefabPoolName = typeof(T).Name;
+        Harness.Until(Harness.Shown<T>);
+        return UIStation.Class<T>();
     }
 
     // 對話框顯示訊息 id，按一個按鈕關閉 (開著的對話框會擋住下一個)
@@ -41,19 +30,6 @@ public class Jobs28_41ProfileTests
         R_Message data = TableData.GetData<R_Message>(id);
         Harness.Until(() => Harness.Tree().Contains("\"" + data.Msg1 + "\""));
         Harness.Run("click Message_0" + data.UIKind + "(Clone)/[ic_Button_" + button + "]");
-    }
-
-    // 清單格子名為 "Cell N"：名稱含空白，玩家的 PATH 寫不出來，直接取該格
-    static T Cell<T>(LoopScrollRect scroll, int index) where T : Component
-    {
-        Transform cell = null;
-        Harness.Until(() => (cell = scroll.content.Find("Cell " + index)) != null);
-        return cell.GetComponent<T>();
-    }
-
-    static void Sent(byte main, byte sub, string hex)
-    {
-        Assert.Equal(main + " " + sub + " [" + hex + "]", Harness.Received(main, sub));
     }
 
     // 等一下，伺服器仍沒收到 (main, sub)
@@ -74,7 +50,7 @@ public class Jobs28_41ProfileTests
         Assert.False(card.view.ic_Trace.gameObject.activeSelf);
 
         CommonObject<Character>.Object.OpenUI(2002u);
-        Sent(2, 16, "D2-07-00-00");
+        Assert.Equal("2 16 [D2-07-00-00]", Harness.Received(2, 16));
         Assert.False(card.view.ic_Fans_Button.gameObject.activeSelf);
         Harness.Send("2 16 u8:1 s: u32:2002 s:Bob u8:0 u8:2 u8:30 u8:3 u32:0 u32:120 u32:5 u32:6 u16:3 u32:50 u16:1 u32:9 u8:0 u32:4 u16:1");
         Harness.Until(() => card.view.ic_ID.text == "2002");
@@ -105,7 +81,7 @@ public class Jobs28_41ProfileTests
         Harness.Run("type ic_Introduction I sing");
         Harness.Run("click ic_Save");
         // 名字、性別 1、2000/1/1、星座 12 (摩羯)、城市 1、自我介紹
-        Sent(1, 2, "06-00-41-6C-69-63-69-61-01-D0-07-01-01-0C-01-06-00-49-20-73-69-6E-67");
+        Assert.Equal("1 2 [06-00-41-6C-69-63-69-61-01-D0-07-01-01-0C-01-06-00-49-20-73-69-6E-67]", Harness.Received(1, 2));
         Harness.Send("1 3 u8:10");
         Dialog(CharacterEdit.MESSAGE_17);
         Assert.Equal("Alicia", PlayerControl.CurrentControl.PlayerData.AliasName);
@@ -153,7 +129,7 @@ public class Jobs28_41ProfileTests
         Harness.Until(() => card.view.ic_Trace.gameObject.activeInHierarchy);
 
         Harness.Run("click ic_Trace");
-        Sent(2, 15, "D2-07-00-00-01");
+        Assert.Equal("2 15 [D2-07-00-00-01]", Harness.Received(2, 15));
         Harness.Send("2 15 u8:0 u32:2002 u8:1");
         Harness.Until(() => card.view.ic_Trace_Text.text == R_String.Get(82));
 
@@ -161,7 +137,7 @@ public class Jobs28_41ProfileTests
         Harness.Run("click ic_Trace");
         NotSent(2, 15);
         Dialog(11);
-        Sent(2, 15, "D2-07-00-00-00");
+        Assert.Equal("2 15 [D2-07-00-00-00]", Harness.Received(2, 15));
     }
 
     [Fact]
@@ -171,8 +147,8 @@ public class Jobs28_41ProfileTests
         OwnCard(map);
         Harness.Run("click ic_Fans_Button");
         FansListUI list = Shown<FansListUI>();
-        Sent(2, 13, "E9-03-00-00-01-00-00-00");
-        Cells<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
+        Assert.Equal("2 13 [E9-03-00-00-01-00-00-00]", Harness.Received(2, 13));
+        Harness.Pool<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
 
         // 共 102 人，第一頁只來了兩人
         Harness.ClearReceived();
@@ -184,7 +160,7 @@ public class Jobs28_41ProfileTests
         Assert.Contains("\"" + CStr.CityName[1] + "，20\"", tree);
         Assert.Contains("\"Cat\"", tree);
         // 第 3 格還沒有資料：向伺服器要第 101 筆開始的那一頁 (每頁 100 筆，只有頁首的格子會要)
-        Sent(2, 13, "E9-03-00-00-65-00-00-00");
+        Assert.Equal("2 13 [E9-03-00-00-65-00-00-00]", Harness.Received(2, 13));
     }
 
     [Fact]
@@ -194,7 +170,7 @@ public class Jobs28_41ProfileTests
         OwnCard(map);
         Harness.Run("click ic_Gifts_Button");
         GiftBoxUI box = Shown<GiftBoxUI>();
-        Sent(2, 17, "E9-03-00-00");
+        Assert.Equal("2 17 [E9-03-00-00]", Harness.Received(2, 17));
         Harness.Send("2 17 u32:1001 u32:7 u16:2 u8:1 u32:5 u8:2 u32:2");
         Harness.Until(() => box.view.ic_Gifts.text == "7");
         Assert.False(box.view.ic_EmptyText.gameObject.activeSelf);
@@ -211,7 +187,7 @@ public class Jobs28_41ProfileTests
         Harness.Run("click Search");
         CharacterSearchUI search = Shown<CharacterSearchUI>();
         CharacterSearchUIPrefab view = search.PrefabObject.GetComponent<CharacterSearchUIPrefab>();
-        Cells<CharacterSearchViewItem>(view.ic_ScrollRect, view.ic_ScrollItem);
+        Harness.Pool<CharacterSearchViewItem>(view.ic_ScrollRect, view.ic_ScrollItem);
 
         Harness.Run("type ic_Input    ");
         Harness.Run("click ic_Search");
@@ -219,14 +195,14 @@ public class Jobs28_41ProfileTests
 
         Harness.Run("type ic_Input Bob");
         Harness.Run("click ic_Search");
-        Sent(2, 18, "00-00-00-00-03-00-42-6F-62");
+        Assert.Equal("2 18 [00-00-00-00-03-00-42-6F-62]", Harness.Received(2, 18));
         Harness.Send("2 18 u8:0 u32:2 u8:0 s: u32:2002 s:Bob u8:1 s: u32:2004 s:Bobby");
         Harness.Until(() => view.ic_ResultNum.text == "2");
         Assert.Contains("\"Bobby\"", Harness.Tree());
 
         Harness.ClearReceived();
-        Cell<CharacterSearchViewItem>(view.ic_ScrollRect, 1).ic_Button.onClick.Invoke();
-        Sent(2, 16, "D4-07-00-00");
+        Harness.Cell<CharacterSearchViewItem>(view.ic_ScrollRect, 1).ic_Button.onClick.Invoke();
+        Assert.Equal("2 16 [D4-07-00-00]", Harness.Received(2, 16));
         Shown<CharacterUI>();
     }
 
@@ -249,12 +225,12 @@ public class Jobs28_41ProfileTests
 
         Harness.Run("type ic_Input 2002");
         Harness.Run("click ic_Search");
-        Sent(2, 18, "D2-07-00-00");
+        Assert.Equal("2 18 [D2-07-00-00]", Harness.Received(2, 18));
 
         Harness.Run("toggle ic_Condition_Song");
         Harness.Run("type ic_Input Moon");
         Harness.Run("click ic_Search");
-        Sent(2, 19, "04-00-4D-6F-6F-6E");
+        Assert.Equal("2 19 [04-00-4D-6F-6F-6E]", Harness.Received(2, 19));
     }
 
     [Fact]
@@ -274,7 +250,7 @@ public class Jobs28_41ProfileTests
     {
         Map();
         BarManager.Instance.CheckAndSend();
-        Sent(17, 2, "");
+        Assert.Equal("17 2 []", Harness.Received(17, 2));
 
         Harness.ClearReceived();
         R_BarMission share = TableData.GetList<R_BarMission>().Find(m => m.No == 11);
@@ -295,7 +271,7 @@ public class Jobs28_41ProfileTests
         Harness.Run("click ic_DollUI");
         CharacterDollUI dolls = Shown<CharacterDollUI>();
         CharacterDollUIPrefab view = dolls.PrefabObject.GetComponent<CharacterDollUIPrefab>();
-        Sent(15, 3, "");
+        Assert.Equal("15 3 []", Harness.Received(15, 3));
         Assert.Equal("NO.2", view.ic_ID.text);
         Assert.False(view.ic_SetSelect.interactable);
 
@@ -304,7 +280,7 @@ public class Jobs28_41ProfileTests
         CommonObject<CharacterDoll>.Object.UpdateSelectDoll();
         Assert.Equal("NO.1", view.ic_ID.text);
         Harness.Run("click ic_SetSelect");
-        Sent(3, 5, "01-00");
+        Assert.Equal("3 5 [01-00]", Harness.Received(3, 5));
         Harness.Send("3 1 u8:15 u16:1");
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.DollID == 1);
         Dialog(281);
@@ -320,12 +296,12 @@ public class Jobs28_41ProfileTests
         CharacterUI card = OwnCard(map);
         Harness.Run("click ic_Tracks_Button");
         FansListUI list = Shown<FansListUI>();
-        Cells<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
-        Sent(2, 14, "E9-03-00-00-01-00-00-00");
+        Harness.Pool<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
+        Assert.Equal("2 14 [E9-03-00-00-01-00-00-00]", Harness.Received(2, 14));
         Harness.Send("2 14 u32:1001 u32:1 u32:1 u16:1 u8:0 s: u32:2002 s:Bob u8:0 u8:20 u8:1 u8:1 u8:0");
         Harness.Until(() => Harness.Tree().Contains("\"Bob\""));
 
-        Cell<FansListPrefabCell>(list.view.ic_ScrollRect, 0).ic_Send.onClick.Invoke();
+        Harness.Cell<FansListPrefabCell>(list.view.ic_ScrollRect, 0).ic_Send.onClick.Invoke();
         Shown<ItemSendUI>();
         ItemSendControl send = CommonObject<ItemSendControl>.Object;
         Assert.Single(send.Items);                     // 只有可送的物品 (R_Item.CanSend)
@@ -334,7 +310,7 @@ public class Jobs28_41ProfileTests
 
         send.SelectField = send.Items[0];
         Harness.Run("click ItemSendUI/[ic_Send]/ic_Send");
-        Sent(15, 1, "D2-07-00-00-01-00-01-00");
+        Assert.Equal("15 1 [D2-07-00-00-01-00-01-00]", Harness.Received(15, 1));
         Harness.Send("15 2 u8:0");
         Harness.ShowsText("\"Microphone was sent to Bob.\"");
     }
@@ -369,7 +345,7 @@ public class Jobs28_41ProfileTests
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.StaticSignCount.GetCount((byte)EPlayerCountKind.Voting) == 3);
         Harness.Run("click Vote");
         RecordVotingUI records = Shown<RecordVotingUI>();
-        Sent(9, 8, "");
+        Assert.Equal("9 8 []", Harness.Received(9, 8));
         Assert.Equal("3", records.view.ic_Ticket_Count.text);
         Harness.Send("9 9 u8:2 s: u32:2002 s:Bob u32:2 s: u32:2003 s:Cat u32:1 u8:1 s: u32:2004 s:Dan");
         Harness.Until(() => RecordVoting.Instance.IsGetDone);

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using MarchingBytes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -36,32 +35,15 @@ public class Jobs42_51StageTests
         Harness.Until(() => UIStation.Exist<PersonalStageUI>() && (ui = UIStation.Class<PersonalStageUI>()).IsReady && ui.Visible, 30);
         GameObject cell = Resources.Load<GameObject>("StageCell");
         StageGridView view = cell.AddComponent<StageGridView>();
-        view.Star = new Image[5];  // 五顆星
+        view.Star = new Image[3];  // 格子點亮的三顆星
+        for (int i = 0; i < view.Star.Length; i++)
+            view.Star[i] = new GameObject("Star" + i).AddComponent<Image>();
         StageGridCallBack prefab = cell.AddComponent<StageGridCallBack>();
         prefab.prefabPool.poolInfo[0].poolName = "ReplyObj";
         prefab.prefabPool.poolInfo[0].prefab = Resources.Load<GameObject>("ReplyCell");
         prefab.prefabPool.poolInfo[0].prefab.AddComponent<ReplyMsgCallBack>();
-        Cells(ui._view.VerticalScrollRect, "StageCell");
-        Harness.Frames(2);
+        Harness.Pool<StageGridCallBack>(ui._view.VerticalScrollRect, cell);
         return ui;
-    }
-
-    // 缺少的預製物件裡的清單格子與物件池 (格子為空白替身加上遊戲自己的格子元件)
-    static void Cells(LoopScrollRect scroll, string name, params Type[] components)
-    {
-        GameObject cell = Resources.Load<GameObject>(name);
-        foreach (Type type in components)
-        {
-            if (!cell.GetComponent(type))
-                cell.AddComponent(type);
-        }
-        int total = scroll.totalCount;
-        scroll.ClearCells();
-        var pool = new GameObject(name + "Pool").AddComponent<EasyObjectPool>();
-        pool.poolInfo = new[] { new PoolInfo { poolName = name, prefab = cell } };
-        scroll.prefabPoolName = name;
-        scroll.totalCount = total;
-        scroll.RefillCells();
     }
 
     // 第 index 格 (舞台清單：0 個人資料，1 留言標題，2 起為主留言)
@@ -104,11 +86,6 @@ public class Jobs42_51StageTests
         return main + " " + sub + " [" + BitConverter.ToString(bytes.ToArray()) + "]";
     }
 
-    static bool Sent(byte main, byte sub)
-    {
-        return Harness.Count(main, sub) > 0;
-    }
-
     // 確認對話框的「確定」(Message_02 的第二個按鈕)
     static void Confirm()
     {
@@ -127,6 +104,9 @@ public class Jobs42_51StageTests
         StageGridView profile = StageCell(ui, 0);
         Assert.Equal("alice", profile.Name.text);
         Assert.Equal("Hello", profile.IntroduceText.text);
+        Assert.Equal("0", profile.Viewcount.text);
+        Assert.Equal("4", profile.Votecount.text);
+        Assert.Equal("3", profile.Giftcount.text);
         StageGridView first = StageCell(ui, 2);
         Assert.Equal("Carol", first.MsgName.text);
         Assert.Equal("Hi", first.Message.text);
@@ -138,18 +118,18 @@ public class Jobs42_51StageTests
         Assert.Equal((uint)(2 * 5 + 20), CommonObject<Donation>.Object.DonationList[0].CharmValue);
     }
 
-    // 工作 43：把目前的影片加入我的播放清單；同名歌曲不重複加入
+    // 工作 43：把目前的影片加入我的播放清單；再點一次，確認後移除
     [Fact]
     public void Job43_AddTheShownVideoToMyPlaylist()
     {
         PersonalStageUI ui = OpenOwnStage();
 
         Harness.Run("click EditBtn");
-
         Assert.True(VideoList.Instance.FindVideoList("SongTwo"));
-        string result;
-        Assert.False(VideoList.Instance.AddList(new SongData { SongName = "SongTwo", Url = "BBBBBBBBBBB", CardID = 1001 }, out result));
-        Assert.Equal("same", result);
+
+        Harness.Run("click EditBtn");
+        Confirm();
+        Assert.False(VideoList.Instance.FindVideoList("SongTwo"));
     }
 
     // 工作 44：留言、回覆與刪除；未綁手機或含禁語時不送出
@@ -166,7 +146,7 @@ public class Jobs42_51StageTests
         Harness.Run("type InputMsg no spam here");
         Harness.Run("click SendBtn");
         Harness.Frames(5);
-        Assert.False(Sent(9, 3));  // 禁語
+        Assert.Equal(0, Harness.Count(9, 3));  // 禁語
 
         Harness.Run("type InputMsg Nice song");
         Harness.Run("click SendBtn");
@@ -213,7 +193,7 @@ public class Jobs42_51StageTests
         Harness.Run("click GiftBtn");
         GiftUI gift = null;
         Harness.Until(() => (gift = UIStation.Class<GiftUI>()).IsReady && gift.Visible);
-        Cells(gift.PrefabObject.GetComponent<UI_Gift>().HorizontalScrollRect, "GiftCell", typeof(GiftItemCallBack));
+        Harness.Pool<GiftItemCallBack>(gift.PrefabObject.GetComponent<UI_Gift>().HorizontalScrollRect);
         Harness.Frames(2);
         return gift;
     }
@@ -296,7 +276,7 @@ public class Jobs42_51StageTests
         Click(StageCell(ui, 0).NoVideoBtn1);
         EditSongUI edit = null;
         Harness.Until(() => UIStation.Exist<EditSongUI>() && (edit = UIStation.Class<EditSongUI>()).IsReady && edit.Visible);
-        Cells(edit.PrefabObject.GetComponent<EditSongUIView>().VerticalScroll, "TrackCell", typeof(TrackGridCallBack));
+        Harness.Pool<TrackGridCallBack>(edit.PrefabObject.GetComponent<EditSongUIView>().VerticalScroll);
         Harness.Frames(2);
         TrackGridCallBack[] tracks = edit.PrefabObject.GetComponentsInChildren<TrackGridCallBack>();
         Assert.Equal(3, tracks.Length);  // R_Condition 三個欄位

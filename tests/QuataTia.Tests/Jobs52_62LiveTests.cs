@@ -18,11 +18,11 @@ public class Jobs52_62LiveTests
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
-        Harness.Run("click LiveShow");
         Harness.Received(14, 1);
         Harness.Send(Rooms);
         Harness.Until(() => Harness.Shown<LiveUI>());
-        Harness.Cell<LiveGridCallBack>(idx).JoinBtn.onClick.Invoke();
+        Harness.Pool<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live);
+        Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, idx).JoinBtn.onClick.Invoke();
         Harness.Received(14, 4);
         Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
         Harness.ShowsText("Message 404.");
@@ -35,7 +35,6 @@ public class Jobs52_62LiveTests
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
-        Harness.Run("click LiveShow");
         Harness.Send(Rooms);
         Harness.Until(() => Harness.Shown<LiveUI>());
         Harness.Send("10 4 u8:1");
@@ -66,7 +65,8 @@ public class Jobs52_62LiveTests
         Harness.Run("click SignUP");
         Harness.Until(() => Harness.Shown<VideoListUI>());
         Harness.ShowsText("\"Text 146\"");
-        VideoListSongCellBack cell = Harness.Cell<VideoListSongCellBack>(0);
+        Harness.Pool<VideoListSongCellBack>(View<VideoListView>().VerticalScroll);
+        VideoListSongCellBack cell = Harness.Cell<VideoListSongCellBack>(View<VideoListView>().VerticalScroll, 0);
         Assert.Equal("SongA", cell.SongName.text);
 
         cell.RemoveBtn.onClick.Invoke();
@@ -75,7 +75,8 @@ public class Jobs52_62LiveTests
         Assert.Equal(1, PlayerPrefs.GetInt("SongListCount"));
         Assert.Equal("SongB", PlayerPrefs.GetString("0"));
 
-        Harness.Cell<VideoListSongCellBack>(0).RemoveBtn.onClick.Invoke();
+        Harness.Cell<VideoListSongCellBack>(View<VideoListView>().VerticalScroll, 0).RemoveBtn.onClick.Invoke();
+        Harness.ShowsText("Remove SongB from the list?");
         Harness.Run("click [ic_Button_2]");
         Harness.ShowsText("Message 351.");
         Harness.Run("click [ic_Button_1]");
@@ -147,7 +148,6 @@ public class Jobs52_62LiveTests
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "LeaderBoard");
-        Harness.Run("click LeaderBoard");
         Harness.Until(() => Harness.Shown<LeaderBoardUI>());
         Assert.Equal("11 1 []", Harness.Received(11, 1));
         Harness.ShowsText("\"Text 301\"");
@@ -168,7 +168,6 @@ public class Jobs52_62LiveTests
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "LeaderBoard");
-        Harness.Run("click LeaderBoard");
         Harness.Received(11, 1);
         Harness.Send("11 1 u32:0 u8:1" + Row1);
         LeaderBoard board = LeaderBoard.Instance;
@@ -198,7 +197,6 @@ public class Jobs52_62LiveTests
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "LeaderBoard");
-        Harness.Run("click LeaderBoard");
         Harness.Until(() => Harness.Shown<LeaderBoardUI>());
         Harness.Send("11 1 u32:0 u8:1" + Row1);
         Harness.Until(() => LeaderBoard.Instance.LatestKind == 1);
@@ -224,20 +222,20 @@ public class Jobs52_62LiveTests
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
-        Harness.Run("click LiveShow");
         Assert.Equal("14 1 []", Harness.Received(14, 1));
         Harness.Send("14 1 u16:0");
         Harness.Until(() => Harness.Shown<LiveUI>());
         Harness.ShowsText("\"Text 681\"");  // 沒有直播
 
-        Harness.Run("click LiveShow");
+        Harness.Building(map, "LiveShow");
         Harness.Send(Rooms);
         Harness.Until(() => Live.Instance.LiveList_Hot.Count == 2);
-        Assert.Equal("RoomB", Harness.Cell<LiveGridCallBack>(1).LiveRoomName.text);
+        Harness.Pool<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live);
+        Assert.Equal("RoomB", Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, 1).LiveRoomName.text);
         Harness.Run("click LiveListBtn[1]");
         Assert.Equal(1, View<LiveView>().LoopScrollRect_Live.totalCount);
         Assert.False(View<LiveView>().EmptyList.gameObject.activeSelf);
-        Assert.Equal("Amy", Harness.Cell<LiveGridCallBack>(0).Name.text);
+        Assert.Equal("Amy", Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, 0).Name.text);
     }
 
     // 56
@@ -246,7 +244,6 @@ public class Jobs52_62LiveTests
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
-        Harness.Run("click LiveShow");
         Harness.Send(Rooms);
         Harness.Until(() => Harness.Shown<LiveUI>());
         Harness.Run("click CreateBtn");
@@ -282,10 +279,10 @@ public class Jobs52_62LiveTests
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "LiveShow");
-        Harness.Run("click LiveShow");
         Harness.Send(Rooms);
         Harness.Until(() => Harness.Shown<LiveUI>());
-        Harness.Cell<LiveGridCallBack>(1).JoinBtn.onClick.Invoke();
+        Harness.Pool<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live);
+        Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, 1).JoinBtn.onClick.Invoke();
         Assert.Equal("14 4 [D2-07-00-00]", Harness.Received(14, 4));
         Harness.Send("14 4 u8:2 u32:0 s: u32:0 u8:0");
         Harness.ShowsText("Message 411.");  // 人數已滿
@@ -451,7 +448,7 @@ public class Jobs52_62LiveTests
         Assert.Empty(Live.Instance.TalkList);
 
         // 主播關台：觀眾看到 410 後回列表
-        Harness.Cell<LiveGridCallBack>(1).JoinBtn.onClick.Invoke();
+        Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, 1).JoinBtn.onClick.Invoke();
         Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
         Harness.ShowsText("Message 404.");
         Harness.Run("click [ic_Button_1]");

@@ -12,7 +12,6 @@ public class Jobs63_69ChatRoomTests
     static void OpenChatRooms()
     {
         Harness.Building(Harness.Login(), "LiveChat");
-        Harness.Run("click LiveChat");
         Harness.Until(() => UIStation.Exist<ChatRoomUI>() && UIStation.Class<ChatRoomUI>().Visible);
         Harness.Received(12, 1);
         Harness.Send(Rooms);
@@ -40,7 +39,8 @@ public class Jobs63_69ChatRoomTests
     {
         OpenChatRooms();
         Assert.Equal("100", View().main_Count.text);
-        ChatRoomItem cell = Harness.Cell<ChatRoomItem>(0);
+        Harness.Pool<ChatRoomItem>(View().ic_ScrollRect);
+        ChatRoomItem cell = Harness.Cell<ChatRoomItem>(View().ic_ScrollRect, 0);
         Assert.Equal("BobRoom", cell.ic_Title.text);
         cell.Add_ChatRoom.onClick.Invoke();
         Assert.Equal("12 3 [02-D2-07-00-00]", Harness.Received(12, 3));
@@ -212,7 +212,8 @@ public class Jobs63_69ChatRoomTests
     public void VotingFromAChatPostChecksPhoneVoteLogThenTicket()
     {
         JoinMainRoom();
-        ChatRoomTalkItem post = Harness.Cell<ChatRoomTalkItem>(1);
+        Harness.Pool<ChatRoomTalkItem>(View().ic_ChatRoomScrollRect);
+        ChatRoomTalkItem post = Harness.Cell<ChatRoomTalkItem>(View().ic_ChatRoomScrollRect, 1);
         Assert.True(post.B1.activeSelf || post.B2.activeSelf);
         Button(post).onClick.Invoke();
         Harness.ShowsText("Message 101.");  // 未綁定手機

@@ -422,6 +422,8 @@ public class Jobs70_84ContestTests
         BigMapUI map;
         FinalsUIPrefab view = View<FinalsUIPrefab>(EnterFinals(out map));
         Harness.Send("4 30 s:");                             // 空字串不排入
+        Harness.Frames(2);
+        Assert.Empty((List<string>)typeof(FinalsMarquee).GetField("_messages", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view.ic_Marquee));
         Harness.Send("4 30 s:FinalsNews");
         Harness.Send("4 30 s:Second");
         Harness.Until(() => view.ic_Marquee.ic_Text.text == "FinalsNews");

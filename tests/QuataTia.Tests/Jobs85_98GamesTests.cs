@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using MarchingBytes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,42 +20,18 @@ public class Jobs85_98GamesTests : IDisposable
         UnionSingleStageScoreList.Instance.ResetAllData();
     }
 
-    // 列表格子的物件池 (預製物件裡的 EasyObjectPool，替身沒有)
-    static void Pool<T>(LoopScrollRect list) where T : Component
-    {
-        GameObject prefab = Resources.Load<GameObject>(typeof(T).Name);
-        prefab.GetComponent<T>();
-        var pool = new GameObject(typeof(T).Name + "Pool").AddComponent<EasyObjectPool>();
-        pool.poolInfo = new[] { new PoolInfo { poolName = typeof(T).Name, prefab = prefab } };
-        list.prefabPoolName = typeof(T).Name;
-        Harness.Frames(2);
-    }
-
     static T[] Cells<T>(LoopScrollRect list) where T : Component
     {
         return list.content.GetComponentsInChildren<T>();
     }
 
-    // 主地圖的建築 (MapInfo 點擊 → BuildObj.SendMessage(Msg))
-    static void Building(BigMapUI map, string msg)
-    {
-        map.bigmap.SendMessage(msg);
-        Harness.Frames(3);
-    }
-
-    static bool Sent(string packet)
-    {
-        lock (GameServer.Received)
-            return GameServer.Received.Contains(packet);
-    }
-
     // 商城：任務格子 0 輪盤、1 任務、2 翻牌遊戲
     static MissionArea[] OpenShop(BigMapUI map, out UI_ShopTicket shop)
     {
-        Building(map, "Mall");
+        Harness.Building(map, "Mall");
         shop = UIStation.Class<ShopTicketUI>().PrefabObject.GetComponent<UI_ShopTicket>();
-        Pool<MissionArea>(shop.MHorizontalScrollRect);
-        Pool<ShopItem>(shop.VerticalScrollRect);
+        Harness.Pool<MissionArea>(shop.MHorizontalScrollRect);
+        Harness.Pool<ShopItem>(shop.VerticalScrollRect);
         return Cells<MissionArea>(shop.MHorizontalScrollRect);
     }
 
@@ -68,7 +43,7 @@ public class Jobs85_98GamesTests : IDisposable
         OpenShop(map, out shop)[2].MissionBtn.onClick.Invoke();
         Harness.Frames(3);
         UI_PlayGround playGround = UIStation.Class<PlayGroundUI>()._UIPlayGround;
-        Pool<StageAttr>(playGround.stageBoardVScroll);
+        Harness.Pool<StageAttr>(playGround.stageBoardVScroll);
         return playGround;
     }
 
@@ -168,7 +143,7 @@ public class Jobs85_98GamesTests : IDisposable
         Harness.ClearReceived();
         playGround.SeeLeaderBoard.onClick.Invoke();
         Harness.Frames(10);
-        Assert.False(Sent("13 8 [01]"));
+        Assert.False(Harness.Sent("13 8 [01]"));
         Assert.Equal("Bob", playGround.St1Name.text);
     }
 
@@ -176,7 +151,7 @@ public class Jobs85_98GamesTests : IDisposable
     public void GachaDrawsOneAndShowsThePrize()
     {
         BigMapUI map = Harness.Login();
-        Building(map, "Cashapon");
+        Harness.Building(map, "Cashapon");
         Harness.Received(16, 1);
         GachaView view = UIStation.Class<GashaponUI>()._View;
         Harness.Send("16 1 u8:2 u16:1 u16:100 u8:0 u16:2 u16:50 u8:0");
@@ -194,7 +169,7 @@ public class Jobs85_98GamesTests : IDisposable
     public void GachaChecksStockAndMoneyBeforeDrawing()
     {
         BigMapUI map = Harness.Login();
-        Building(map, "Cashapon");
+        Harness.Building(map, "Cashapon");
         GachaView view = UIStation.Class<GashaponUI>()._View;
         // 5 個存貨：十連抽不送出
         Harness.Send("16 1 u8:2 u16:1 u16:5 u8:0 u16:2 u16:50 u8:0");
@@ -206,12 +181,12 @@ public class Jobs85_98GamesTests : IDisposable
         Assert.Equal("Limited machine", view.Name.text);
         view.BtnTen_Repeat.onClick.Invoke();
         Assert.Equal("16 3 [02-00-0A]", Harness.Received(16, 3));
-        Assert.False(Sent("16 3 [01-00-0A]"));
+        Assert.False(Harness.Sent("16 3 [01-00-0A]"));
         PlayerControl.CurrentControl.PlayerData.Diamond = 99;
         Harness.ClearReceived();
         view.BtnTen_Repeat.onClick.Invoke();
         Harness.Frames(10);
-        Assert.False(Sent("16 3 [02-00-0A]"));
+        Assert.False(Harness.Sent("16 3 [02-00-0A]"));
     }
 
     [Fact]
@@ -280,7 +255,7 @@ public class Jobs85_98GamesTests : IDisposable
     public void AdRewardAsksThenPlaysAndWaitsForTheCooldown()
     {
         BigMapUI map = Harness.Login();
-        Building(map, "ADs");
+        Harness.Building(map, "ADs");
         AbRequestUI ask = UIStation.Class<AbRequestUI>();
         Harness.Until(() => ask.IsReady && ask.Visible);
         Assert.Equal("Text 826", ask._askAD.Title.text);
@@ -299,7 +274,7 @@ public class Jobs85_98GamesTests : IDisposable
         DateTime now = PlayerControl.CurrentControl.ServerTime;
         Harness.Send(string.Format("17 3 u16:{0} u8:{1} u8:{2} u8:{3} u8:{4} u8:{5}", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second));
         Harness.Until(() => MapManager.Instance.getColdTime > 0);
-        Building(map, "ADs");
+        Harness.Building(map, "ADs");
         Assert.False(ask.Visible);
     }
 
@@ -307,7 +282,7 @@ public class Jobs85_98GamesTests : IDisposable
     public void BarDailyMissionsShowAndClaimTheReward()
     {
         BigMapUI map = Harness.Login();
-        Building(map, "Bar");
+        Harness.Building(map, "Bar");
         JayBarUI bar = UIStation.Class<JayBarUI>();
         Harness.Until(() => bar.IsReady && bar.Visible);
         Harness.Send("17 1 u8:1 u8:11 u8:0 u8:0 u8:0");
@@ -315,13 +290,21 @@ public class Jobs85_98GamesTests : IDisposable
         Harness.Until(() => view.ic_Desc[0].text == "Log in today.");
         Assert.Equal("0/1", view.ic_Progress[0].text);
         Assert.False(view.ic_Get[0].interactable);
+
+        // 達成 (計數記號 0 到 1) 後領取：送出任務編號 (17,1)，伺服器回覆成功時顯示訊息 501 (任務的獎勵)
+        Harness.Send("3 1 u8:6 u16:0 u16:1");
+        Harness.Until(() => view.ic_Get[0].interactable);
+        view.ic_Get[0].onClick.Invoke();
+        Assert.Equal("17 1 [01]", Harness.Received(17, 1));
+        Harness.Send("17 2 u8:1");
+        Harness.ShowsText("Reward received: Gold.");
     }
 
     [Fact]
     public void StarPointMachineSendsThePlayerToTopUp()
     {
         BigMapUI map = Harness.Login();
-        Building(map, "Cashapon");
+        Harness.Building(map, "Cashapon");
         GachaView view = UIStation.Class<GashaponUI>()._View;
         Harness.Send("16 1 u8:3 u16:1 u16:100 u8:0 u16:2 u16:50 u8:0 u16:3 u16:30 u8:0");
         Harness.Until(() => view.Name.text == "Doll machine");
@@ -338,7 +321,7 @@ public class Jobs85_98GamesTests : IDisposable
         JalnoNorUI top = UIStation.Class<JalnoNorUI>();
         Harness.Until(() => top.IsReady && top.Visible);
         Assert.Equal("0", top.PrefabObject.GetComponent<JalnoNorView>().StarPoint.text);
-        Assert.False(Sent("16 3 [03-00-01]"));
+        Assert.False(Harness.Sent("16 3 [03-00-01]"));
     }
 
     [Fact]
@@ -351,7 +334,7 @@ public class Jobs85_98GamesTests : IDisposable
         ADMissionUI missions = UIStation.Class<ADMissionUI>();
         Harness.Until(() => missions.IsReady && missions.Visible);
         UI_ADMission view = missions._admission;
-        Pool<QuastionList>(view.VScroll);
+        Harness.Pool<QuastionList>(view.VScroll);
         Harness.Send("13 1 u8:2 u8:1 u8:2");
         QuastionList[] cells = null;
         Harness.Until(() => (cells = Cells<QuastionList>(view.VScroll)).Length == 2);
@@ -364,7 +347,7 @@ public class Jobs85_98GamesTests : IDisposable
         Harness.Frames(3);
         view.ADDesc.Link.onClick.Invoke();
         DoMissionAsk ask = view.ADDesc.Selection.GetComponent<DoMissionAsk>();
-        Pool<AnsSelection>(ask.VScroll);
+        Harness.Pool<AnsSelection>(ask.VScroll);
         AnsSelection right = Array.Find(Cells<AnsSelection>(ask.VScroll), a => a.SelTxt.text == "A microphone");
         right.MainAsk = ask;
         right.SelBtn.onClick.Invoke();

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// 網路：封包格式、TCP 分段與黏包、斷線
+// 網路：封包格式、TCP 分段與黏包
 public class NetworkTests
 {
     [Fact]
@@ -55,18 +55,5 @@ public class NetworkTests
         Assert.True(PlayerPacket.SplitFrame(stream, out main, out sub, out body));
         Assert.Equal(new byte[] { 1, 8 }, new[] { main, sub });
         Assert.False(PlayerPacket.SplitFrame(stream, out main, out sub, out body));
-    }
-
-    [Fact]
-    public void DisconnectAfterLoginDropsTheConnectionState()
-    {
-        Harness.Login();
-        Assert.Equal(ClientState.Entered, ClientTask.Instance.State);
-        Assert.True(PlayerControl.CurrentControl.IsGameServerConnected);
-
-        PlayerControl.CurrentControl.Disconnect();
-        Harness.Frames(2);
-        Assert.False(PlayerControl.CurrentControl.IsGameServerConnected);
-        Assert.Equal(ClientState.ConnectNone, ClientTask.Instance.State);
     }
 }
