@@ -41,7 +41,12 @@ public class FileUpdate
         }
 
         Text = "載入資料表";
-        GameTableLoader.Instance.Load();
+        string error;
+        // 沒有下載過的資料表 (例如未選檔案伺服器) 與下載失敗一樣詢問重試
+        while ((error = LoadTables()) != null)
+        {
+            yield return Ask(error);
+        }
         while (GameTableLoader.Instance.IsFinished == false)
         {
             yield return null;
@@ -59,16 +64,34 @@ public class FileUpdate
             {
                 yield break;
             }
+            yield return Ask(string.Format("{0}: {1}", url, _www.error));
+        }
+    }
 
-            // 下載失敗, 等待玩家按下重試
-            Debug.LogError(string.Format("{0}: {1}", url, _www.error));
-            Text = _www.error;
-            IsAsk = true;
-            AskAction = () => { IsAsk = false; };
-            while (IsAsk)
-            {
-                yield return null;
-            }
+    string LoadTables()
+    {
+        try
+        {
+            GameTableLoader.Instance.Load();
+            return null;
+        }
+        catch (IOException e)
+        {
+            return e.Message;
+        }
+    }
+
+    // 下載失敗, 等待玩家按下重試
+    IEnumerator Ask(string error)
+    {
+        Debug.LogError(error);
+        Text = error;
+        MessageData = new R_Message { Title = "更新", Msg1 = string.Format("下載失敗: {0}", error), Msg2 = "重試" };
+        IsAsk = true;
+        AskAction = () => { IsAsk = false; };
+        while (IsAsk)
+        {
+            yield return null;
         }
     }
 }

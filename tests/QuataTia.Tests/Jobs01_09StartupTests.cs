@@ -68,6 +68,13 @@ public class Jobs01_09StartupTests
         Assert.False(Client.IsHttpsFileIP);
         Assert.Equal("Local", PlayerPrefs.GetString("DEBUG_FILE_IP"));
         Assert.Equal(new[] { "Local" }, GameLaunchTask.Instance.FileServerList.ConvertAll(s => s.Name).ToArray());
+
+        // 初次安裝按關閉：沒有資料表可載入，如下載失敗般詢問重試
+        BootWith(servers);
+        Harness.Until(() => UIStation.Exist<FileIPUI>() && UIStation.Class<FileIPUI>().IsReady && UIStation.Class<FileIPUI>().Visible);
+        Harness.Run("click ic_Close");
+        Harness.Until(() => UpdateScreen() && UpdateScreen().GoMessage.activeSelf);
+        Assert.Matches("ic_Context \"下載失敗: .*R_AD.dat", Harness.Tree());
     }
 
     [Fact]
@@ -77,6 +84,7 @@ public class Jobs01_09StartupTests
         BootWith("<Server Name=\"Backup\" IP=\"127.0.0.1:" + port + "\" />");
         Harness.Until(() => UpdateScreen() && UpdateScreen().GoMessage.activeSelf);
         Assert.False(UpdateScreen().ic_LoadingText.gameObject.activeSelf);
+        Assert.Contains("ic_Context \"下載失敗: http://127.0.0.1:" + port + "/android/UpdateList.xml: ", Harness.Tree());
 
         // 伺服器恢復後按下重試
         HttpListener http = Harness.ServeFiles(port);
