@@ -95,8 +95,10 @@ public class MatchManager
         VoteTime = time;
     }
 
+    // 投票結束：直到伺服器再次開放投票 (TV_2 的 6) 前不再要求投票
     public void Receive_VotingResults(byte gameID, uint cardID, ushort paNo)
     {
+        CanVote = false;
         VoteTime = 0;
     }
 

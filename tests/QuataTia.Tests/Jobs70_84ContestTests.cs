@@ -124,8 +124,10 @@ public class Jobs70_84ContestTests
         Assert.Equal("4 4 [02-EA-03-00-00]", Harness.Received(4, 4));
         Assert.Equal(7u, MatchManager.Instance.SingerList[1].Votes);
 
-        Harness.Send("4 4 u8:0 u32:1002 u16:1");  // 投票結束
+        Harness.Send("4 4 u8:0 u32:1002 u16:1");  // 投票結束：不再要求投票
         Harness.Until(() => !view.VotingUI.gameObject.activeSelf && view.ImageMask.activeSelf);
+        Harness.Until(() => view.VoteText.text == "Text 745");
+        Assert.Equal(1, Harness.Count(4, 3));
     }
 
     [Fact]
