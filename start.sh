@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the game server stand-in (127.0.0.1:1536), the file server (127.0.0.1:8380) and the player.
+# Starts the game server stand-in (127.0.0.1:1536), the file server with the upload page (127.0.0.1:8380) and the player.
 # The player reads this terminal; the game server reads .run/server.in, e.g. from a second terminal:
 #   echo 'send 2 18 u8:0' > .run/server.in      (its output: tail -f .run/server.log)
 # The servers stop when the player quits.
@@ -15,7 +15,7 @@ mkfifo .run/server.in
 exec 3<>.run/server.in
 mono stubs/GameServer/bin/Debug/net48/GameServer.exe 1536 <&3 >.run/server.log 2>&1 &
 server=$!
-(cd 002_QuataTia/data/FileServer && exec python3 -m http.server --bind 127.0.0.1 8380) >.run/http.log 2>&1 &
+(cd 002_QuataTia/data/FileServer && exec python3 "$repo/stubs/FileServer/FileServer.py" 8380 "$repo/.run/upload") >.run/http.log 2>&1 &
 http=$!
 trap 'kill $server $http 2>/dev/null; rm -f .run/server.in' EXIT
 for i in $(seq 50); do (exec 4<>/dev/tcp/127.0.0.1/8380) 2>/dev/null && break; sleep 0.1; done

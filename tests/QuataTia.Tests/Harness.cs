@@ -20,6 +20,8 @@ public static class Harness
     public static readonly string Repo = FindRepo();
     static int _gamePort;
     static int _filePort;
+    // 檔案伺服器的上傳頁最後收到的內容
+    public static byte[] Uploaded;
 
     static string FindRepo()
     {
@@ -252,7 +254,7 @@ public static class Harness
         ServeFiles(_filePort);
     }
 
-    // 靜態檔案伺服器 (同 start.sh 的 python3 -m http.server)，服務 002_QuataTia/data/FileServer
+    // 檔案伺服器與上傳頁 (同 start.sh 的 stubs/FileServer)，服務 002_QuataTia/data/FileServer
     public static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -286,7 +288,13 @@ public static class Harness
                     return;
                 }
                 string file = Path.Combine(root, context.Request.Url.AbsolutePath.TrimStart('/'));
-                if (File.Exists(file))
+                if (context.Request.HttpMethod == "POST" && context.Request.Url.AbsolutePath == "/" + GlobalPath.UPLOAD_PICTURE_ASPX)
+                {
+                    var body = new MemoryStream();
+                    context.Request.InputStream.CopyTo(body);
+                    Uploaded = body.ToArray();
+                }
+                else if (File.Exists(file))
                 {
                     byte[] bytes = File.ReadAllBytes(file);
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -107,7 +108,7 @@ public class Jobs28_41ProfileTests
     }
 
     [Fact]
-    public void Job30_AvatarPickerScansTheDeviceGallery()
+    public void Job30_PickedPictureIsUploadedBeforeTheServerIsTold()
     {
         UI_BigMap map = Map();
         OwnCard(map);
@@ -115,8 +116,29 @@ public class Jobs28_41ProfileTests
         Shown<CharacterEditUI>();
         Harness.Run("click ic_SelectPicture");
         Shown<PicturePickUI>();
-        Harness.Until(() => CommonObject<PicturePick>.Object.IsDoneGetAll);
-        Assert.Empty(CommonObject<PicturePick>.Object.Items);
+        PicturePick pick = CommonObject<PicturePick>.Object;
+        Harness.Until(() => pick.IsDoneGetAll);
+
+        // 裝置相簿裡的一張圖 (這台機器的相簿是空的)，點它的格子
+        string file = Path.Combine(Application.persistentDataPath, "photo.png");
+        byte[] photo = new byte[32];
+        photo[0] = 0x89;
+        File.WriteAllBytes(file, photo);
+        pick.Items.Add(new PicturePickItem { FilePath = file });
+        PicturePickView view = UIStation.Class<PicturePickUI>().PrefabObject.GetComponent<PicturePickView>();
+        UIStation.Class<PicturePickUI>().UpdateList();
+        Harness.Pool<PicturePickViewItem>(view.ic_ScrollRect, view.ic_ScrollItem);
+        PicturePickViewItem cell = Harness.Cell<PicturePickViewItem>(view.ic_ScrollRect, 0);
+        cell.ic_Button1.onClick.Invoke();
+        Assert.Equal("1 15 [01]", Harness.Received(1, 15));
+        Assert.Equal(photo, Harness.Uploaded);
+
+        // 上傳頁連不上：不通知伺服器
+        GameLaunchTask.Instance.FileServerList[0].IP = "127.0.0.1:" + Harness.FreePort();
+        Harness.ClearReceived();
+        pick.Items.Add(new PicturePickItem { FilePath = file });
+        cell.ic_Button1.onClick.Invoke();
+        NotSent(1, 15);
     }
 
     [Fact]
