@@ -56,8 +56,9 @@ public class Jobs18_27MapTests
         Assert.Equal(first, MapManager.Instance.NextVideo().CardID);
         Assert.Equal(second, MapManager.Instance.PreVideo().CardID);
 
-        // 公告輪播 5 秒後換成參賽者影片；點看板開啟該參賽者的舞台 (9,1)
-        Harness.Until(() => !map.bigmap.VideoPic.activeSelf);
+        // 公告輪播 5 秒或廣告影片播完後換成參賽者影片；點看板開啟該參賽者的舞台 (9,1)
+        MediaPlayerCtrl player = map.bigmap.Youtube.GetComponent<MediaPlayerCtrl>();
+        Harness.Until(() => (player.m_strFileName ?? "").EndsWith("aaaaaaaaaaa") || (player.m_strFileName ?? "").EndsWith("bbbbbbbbbbb"));
         Harness.Building(map, "Board");
         Assert.Contains(Harness.Received(9, 1), new[] { "9 1 [EA-03-00-00]", "9 1 [EB-03-00-00]" });
     }

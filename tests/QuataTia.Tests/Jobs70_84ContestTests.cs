@@ -191,8 +191,7 @@ public class Jobs70_84ContestTests
         Harness.Run("click AnsBtn[" + right + "]");   // 廣告還沒播完：不作答
         Assert.Equal(0, Harness.Count(4, 15));
 
-        ad.MediaPlayer.OnEnd();                        // 影片替身播完
-        Assert.True(ad.Q_Object.activeSelf);
+        Harness.Until(() => ad.Q_Object.activeSelf);   // 廣告影片播完
         Harness.Run("click AnsBtn[" + right + "]");
         Assert.Equal("4 15 [00-01]", Harness.Received(4, 15));
         Harness.Until(() => Harness.Tree().Contains("Message 475.") && !ad.Self.activeSelf, 6);

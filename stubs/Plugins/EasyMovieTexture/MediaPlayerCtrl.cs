@@ -1,4 +1,4 @@
-// Stand-in for Easy Movie Texture (MediaPlayerCtrl): the movie player; decodes nothing, keeps its state and seek position, and reports the first frame on the frame after a file is set
+// Stand-in for Easy Movie Texture (MediaPlayerCtrl): the movie player; decodes nothing, keeps its state and seek position, reports the first frame on the frame after a file is set, and ends a playing video after a few seconds of the engine's clock
 using UnityEngine;
 
 public class MediaPlayerCtrl : MonoBehaviour
@@ -26,6 +26,9 @@ public class MediaPlayerCtrl : MonoBehaviour
     public delegate void VideoError(MEDIAPLAYER_ERROR errorCode, MEDIAPLAYER_ERROR errorCodeExtra);
     public delegate void VideoFirstFrameReady();
 
+    // 沒有畫面的影片播放幾毫秒後結束
+    const int Duration = 3000;
+
     public string m_strFileName;
     public GameObject[] m_TargetMaterial;
     public MEDIA_SCALE m_ScaleValue;
@@ -38,9 +41,18 @@ public class MediaPlayerCtrl : MonoBehaviour
     string m_strLoaded;
     int m_iSeek;
 
-    // 設定了新檔名就當作已載入並自動播放
+    // 設定了新檔名就當作已載入並自動播放；播放中隨時間前進，播完即停並通知結束
     void Update()
     {
+        if (m_CurrentState == MEDIAPLAYER_STATE.PLAYING && m_strLoaded != null && m_strFileName == m_strLoaded)
+        {
+            m_iSeek += (int)(Time.deltaTime * 1000);
+            if (m_iSeek < Duration)
+                return;
+            m_CurrentState = MEDIAPLAYER_STATE.STOPPED;
+            if (OnEnd != null)
+                OnEnd();
+        }
         if (string.IsNullOrEmpty(m_strFileName) || m_strFileName == m_strLoaded)
             return;
         m_strLoaded = m_strFileName;
