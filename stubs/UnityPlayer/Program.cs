@@ -13,7 +13,7 @@ using UnityEngine.UI;
 public static class Program
 {
     const int FramesPerSecond = 30;
-    const string Help = "commands: click PATH | type PATH TEXT | pick PATH INDEX | toggle PATH | back | wait SECONDS | tree | quit";
+    const string Help = "commands: click PATH | type PATH TEXT | pick PATH INDEX | toggle PATH | back | home | wait SECONDS | tree | quit";
 
     static readonly ConcurrentQueue<string> s_Commands = new ConcurrentQueue<string>();
     static readonly Stopwatch s_Clock = Stopwatch.StartNew();
@@ -134,6 +134,11 @@ public static class Program
                 break;
             case "back":
                 EngineLoop.PressKey(KeyCode.Escape);
+                break;
+            case "home":
+                // 手機的 Home 鍵：程式進入背景再回到前景
+                EngineLoop.SendToAll("OnApplicationPause", true);
+                EngineLoop.SendToAll("OnApplicationPause", false);
                 break;
             case "wait":
                 s_WaitUntil = s_Clock.Elapsed.TotalSeconds + double.Parse(arg, CultureInfo.InvariantCulture);

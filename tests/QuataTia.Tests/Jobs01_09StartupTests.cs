@@ -247,9 +247,9 @@ public class Jobs01_09StartupTests
     {
         Harness.Boot();
         DateTime now = DateTime.Now;
-        EngineLoop.SendToAll("OnApplicationPause", true);
+        Harness.Run("home");
         string first = PlayerPrefs.GetString("PUSH_NOTIFICATION");
-        EngineLoop.SendToAll("OnApplicationPause", true);
+        Harness.Run("home");
         Assert.Equal(first, PlayerPrefs.GetString("PUSH_NOTIFICATION"));
 
         var daily = new List<DateTime>();
