@@ -92,12 +92,26 @@ namespace UnityEngine
             {
                 for (var t = target.GetType(); t != null && !Cloner.IsEngineBase(t); t = t.BaseType)
                 {
+                    // 預製物件的 Toggle 沒有自己的群組；同一段 ([Header] 之間) 連續的 Toggle 欄位同屬一個群組：
+                    // 緊接在前的 ToggleGroup 欄位，沒有時為一個空白的群組
+                    ToggleGroup group = null;
+                    Toggle last = null;
                     foreach (var f in t.GetFields(Flags))
                     {
-                        if (!Inspected(f)) continue;
+                        if (!Inspected(f) || t == typeof(Toggle) && f.FieldType == typeof(ToggleGroup)) continue;
                         var v = f.GetValue(target);
                         var v2 = Blank(f.FieldType, v, FieldName(f), owner);
                         if (!ReferenceEquals(v, v2)) f.SetValue(target, v2);
+                        var toggle = ReferenceEquals(v, v2) ? null : v2 as Toggle;
+                        if (toggle == null || f.IsDefined(typeof(HeaderAttribute), false))
+                        {
+                            group = v2 as ToggleGroup;
+                            last = null;
+                        }
+                        if (toggle == null) continue;
+                        if (group == null && last != null) last.group = group = (ToggleGroup)Make(typeof(ToggleGroup), "ToggleGroup", owner);
+                        if (group != null) toggle.group = group;
+                        last = toggle;
                     }
                 }
             }

@@ -158,6 +158,7 @@ public class Jobs18_27MapTests
         Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
         Harness.Run("toggle ic_ChatRoomMsgOff");
         Assert.Equal("12 15 [01]", Harness.Received(12, 15));
+        Assert.Contains("ic_ChatRoomMsgOn [Toggle off]", Harness.Tree());
         Harness.Run("toggle ic_Video720");
         Assert.Contains("\"ChatRoomMsgIsOn\":false", PlayerPrefs.GetString("SystemPreference"));
         Assert.Contains("\"VideoQuality\":720", PlayerPrefs.GetString("SystemPreference"));

@@ -235,8 +235,6 @@ public class Jobs28_41ProfileTests
         Harness.Run("click Search");
         CharacterSearchUI search = Shown<CharacterSearchUI>();
         CharacterSearchUIPrefab view = search.PrefabObject.GetComponent<CharacterSearchUIPrefab>();
-        // 預製物件裡三個條件同屬 ic_ToggleGroup
-        view.ic_Condition_AliasName.group = view.ic_Condition_ID.group = view.ic_Condition_Song.group = view.ic_ToggleGroup;
         Harness.Run("toggle ic_Condition_ID");
 
         Harness.Run("type ic_Input abc");
