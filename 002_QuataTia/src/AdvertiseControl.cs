@@ -14,7 +14,9 @@ public class AdvertiseControl
     public void OpenUI()
     {
         if (IsLoginOpen)
+        {
             ConditionOpen(R_AD.Options.OnSwitch);
+        }
     }
 
     // 開啟顯示條件相符的廣告
@@ -23,9 +25,13 @@ public class AdvertiseControl
         List<R_AD> list = TableData.GetList<R_AD>();
         Data = list.Find(ad => ad.Show == show && ad.Platform == R_AD.Options.Android);
         if (Data == null)
+        {
             return;
+        }
         if (!_UI)
+        {
             _UI = UIStation.Class<ADUI>();
+        }
         _UI.Show();
     }
 
@@ -33,14 +39,18 @@ public class AdvertiseControl
     {
         AudioClipManager.Instance.PlaySound(1);
         if (!string.IsNullOrEmpty(Data.Url))
+        {
             Application.OpenURL(Data.Url);
+        }
         GoBack();
     }
 
     public void GoBack()
     {
         if (_UI)
+        {
             _UI.Hide();
+        }
         UIStation.Class<BigMapUI>().ShowOrder();
     }
 }

@@ -32,7 +32,9 @@ public class ApplicationUpload
             yield break;
         }
         if (onDone != null)
+        {
             onDone();
+        }
         PlayerControl.CurrentControl.Send_CompleteUploadImage(1);
     }
 }

@@ -25,6 +25,8 @@ public class AssetBundleReader
     public void UnloadAssetBundles()
     {
         if (_request.assetBundle)
+        {
             _request.assetBundle.Unload(false);
+        }
     }
 }

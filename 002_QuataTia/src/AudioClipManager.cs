@@ -32,7 +32,9 @@ public class AudioClipManager : UnitySingletonPersistent<AudioClipManager>
     {
         AudioClip clip = GetClip(id);
         if (clip)
+        {
             _sound.PlayOneShot(clip);
+        }
     }
 
     public void PlaySound(eSoundItem id)

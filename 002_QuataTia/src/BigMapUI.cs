@@ -26,9 +26,13 @@ public class BigMapUI : UIController, IGameListener
     void IGameListener.OnMessage(int observer)
     {
         if ((int)ClientObserver.GetGiftLight == observer)
+        {
             bigmap.CheckGiftLight();
+        }
         else
+        {
             bigmap.SetRemind(true);
+        }
     }
 
     public void HideOrder()

@@ -69,7 +69,9 @@ public class ChatRoom
     public void SetMainChatRoom(NewcbPartyData data)
     {
         if (!_UI)
+        {
             return;
+        }
         ChatRoomView view = _UI._view;
         _UI._MainID = data.CardID;
         view.MainItem.SetActive(true);
@@ -88,7 +90,9 @@ public class ChatRoom
         _Items.Clear();
         _Items.AddRange(list);
         if (!_UI)
+        {
             return;
+        }
         _UI._view.TextEmpty.enabled = _Items.Count == 0;
         _UI._view.ic_ScrollRect.totalCount = _Items.Count;
         _UI._view.ic_ScrollRect.RefillCells();
@@ -98,7 +102,9 @@ public class ChatRoom
     public void CloseSignupChatRoomUI(string fbid, byte sn)
     {
         if (_UI)
+        {
             _UI._view.SignupChatRoomUI.SetActive(false);
+        }
         PlayerControl.CurrentControl.Send_AddChatRoom(sn, PlayerControl.CurrentControl.PlayerData.CardID);
     }
     #endregion
@@ -111,7 +117,9 @@ public class ChatRoom
         _TalkItems.Clear();
         _TalkItems.AddRange(talks);
         if (!_UI)
+        {
             return;
+        }
         ChatRoomView view = _UI._view;
         view.PartyInfo.SetActive(false);
         view.ChatRoomUIInfo.SetActive(true);
@@ -127,22 +135,30 @@ public class ChatRoom
     public void SetChatRoomInFo_Count(uint count)
     {
         if (_ChatRoomInfo == null)
+        {
             return;
+        }
         _ChatRoomInfo.Count = count;
         if (_UI)
+        {
             _UI._view.m_Count.text = count.ToString();
+        }
     }
 
     public void SetChatRoomFbIcon(List<FbIcon> fbIcons)
     {
         if (!_UI)
+        {
             return;
+        }
         RawImage[] pics = _UI._view.FbIconPic;
         for (int i = 0; i < pics.Length; i++)
         {
             pics[i].gameObject.SetActive(i < fbIcons.Count);
             if (i < fbIcons.Count)
+            {
                 pics[i].LoadPersonalImage(fbIcons[i].CardID, fbIcons[i].FBID);
+            }
         }
     }
 
@@ -151,13 +167,17 @@ public class ChatRoom
     {
         _ImageDollItems = list;
         if (!_UI)
+        {
             return;
+        }
         ChatRoomView view = _UI._view;
         for (int i = 0; i < view.ic_Doll.Length; i++)
         {
             view.ic_Doll[i].SetActive(i < list.Count);
             if (i >= list.Count)
+            {
                 continue;
+            }
             view.ic_DollPic[i].LoadDoll(list[i].No);
             view.ic_DollPic2[i].gameObject.SetActive(list[i].Applied == 1);
             view.ic_DollName[i].text = list[i].NickName;
@@ -175,7 +195,9 @@ public class ChatRoom
     void RefreshTalk()
     {
         if (!_UI || _TalkItems.Count == 0)
+        {
             return;
+        }
         _UI._view.ic_ChatRoomScrollRect.totalCount = _TalkItems.Count;
         _UI._view.ic_ChatRoomScrollRect.RefillCells(_TalkItems.Count - 1);
     }
@@ -187,7 +209,9 @@ public class ChatRoom
         IsDone = false;
         _TalkItems.Clear();
         if (!_UI)
+        {
             return;
+        }
         ChatRoomView view = _UI._view;
         view.ChatRoomUIInfo.SetActive(false);
         view.ManageRoomInfo.SetActive(false);
@@ -211,7 +235,9 @@ public class ChatRoom
     public void GiftUI_Hide()
     {
         if (!_UI)
+        {
             return;
+        }
         ChatRoomView view = _UI._view;
         view.ChatRoomUIInfo.transform.localPosition = new Vector3(_UI.A3InitPos.x, _UI.A3InitPos.y, 0);
         view.GiftBton.gameObject.SetActive(true);
@@ -225,7 +251,9 @@ public class ChatRoom
     {
         _AboutPersonInfo = data;
         if (!_UI)
+        {
             return;
+        }
         ChatRoomView view = _UI._view;
         view.AboutPersonInfo.SetActive(true);
         view.ab_Head.LoadPersonalImage(data.CardID, data.FBID);
@@ -238,7 +266,9 @@ public class ChatRoom
     public void CloseViewDialog()
     {
         if (_UI)
+        {
             _UI._view.AboutPersonInfo.SetActive(false);
+        }
     }
     #endregion
 
@@ -247,7 +277,9 @@ public class ChatRoom
     public void SetShieldedLiast(List<ShieldedData> list)
     {
         if (!_UI)
+        {
             return;
+        }
         ChatRoomView view = _UI._view;
         view.ManageRoomInfo.SetActive(true);
         view.TextEmpty2.enabled = list.Count == 0;
@@ -259,7 +291,9 @@ public class ChatRoom
     public void SetShieldedLiastInfo(uint cardID)
     {
         if (_UI && _UI._view.ManageRoomInfo.activeSelf && _ChatRoomInfo != null)
+        {
             PlayerControl.CurrentControl.Send_GetHideData(_ChatRoomInfo.SN);
+        }
     }
 
     // 擴散:我的粉絲
@@ -267,12 +301,16 @@ public class ChatRoom
     {
         _FansList = list;
         if (!_UI)
+        {
             return;
+        }
         ChatRoomView view = _UI._view;
         List<string> options = new List<string>();
         options.Add(string.Empty);
         for (int i = 0; i < list.Count; i++)
+        {
             options.Add(list[i].CardID.ToString());
+        }
         view.ic_Fans.ClearOptions();
         view.ic_Fans.AddOptions(options);
         view.ic_Fans.value = 0;
@@ -284,7 +322,9 @@ public class ChatRoom
     public void SetQuestions(string txt)
     {
         if (!_UI)
+        {
             return;
+        }
         _UI._view.QuestionsInfo.SetActive(true);
         _UI._view.Questions.text = txt;
     }
@@ -292,7 +332,9 @@ public class ChatRoom
     public void SetAnswer(string txt)
     {
         if (!_UI)
+        {
             return;
+        }
         _UI._view.QuestionsInfo.SetActive(false);
         _UI._view.AnswerInfo.SetActive(true);
         _UI._view.Answer.text = txt;
@@ -301,7 +343,9 @@ public class ChatRoom
     public void Close_QA()
     {
         if (_UI)
+        {
             _UI._view.Close_QA();
+        }
     }
     #endregion
 }

@@ -19,7 +19,9 @@ public class ClientListener
             _listeners.Add(observer, list);
         }
         if (!list.Contains(listener))
+        {
             list.Add(listener);
+        }
     }
 
     public void RemoveListener(IGameListener listener, ClientObserver observer)
@@ -31,7 +33,9 @@ public class ClientListener
     {
         List<IGameListener> list;
         if (_listeners.TryGetValue(observer, out list))
+        {
             list.Remove(listener);
+        }
     }
 
     // 通知時複製名單，接收者可在 OnMessage 中註冊或移除
@@ -39,9 +43,13 @@ public class ClientListener
     {
         List<IGameListener> list;
         if (!_listeners.TryGetValue((int)observer, out list))
+        {
             return;
+        }
 
         foreach (IGameListener listener in list.ToArray())
+        {
             listener.OnMessage((int)observer);
+        }
     }
 }

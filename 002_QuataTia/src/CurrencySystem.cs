@@ -20,7 +20,9 @@ public class CurrencySystem : MonoBehaviour, IGameListener
         DiamondBtn.onClick.AddListener(() =>
         {
             if (DiamondAct != null)
+            {
                 DiamondAct();
+            }
         });
         CommonObject<ClientListener>.Object.AddListener(this, ClientObserver.PlayerDiamond);
         CommonObject<ClientListener>.Object.AddListener(this, ClientObserver.PlayerGold);
@@ -35,8 +37,12 @@ public class CurrencySystem : MonoBehaviour, IGameListener
     void IGameListener.OnMessage(int observer)
     {
         if (observer == (int)ClientObserver.PlayerDiamond)
+        {
             Diamond.text = PlayerControl.CurrentControl.PlayerData.Diamond.ToString();
+        }
         if (observer == (int)ClientObserver.PlayerGold)
+        {
             Gold.text = PlayerControl.CurrentControl.PlayerData.Gold.ToString();
+        }
     }
 }

@@ -65,9 +65,13 @@ public static class FacebookClient
         FB.API("/me?fields=id,name", HttpMethod.GET, result =>
         {
             if (string.IsNullOrEmpty(result.Error))
+            {
                 UserName = JsonMapper.ToObject(result.RawResult)["name"].ToString();
+            }
             if (callback != null)
+            {
                 callback();
+            }
         });
     }
 
@@ -76,9 +80,13 @@ public static class FacebookClient
         FB.API("/me/friends?fields=id,name", HttpMethod.GET, result =>
         {
             if (string.IsNullOrEmpty(result.Error))
+            {
                 FacebookFriendList = JsonMapper.ToObject<FriendList>(result.RawResult);
+            }
             if (callback != null)
+            {
                 callback();
+            }
         });
     }
 
@@ -87,9 +95,13 @@ public static class FacebookClient
         FB.ShareLink(new Uri(link), title, description, string.IsNullOrEmpty(picture) ? null : new Uri(picture), result =>
         {
             if (callback != null)
+            {
                 callback(result);
+            }
             if (onShared != null)
+            {
                 onShared();
+            }
         });
     }
 

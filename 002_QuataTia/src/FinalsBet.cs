@@ -28,7 +28,9 @@ public class FinalsBet : MonoBehaviour
     void Choice(byte choice)
     {
         if (!_control.Data.CanInvest)
+        {
             return;
+        }
         AudioClipManager.Instance.PlaySound(1);
         PlayerControl.CurrentControl.Send_Finals_BetChoice(choice);
     }
@@ -113,7 +115,9 @@ public class FinalsBet : MonoBehaviour
     public void Update_ImageRankLevel()
     {
         for (int i = 0; i < ic_RankLevel.Length; i++)
+        {
             ic_RankLevel[i].SetActive(i == _control.RankLevel);
+        }
     }
     #endregion
 }

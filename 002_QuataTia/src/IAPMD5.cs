@@ -11,7 +11,9 @@ public class IAPMD5
         {
             StringBuilder builder = new StringBuilder();
             foreach (byte b in md5.ComputeHash(data))
+            {
                 builder.Append(b.ToString("X2"));
+            }
             return builder.ToString();
         }
     }

@@ -14,11 +14,15 @@ public class ImageManager : MonoBehaviour
     public static string GetSharedPictureUrl(uint cardID, string fbID)
     {
         if (!string.IsNullOrEmpty(fbID))
+        {
             return GetFacebookPictureUrl(fbID);
+        }
 
         List<FileServerData> servers = GameLaunchTask.Instance.FileServerList;
         if (servers.Count == 0)
+        {
             return string.Empty;
+        }
         return (Client.IsHttpsFileIP ? "https://" : GlobalPath.URI_HTTP) + servers[0].IP + "/" + GlobalPath.DIR_FILE_TARGET + "/" + GlobalPath.DIR_IMAGE + cardID + GlobalPath.EXT_JPG;
     }
 
@@ -32,9 +36,13 @@ public class ImageManager : MonoBehaviour
     {
         Texture2D texture;
         if (_textures.TryGetValue(url, out texture))
+        {
             image.texture = texture;
+        }
         else if (!string.IsNullOrEmpty(url))
+        {
             StartCoroutine(DownloadTexture(image, url));
+        }
     }
 
     IEnumerator DownloadTexture(RawImage image, string url)
@@ -50,7 +58,9 @@ public class ImageManager : MonoBehaviour
         }
         _textures[url] = texture;
         if (image)
+        {
             image.texture = texture;
+        }
     }
 
     // 玩家更換照片後替換快取

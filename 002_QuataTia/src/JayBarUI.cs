@@ -16,8 +16,20 @@ public class JayBarUI : UIController, IGameListener
             AudioClipManager.Instance.PlaySound(1);
             Hide();
         });
-        _view.DailyTab.onValueChanged.AddListener(on => { if (on) Refresh(); });
-        _view.AchieveTab.onValueChanged.AddListener(on => { if (on) Refresh(); });
+        _view.DailyTab.onValueChanged.AddListener(on =>
+        {
+            if (on)
+            {
+                Refresh();
+            }
+        });
+        _view.AchieveTab.onValueChanged.AddListener(on =>
+        {
+            if (on)
+            {
+                Refresh();
+            }
+        });
         for (int i = 0; i < _view.ic_Get.Length; i++)
         {
             int idx = i;
@@ -54,7 +66,9 @@ public class JayBarUI : UIController, IGameListener
         {
             _view.ic_Item[i].SetActive(i < _list.Count);
             if (i >= _list.Count)
+            {
                 continue;
+            }
             R_BarMission mission = _list[i];
             int count = player.StaticSignCount.GetCount(mission.Mark);
             bool claimed = player.StaticSign.HasSign(mission.EndMark);
@@ -76,6 +90,8 @@ public class JayBarUI : UIController, IGameListener
     void IGameListener.OnMessage(int observer)
     {
         if (observer == (int)ClientObserver.BarMission || observer == (int)ClientObserver.BarReflash)
+        {
             Refresh();
+        }
     }
 }

@@ -31,7 +31,9 @@ public class MailBox
         CommonObject<MailNotice>.Object.MarkRead();
         CommonObject<ClientListener>.Object.Send(ClientObserver.Notice);
         if (!_UI)
+        {
             _UI = UIStation.Class<MailBoxUI>();
+        }
         _UI.Show();
     }
 
@@ -40,7 +42,9 @@ public class MailBox
     {
         CommonObject<Contact>.Object.CloseUI();
         if (_UI)
+        {
             _UI.Hide();
+        }
     }
 
     public void LoadList()
@@ -69,7 +73,9 @@ public class MailBox
     {
         MessageDialog.Show(msg);
         if (!success)
+        {
             return;
+        }
         MailList.RemoveAll(mail => mail.ID == MailID);
         SaveList();
     }

@@ -10,7 +10,9 @@ public class MarqueeControl
         get
         {
             if (_instance == null)
+            {
                 _instance = new MarqueeControl();
+            }
             return _instance;
         }
     }
@@ -18,6 +20,8 @@ public class MarqueeControl
     public void SetServerSystemMessage(MarqueeData data)
     {
         if (Marquee.Instance)
+        {
             Marquee.Instance.Run(data.Content);
+        }
     }
 }

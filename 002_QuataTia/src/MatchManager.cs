@@ -29,7 +29,9 @@ public class MatchManager
         get
         {
             if (_instance == null)
+            {
                 _instance = new MatchManager();
+            }
             return _instance;
         }
     }
@@ -41,16 +43,22 @@ public class MatchManager
         {
             _viewer = value;
             if (_UI && _UI.Visible)
+            {
                 _UI.UpdateViewer();
+            }
         }
     }
 
     void OpenMatchUI()
     {
         if (OpenEvent != null)
+        {
             OpenEvent();
+        }
         if (!_UI)
+        {
             _UI = UIStation.Class<MatchUI>();
+        }
         _UI.Show();
     }
 
@@ -67,7 +75,9 @@ public class MatchManager
     public void CloseOneByOneUI()
     {
         if (UIStation.Exist<OneByOneUI>())
+        {
             UIStation.Class<OneByOneUI>().Hide();
+        }
     }
 
     // 收到串流網址就進入比賽
@@ -81,7 +91,9 @@ public class MatchManager
     {
         StreamURL = url;
         if (_UI)
+        {
             _UI.RefreshVideo();
+        }
     }
 
     public void Recieve_SingerList(List<SingerData> list)
@@ -109,55 +121,73 @@ public class MatchManager
         {
             SingerData singer = SingerList.Find(x => x.No == list[i].No);
             if (singer == null)
+            {
                 continue;
+            }
             singer.Votes = list[i].Votes;
             singer.Meili = list[i].Meili;
         }
         if (_UI)
+        {
             _UI.OpenSupView();
+        }
     }
 
     public void Receive_Sup_Help(uint cardID, byte gameID, byte result)
     {
         if (_UI)
+        {
             _UI.SetSupHelpLight(cardID, gameID, result);
+        }
     }
 
     public void Receive_Reached(byte gameID, uint atCardID)
     {
         if (_UI)
+        {
             _UI.SetReachedLight(gameID, atCardID);
+        }
     }
 
     public void Receive_RefreshDoll(List<ImageDollData> list)
     {
         DollList = list;
         if (_UI)
+        {
             _UI.RefreshDoll();
+        }
     }
 
     public void AddBarrage(string text)
     {
         if (_UI)
+        {
             _UI.AddBarrage(text);
+        }
     }
 
     public void Receive_OneByOneInfo(string curSong, string lastSong)
     {
         if (_UI)
+        {
             _UI.RunMarquee(curSong);
+        }
     }
 
     public void Receive_Marquee(string text)
     {
         if (_UI)
+        {
             _UI.RunMarquee(text);
+        }
     }
 
     // 蓋台廣告
     public void Receive_ADResult(byte gameID, byte actID)
     {
         if (_UI)
+        {
             _UI.SetCoverAD(actID);
+        }
     }
 }

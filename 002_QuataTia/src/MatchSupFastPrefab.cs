@@ -14,7 +14,9 @@ public class MatchSupFastPrefab : MonoBehaviour
     public void InitUI()
     {
         for (int i = 0; i < ic_SingerObj.Length; i++)
+        {
             ic_SingerObj[i].SetActive(false);
+        }
     }
 
     public void RefreshData()
@@ -24,7 +26,9 @@ public class MatchSupFastPrefab : MonoBehaviour
         {
             ic_SingerObj[i].SetActive(i < list.Count);
             if (i >= list.Count)
+            {
                 continue;
+            }
             ic_Name[i].text = list[i].NickName;
             ic_Votes[i].text = list[i].Votes.ToString();
             ic_Meili[i].text = list[i].Meili.ToString();

@@ -27,10 +27,14 @@ public class MyCustomTweener : MonoBehaviour
     void Update()
     {
         if (!_running || Now < _endTime)
+        {
             return;
+        }
 
         _running = false;
         if (OnTweenFinished != null)
+        {
             OnTweenFinished();
+        }
     }
 }

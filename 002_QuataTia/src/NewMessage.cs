@@ -14,7 +14,9 @@ public class NewMessage
         get
         {
             if (_instance == null)
+            {
                 _instance = new NewMessage();
+            }
             return _instance;
         }
     }
@@ -32,7 +34,9 @@ public class NewMessage
     public void SetMsgDataList(MsgData data)
     {
         if (!SystemPreference.Self.ChatRoomMsgIsOn)
+        {
             return;
+        }
         _msgList.Add(data);
     }
 
@@ -45,7 +49,9 @@ public class NewMessage
     public void UpdatePreference()
     {
         if (!SystemPreference.Self.ChatRoomMsgIsOn)
+        {
             _msgList.Clear();
+        }
         PlayerControl.CurrentControl.Send_SetChatRoomMsg(SystemPreference.Self.ChatRoomMsgIsOn);
     }
 }

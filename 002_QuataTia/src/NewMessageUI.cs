@@ -26,7 +26,9 @@ public class NewMessageUI : UIController
         _msg = NewMessage.Instance.Current;
         _view.ic_Message.SetActive(_msg != null);
         if (_msg == null)
+        {
             return;
+        }
         _view.ic_NickName.text = _msg.NickName;
         _view.ic_Title.text = _msg.Title;
     }
@@ -41,6 +43,8 @@ public class NewMessageUI : UIController
     {
         // 有新邀請或目前這則逾時就換下一則
         if (_msg == null ? NewMessage.Instance.Current != null : _msg.Time < System.DateTime.Now)
+        {
             Refresh();
+        }
     }
 }

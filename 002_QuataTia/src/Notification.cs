@@ -11,7 +11,9 @@ public class Notification
         get
         {
             if (_instance == null)
+            {
                 _instance = new Notification();
+            }
             return _instance;
         }
     }

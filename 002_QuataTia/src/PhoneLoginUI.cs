@@ -24,7 +24,9 @@ public class PhoneLoginUI : UIController
         {
             uint code;
             if (!uint.TryParse(_view.ic_VerifyCode.text, out code))
+            {
                 return;
+            }
             phoneLogin.VerifyCode = code;
             PlayerControl.CurrentControl.Send_PhoneNumber_Verify();
         });

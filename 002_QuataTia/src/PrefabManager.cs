@@ -13,7 +13,9 @@ public class PrefabManager
         get
         {
             if (_instance == null)
+            {
                 _instance = new PrefabManager();
+            }
             return _instance;
         }
     }
@@ -30,11 +32,15 @@ public class PrefabManager
             _readers.Add(assetPath, reader);
         }
         while (!reader.isDone)
+        {
             yield return null;
+        }
 
         AssetBundleRequest request = reader.assetBundle.LoadAssetAsync<GameObject>(assetName);
         while (!request.isDone)
+        {
             yield return null;
+        }
 
         onLoaded(request.asset as GameObject);
     }
@@ -43,7 +49,9 @@ public class PrefabManager
     public void UnloadUnusedAssets()
     {
         foreach (AssetBundleReader reader in _readers.Values)
+        {
             reader.UnloadAssetBundles();
+        }
         _readers.Clear();
     }
 }

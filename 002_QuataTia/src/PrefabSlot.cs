@@ -22,6 +22,8 @@ public class PrefabSlot : MonoBehaviour
     {
         Prefab = prefab;
         if (OnCompleted != null)
+        {
             OnCompleted(this);
+        }
     }
 }

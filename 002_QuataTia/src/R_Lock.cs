@@ -17,7 +17,9 @@ public class R_Lock
         for (int i = 0; i < list.Count; i++)
         {
             if (str.Contains(list[i].Word))
+            {
                 return true;
+            }
         }
         return false;
     }

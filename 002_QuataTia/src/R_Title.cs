@@ -45,7 +45,9 @@ public class R_Title
                 break;
             }
             if (list[i].Star == 1)
+            {
                 lv++;
+            }
             star = list[i].Star;
             spriteName = list[i].Image;
         }

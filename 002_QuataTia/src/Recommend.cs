@@ -14,7 +14,9 @@ public class Recommend
         get
         {
             if (_instant == null)
+            {
                 _instant = new Recommend();
+            }
             return _instant;
         }
     }
@@ -22,14 +24,18 @@ public class Recommend
     public void OpenUI()
     {
         if (!_UI)
+        {
             _UI = UIStation.Class<RecommendUI>();
+        }
         _UI.Show();
     }
 
     public void CloseUI()
     {
         if (_UI)
+        {
             _UI.Hide();
+        }
         _UI = null;
     }
 
@@ -45,6 +51,8 @@ public class Recommend
     {
         recommendList = list;
         if (_UI && _UI.IsReady)
+        {
             _UI.RefreshView();
+        }
     }
 }

@@ -30,14 +30,18 @@ public class RecordVoting
     public void OpenUI(uint cardID)
     {
         if (!_UI)
+        {
             _UI = UIStation.Class<RecordVotingUI>();
+        }
         _UI.Show();
     }
 
     public void CloseUI()
     {
         if (_UI)
+        {
             _UI.Hide();
+        }
         _UI = null;
     }
 
@@ -63,7 +67,9 @@ public class RecordVoting
         {
             VotingInfo info = _votingInfos[i];
             if (MixList.Exists(item => item.CardID == info.CardID))
+            {
                 continue;
+            }
             MixList.Add(new VotingItem { CardID = info.CardID, FacebookUserID = info.FacebookUserID, AliasName = info.Name, TicketNum = info.TicketNum });
         }
         VotingItem[] recent = CommonObject<Packet_Character>.Object.GetRecordVotings.RecentList;
@@ -71,10 +77,14 @@ public class RecordVoting
         {
             VotingItem item = recent[i];
             if (!MixList.Exists(mix => mix.CardID == item.CardID))
+            {
                 MixList.Add(item);
+            }
         }
         IsGetDone = true;
         if (_UI)
+        {
             _UI.OpenBoard(0);
+        }
     }
 }

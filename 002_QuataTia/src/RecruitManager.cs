@@ -14,7 +14,9 @@ public class RecruitManager
         get
         {
             if (_instance == null)
+            {
                 _instance = new RecruitManager();
+            }
             return _instance;
         }
     }

@@ -16,6 +16,8 @@ public class StaticSign
     public void Update(ushort id, byte value)
     {
         if (id < _signs.Length)
+        {
             _signs[id] = value;
+        }
     }
 }

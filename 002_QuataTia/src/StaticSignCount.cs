@@ -16,6 +16,8 @@ public class StaticSignCount
     public void Update(ushort id, ushort count)
     {
         if (id < _counts.Length)
+        {
             _counts[id] = count;
+        }
     }
 }

@@ -20,7 +20,9 @@ public static class TableData
         Table<T>.List = new List<T>(rows);
         Table<T>.Rows = new Dictionary<int, T>();
         foreach (T row in rows)
+        {
             Table<T>.Rows[key(row)] = row;
+        }
     }
 
     /// <summary>

@@ -10,7 +10,9 @@ public class TimerScaleManager : UnitySingletonPersistent<TimerScaleManager>
     public void AddProcess(ITimerProcess process)
     {
         if (!_processes.Contains(process))
+        {
             _processes.Add(process);
+        }
         process.OnStart();
     }
 
@@ -27,7 +29,9 @@ public class TimerScaleManager : UnitySingletonPersistent<TimerScaleManager>
             _time -= 1f;
             // 複製名單，處理中可移除自己
             foreach (ITimerProcess process in _processes.ToArray())
+            {
                 process.OnSecond();
+            }
         }
     }
 }

@@ -66,9 +66,13 @@ public class UIController : MonoBehaviour
         set
         {
             if (value)
+            {
                 Show();
+            }
             else
+            {
                 Hide();
+            }
         }
     }
 
@@ -81,9 +85,13 @@ public class UIController : MonoBehaviour
     protected virtual void OnBackPressed()
     {
         if (UIStation.Instance.CancelQuit)
+        {
             Hide();
+        }
         else
+        {
             MessageDialog.ShowQuit();
+        }
     }
 
     // 由 UIStation 讀取完成後呼叫
@@ -97,7 +105,9 @@ public class UIController : MonoBehaviour
 
         // 讀取期間已要求顯示
         if (gameObject.activeSelf)
+        {
             OnShow();
+        }
     }
 
     public void Show()
@@ -114,15 +124,21 @@ public class UIController : MonoBehaviour
         gameObject.SetActive(true);
 
         if (_isReady)
+        {
             OnShow();
+        }
         else
+        {
             UIStation.Instance.LoadDependencies(GetType());
+        }
     }
 
     void OnShow()
     {
         if (_eventHandler.OnShowForm != null)
+        {
             _eventHandler.OnShowForm();
+        }
 
         if (_onShown != null)
         {
@@ -135,13 +151,17 @@ public class UIController : MonoBehaviour
     public void Hide()
     {
         if (!gameObject.activeSelf)
+        {
             return;
+        }
 
         gameObject.SetActive(false);
         _onShown = null;
 
         if (_isReady && _eventHandler.OnHideForm != null)
+        {
             _eventHandler.OnHideForm();
+        }
 
         if (AlwaysUnload)
         {
@@ -157,7 +177,9 @@ public class UIController : MonoBehaviour
     void DoAutoUnload()
     {
         if (Time.realtimeSinceStartup - _hideTime < AUTO_UNLOAD_SECONDS)
+        {
             return;
+        }
 
         UpdateAutoUnload = null;
         UIStation.Instance.Unload(GetType());
@@ -167,11 +189,15 @@ public class UIController : MonoBehaviour
     void LateUpdate()
     {
         if (!Input.GetKeyDown(KeyCode.Escape) || _backKeyFrame == Time.frameCount)
+        {
             return;
+        }
         _backKeyFrame = Time.frameCount;
 
         if (MessageDialog.OnBackPressed())
+        {
             return;
+        }
 
         GameObject[] layers = UGUI.Hierarchies[0].layers;
         for (int n = layers.Length - 1; n >= 0; n--)
@@ -181,11 +207,15 @@ public class UIController : MonoBehaviour
             {
                 UIController ui = layer.GetChild(i).GetComponent<UIController>();
                 if (!ui || !ui.Visible || ui.name == "CommonUI" || ui.name == "MessageUI" || ui.name == "NewMessageUI")
+                {
                     continue;
+                }
 
                 // 讀取中不處理返回鍵
                 if (ui.name != "LoadingUI")
+                {
                     ui.OnBackPressed();
+                }
                 return;
             }
         }
