@@ -23,7 +23,7 @@ public class ApplicationUpload
     static IEnumerator Upload(byte[] bytes, Action onDone)
     {
         List<FileServerData> servers = GameLaunchTask.Instance.FileServerList;
-        string url = servers.Count == 0 ? string.Empty : (Client.IsHttpsFileIP ? "https://" : GlobalPath.URI_HTTP) + servers[0].IP + "/" + GlobalPath.UPLOAD_PICTURE_ASPX;
+        string url = servers.Count == 0 ? string.Empty : servers[0].Url(GlobalPath.UPLOAD_PICTURE_ASPX);
         WWW www = new WWW(url, bytes);
         yield return www;
         if (!string.IsNullOrEmpty(www.error))

@@ -5,4 +5,10 @@ public class FileServerData
     public string Name;
     //IP
     public string IP;
+
+    //伺服器上檔案的網址 (依設定使用 https)
+    public string Url(string path)
+    {
+        return (Client.IsHttpsFileIP ? "https://" : GlobalPath.URI_HTTP) + IP + "/" + path;
+    }
 }

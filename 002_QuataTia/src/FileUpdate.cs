@@ -20,7 +20,7 @@ public class FileUpdate
     {
         if (server != null)
         {
-            string url = (Client.IsHttpsFileIP ? "https://" : GlobalPath.URI_HTTP) + server.IP + "/" + GlobalPath.DIR_FILE_TARGET + "/";
+            string url = server.Url(GlobalPath.DIR_FILE_TARGET + "/");
             Text = "檢查更新";
             yield return Download(url + GlobalPath.UPDATE_LIST_XML);
 

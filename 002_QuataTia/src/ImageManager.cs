@@ -23,7 +23,7 @@ public class ImageManager : MonoBehaviour
         {
             return string.Empty;
         }
-        return (Client.IsHttpsFileIP ? "https://" : GlobalPath.URI_HTTP) + servers[0].IP + "/" + GlobalPath.DIR_FILE_TARGET + "/" + GlobalPath.DIR_IMAGE + cardID + GlobalPath.EXT_JPG;
+        return servers[0].Url(GlobalPath.DIR_FILE_TARGET + "/" + GlobalPath.DIR_IMAGE + cardID + GlobalPath.EXT_JPG);
     }
 
     public static string GetFacebookPictureUrl(string fbID)
