@@ -82,9 +82,7 @@ public static class Harness
         Environment.SetEnvironmentVariable("UNITY_DATA_PATH", data);
 
         FirstScene.Load();
-        LoginUI login = null;
-        Until(() => UIStation.Exist<LoginUI>() && (login = UIStation.Class<LoginUI>()).IsReady && login.Visible, 30);
-        return login;
+        return Opened<LoginUI>(30);
     }
 
     // 啟動、接受使用條款並以帳號登入，直到主地圖出現
@@ -95,9 +93,7 @@ public static class Harness
         Run("type ic_Account " + account);
         Run("type ic_Password " + password);
         Run("click ic_UserLogin");
-        BigMapUI map = null;
-        Until(() => UIStation.Exist<BigMapUI>() && (map = UIStation.Class<BigMapUI>()).IsReady, 30);
-        return map;
+        return Opened<BigMapUI>(30);
     }
 
     // 點地圖上的建築：MapInfo 的 Msg 即點擊時送給 UI_BigMap 的訊息 (空白預製物件沒有建築，放一棟再點它)
@@ -201,16 +197,23 @@ public static class Harness
             return GameServer.Received.FindAll(p => p.StartsWith(prefix)).Count;
     }
 
-    // 伺服器已收到這個封包 "main sub [hex]"
-    public static bool Sent(string packet)
+    // 等一下，伺服器仍沒收到 (main, sub)
+    public static void NotSent(byte main, byte sub)
     {
-        lock (GameServer.Received)
-            return GameServer.Received.Contains(packet);
+        Wait(0.5);
+        Assert.Equal(0, Count(main, sub));
     }
 
     public static bool Shown<T>() where T : UIController
     {
         return UIStation.Exist<T>() && UIStation.Class<T>().IsReady && UIStation.Class<T>().Visible;
+    }
+
+    // 等到畫面載入並顯示，傳回它
+    public static T Opened<T>(double seconds = 10) where T : UIController
+    {
+        Until(Shown<T>, seconds);
+        return UIStation.Class<T>();
     }
 
     // 等到畫面上出現這段文字

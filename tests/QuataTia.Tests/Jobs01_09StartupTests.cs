@@ -50,7 +50,7 @@ public class Jobs01_09StartupTests
     {
         const string servers = "<Server Name=\"Far\" IP=\"127.0.0.1:1\" /><Server Name=\"Local\" IP=\"{0}\" />";
         BootWith(servers);
-        Harness.Until(() => UIStation.Exist<FileIPUI>() && UIStation.Class<FileIPUI>().IsReady && UIStation.Class<FileIPUI>().Visible);
+        Harness.Opened<FileIPUI>();
         Assert.Contains("[Dropdown 0]", Harness.Tree());
         // 勾選 HTTPS：這台伺服器只有 HTTP，更新停在詢問重試
         Harness.Run("pick ic_Dropdown 1");
@@ -61,17 +61,17 @@ public class Jobs01_09StartupTests
         Assert.False(UIStation.Class<FileIPUI>().Visible);
 
         BootWith(servers);
-        Harness.Until(() => UIStation.Exist<FileIPUI>() && UIStation.Class<FileIPUI>().IsReady && UIStation.Class<FileIPUI>().Visible);
+        Harness.Opened<FileIPUI>();
         Harness.Run("pick ic_Dropdown 1");
         Harness.Run("click ic_Start");
-        Harness.Until(Harness.Shown<LoginUI>, 30);
+        Harness.Opened<LoginUI>(30);
         Assert.False(Client.IsHttpsFileIP);
         Assert.Equal("Local", PlayerPrefs.GetString("DEBUG_FILE_IP"));
         Assert.Equal(new[] { "Local" }, GameLaunchTask.Instance.FileServerList.ConvertAll(s => s.Name).ToArray());
 
         // 初次安裝按關閉：沒有資料表可載入，如下載失敗般詢問重試
         BootWith(servers);
-        Harness.Until(() => UIStation.Exist<FileIPUI>() && UIStation.Class<FileIPUI>().IsReady && UIStation.Class<FileIPUI>().Visible);
+        Harness.Opened<FileIPUI>();
         Harness.Run("click ic_Close");
         Harness.Until(() => UpdateScreen() && UpdateScreen().GoMessage.activeSelf);
         Assert.Matches("ic_Context \"下載失敗: .*R_AD.dat", Harness.Tree());
@@ -137,7 +137,7 @@ public class Jobs01_09StartupTests
         Harness.Run("type ic_Password secret");
         Harness.Run("click ic_UserLogin");
         Harness.Until(() => UIStation.Exist<LoadingUI>() && UIStation.Class<LoadingUI>().Visible);
-        Harness.Until(() => UIStation.Exist<BigMapUI>() && UIStation.Class<BigMapUI>().IsReady, 30);
+        Harness.Opened<BigMapUI>(30);
         Assert.False(UIStation.Class<LoadingUI>().Visible);
         Assert.True(Login.Instance.IsLoginSucceed);
         Assert.Equal("alice", PlayerControl.CurrentControl.PlayerData.AliasName);
@@ -179,7 +179,7 @@ public class Jobs01_09StartupTests
         Harness.Send("2 8 u16:60000");  // 沒有這列跑馬燈：不播
         Harness.Send("2 8 u16:2");
         Harness.Until(() => Marquee.Instance.MessageCount == 2);
-        Harness.Until(() => Harness.Tree().Contains("\"Hello\""));
+        Harness.ShowsText("\"Hello\"");
         Assert.Equal("The contest starts soon.", Marquee.Instance.Messages[1]);
     }
 

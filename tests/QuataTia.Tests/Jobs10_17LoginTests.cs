@@ -22,7 +22,7 @@ public class Jobs10_17LoginTests
     // 登入流程跑完 (Login 是靜態的，流程中途結束會擋住下一個測試的登入)
     static void UntilMap()
     {
-        Harness.Until(() => UIStation.Exist<BigMapUI>() && UIStation.Class<BigMapUI>().IsReady, 30);
+        Harness.Opened<BigMapUI>(30);
     }
 
     static bool Shows(string text)
@@ -248,7 +248,7 @@ public class Jobs10_17LoginTests
         Harness.Until(() => Shows("此手機號碼已被登錄過"));
         Assert.DoesNotContain("[ic_VerifyObj]/ic_VerifyObj", Harness.Tree());
         Harness.Send("1 11 u8:0");
-        Harness.Until(() => Harness.Tree().Contains("[ic_VerifyObj]/ic_VerifyObj"));
+        Harness.ShowsText("[ic_VerifyObj]/ic_VerifyObj");
 
         Harness.Run("type ic_VerifyCode 12ab");
         Harness.Run("click ic_SendVerify");

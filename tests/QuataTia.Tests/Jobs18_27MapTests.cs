@@ -13,7 +13,7 @@ public class Jobs18_27MapTests
         BigMapUI map = Harness.Login();
         // 返回鍵關閉地圖上的畫面，只剩地圖時詢問是否離開；詢問關閉後地圖回到前景 (收到的禮物會飛)
         Harness.Run("click BigMapUI/[System]/System");
-        Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
+        Harness.Opened<SystemPreferenceUI>();
         Harness.Run("back");
         Harness.Until(() => !UIStation.Class<SystemPreferenceUI>().Visible);
         Harness.Run("back");
@@ -24,18 +24,16 @@ public class Jobs18_27MapTests
 
         // 未綁定手機不能進擂台：提示 (訊息 402) 而不送出 (4,21)
         Harness.Building(map, "Arena");
-        Harness.Frames(5);
-        lock (GameServer.Received)
-            Assert.DoesNotContain(GameServer.Received, p => p.StartsWith("4 21 ["));
+        Harness.NotSent(4, 21);
 
         Harness.Building(map, "contest");
         Assert.NotNull(Harness.Received(4, 1));
 
         Harness.Building(map, "Scout");
-        Harness.Until(() => Harness.Shown<VideoListUI>());
+        Harness.Opened<VideoListUI>();
 
         Harness.Run("click BigMapUI/[System]/System");
-        Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
+        Harness.Opened<SystemPreferenceUI>();
     }
 
     // 19
@@ -117,7 +115,7 @@ public class Jobs18_27MapTests
         Harness.Login();
         Assert.True(CommonObject<NoticeSave>.Object.CheckBulliten());
         Harness.Run("click BigMapUI/[post]/post");
-        Harness.Until(() => Harness.Shown<BulletinUI>());
+        Harness.Opened<BulletinUI>();
         Assert.Null(GameObject.Find("UI_Bulletin"));    // 畫面元件不另建物件 (否則 Awake 時欄位都是空的)
         Assert.False(CommonObject<NoticeSave>.Object.CheckBulliten());
         Harness.Run("click BulletinUI/[BackBtn]/BackBtn");
@@ -130,7 +128,7 @@ public class Jobs18_27MapTests
     {
         Harness.Login();
         Harness.Run("click BigMapUI/[QA]/QA");
-        Harness.Until(() => Harness.Shown<DescriptionUI>());
+        Harness.Opened<DescriptionUI>();
         Assert.Contains("\"App\"", Harness.Tree());
         Assert.DoesNotContain("\"Terms of service\"", Harness.Tree());
         Harness.Run("click DescriptionUI/[ic_Close]/ic_Close");
@@ -145,17 +143,17 @@ public class Jobs18_27MapTests
         Harness.Login();
         // 返回鍵關閉系統設定，邀請照常顯示
         Harness.Run("click BigMapUI/[System]/System");
-        Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
+        Harness.Opened<SystemPreferenceUI>();
         Harness.Run("back");
         Harness.Until(() => !UIStation.Class<SystemPreferenceUI>().Visible);
         Harness.Send("12 15 u8:3 u32:1002 s:Bob s:Come_and_sing");
-        Harness.Until(() => Harness.Tree().Contains("ic_NickName \"Bob\""));
+        Harness.ShowsText("ic_NickName \"Bob\"");
         Assert.Contains("ic_Title \"Come_and_sing\"", Harness.Tree());
         Harness.Run("click ic_Join");
         Assert.Equal("12 3 [03-EA-03-00-00]", Harness.Received(12, 3));
 
         Harness.Run("click BigMapUI/[System]/System");
-        Harness.Until(() => Harness.Shown<SystemPreferenceUI>());
+        Harness.Opened<SystemPreferenceUI>();
         Harness.Run("toggle ic_ChatRoomMsgOff");
         Assert.Equal("12 15 [01]", Harness.Received(12, 15));
         Assert.Contains("ic_ChatRoomMsgOn [Toggle off]", Harness.Tree());
@@ -179,7 +177,7 @@ public class Jobs18_27MapTests
     {
         Harness.Login();
         CommonObject<Contact>.Object.OpenUI(ContactTargets.廠商合作);
-        Harness.Until(() => Harness.Shown<ContactUI>());
+        Harness.Opened<ContactUI>();
         Dropdown question = UIStation.Class<ContactUI>().widget.ic_Question;
         Assert.Equal("Business contact", question.options[0].text);
         Harness.Run("type ic_Name Tom");
@@ -222,7 +220,7 @@ public class Jobs18_27MapTests
 
         // 從信箱開啟客服頁，返回一起關閉，地圖回到前景 (收到的禮物會飛)
         Harness.Run("click ic_Contact");
-        Harness.Until(() => Harness.Shown<ContactUI>());
+        Harness.Opened<ContactUI>();
         Harness.Run("click ic_Return");
         Assert.DoesNotContain("ContactUI", Harness.Tree());
         Assert.DoesNotContain("MailBoxUI", Harness.Tree());

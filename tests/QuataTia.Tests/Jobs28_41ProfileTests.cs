@@ -16,36 +16,31 @@ public class Jobs28_41ProfileTests
     static CharacterUI OwnCard(UI_BigMap map)
     {
         map.SendMessage("Car");
-        return Shown<CharacterUI>();
+        return Harness.Opened<CharacterUI>();
     }
 
-    static T Shown<T>() where T : UIController
+    // 從自己的卡片開 Bob (2002) 的卡片，伺服器送來他的資料
+    static CharacterUI BobsCard()
     {
-        Harness.Until(Harness.Shown<T>);
-        return UIStation.Class<T>();
+        CharacterUI card = OwnCard(Map());
+        CommonObject<Character>.Object.OpenUI(2002u);
+        Harness.Send("2 16 u8:0 s: u32:2002 s:Bob u8:0 u8:2 u8:30 u8:3 u32:0 u32:120 u32:5 u32:6 u16:3 u32:50 u16:1 u32:9 u8:0 u32:4 u16:1");
+        Harness.Until(() => card.view.ic_Trace.gameObject.activeInHierarchy);
+        return card;
     }
 
     // 對話框顯示訊息 id，按一個按鈕關閉 (開著的對話框會擋住下一個)
     static void Dialog(ushort id, int button = 1)
     {
         R_Message data = TableData.GetData<R_Message>(id);
-        Harness.Until(() => Harness.Tree().Contains("\"" + data.Msg1 + "\""));
+        Harness.ShowsText("\"" + data.Msg1 + "\"");
         Harness.Run("click Message_0" + data.UIKind + "(Clone)/[ic_Button_" + button + "]");
-    }
-
-    // 等一下，伺服器仍沒收到 (main, sub)
-    static void NotSent(byte main, byte sub)
-    {
-        Harness.Wait(0.5);
-        lock (GameServer.Received)
-            Assert.DoesNotContain(GameServer.Received, p => p.StartsWith(main + " " + sub + " ["));
     }
 
     [Fact]
     public void Job28_ProfileCardShowsOwnDataAndAsksTheServerForOthers()
     {
-        UI_BigMap map = Map();
-        CharacterUI card = OwnCard(map);
+        CharacterUI card = OwnCard(Map());
         Assert.Equal("alice", card.view.ic_AliasName.text);
         Assert.Equal("1001", card.view.ic_ID.text);
         Assert.False(card.view.ic_Trace.gameObject.activeSelf);
@@ -65,10 +60,9 @@ public class Jobs28_41ProfileTests
     [Fact]
     public void Job29_EditProfileChecksTheFieldsThenSendsAndWritesBack()
     {
-        UI_BigMap map = Map();
-        OwnCard(map);
+        OwnCard(Map());
         Harness.Run("click ic_Edited_Button");
-        CharacterEditUI edit = Shown<CharacterEditUI>();
+        CharacterEditUI edit = Harness.Opened<CharacterEditUI>();
 
         Harness.Run("type CharacterEditUI/[ic_AliasName]/ic_AliasName Alicia12345");
         Harness.Run("click ic_Save");
@@ -77,7 +71,7 @@ public class Jobs28_41ProfileTests
         Harness.Run("type ic_Introduction I sing badword songs");
         Harness.Run("click ic_Save");
         Dialog(CharacterEdit.MESSAGE_20);
-        NotSent(1, 2);
+        Harness.NotSent(1, 2);
 
         Harness.Run("type ic_Introduction I sing");
         Harness.Run("click ic_Save");
@@ -110,12 +104,11 @@ public class Jobs28_41ProfileTests
     [Fact]
     public void Job30_PickedPictureIsUploadedBeforeTheServerIsTold()
     {
-        UI_BigMap map = Map();
-        OwnCard(map);
+        OwnCard(Map());
         Harness.Run("click ic_Edited_Button");
-        Shown<CharacterEditUI>();
+        Harness.Opened<CharacterEditUI>();
         Harness.Run("click ic_SelectPicture");
-        Shown<PicturePickUI>();
+        Harness.Opened<PicturePickUI>();
         PicturePick pick = CommonObject<PicturePick>.Object;
         Harness.Until(() => pick.IsDoneGetAll);
 
@@ -138,17 +131,13 @@ public class Jobs28_41ProfileTests
         Harness.ClearReceived();
         pick.Items.Add(new PicturePickItem { FilePath = file });
         cell.ic_Button1.onClick.Invoke();
-        NotSent(1, 15);
+        Harness.NotSent(1, 15);
     }
 
     [Fact]
     public void Job31_FollowSendsAtOnceAndUnfollowAsksFirst()
     {
-        UI_BigMap map = Map();
-        CharacterUI card = OwnCard(map);
-        CommonObject<Character>.Object.OpenUI(2002u);
-        Harness.Send("2 16 u8:0 s: u32:2002 s:Bob u8:0 u8:2 u8:30 u8:3 u32:0 u32:120 u32:5 u32:6 u16:3 u32:50 u16:1 u32:9 u8:0 u32:4 u16:1");
-        Harness.Until(() => card.view.ic_Trace.gameObject.activeInHierarchy);
+        CharacterUI card = BobsCard();
 
         Harness.Run("click ic_Trace");
         Assert.Equal("2 15 [D2-07-00-00-01]", Harness.Received(2, 15));
@@ -157,7 +146,7 @@ public class Jobs28_41ProfileTests
 
         Harness.ClearReceived();
         Harness.Run("click ic_Trace");
-        NotSent(2, 15);
+        Harness.NotSent(2, 15);
         Dialog(11);
         Assert.Equal("2 15 [D2-07-00-00-00]", Harness.Received(2, 15));
     }
@@ -165,10 +154,9 @@ public class Jobs28_41ProfileTests
     [Fact]
     public void Job32_FansListShowsTheFansAndAsksForMissingPages()
     {
-        UI_BigMap map = Map();
-        OwnCard(map);
+        OwnCard(Map());
         Harness.Run("click ic_Fans_Button");
-        FansListUI list = Shown<FansListUI>();
+        FansListUI list = Harness.Opened<FansListUI>();
         Assert.Equal("2 13 [E9-03-00-00-01-00-00-00]", Harness.Received(2, 13));
         Harness.Pool<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
 
@@ -188,10 +176,9 @@ public class Jobs28_41ProfileTests
     [Fact]
     public void Job33_GiftBoxAddsUpTheReceivedGifts()
     {
-        UI_BigMap map = Map();
-        OwnCard(map);
+        OwnCard(Map());
         Harness.Run("click ic_Gifts_Button");
-        GiftBoxUI box = Shown<GiftBoxUI>();
+        GiftBoxUI box = Harness.Opened<GiftBoxUI>();
         Assert.Equal("2 17 [E9-03-00-00]", Harness.Received(2, 17));
         Harness.Send("2 17 u32:1001 u32:7 u16:2 u8:1 u32:5 u8:2 u32:2");
         Harness.Until(() => box.view.ic_Gifts.text == "7");
@@ -207,7 +194,7 @@ public class Jobs28_41ProfileTests
     {
         Map();
         Harness.Run("click Search");
-        CharacterSearchUI search = Shown<CharacterSearchUI>();
+        CharacterSearchUI search = Harness.Opened<CharacterSearchUI>();
         CharacterSearchUIPrefab view = search.PrefabObject.GetComponent<CharacterSearchUIPrefab>();
         Harness.Pool<CharacterSearchViewItem>(view.ic_ScrollRect, view.ic_ScrollItem);
 
@@ -225,7 +212,7 @@ public class Jobs28_41ProfileTests
         Harness.ClearReceived();
         Harness.Cell<CharacterSearchViewItem>(view.ic_ScrollRect, 1).ic_Button.onClick.Invoke();
         Assert.Equal("2 16 [D4-07-00-00]", Harness.Received(2, 16));
-        Shown<CharacterUI>();
+        Harness.Opened<CharacterUI>();
     }
 
     [Fact]
@@ -233,7 +220,7 @@ public class Jobs28_41ProfileTests
     {
         Map();
         Harness.Run("click Search");
-        CharacterSearchUI search = Shown<CharacterSearchUI>();
+        CharacterSearchUI search = Harness.Opened<CharacterSearchUI>();
         CharacterSearchUIPrefab view = search.PrefabObject.GetComponent<CharacterSearchUIPrefab>();
         Harness.Run("toggle ic_Condition_ID");
 
@@ -241,7 +228,7 @@ public class Jobs28_41ProfileTests
         Harness.Run("click ic_Search");
         Assert.Equal("0", view.ic_ResultNum.text);
         Assert.True(view.ic_EmptyText.gameObject.activeSelf);
-        NotSent(2, 18);
+        Harness.NotSent(2, 18);
 
         Harness.Run("type ic_Input 2002");
         Harness.Run("click ic_Search");
@@ -256,11 +243,7 @@ public class Jobs28_41ProfileTests
     [Fact]
     public void Job35_ReportFromAnotherCardOpensAMailToService()
     {
-        UI_BigMap map = Map();
-        CharacterUI card = OwnCard(map);
-        CommonObject<Character>.Object.OpenUI(2002u);
-        Harness.Send("2 16 u8:0 s: u32:2002 s:Bob u8:0 u8:2 u8:30 u8:3 u32:0 u32:120 u32:5 u32:6 u16:3 u32:50 u16:1 u32:9 u8:0 u32:4 u16:1");
-        Harness.Until(() => card.view.ic_Trace.gameObject.activeInHierarchy);
+        BobsCard();
 
         Assert.Contains("OpenURL: mailto:" + GlobalConst.SERVICE_MAIL + "?subject=Report%202002%20Bob", Harness.Printed("click ic_MenuItem[3]"));
     }
@@ -276,7 +259,7 @@ public class Jobs28_41ProfileTests
         R_BarMission share = TableData.GetList<R_BarMission>().Find(m => m.No == 11);
         PlayerControl.CurrentControl.PlayerData.StaticSign.Update(share.EndMark, 1);
         BarManager.Instance.CheckAndSend();
-        NotSent(17, 2);
+        Harness.NotSent(17, 2);
     }
 
     [Fact]
@@ -289,7 +272,7 @@ public class Jobs28_41ProfileTests
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.DollID == 2);
         OwnCard(map);
         Harness.Run("click ic_DollUI");
-        CharacterDollUI dolls = Shown<CharacterDollUI>();
+        CharacterDollUI dolls = Harness.Opened<CharacterDollUI>();
         CharacterDollUIPrefab view = dolls.PrefabObject.GetComponent<CharacterDollUIPrefab>();
         Assert.Equal("15 3 []", Harness.Received(15, 3));
         Assert.Equal("NO.2", view.ic_ID.text);
@@ -313,20 +296,20 @@ public class Jobs28_41ProfileTests
         UI_BigMap map = Map();
         Harness.Send("3 2 u16:2 u16:1 u16:1 u8:1 u16:2 u16:3 u8:1");
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.ItemBag.Count() == 2);
-        CharacterUI card = OwnCard(map);
+        OwnCard(map);
         Harness.Run("click ic_Tracks_Button");
-        FansListUI list = Shown<FansListUI>();
+        FansListUI list = Harness.Opened<FansListUI>();
         Harness.Pool<FansListPrefabCell>(list.view.ic_ScrollRect, list.view.ic_ScrollItem);
         Assert.Equal("2 14 [E9-03-00-00-01-00-00-00]", Harness.Received(2, 14));
         Harness.Send("2 14 u32:1001 u32:1 u32:1 u16:1 u8:0 s: u32:2002 s:Bob u8:0 u8:20 u8:1 u8:1 u8:0");
-        Harness.Until(() => Harness.Tree().Contains("\"Bob\""));
+        Harness.ShowsText("\"Bob\"");
 
         Harness.Cell<FansListPrefabCell>(list.view.ic_ScrollRect, 0).ic_Send.onClick.Invoke();
-        Shown<ItemSendUI>();
+        Harness.Opened<ItemSendUI>();
         ItemSendControl send = CommonObject<ItemSendControl>.Object;
         Assert.Single(send.Items);                     // 只有可送的物品 (R_Item.CanSend)
         Harness.Run("click ItemSendUI/[ic_Send]/ic_Send");
-        NotSent(15, 1);      // 還沒選物品
+        Harness.NotSent(15, 1);      // 還沒選物品
 
         send.SelectField = send.Items[0];
         Harness.Run("click ItemSendUI/[ic_Send]/ic_Send");
@@ -344,27 +327,27 @@ public class Jobs28_41ProfileTests
         Harness.Until(() => CommonObject<ItemParcelControl>.Object.HasCount() && PlayerControl.CurrentControl.PlayerData.DollID == 1);
         OwnCard(map);
         Harness.Run("click ic_DollUI");
-        CharacterDollUI dolls = Shown<CharacterDollUI>();
+        CharacterDollUI dolls = Harness.Opened<CharacterDollUI>();
         // 兩個同名的 ic_ParcelButton/ic_Open 在同一個畫面上：按物品頁 (ItemPrefab) 的那個
         dolls.PrefabObject.GetComponent<ItemPrefab>().ic_ParcelButton.ic_Open.onClick.Invoke();
-        Shown<ItemParcelUI>();
+        Harness.Opened<ItemParcelUI>();
         Assert.Equal(2, CommonObject<ItemParcelControl>.Object.ShowItems.Count);
 
         Harness.ClearReceived();
         Harness.Run("click ic_GetAll");
         Dialog(289, 2);
-        Harness.Until(() => GameServer.Received.FindAll(p => p.StartsWith("15 4 ")).Count == 2);
+        Harness.Until(() => Harness.Count(15, 4) == 2);
         Assert.Equal("15 4 [01-01-00]", Harness.Received(15, 4));
     }
 
     [Fact]
     public void Job40_VoteRecordsListTheMostSupportedSingers()
     {
-        UI_BigMap map = Map();
+        Map();
         Harness.Send("3 1 u8:6 u16:" + (int)EPlayerCountKind.Voting + " u16:3");
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.StaticSignCount.GetCount((byte)EPlayerCountKind.Voting) == 3);
         Harness.Run("click Vote");
-        RecordVotingUI records = Shown<RecordVotingUI>();
+        RecordVotingUI records = Harness.Opened<RecordVotingUI>();
         Assert.Equal("9 8 []", Harness.Received(9, 8));
         Assert.Equal("3", records.view.ic_Ticket_Count.text);
         Harness.Send("9 9 u8:2 s: u32:2002 s:Bob u32:2 s: u32:2003 s:Cat u32:1 u8:1 s: u32:2004 s:Dan");
@@ -379,7 +362,7 @@ public class Jobs28_41ProfileTests
     {
         Map();
         FRecommended.Instance.OpenRecommendUI();
-        FRecommendedUI ui = Shown<FRecommendedUI>();
+        FRecommendedUI ui = Harness.Opened<FRecommendedUI>();
         FRecommendedView view = ui.PrefabObject.GetComponent<FRecommendedView>();
         // 沒有任何程式填入推薦名單：顯示空清單訊息
         Assert.True(view.ic_EmptyText.gameObject.activeSelf);

@@ -23,16 +23,14 @@ public class Jobs42_51StageTests
     // 登入 → 地圖的車 (自己的角色) → 舞台按鈕 → 伺服器回覆舞台、打賞榜與留言
     static PersonalStageUI OpenOwnStage(string stage = OwnStage)
     {
-        Harness.Login();
-        UIStation.Class<BigMapUI>().bigmap.SendMessage("Car");  // 地圖建築 MapInfo 的點擊
-        Harness.Until(() => UIStation.Exist<CharacterUI>() && UIStation.Class<CharacterUI>().IsReady, 30);
+        Harness.Login().bigmap.SendMessage("Car");  // 地圖建築 MapInfo 的點擊
+        Harness.Opened<CharacterUI>(30);
         Harness.Run("click ic_Stage");
         Harness.Received(9, 1);
         Harness.Send(stage);
         Harness.Send(Donations);
         Harness.Send(Messages);
-        PersonalStageUI ui = null;
-        Harness.Until(() => UIStation.Exist<PersonalStageUI>() && (ui = UIStation.Class<PersonalStageUI>()).IsReady && ui.Visible, 30);
+        PersonalStageUI ui = Harness.Opened<PersonalStageUI>(30);
         GameObject cell = Resources.Load<GameObject>("StageCell");
         StageGridView view = cell.AddComponent<StageGridView>();
         view.Star = new Image[3];  // 格子點亮的三顆星
@@ -145,8 +143,7 @@ public class Jobs42_51StageTests
         Assert.True(ui._view.DialogObj.activeSelf);
         Harness.Run("type InputMsg no spam here");
         Harness.Run("click SendBtn");
-        Harness.Frames(5);
-        Assert.Equal(0, Harness.Count(9, 3));  // 禁語
+        Harness.NotSent(9, 3);  // 禁語
 
         Harness.Run("type InputMsg Nice song");
         Harness.Run("click SendBtn");
@@ -191,8 +188,7 @@ public class Jobs42_51StageTests
         Harness.Send("3 3 u8:1 u16:1 u16:16 u8:1");
         Harness.Frames(5);
         Harness.Run("click GiftBtn");
-        GiftUI gift = null;
-        Harness.Until(() => (gift = UIStation.Class<GiftUI>()).IsReady && gift.Visible);
+        GiftUI gift = Harness.Opened<GiftUI>();
         Harness.Pool<GiftItemCallBack>(gift.PrefabObject.GetComponent<UI_Gift>().HorizontalScrollRect);
         Harness.Frames(2);
         return gift;
@@ -229,8 +225,7 @@ public class Jobs42_51StageTests
         for (int i = 0; i < 3; i++)
             Click(cake.Btn);  // Cake 500 金幣：1000 金幣只夠兩個，第三個問要不要兌換
         Confirm();
-        ExchangeUI exchange = null;
-        Harness.Until(() => UIStation.Exist<ExchangeUI>() && (exchange = UIStation.Class<ExchangeUI>()).IsReady && exchange.Visible);
+        ExchangeUI exchange = Harness.Opened<ExchangeUI>();
         Assert.Equal("10", exchange.PrefabObject.GetComponent<UI_Exchange>().InputMsg.text);
         Harness.Run("type ExchangeUI/[InputMsg]/InputMsg 500");
         Assert.Equal("100", exchange.PrefabObject.GetComponent<UI_Exchange>().InputMsg.text);
@@ -246,7 +241,7 @@ public class Jobs42_51StageTests
         PersonalStageUI ui = OpenOwnStage();
 
         Click(StageCell(ui, 0).NoVideoBtn1);
-        Harness.Until(() => UIStation.Exist<SignUpUI>() && UIStation.Class<SignUpUI>().IsReady && UIStation.Class<SignUpUI>().Visible);
+        Harness.Opened<SignUpUI>();
         Harness.Send("10 1 u8:1");
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.IsApplied);
         Assert.False(UIStation.Class<SignUpUI>().Visible);
@@ -259,11 +254,10 @@ public class Jobs42_51StageTests
     {
         PersonalStageUI ui = OpenOwnStage();
         Click(StageCell(ui, 0).NoVideoBtn1);
-        Harness.Until(() => UIStation.Exist<SignUpUI>() && UIStation.Class<SignUpUI>().IsReady);
-        Assert.False(UIStation.Class<SignUpUI>().PrefabObject.GetComponent<UI_SignUp>().RecordBtn.gameObject.activeSelf);
+        Assert.False(Harness.Opened<SignUpUI>().PrefabObject.GetComponent<UI_SignUp>().RecordBtn.gameObject.activeSelf);
 
         Harness.Run("click SelectVideoBtn");
-        Harness.Until(() => UIStation.Exist<VideoPickUI>() && UIStation.Class<VideoPickUI>().IsReady && UIStation.Class<VideoPickUI>().Visible);
+        Harness.Opened<VideoPickUI>();
         Assert.Equal(VideoPick.VideoPickState.SignUP, VideoPick.Instant.State);
     }
 
@@ -274,8 +268,7 @@ public class Jobs42_51StageTests
         PersonalStageUI ui = OpenOwnStage();
         PlayerControl.CurrentControl.PlayerData.IsApplied = true;
         Click(StageCell(ui, 0).NoVideoBtn1);
-        EditSongUI edit = null;
-        Harness.Until(() => UIStation.Exist<EditSongUI>() && (edit = UIStation.Class<EditSongUI>()).IsReady && edit.Visible);
+        EditSongUI edit = Harness.Opened<EditSongUI>();
         Harness.Pool<TrackGridCallBack>(edit.PrefabObject.GetComponent<EditSongUIView>().VerticalScroll);
         Harness.Frames(2);
         TrackGridCallBack[] tracks = edit.PrefabObject.GetComponentsInChildren<TrackGridCallBack>();

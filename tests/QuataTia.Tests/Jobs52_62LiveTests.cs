@@ -10,46 +10,67 @@ public class Jobs52_62LiveTests
         return Object.FindObjectOfType<T>();
     }
 
-    // 讓畫格照真實時間跑過 seconds 秒 (聊天冷卻等)
     const string Rooms = "14 1 u16:2 u8:1 u32:2001 s: u8:1 s:RoomA s:Amy u8:20 u8:1 u32:5 u32:0 u8:0 u32:2002 s: u8:0 s:RoomB s:Bob u8:22 u8:0 u32:7 u32:0";
 
-    // 開直播列表並以第 idx 格加入 (Bob 的 RoomB 為 1)
-    static BigMapUI JoinRoom(int idx)
+    // 地圖的直播建築 (要 (14,1))，伺服器送來 Amy 的 RoomA 與 Bob 的 RoomB
+    static void OpenLiveList()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "LiveShow");
+        Harness.Building(Harness.Login(), "LiveShow");
         Harness.Received(14, 1);
         Harness.Send(Rooms);
-        Harness.Until(() => Harness.Shown<LiveUI>());
+        Harness.Opened<LiveUI>();
+    }
+
+    // 開直播列表並加入 Bob 的 RoomB
+    static void JoinRoom()
+    {
+        OpenLiveList();
         Harness.Pool<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live);
-        Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, idx).JoinBtn.onClick.Invoke();
+        Join();
+    }
+
+    // 點列表第 1 格 (Bob 的 RoomB) 加入，伺服器答應
+    static void Join()
+    {
+        Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, 1).JoinBtn.onClick.Invoke();
         Harness.Received(14, 4);
         Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
         Harness.ShowsText("Message 404.");
         Harness.Run("click [ic_Button_1]");
-        return map;
     }
 
-    // 已報名的玩家開直播間 (伺服器答應 (14,2) 0) 並開播 (開播外掛回覆串流代號，伺服器答應 (14,3) 0)
+    // 已報名的玩家在直播列表開直播間：空標題不送出，伺服器答應 (14,2) 0 後開播 (開播外掛回覆串流代號，伺服器答應 (14,3) 0)
     static void HostRoom()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "LiveShow");
-        Harness.Send(Rooms);
-        Harness.Until(() => Harness.Shown<LiveUI>());
-        Harness.Send("10 4 u8:1");
+        Harness.Send("10 4 u8:1");  // 已報名
         Harness.Until(() => PlayerControl.CurrentControl.PlayerData.IsApplied);
         Harness.Run("click CreateBtn");
+        Harness.Run("click ClickCreate");
+        Harness.ShowsText("Message 411.");  // 空標題
+        Harness.Run("click [ic_Button_1]");
         Harness.Run("type CreateTitle My Show");
         Harness.Run("click ClickCreate");
-        Harness.Received(14, 2);
+        Assert.Equal("14 2 [07-00-4D-79-20-53-68-6F-77]", Harness.Received(14, 2));
         Harness.Send("14 2 u8:0");
         Harness.Until(() => Live.Instance.IsMaster);
+        Harness.ShowsText("\"Text 683\"");
         Harness.Run("click StartLiveBtn");
-        UIStation.Class<LiveUI>().gameObject.SendMessage("OnLiveReply", "Start: abc");
-        Harness.Send("14 3 u8:0 s:abc");
+        // 開播外掛 (Android LivePublisher 替身) 以 UnitySendMessage 回覆串流代號
+        UIStation.Class<LiveUI>().gameObject.SendMessage("OnLiveReply", "Start: abc123");
+        Assert.Equal("14 3 [06-00-61-62-63-31-32-33]", Harness.Received(14, 3));
+        Harness.Send("14 3 u8:0 s:abc123");
         Harness.ShowsText("Message 408.");
         Harness.Run("click [ic_Button_1]");
+    }
+
+    // 地圖的排行榜建築：要第一榜 (11,1)，伺服器回覆
+    static void OpenLeaderBoard(string answer)
+    {
+        Harness.Building(Harness.Login(), "LeaderBoard");
+        Harness.Opened<LeaderBoardUI>();
+        Assert.Equal("11 1 []", Harness.Received(11, 1));
+        Harness.Send("11 1 " + answer);
+        Harness.Until(() => LeaderBoard.Instance.LatestKind == 1);
     }
 
     // 52
@@ -63,7 +84,7 @@ public class Jobs52_62LiveTests
         Assert.True(VideoList.Instance.AddList(new SongData { SongName = "SongB", Url = "https://youtu.be/bbb", CardID = 2002, FBID = "" }, out result));
 
         Harness.Run("click SignUP");
-        Harness.Until(() => Harness.Shown<VideoListUI>());
+        Harness.Opened<VideoListUI>();
         Harness.ShowsText("\"Text 146\"");
         Harness.Pool<VideoListSongCellBack>(View<VideoListView>().VerticalScroll);
         VideoListSongCellBack cell = Harness.Cell<VideoListSongCellBack>(View<VideoListView>().VerticalScroll, 0);
@@ -80,7 +101,7 @@ public class Jobs52_62LiveTests
         Harness.Run("click [ic_Button_2]");
         Harness.ShowsText("Message 351.");
         Harness.Run("click [ic_Button_1]");
-        Harness.Until(() => Harness.Shown<LeaderBoardUI>());
+        Harness.Opened<LeaderBoardUI>();
         Assert.False(UIStation.Class<VideoListUI>().Visible);
     }
 
@@ -146,14 +167,9 @@ public class Jobs52_62LiveTests
     [Fact]
     public void LeaderboardAsksForTheFirstBoardAndShowsTheAnswer()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "LeaderBoard");
-        Harness.Until(() => Harness.Shown<LeaderBoardUI>());
-        Assert.Equal("11 1 []", Harness.Received(11, 1));
+        OpenLeaderBoard("u32:12 u8:2 u8:1 s: u32:2001 s:Amy s:SongA u16:1 u8:1 u32:50 u8:1 u8:2 s: u32:2002 s:Bob s:SongB u16:1 u8:2 u32:40 u8:0");
         Harness.ShowsText("\"Text 301\"");
-
-        Harness.Send("11 1 u32:12 u8:2 u8:1 s: u32:2001 s:Amy s:SongA u16:1 u8:1 u32:50 u8:1 u8:2 s: u32:2002 s:Bob s:SongB u16:1 u8:2 u32:40 u8:0");
-        Harness.Until(() => LeaderBoard.Instance.LeaderList.Count == 2);
+        Assert.Equal(2, LeaderBoard.Instance.LeaderList.Count);
         Assert.Equal("Amy", LeaderBoard.Instance.LeaderList[0].Name);
         Assert.Equal(2, View<LeaderBoardView>().VerticalScroll.totalCount);
         Assert.EndsWith("12", View<LeaderBoardView>().MyRank.text);
@@ -166,12 +182,8 @@ public class Jobs52_62LiveTests
     [Fact]
     public void PopularBoardPagesAppendAndStopAtTheMaximum()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "LeaderBoard");
-        Harness.Received(11, 1);
-        Harness.Send("11 1 u32:0 u8:1" + Row1);
+        OpenLeaderBoard("u32:0 u8:1" + Row1);
         LeaderBoard board = LeaderBoard.Instance;
-        Harness.Until(() => board.LatestKind == 1);
         Harness.Run("click ClassButton[1]");
         Assert.Equal("11 7 [00-00]", Harness.Received(11, 7));
         Harness.Send("11 7 u16:3 u32:0 u8:2" + Row7 + Row7);
@@ -186,22 +198,16 @@ public class Jobs52_62LiveTests
         Harness.Until(() => board.LeaderList.Count == 3);  // 接在後面
         Harness.ClearReceived();
         board.SendProtocol_ViewBoard(7);
-        Harness.Frames(10);
-        lock (GameServer.Received)
-            Assert.DoesNotContain(GameServer.Received, p => p.StartsWith("11 7 "));
+        Harness.NotSent(11, 7);
     }
 
     // 54
     [Fact]
     public void RecommendedSingersOpenFromTheLeaderboardAndListTheAnswer()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "LeaderBoard");
-        Harness.Until(() => Harness.Shown<LeaderBoardUI>());
-        Harness.Send("11 1 u32:0 u8:1" + Row1);
-        Harness.Until(() => LeaderBoard.Instance.LatestKind == 1);
+        OpenLeaderBoard("u32:0 u8:1" + Row1);
         Harness.Run("toggle Button[1]/[toggle]/toggle");
-        Harness.Until(() => Harness.Shown<RecommendUI>());
+        Harness.Opened<RecommendUI>();
         Harness.Received(11, 6);
 
         string five = "";
@@ -224,7 +230,7 @@ public class Jobs52_62LiveTests
         Harness.Building(map, "LiveShow");
         Assert.Equal("14 1 []", Harness.Received(14, 1));
         Harness.Send("14 1 u16:0");
-        Harness.Until(() => Harness.Shown<LiveUI>());
+        Harness.Opened<LiveUI>();
         Harness.ShowsText("\"Text 681\"");  // 沒有直播
 
         Harness.Building(map, "LiveShow");
@@ -242,33 +248,12 @@ public class Jobs52_62LiveTests
     [Fact]
     public void HostingNeedsSignUpATitleAndRunsToThePublisher()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "LiveShow");
-        Harness.Send(Rooms);
-        Harness.Until(() => Harness.Shown<LiveUI>());
+        OpenLiveList();
         Harness.Run("click CreateBtn");
         Harness.ShowsText("Only contestants can use this.");  // 401 未報名
         Harness.Run("click [ic_Button_1]");
 
-        Harness.Send("10 4 u8:1");  // 已報名
-        Harness.Until(() => PlayerControl.CurrentControl.PlayerData.IsApplied);
-        Harness.Run("click CreateBtn");
-        Harness.Run("click ClickCreate");
-        Harness.ShowsText("Message 411.");  // 空標題
-        Harness.Run("click [ic_Button_1]");
-        Harness.Run("type CreateTitle My Show");
-        Harness.Run("click ClickCreate");
-        Assert.Equal("14 2 [07-00-4D-79-20-53-68-6F-77]", Harness.Received(14, 2));
-
-        Harness.Send("14 2 u8:0");
-        Harness.Until(() => Live.Instance.IsMaster);
-        Harness.ShowsText("\"Text 683\"");
-        Harness.Run("click StartLiveBtn");
-        // 開播外掛 (Android LivePublisher 替身) 以 UnitySendMessage 回覆串流代號
-        UIStation.Class<LiveUI>().gameObject.SendMessage("OnLiveReply", "Start: abc123");
-        Assert.Equal("14 3 [06-00-61-62-63-31-32-33]", Harness.Received(14, 3));
-        Harness.Send("14 3 u8:0 s:abc123");
-        Harness.ShowsText("Message 408.");
+        HostRoom();
         Assert.Equal("My Show", Live.Instance.LiveMaster.LiveListData.Title);
         Assert.True(Live.Instance.LiveRoomDone);
     }
@@ -277,10 +262,7 @@ public class Jobs52_62LiveTests
     [Fact]
     public void JoiningARoomShowsTheHostsRoomOrTheRefusal()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "LiveShow");
-        Harness.Send(Rooms);
-        Harness.Until(() => Harness.Shown<LiveUI>());
+        OpenLiveList();
         Harness.Pool<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live);
         Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, 1).JoinBtn.onClick.Invoke();
         Assert.Equal("14 4 [D2-07-00-00]", Harness.Received(14, 4));
@@ -301,7 +283,7 @@ public class Jobs52_62LiveTests
     [Fact]
     public void ChatAndEmojiInALiveRoom()
     {
-        JoinRoom(1);
+        JoinRoom();
         Harness.Run("type ChatInput hello");
         Harness.Run("click SendMsgBtn");
         Assert.Equal("14 7 [05-00-68-65-6C-6C-6F]", Harness.Received(14, 7));
@@ -327,7 +309,7 @@ public class Jobs52_62LiveTests
     [Fact]
     public void RepeatedLiveChatIsRefusedOnTheFourthTime()
     {
-        JoinRoom(1);
+        JoinRoom();
         for (int n = 0; n < 4; n++)
         {
             if (n > 0)
@@ -337,14 +319,14 @@ public class Jobs52_62LiveTests
         }
         Harness.ShowsText("Message 259.");
         Harness.Frames(5);
-        lock (GameServer.Received)
-            Assert.Equal(3, GameServer.Received.FindAll(p => p.StartsWith("14 7 ")).Count);
+        Assert.Equal(3, Harness.Count(14, 7));
     }
 
     // 59
     [Fact]
     public void RoomDollsOpenAViewerCardAndTheHostShieldsAndUnshields()
     {
+        OpenLiveList();
         HostRoom();
         Harness.Send("14 5 u32:1001 u16:3 s:alice u8:1 u32:3001 u16:4 s:Rig u8:1 u32:3002 u16:6 s:Fan2");
         Harness.ShowsText("\"Fan2\"");
@@ -354,8 +336,7 @@ public class Jobs52_62LiveTests
         Harness.Send("14 8 u32:3002 s: u8:0 s:Fan2 u8:1 u8:25 u8:0");
         Harness.Until(() => View<LiveView>().FrameObj.activeSelf);
         Assert.Equal("Fan2", View<LiveView>().FrameName.text);
-        lock (GameServer.Received)
-            Assert.Single(GameServer.Received.FindAll(p => p.StartsWith("14 8 ")));
+        Assert.Equal(1, Harness.Count(14, 8));
         Harness.Run("click FrameBGBtn");
 
         Harness.Run("click ManagerBtn");
@@ -388,7 +369,7 @@ public class Jobs52_62LiveTests
     [Fact]
     public void FollowVoteAndGiftTheHost()
     {
-        JoinRoom(1);
+        JoinRoom();
         Harness.Run("click TrackBtn");
         Assert.Equal("2 15 [D2-07-00-00-01]", Harness.Received(2, 15));
         Harness.Send("2 15 u8:0 u32:2002 u8:1");
@@ -405,7 +386,7 @@ public class Jobs52_62LiveTests
         Harness.Run("click [ic_Button_1]");
 
         Harness.Run("click GiftBtn");
-        Harness.Until(() => Harness.Shown<GiftUI>());
+        Harness.Opened<GiftUI>();
         Assert.Equal(2002u, GiftManager.Instance.NowCardID);
     }
 
@@ -413,18 +394,16 @@ public class Jobs52_62LiveTests
     [Fact]
     public void WatchRewardIsNotAskedBeforeTenMinutesAndItsAnswersShow()
     {
+        OpenLiveList();
         HostRoom();
-        Harness.Frames(10);  // 十分鐘未到：不要求
-        lock (GameServer.Received)
-            Assert.DoesNotContain(GameServer.Received, p => p.StartsWith("14 14 "));
+        Harness.NotSent(14, 14);  // 十分鐘未到：不要求
         // 開播時 GetRewardTime 記下 Now+10 分；往前撥 10 分鐘即看滿十分鐘，Update 送出一次
         System.Reflection.FieldInfo rewardTime = typeof(LiveUI).GetField("_GetRewardTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
         LiveUI ui = UIStation.Class<LiveUI>();
         rewardTime.SetValue(ui, ((System.DateTime)rewardTime.GetValue(ui)).AddMinutes(-10));
         Assert.Equal("14 14 []", Harness.Received(14, 14));
         Harness.Frames(10);
-        lock (GameServer.Received)
-            Assert.Single(GameServer.Received, p => p.StartsWith("14 14 "));
+        Assert.Equal(1, Harness.Count(14, 14));
         Harness.Send("14 14 u8:2");
         Harness.ShowsText("尚未10分鐘");
         Harness.Run("click [ic_Button_1]");
@@ -436,7 +415,7 @@ public class Jobs52_62LiveTests
     [Fact]
     public void LeavingAsViewerAsksThenReopensTheList()
     {
-        JoinRoom(1);
+        JoinRoom();
         Harness.Run("click BackBtn");
         Harness.ShowsText("Message 406.");
         Harness.Run("click [ic_Button_2]");
@@ -448,10 +427,7 @@ public class Jobs52_62LiveTests
         Assert.Empty(Live.Instance.TalkList);
 
         // 主播關台：觀眾看到 410 後回列表
-        Harness.Cell<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live, 1).JoinBtn.onClick.Invoke();
-        Harness.Send("14 4 u8:0 u32:2002 s:vid2002 u32:8 u8:0");
-        Harness.ShowsText("Message 404.");
-        Harness.Run("click [ic_Button_1]");
+        Join();
         Harness.Send("14 11 u8:1");
         Harness.ShowsText("Message 410.");
     }

@@ -12,7 +12,7 @@ public class Jobs63_69ChatRoomTests
     static void OpenChatRooms()
     {
         Harness.Building(Harness.Login(), "LiveChat");
-        Harness.Until(() => UIStation.Exist<ChatRoomUI>() && UIStation.Class<ChatRoomUI>().Visible);
+        Harness.Opened<ChatRoomUI>();
         Harness.Received(12, 1);
         Harness.Send(Rooms);
         Harness.ShowsText("\"MainRoom\"");
@@ -117,8 +117,7 @@ public class Jobs63_69ChatRoomTests
         Harness.Run("click ic_DollButton[0]");  // 自己：不查
         Harness.Run("click ic_DollButton[1]");
         Assert.Equal("12 7 [D3-07-00-00]", Harness.Received(12, 7));
-        lock (GameServer.Received)
-            Assert.Single(GameServer.Received.FindAll(p => p.StartsWith("12 7 ")));
+        Assert.Equal(1, Harness.Count(12, 7));
         Harness.Send("12 7 u32:2003 s: u8:0 s:Cat u8:1 u8:30 u8:0");
         Harness.Until(() => view.ab_Name.text == "Cat");
         Assert.True(view.AboutPersonInfo.activeSelf);
@@ -146,8 +145,7 @@ public class Jobs63_69ChatRoomTests
             Harness.Run("click SendBtn");
         }
         Harness.ShowsText("Message 259.");
-        lock (GameServer.Received)
-            Assert.Equal(3, GameServer.Received.FindAll(p => p.StartsWith("12 6 ")).Count);
+        Assert.Equal(3, Harness.Count(12, 6));
     }
 
     // 66

@@ -8,7 +8,6 @@ public class Jobs70_84ContestTests
 {
     const string Stream = "https://www.youtube.com/watch?v=abcdefghijk";
 
-    // 伺服器收到 (main, sub) 封包的次數
     static T View<T>(UIController ui) where T : Component
     {
         return ui.PrefabObject.GetComponent<T>();
@@ -22,24 +21,21 @@ public class Jobs70_84ContestTests
         Assert.Equal("4 1 []", Harness.Received(4, 1));
         Harness.Send("4 2 u8:2 u8:2 u8:1 s:fb1 u32:1001 s:Alice u8:2 s:fb2 u32:1002 s:Bob");
         Harness.Send("4 2 u8:1 s:" + Stream);
-        MatchUI ui = null;
-        Harness.Until(() => UIStation.Exist<MatchUI>() && (ui = UIStation.Class<MatchUI>()).IsReady && ui.Visible);
-        return ui;
+        return Harness.Opened<MatchUI>();
     }
 
-    // 已綁定手機的玩家點地圖的決賽建築 (MapInfo 送出 "Arena")，伺服器送來決賽狀態
-    static FinalsUI EnterFinals(out BigMapUI map)
+    // 綁定手機的玩家 (預設新登入) 點地圖的決賽建築 (MapInfo 送出 "Arena")，伺服器送來決賽狀態
+    static FinalsUIPrefab EnterFinals(BigMapUI map = null)
     {
-        map = Harness.Login();
+        map = map ?? Harness.Login();
         PlayerControl.CurrentControl.PlayerData.PhoneIsTied = true;
         map.bigmap.SendMessage("Arena");
         Assert.Equal("4 21 []", Harness.Received(4, 21));
         Harness.Send("4 23 u8:1 u8:1 s:https://www.youtube.com/watch?v=finalslive1");
         Harness.Send("4 24 u8:1");
-        FinalsUI ui = null;
-        Harness.Until(() => UIStation.Exist<FinalsUI>() && (ui = UIStation.Class<FinalsUI>()).IsReady && ui.Visible);
+        FinalsUI ui = Harness.Opened<FinalsUI>();
         Harness.Frames(3);
-        return ui;
+        return View<FinalsUIPrefab>(ui);
     }
 
     // 按對話框的按鈕；等它的佇列收掉
@@ -60,19 +56,18 @@ public class Jobs70_84ContestTests
     {
         BigMapUI map = Harness.Login();
         Harness.Send("4 1 u8:0");   // 比賽未開：複賽宣傳廣告
-        Harness.Until(() => UIStation.Exist<ADUI>() && UIStation.Class<ADUI>().Visible);
+        Harness.Opened<ADUI>();
         Assert.Equal(3, (int)CommonObject<AdvertiseControl>.Object.Data.Show);
 
         map.bigmap.SendMessage("contest");
         Harness.Received(4, 1);
         Harness.Send("4 10");       // 沒有資格：訊息 471，按確定再問一次
-        Harness.Until(() => Harness.Tree().Contains("You are not qualified for this contest."));
+        Harness.ShowsText("You are not qualified for this contest.");
         Close("Message_02(Clone)/[ic_Button_2]");
         Harness.Until(() => Harness.Count(4, 1) == 2);
 
         Harness.Send("4 2 u8:1 s:" + Stream);
-        MatchUI ui = null;
-        Harness.Until(() => UIStation.Exist<MatchUI>() && (ui = UIStation.Class<MatchUI>()).IsReady && ui.Visible);
+        MatchUI ui = Harness.Opened<MatchUI>();
         Assert.Equal("4 5 [01]", Harness.Received(4, 5));   // 觀賞狀態
 
         Harness.Send("4 11");       // 節目結束
@@ -115,7 +110,7 @@ public class Jobs70_84ContestTests
         Assert.False(view.VotingUI._SingerObj[2].activeSelf);
 
         Harness.Run("click _Singer[1]");        // 手機未綁定：訊息 473，不送票
-        Harness.Until(() => Harness.Tree().Contains("Message 473."));
+        Harness.ShowsText("Message 473.");
         Close("Message_02(Clone)/[ic_Button_1]");
         Assert.Equal(0, Harness.Count(4, 4));
 
@@ -142,7 +137,7 @@ public class Jobs70_84ContestTests
         Assert.False(view.SupHelpFastUI.ic_SingerObj[2].activeSelf);
 
         Harness.Send("4 7 u8:2 u32:99");     // 第 2 位演唱者達標
-        Harness.Until(() => Harness.Tree().Contains("eu_046_name \"Bob\""));
+        Harness.ShowsText("eu_046_name \"Bob\"");
         Assert.Contains("eu_046_text \"99\\nText 752\"", Harness.Tree());
 
         Harness.Send("4 6 u32:1009 u8:1 u8:2");  // 支持者不在台上：光點落在舞台
@@ -171,7 +166,7 @@ public class Jobs70_84ContestTests
         Assert.Equal(1, Harness.Count(4, 9));
 
         Harness.Send("4 9 s:Bravo");
-        Harness.Until(() => Harness.Tree().Contains("ic_Text1(Clone) \"Bravo\""));
+        Harness.ShowsText("ic_Text1(Clone) \"Bravo\"");
     }
 
     [Fact]
@@ -236,34 +231,27 @@ public class Jobs70_84ContestTests
     {
         BigMapUI map = Harness.Login();
         map.bigmap.SendMessage("Arena");                 // 未綁定手機：訊息 402
-        Harness.Until(() => Harness.Tree().Contains("Please verify your phone number first."));
+        Harness.ShowsText("Please verify your phone number first.");
         Assert.Equal(0, Harness.Count(4, 21));
         Close("Message_01(Clone)/[ic_Button_1]");   // 前往綁定手機
         Harness.Until(() => UIStation.Exist<PhoneLoginUI>());
 
         Harness.Send("4 21 u8:0");                       // 決賽宣傳廣告
-        Harness.Until(() => UIStation.Exist<ADUI>() && UIStation.Class<ADUI>().Visible);
+        Harness.Opened<ADUI>();
         Assert.Equal(5, (int)CommonObject<AdvertiseControl>.Object.Data.Show);
 
-        PlayerControl.CurrentControl.PlayerData.PhoneIsTied = true;
-        map.bigmap.SendMessage("Arena");
-        Harness.Received(4, 21);
-        Harness.Send("4 24 u8:1");
-        FinalsUI ui = null;
-        Harness.Until(() => UIStation.Exist<FinalsUI>() && (ui = UIStation.Class<FinalsUI>()).IsReady && ui.Visible);
-        Harness.Frames(3);
+        EnterFinals(map);
         Assert.False(map.gameObject.activeSelf);
         Assert.False(UIStation.Exist<LoadingUI>() && UIStation.Class<LoadingUI>().Visible);
 
         Harness.Send("4 34");
-        Harness.Until(() => !ui.Visible && map.gameObject.activeSelf);
+        Harness.Until(() => !UIStation.Class<FinalsUI>().Visible && map.gameObject.activeSelf);
     }
 
     [Fact]
     public void Job79_FinalsPlayTheLiveStreamOrTheSponsorAdsAndTheBanner()
     {
-        BigMapUI map;
-        FinalsUIPrefab view = View<FinalsUIPrefab>(EnterFinals(out map));
+        FinalsUIPrefab view = EnterFinals();
         Harness.Until(() => view.ic_LiveVideo.ic_MediaPlayer.m_strFileName == "http://youtube.com/watch?v=finalslive1");
         Assert.Equal("13 2 [0B]", Harness.Received(13, 2));   // 橫幅 R_admission 11 要求允許標記
         Assert.False(view.ic_AdvertiseVideo.ic_GameObject.activeSelf);
@@ -279,8 +267,7 @@ public class Jobs70_84ContestTests
     [Fact]
     public void Job80_BetsGoOutOnlyWhileInvestingIsOpen()
     {
-        BigMapUI map;
-        FinalsUIPrefab view = View<FinalsUIPrefab>(EnterFinals(out map));
+        FinalsUIPrefab view = EnterFinals();
         Harness.Send("4 23 u8:8 u32:1001 s:fb s:Alice s:SongX");
         Harness.Send("4 23 u8:3 u32:300");
         Harness.Send("4 24 u8:4");                           // 押注開始
@@ -310,8 +297,7 @@ public class Jobs70_84ContestTests
     [Fact]
     public void Job81_CheeringSendsGiftsToTheSingerAndRaisesTheLocalScore()
     {
-        BigMapUI map;
-        FinalsUIPrefab view = View<FinalsUIPrefab>(EnterFinals(out map));
+        FinalsUIPrefab view = EnterFinals();
         Harness.Run("click ic_SupHelp");
         Assert.Equal("4 31 []", Harness.Received(4, 31));
         Harness.Send("4 31 u8:2 u32:1001 s:fb1 s:Alice u32:12345 u8:1 u32:1002 s:fb2 s:Bob u32:500 u8:2");
@@ -337,8 +323,7 @@ public class Jobs70_84ContestTests
     [Fact]
     public void Job81_CheeringSwitchesToDiamondsWhenGoldRunsOut()
     {
-        BigMapUI map;
-        FinalsUIPrefab view = View<FinalsUIPrefab>(EnterFinals(out map));
+        FinalsUIPrefab view = EnterFinals();
         Harness.Run("click ic_SupHelp");
         Harness.Send("4 31 u8:1 u32:1001 s:fb1 s:Alice u32:0 u8:1");
         Harness.Until(() => view.ic_SupUI.gameObject.activeSelf);
@@ -347,7 +332,7 @@ public class Jobs70_84ContestTests
         FinalsSupSingerObj cell = Cell(view);
         cell.ScrollCellIndex(0);
         cell.SendMessage("ClickOn");
-        Harness.Until(() => Harness.Tree().Contains("Message 532."));
+        Harness.ShowsText("Message 532.");
         Assert.Equal(1, FinalsControl.Instance.SupCostkind);
         Assert.Equal("1", view.ic_SupUI.Cost[0].text);       // R_Gift 114 鑽石
         Assert.Equal(0, Harness.Count(6, 1));
@@ -361,19 +346,18 @@ public class Jobs70_84ContestTests
     [Fact]
     public void Job82_FinalsBarrageChecksStateDiamondsAndTextBeforeSending()
     {
-        BigMapUI map;
-        FinalsUIPrefab view = View<FinalsUIPrefab>(EnterFinals(out map));
+        FinalsUIPrefab view = EnterFinals();
         Harness.Send("4 23 u8:6 u8:0");
         Harness.Send("4 23 u8:7 u8:0");
         Harness.Run("type ic_BarrageInput/[ic_Input]/ic_Input Go Alice");
         Harness.Run("click ic_Send_Small");                  // 尚未開放：訊息 523
-        Harness.Until(() => Harness.Tree().Contains("Message 523."));
+        Harness.ShowsText("Message 523.");
         Close("Message_01(Clone)/[ic_Button_1]");
 
         Harness.Send("4 23 u8:6 u8:1");
         Harness.Until(() => CommonObject<FinalsControl>.Object.CanBarrage);
         Harness.Run("click ic_Send_Effect");                 // 200 鑽石 > 100：訊息 526
-        Harness.Until(() => Harness.Tree().Contains("Message 526."));
+        Harness.ShowsText("Message 526.");
         Close("Message_02(Clone)/[ic_Button_1]");
         Assert.Equal(0, Harness.Count(4, 29));
 
@@ -381,17 +365,17 @@ public class Jobs70_84ContestTests
         Assert.Equal("4 29 [01-08-00-47-6F-20-41-6C-69-63-65]", Harness.Received(4, 29));
         Assert.Equal("", view.ic_BarrageInput.ic_Input.text);
         Harness.Send("4 29 u8:0");
-        Harness.Until(() => Harness.Tree().Contains("Message 521."));
+        Harness.ShowsText("Message 521.");
         Close("Message_01(Clone)/[ic_Button_1]");
 
         Harness.Run("click ic_Send_Small");                  // 空白：訊息 528
-        Harness.Until(() => Harness.Tree().Contains("Message 528."));
+        Harness.ShowsText("Message 528.");
         Close("Message_01(Clone)/[ic_Button_1]");
         Harness.Send("4 23 u8:7 u8:1");                      // 正在發送：訊息 524
         Harness.Until(() => view.ic_BarrageInput.ic_StateText.text == "Text 870");
         Harness.Run("type ic_BarrageInput/[ic_Input]/ic_Input again");
         Harness.Run("click ic_Send_Small");
-        Harness.Until(() => Harness.Tree().Contains("Message 524."));
+        Harness.ShowsText("Message 524.");
         Assert.Equal(1, Harness.Count(4, 29));
         Close("Message_01(Clone)/[ic_Button_1]");
     }
@@ -399,8 +383,7 @@ public class Jobs70_84ContestTests
     [Fact]
     public void Job83_CallOutInvitationIsAnsweredAndClosedByTheHost()
     {
-        BigMapUI map;
-        FinalsUIPrefab view = View<FinalsUIPrefab>(EnterFinals(out map));
+        FinalsUIPrefab view = EnterFinals();
         Harness.Send("4 27 s:10.0.0.1 s:");                  // 沒有 token：不開
         Harness.Send("4 27 s:10.0.0.1 s:HostToken");
         Harness.Until(() => view.ic_CallOut.gameObject.activeSelf);
@@ -420,8 +403,7 @@ public class Jobs70_84ContestTests
     [Fact]
     public void Job84_FinalsMarqueeScrollsTheMessagesInTurn()
     {
-        BigMapUI map;
-        FinalsUIPrefab view = View<FinalsUIPrefab>(EnterFinals(out map));
+        FinalsUIPrefab view = EnterFinals();
         Harness.Send("4 30 s:");                             // 空字串不排入
         Harness.Frames(2);
         Assert.Empty((List<string>)typeof(FinalsMarquee).GetField("_messages", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view.ic_Marquee));

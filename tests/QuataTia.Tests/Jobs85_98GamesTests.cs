@@ -25,22 +25,22 @@ public class Jobs85_98GamesTests : IDisposable
         return list.content.GetComponentsInChildren<T>();
     }
 
-    // 商城：任務格子 0 輪盤、1 任務、2 翻牌遊戲
-    static MissionArea[] OpenShop(BigMapUI map, out UI_ShopTicket shop)
+    // 登入後開商城：任務格子 0 輪盤、1 任務、2 翻牌遊戲
+    static MissionArea[] OpenShop(out UI_ShopTicket shop)
     {
-        Harness.Building(map, "Mall");
+        Harness.Building(Harness.Login(), "Mall");
         shop = UIStation.Class<ShopTicketUI>().PrefabObject.GetComponent<UI_ShopTicket>();
         Harness.Pool<MissionArea>(shop.MHorizontalScrollRect);
         Harness.Pool<ShopItem>(shop.VerticalScrollRect);
         return Cells<MissionArea>(shop.MHorizontalScrollRect);
     }
 
-    static UI_PlayGround OpenPlayGround(BigMapUI map)
+    static UI_PlayGround OpenPlayGround()
     {
         CardGameCanGetIn.Instance.ResetAllData();
         CalScore.Instance.ResetAllData();
         UI_ShopTicket shop;
-        OpenShop(map, out shop)[2].MissionBtn.onClick.Invoke();
+        OpenShop(out shop)[2].MissionBtn.onClick.Invoke();
         Harness.Frames(3);
         UI_PlayGround playGround = UIStation.Class<PlayGroundUI>()._UIPlayGround;
         Harness.Pool<StageAttr>(playGround.stageBoardVScroll);
@@ -50,8 +50,7 @@ public class Jobs85_98GamesTests : IDisposable
     [Fact]
     public void CardGameStartsOnTheServersYesAndSendsThePairsFound()
     {
-        BigMapUI map = Harness.Login();
-        UI_PlayGround playGround = OpenPlayGround(map);
+        UI_PlayGround playGround = OpenPlayGround();
         Assert.Equal("免費", Cells<StageAttr>(playGround.stageBoardVScroll)[0].enterCose.text);
 
         Cells<StageAttr>(playGround.stageBoardVScroll)[0].enterStage.onClick.Invoke();
@@ -125,8 +124,7 @@ public class Jobs85_98GamesTests : IDisposable
     [Fact]
     public void CardGameLeaderboardShowsTheTopThreeAndCachesForTwoSeconds()
     {
-        BigMapUI map = Harness.Login();
-        UI_PlayGround playGround = OpenPlayGround(map);
+        UI_PlayGround playGround = OpenPlayGround();
 
         playGround.SeeLeaderBoard.onClick.Invoke();
         Assert.Equal("13 8 [01]", Harness.Received(13, 8));
@@ -142,20 +140,25 @@ public class Jobs85_98GamesTests : IDisposable
         Assert.False(playGround.leaderBoardPanel.activeSelf);
         Harness.ClearReceived();
         playGround.SeeLeaderBoard.onClick.Invoke();
-        Harness.Frames(10);
-        Assert.False(Harness.Sent("13 8 [01]"));
+        Harness.NotSent(13, 8);
         Assert.Equal("Bob", playGround.St1Name.text);
+    }
+
+    // 扭蛋建築：伺服器送來各台 (編號、剩餘數量、項目)
+    static GachaView OpenGacha(string machines)
+    {
+        Harness.Building(Harness.Login(), "Cashapon");
+        Harness.Received(16, 1);
+        GachaView view = UIStation.Class<GashaponUI>()._View;
+        Harness.Send("16 1 " + machines);
+        Harness.Until(() => view.Name.text == "Doll machine");
+        return view;
     }
 
     [Fact]
     public void GachaDrawsOneAndShowsThePrize()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "Cashapon");
-        Harness.Received(16, 1);
-        GachaView view = UIStation.Class<GashaponUI>()._View;
-        Harness.Send("16 1 u8:2 u16:1 u16:100 u8:0 u16:2 u16:50 u8:0");
-        Harness.Until(() => view.Name.text == "Doll machine");
+        GachaView view = OpenGacha("u8:2 u16:1 u16:100 u8:0 u16:2 u16:50 u8:0");
         Assert.Equal("<color=#FFF096FF>1000</color>", view.CostTen_Money.text);
 
         view.BtnOne_Repeat.onClick.Invoke();
@@ -168,33 +171,26 @@ public class Jobs85_98GamesTests : IDisposable
     [Fact]
     public void GachaChecksStockAndMoneyBeforeDrawing()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "Cashapon");
-        GachaView view = UIStation.Class<GashaponUI>()._View;
         // 5 個存貨：十連抽不送出
-        Harness.Send("16 1 u8:2 u16:1 u16:5 u8:0 u16:2 u16:50 u8:0");
-        Harness.Until(() => view.Name.text == "Doll machine");
-        Harness.ClearReceived();
+        GachaView view = OpenGacha("u8:2 u16:1 u16:5 u8:0 u16:2 u16:50 u8:0");
         view.BtnTen_Repeat.onClick.Invoke();
+        Harness.NotSent(16, 3);
         // 第 2 台收鑽石 (10×10)，玩家 100 鑽足夠；金幣 1000 不夠第 1 台十連 (每抽 100)? 剛好夠
         view.Btn_R.onClick.Invoke();
         Assert.Equal("Limited machine", view.Name.text);
         view.BtnTen_Repeat.onClick.Invoke();
         Assert.Equal("16 3 [02-00-0A]", Harness.Received(16, 3));
-        Assert.False(Harness.Sent("16 3 [01-00-0A]"));
         PlayerControl.CurrentControl.PlayerData.Diamond = 99;
         Harness.ClearReceived();
         view.BtnTen_Repeat.onClick.Invoke();
-        Harness.Frames(10);
-        Assert.False(Harness.Sent("16 3 [02-00-0A]"));
+        Harness.NotSent(16, 3);
     }
 
     [Fact]
     public void RouletteSpinsToTheServersPrize()
     {
-        BigMapUI map = Harness.Login();
         UI_ShopTicket shop;
-        MissionArea roulette = OpenShop(map, out shop)[0];
+        MissionArea roulette = OpenShop(out shop)[0];
         Harness.Frames(40);  // 冷卻為 0 時才能轉
 
         roulette.RouReward.StartBtn.onClick.Invoke();
@@ -215,13 +211,11 @@ public class Jobs85_98GamesTests : IDisposable
     [Fact]
     public void TicketIsOfferedOnTheHourAndClaimed()
     {
-        BigMapUI map = Harness.Login();
         UI_ShopTicket shop;
-        OpenShop(map, out shop);
+        OpenShop(out shop);
         DateTime next = PlayerControl.CurrentControl.ServerTime.AddHours(1);
         Harness.Send(string.Format("1 5 u16:{0} u8:{1} u8:{2} u8:{3} u8:{4}", next.Year, next.Month, next.Day, next.Hour, next.Minute));
-        TicketUI ticket = null;
-        Harness.Until(() => UIStation.Exist<TicketUI>() && (ticket = UIStation.Class<TicketUI>()).IsReady && ticket.Visible);
+        TicketUI ticket = Harness.Opened<TicketUI>();
         Harness.Frames(2);
         UI_Ticket view = ticket.PrefabObject.GetComponent<UI_Ticket>();
         Assert.Equal("Season 1", view.Title.text);
@@ -230,15 +224,14 @@ public class Jobs85_98GamesTests : IDisposable
         view.GetBtn.onClick.Invoke();
         Assert.Equal("6 2 [01]", Harness.Received(6, 2));
         Harness.Send("6 2 u8:1");
-        Harness.Until(() => Harness.Tree().Contains("Message 132."));
+        Harness.ShowsText("Message 132.");
     }
 
     [Fact]
     public void DiamondPurchaseEndsUnpaidAtTheBillingStandIn()
     {
-        BigMapUI map = Harness.Login();
         UI_ShopTicket shop;
-        OpenShop(map, out shop);
+        OpenShop(out shop);
         ShopItem[] items = Cells<ShopItem>(shop.VerticalScrollRect);
         Assert.Equal(2, items.Length);
         Assert.Equal("60 diamonds", items[0].ItemName.text);
@@ -256,8 +249,7 @@ public class Jobs85_98GamesTests : IDisposable
     {
         BigMapUI map = Harness.Login();
         Harness.Building(map, "ADs");
-        AbRequestUI ask = UIStation.Class<AbRequestUI>();
-        Harness.Until(() => ask.IsReady && ask.Visible);
+        AbRequestUI ask = Harness.Opened<AbRequestUI>();
         Assert.Equal("Text 826", ask._askAD.Title.text);
 
         // 等級 1 的廣告種類 3：串流影片，之後由影片播放器替身接手
@@ -281,10 +273,8 @@ public class Jobs85_98GamesTests : IDisposable
     [Fact]
     public void BarDailyMissionsShowAndClaimTheReward()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "Bar");
-        JayBarUI bar = UIStation.Class<JayBarUI>();
-        Harness.Until(() => bar.IsReady && bar.Visible);
+        Harness.Building(Harness.Login(), "Bar");
+        JayBarUI bar = Harness.Opened<JayBarUI>();
         Harness.Send("17 1 u8:1 u8:11 u8:0 u8:0 u8:0");
         JayBarView view = bar.PrefabObject.GetComponent<JayBarView>();
         Harness.Until(() => view.ic_Desc[0].text == "Log in today.");
@@ -303,37 +293,27 @@ public class Jobs85_98GamesTests : IDisposable
     [Fact]
     public void StarPointMachineSendsThePlayerToTopUp()
     {
-        BigMapUI map = Harness.Login();
-        Harness.Building(map, "Cashapon");
-        GachaView view = UIStation.Class<GashaponUI>()._View;
-        Harness.Send("16 1 u8:3 u16:1 u16:100 u8:0 u16:2 u16:50 u8:0 u16:3 u16:30 u8:0");
-        Harness.Until(() => view.Name.text == "Doll machine");
+        GachaView view = OpenGacha("u8:3 u16:1 u16:100 u8:0 u16:2 u16:50 u8:0 u16:3 u16:30 u8:0");
         view.Btn_R.onClick.Invoke();
         view.Btn_R.onClick.Invoke();
         Assert.Equal("Star machine", view.Name.text);
         Assert.False(view.Btn_R.gameObject.activeSelf);
 
         // 星點 0 不夠 10：訊息 340，確定後開星點畫面，不送出抽獎
-        Harness.ClearReceived();
         view.BtnOne_Repeat.onClick.Invoke();
-        Harness.Until(() => Harness.Tree().Contains("Message 340."));
+        Harness.ShowsText("Message 340.");
         Harness.Run("click Message_02(Clone)/[ic_Button_2]");
-        JalnoNorUI top = UIStation.Class<JalnoNorUI>();
-        Harness.Until(() => top.IsReady && top.Visible);
-        Assert.Equal("0", top.PrefabObject.GetComponent<JalnoNorView>().StarPoint.text);
-        Assert.False(Harness.Sent("16 3 [03-00-01]"));
+        Assert.Equal("0", Harness.Opened<JalnoNorUI>().PrefabObject.GetComponent<JalnoNorView>().StarPoint.text);
+        Harness.NotSent(16, 3);
     }
 
     [Fact]
     public void PictureQuizMissionSendsTheAnswersAndShowsTheReward()
     {
-        BigMapUI map = Harness.Login();
         UI_ShopTicket shop;
-        OpenShop(map, out shop)[1].MissionBtn.onClick.Invoke();
+        OpenShop(out shop)[1].MissionBtn.onClick.Invoke();
         Harness.Received(13, 1);
-        ADMissionUI missions = UIStation.Class<ADMissionUI>();
-        Harness.Until(() => missions.IsReady && missions.Visible);
-        UI_ADMission view = missions._admission;
+        UI_ADMission view = Harness.Opened<ADMissionUI>()._admission;
         Harness.Pool<QuastionList>(view.VScroll);
         Harness.Send("13 1 u8:2 u8:1 u8:2");
         QuastionList[] cells = null;
@@ -353,24 +333,23 @@ public class Jobs85_98GamesTests : IDisposable
         right.SelBtn.onClick.Invoke();
         Assert.Equal("13 4 [02-01-01-01-00-01]", Harness.Received(13, 4));
         Harness.Send("13 4 u8:0 u8:2");
-        Harness.Until(() => Harness.Tree().Contains("Reward received: 200 "));
+        Harness.ShowsText("Reward received: 200 ");
         Harness.Received(13, 1);
     }
 
     [Fact]
     public void PromotionalAdOpensOnTheShowAndOffersTheCardGameOnClose()
     {
-        BigMapUI map = Harness.Login();
+        Harness.Login();
         Harness.Send("4 1 u8:0");
-        ADUI ad = null;
-        Harness.Until(() => UIStation.Exist<ADUI>() && (ad = UIStation.Class<ADUI>()).IsReady && ad.Visible);
+        ADUI ad = Harness.Opened<ADUI>();
         Assert.Equal(1, CommonObject<AdvertiseControl>.Object.Data.ID);
 
         Harness.Run("click ic_GoBack");
-        Harness.Until(() => Harness.Tree().Contains("Play the card game?"));
+        Harness.ShowsText("Play the card game?");
         Assert.False(ad.Visible);
         Harness.Run("click Message_02(Clone)/[ic_Button_2]");
-        Harness.Until(() => UIStation.Exist<PlayGroundUI>() && UIStation.Class<PlayGroundUI>().Visible);
+        Harness.Opened<PlayGroundUI>();
     }
 
     [Fact]
