@@ -332,9 +332,10 @@ public class Jobs85_98GamesTests : IDisposable
         right.MainAsk = ask;
         right.SelBtn.onClick.Invoke();
         Assert.Equal("13 4 [02-01-01-01-00-01]", Harness.Received(13, 4));
+        Harness.ClearReceived();
         Harness.Send("13 4 u8:0 u8:2");
         Harness.ShowsText("Reward received: 200 ");
-        Harness.Received(13, 1);
+        Harness.Received(13, 1);  // 領獎後重新要任務列表
     }
 
     [Fact]
