@@ -252,11 +252,11 @@ public class Jobs85_98GamesTests : IDisposable
         AbRequestUI ask = Harness.Opened<AbRequestUI>();
         Assert.Equal("Text 826", ask._askAD.Title.text);
 
-        // 等級 1 的廣告種類 3：串流影片，之後由影片播放器替身接手
+        // 等級 1 的廣告種類 3：R_VideoAD 的串流影片，播完即看完廣告 (17,3)
         ask._askAD.OK.onClick.Invoke();
         Assert.True(ask._askAD.ADShowing);
         Assert.False(ask._askAD.main.activeSelf);
-        ask._askAD.EndingAD();
+        Assert.Equal("17 3 []", Harness.Received(17, 3));
         Assert.Equal("Text 830", ask._askAD.Title.text);
         ask._askAD.NO.onClick.Invoke();
         Harness.Frames(3);
