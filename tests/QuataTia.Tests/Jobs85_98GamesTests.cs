@@ -307,8 +307,8 @@ public class Jobs85_98GamesTests : IDisposable
         Harness.NotSent(16, 3);
     }
 
-    [Fact]
-    public void PictureQuizMissionSendsTheAnswersAndShowsTheReward()
+    // 商城的任務格子開任務畫面，伺服器送來任務 1 (影片) 與 2 (圖片測驗)；開始第 idx 格的任務
+    static UI_ADMission StartMission(int idx, string name)
     {
         UI_ShopTicket shop;
         OpenShop(out shop)[1].MissionBtn.onClick.Invoke();
@@ -318,14 +318,30 @@ public class Jobs85_98GamesTests : IDisposable
         Harness.Send("13 1 u8:2 u8:1 u8:2");
         QuastionList[] cells = null;
         Harness.Until(() => (cells = Cells<QuastionList>(view.VScroll)).Length == 2);
-        Assert.Equal("Picture quiz", cells[1].GameName.text);
+        Assert.Equal(name, cells[idx].GameName.text);
 
-        // 圖片測驗：選正確答案 (Ans1) 後送出 (13,4)，獎勵 100×(1+1)
-        cells[1].AD = view;  // 預製物件裡的接線：格子接到任務畫面，說明頁接到作答區
+        cells[idx].AD = view;  // 預製物件裡的接線：格子接到任務畫面，說明頁接到作答區
         view.ADDesc.Selection = view.Selection;
-        cells[1].MissionItem.onClick.Invoke();
+        cells[idx].MissionItem.onClick.Invoke();
         Harness.Frames(3);
         view.ADDesc.Link.onClick.Invoke();
+        return view;
+    }
+
+    [Fact]
+    public void VideoMissionAsksForItsRewardWhenTheVideoEnds()
+    {
+        // 影片任務 (種類 2)：影片播完才送出完成 (13,3)
+        StartMission(0, "Video");
+        Harness.NotSent(13, 3);
+        Assert.Equal("13 3 [01]", Harness.Received(13, 3));
+    }
+
+    [Fact]
+    public void PictureQuizMissionSendsTheAnswersAndShowsTheReward()
+    {
+        // 圖片測驗：選正確答案 (Ans1) 後送出 (13,4)，獎勵 100×(1+1)
+        UI_ADMission view = StartMission(1, "Picture quiz");
         DoMissionAsk ask = view.ADDesc.Selection.GetComponent<DoMissionAsk>();
         Harness.Pool<AnsSelection>(ask.VScroll);
         AnsSelection right = Array.Find(Cells<AnsSelection>(ask.VScroll), a => a.SelTxt.text == "A microphone");
