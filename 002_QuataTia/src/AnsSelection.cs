@@ -33,12 +33,12 @@ public class AnsSelection : MonoBehaviour
         {
             if (Data.idx == 1)
             {
-                MainAsk.CorrObj = MainAsk.GetComponent<AnsSelection>();
+                MainAsk.CorrObj = this;
             }
         }
         else
         {
-            MainAsk.AddAskSelection(MainAsk.GetComponent<AnsSelection>());
+            MainAsk.AddAskSelection(this);
         }
     }
     public void HideSelection()
@@ -58,7 +58,7 @@ public class AnsSelection : MonoBehaviour
 
         if (Data.Cate == 2)
         {
-            MainAsk.Ask_Process(MainAsk.GetComponent<AnsSelection>());
+            MainAsk.Ask_Process(this);
             BtnColor.color = new Color(0.6196f, 1f, 0.8156f);
             StartCoroutine(Process_Ask());
         }
