@@ -67,16 +67,16 @@ public class BuildDollObj : MonoBehaviour
 	{
 		if( !StopMove )
 		{
-			// This runs once per physics step. Speed is in units per second, but it is added once
-			// per step with no deltaTime factor.
-			transform.localPosition += speed;
+			// This runs once per physics step. Speed is in units per second, so it is scaled by
+			// the physics step length.
+			transform.localPosition += speed * Time.fixedDeltaTime;
 			// Both checks stop the doll: one when it drifts MoveRange or more from MainPoint, the
 			// other when it comes within one step of NextPoint.
 			if (Mathf.Abs( transform.localPosition.x - MainPoint.x ) >= MoveRange)
 			{
 				StopMove = true;
 			}
-			if( Vector3.Distance(NextPoint,transform.localPosition) <= Mathf.Abs(speed.x))
+			if( Vector3.Distance(NextPoint,transform.localPosition) <= Mathf.Abs(speed.x) * Time.fixedDeltaTime)
 			{
 				StopMove = true;
 			}
