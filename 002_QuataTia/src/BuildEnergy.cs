@@ -21,8 +21,8 @@ public class BuildEnergy : MonoBehaviour,  IGameListener
 
 		if (EnergyBtn != null)
 		{
-			// This adds another listener on every enable and never removes it in OnDisable, so
-			// re-enabling the object stacks ActEnergy calls.
+			// This adds a listener on every enable, and OnDisable removes it under the same
+			// condition so the two stay paired.
 			EnergyBtn.onClick.AddListener(ActEnergy);
 		}
 	}
@@ -47,6 +47,11 @@ public class BuildEnergy : MonoBehaviour,  IGameListener
 		if (EnergyTxt != null)
 		{
 			CommonObject<ClientListener>.Object.RemoveListener(this, ClientObserver.PlayerGold);
+		}
+
+		if (EnergyBtn != null)
+		{
+			EnergyBtn.onClick.RemoveListener(ActEnergy);
 		}
 	}
 	#region IGameListener implementation
