@@ -40,13 +40,17 @@ public class BuildFloor : MonoBehaviour
 		{
 			SkyObj.SetActive(true);
 			SkyEff.SetActive(true);
+			Penthouse.SetActive(false);
+			TopEff.SetActive(false);
 			FloorObj.SetActive(false);
 			Layout.preferredHeight = 200f;
 		}
 		else if ( floor == 2)
 		{
-			// Unlike the other branches, this one never turns off SkyObj or SkyEff, so a reused
-			// cell keeps whatever state it had before.
+			// Like the other branches, this one sets every visual explicitly, so a reused
+			// cell does not keep the state it had before.
+			SkyObj.SetActive(false);
+			SkyEff.SetActive(false);
 			Penthouse.SetActive(true);
 			TopEff.SetActive(true);
 			FloorObj.SetActive(false);
@@ -56,6 +60,8 @@ public class BuildFloor : MonoBehaviour
 		{
 			SkyObj.SetActive(false);
 			SkyEff.SetActive(false);
+			Penthouse.SetActive(false);
+			TopEff.SetActive(false);
 			FloorObj.SetActive(true);
 			Layout.preferredHeight = 240f;
 		}
