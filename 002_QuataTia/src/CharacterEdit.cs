@@ -171,6 +171,8 @@ public class CharacterEdit
         // pending redirect; the redirect is then cleared in both cases.
         if (!PlayerControl.CurrentControl.PlayerData.PhoneIsTied)
             CommonObject<PhoneLogin>.Object.OpenUI(_GotoRedirect);
+        else if (_GotoRedirect != null)
+            _GotoRedirect();
         _GotoRedirect = null;
     }
 
