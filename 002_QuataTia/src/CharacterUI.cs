@@ -34,7 +34,7 @@ public class CharacterUI : UIController, IGameListener
 
     /// <summary>
     /// Keyed by the time each animation expires; Update destroys and removes at most one expired
-    /// entry per frame. Two gifts added in the same tick would share a key and Add would throw.
+    /// entry per frame. Gifts added in the same tick are given keys one tick apart.
     /// </summary>
     private Dictionary<System.DateTime, GameObject> Light = new Dictionary<System.DateTime, GameObject>();    //禮物動畫       
     /// <summary>
@@ -650,7 +650,10 @@ public class CharacterUI : UIController, IGameListener
 
 
             // Lifetime matches the 3-second tween duration.
-            Light.Add(System.DateTime.Now.AddSeconds(3), Obj);
+            System.DateTime expire = System.DateTime.Now.AddSeconds(3);
+            while (Light.ContainsKey(expire))
+                expire = expire.AddTicks(1);
+            Light.Add(expire, Obj);
         }
         else
         {
