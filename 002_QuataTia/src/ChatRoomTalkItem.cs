@@ -75,8 +75,8 @@ public class ChatRoomTalkItem : MonoBehaviour
         _idx = idx;
 
         // The first-time setup runs once per cell, because it fills _TalkItems with the shared
-        // ChatRoom list. Each cell that runs it adds its own listener to the shared SendVote
-        // button.
+        // ChatRoom list. Each cell that runs it registers the same handler on the shared SendVote
+        // button, replacing any earlier registration of it.
         if (_TalkItems.Count == 0)
         {
             _CardID = ChatRoom.Instance._ChatRoomInfo.CardID;
@@ -88,13 +88,8 @@ public class ChatRoomTalkItem : MonoBehaviour
             B2_AboutPerson.onClick.AddListener(ButtonAboutPerson);
             B1_VoteBtn.onClick.AddListener(VoteClick);
             B2_VoteBtn.onClick.AddListener(VoteClick);
-            ChatRoom.Instance._UI._view.SendVote.onClick.AddListener(()=> 
-            {
-                R_GameInfomation gameInfo = TableData.GetData<R_GameInfomation>(1);
-                PlayerControl.CurrentControl.SendVote(ChatRoom.Instance.Singer_CardID, gameInfo.Index);
-                RecordVoting.Instance.AddVotingInfo(ChatRoom.Instance.Singer_CardID, string.Empty, ChatRoom.Instance.Singer_NickName);
-                AudioClipManager.Instance.PlaySound(1);
-            });
+            ChatRoom.Instance._UI._view.SendVote.onClick.RemoveListener(SendVoteConfirm);
+            ChatRoom.Instance._UI._view.SendVote.onClick.AddListener(SendVoteConfirm);
             B1_OpenPersonal.onClick.AddListener(OpenPersonal);
             B2_OpenPersonal.onClick.AddListener(OpenPersonal);
         }
@@ -261,6 +256,14 @@ public class ChatRoomTalkItem : MonoBehaviour
     {
         if (_item.CardID != PlayerControl.CurrentControl.PlayerData.CardID)
             PlayerControl.CurrentControl.Send_GetSomeoneInfo(_item.CardID);
+    }
+
+    private static void SendVoteConfirm()
+    {
+        R_GameInfomation gameInfo = TableData.GetData<R_GameInfomation>(1);
+        PlayerControl.CurrentControl.SendVote(ChatRoom.Instance.Singer_CardID, gameInfo.Index);
+        RecordVoting.Instance.AddVotingInfo(ChatRoom.Instance.Singer_CardID, string.Empty, ChatRoom.Instance.Singer_NickName);
+        AudioClipManager.Instance.PlaySound(1);
     }
 
     private void OpenPersonal()
