@@ -110,13 +110,13 @@ public class Donation
 		if (isVip1 && isVip2) {
 			ushort c1 = data1.Gift.Charm;
 			ushort c2 = data2.Gift.Charm;
-			// Never returns 0, so two Kind 2 gifts with equal Charm are reported unequal both
-			// ways.
+			// Returns 0 when two Kind 2 gifts have equal Charm.
 			if (c2 > c1) {
 				return 1;
-			} else {
+			} else if (c2 < c1) {
 				return -1;
 			}
+			return 0;
 		}
 		if (isVip1 != isVip2) {
 			if (isVip1) {
