@@ -155,16 +155,18 @@ public class EditSongUI : UIController {
 	/// </summary>
 	public void SubmitSuccess()
 	{
-		// For an index past the list, the new VideoData is built but not added to EditVideo.
-		if (TrackIndex >= PersonalStage.Instance.EditVideo.Count) {
+		// TrackIndex is 1-based; for an index past the list, a new VideoData is added to EditVideo.
+		int index = TrackIndex - 1;
+		if (index >= PersonalStage.Instance.EditVideo.Count) {
 			VideoData newVideo = new VideoData ();
 			newVideo.URL = _view.Input_URL.text;
 			newVideo.IsSubmit = 1;
 			newVideo.Name = _view.Input_SongName.text;
+			PersonalStage.Instance.EditVideo.Add (newVideo);
 		} else {
-			PersonalStage.Instance.EditVideo [TrackIndex].IsSubmit = 1;
-			PersonalStage.Instance.EditVideo [TrackIndex].Name = _view.Input_SongName.text;
-			PersonalStage.Instance.EditVideo [TrackIndex].URL = _view.Input_URL.text;
+			PersonalStage.Instance.EditVideo [index].IsSubmit = 1;
+			PersonalStage.Instance.EditVideo [index].Name = _view.Input_SongName.text;
+			PersonalStage.Instance.EditVideo [index].URL = _view.Input_URL.text;
 		}
 
 		MessageDialog.Show (Message_129);
