@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Android local notification scheduling. Scheduled IDs and target ticks are kept in PlayerPrefs
+/// Android local notification scheduling. Push IDs and target ticks are kept in PlayerPrefs
 /// under PUSH_NOTIFICATION as "id:ticks" lines joined by '\n', so they can be cancelled on a later
 /// run.
 /// </summary>
@@ -72,7 +72,7 @@ public class EtceteraPlugin : MonoBehaviour
 
         foreach (PushRecord tRecord in oldItems)
         {
-            EtceteraAndroid.cancelNotification(tRecord.PushID);
+            EtceteraAndroid.cancelNotification(tRecord.PushID * 7 + (int)new DateTime(tRecord.Tick).DayOfWeek);
         }
     }
 
@@ -154,11 +154,13 @@ public class EtceteraPlugin : MonoBehaviour
                     continue;
                 }
 
+                // The requestCode combines the push ID with the weekday, so each Mon/Wed/Fri time
+                // gets its own ID; DeleteAllLocalNotifications works it out again from the record.
+                int requestCode = id * 7 + (int)date.DayOfWeek;
                 if (!pushTicks.Contains(newTick))
                 {
                     addRecord = true;
-                    // The requestCode is the push ID, so the three Mon/Wed/Fri times share one ID.
-                    ScheduleLocalNotification((int)seconds, "希望之星", tPush.Message, tPush.ID);
+                    ScheduleLocalNotification((int)seconds, "希望之星", tPush.Message, requestCode);
                 }
 
                 PushRecord temp2 = new PushRecord();
