@@ -158,7 +158,7 @@ public class FRecommendedUI : UIController
 	private void OpenBackground()
 	{
 		// ToggleObj stays visible even when the list is empty, so the user can still switch tabs.
-		_UI.RecommendGrid.SetActive(true);
+		_UI.BackgroundObj.SetActive(true);
 		_UI.ToggleObj.SetActive(true);
 	}
 	/// <summary>
