@@ -94,6 +94,7 @@ public class FansListPrefabCell : MonoBehaviour {
 		// Loading shows only while the entry is missing; indexes past the end show nothing and
 		// return.
 		ic_Loading.SetActive( ! hasItem);
+		_item = null;
 		if (! isActive) return;
 
 		// 讀取要求
