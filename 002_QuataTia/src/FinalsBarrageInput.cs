@@ -209,7 +209,7 @@ public class FinalsBarrageInput : MonoBehaviour
 
     /// <summary>
     /// Runs every frame while the panel is open and closes it once focus moves outside the panel.
-    /// Index 0 is also treated as outside, because of the "&lt; 1" test. The toggle button itself
+    /// Any object not found in the collected list is treated as outside. The toggle button itself
     /// is excluded so its own click can do the toggling.
     /// </summary>
     private IEnumerator DetectSelectedGameObject()
@@ -217,7 +217,7 @@ public class FinalsBarrageInput : MonoBehaviour
         while (gameObject.activeSelf)
         {
             GameObject selectedGameObject = EventSystem.current.currentSelectedGameObject;
-            if (selectedGameObject && Array.IndexOf(_SelectableObjs, selectedGameObject) < 1 &&
+            if (selectedGameObject && Array.IndexOf(_SelectableObjs, selectedGameObject) < 0 &&
                 selectedGameObject != ic_BarrageBtn.gameObject)
             {
                 SetActive(false);
