@@ -314,10 +314,22 @@ public class FinalsBarrageUI : UIController
             val.ic_LargeAreaName = val.Self.transform.Find("B02/B02_Name").GetComponent<Text>();
             val.ic_LargeMsg = val.Self.transform.Find("B02/B02_Message").GetComponent<Text>();
             val.ic_EffectBarrage = val.Self.transform.Find("B03").gameObject;
+            val.ic_EffectMsg = val.Self.transform.Find(GetChildPath(_barrages[0].Self.transform, _barrages[0].ic_EffectMsg.transform)).GetComponent<Text>();
             _barragePool.Add(val);
         }
 
         return val;
+    }
+
+    private static string GetChildPath(Transform root, Transform child)
+    {
+        string path = child.name;
+        while (child.parent != null && child.parent != root)
+        {
+            child = child.parent;
+            path = child.name + "/" + path;
+        }
+        return path;
     }
 
     //测试用代码
