@@ -20,6 +20,7 @@ public class FinalsControl
 
     private bool _canBarrage;
     private byte _barrageState;
+    private bool _uiOpening;
 
     public static FinalsControl Instance
     {
@@ -94,6 +95,7 @@ public class FinalsControl
 
         // The finals UI opens only after the big map is hidden and deactivated.
         OpenUI();
+        _uiOpening = false;
         while (!UI.IsReady) yield return null;
         // The loading screen stays up until the finals UI reports ready.
         CommonObject<Loading>.Object.Show(LoadingKind.ReadData, false);
@@ -282,10 +284,13 @@ public class FinalsControl
                 break;
         }
 
-        // Any state update arriving while the finals UI is absent opens it. Values are already
-        // stored in _data before this point.
-        if (!UI)
+        // Any state update arriving while the finals UI is absent opens it, unless an opening is
+        // already under way. Values are already stored in _data before this point.
+        if (!UI && !_uiOpening)
+        {
+            _uiOpening = true;
             OpenUI_Coroutine();
+        }
 
         if (UI && UI.IsReady)
             UI.SetFrame(frame);
