@@ -25,6 +25,7 @@ public class FinalsVideoPlayer : MonoBehaviour, IGameListener
 
     private bool HasListener = false;
     private int adIndex;
+    private int _playRequest;
 
     private void Awake()
     {
@@ -245,6 +246,8 @@ public class FinalsVideoPlayer : MonoBehaviour, IGameListener
 
     public void ResetVideo()
     {
+        // A stream lookup still pending from before this reset is dropped when it resolves.
+        _playRequest++;
         ic_MediaPlayer.Stop();
         ic_MediaPlayer.UnLoad();
         ic_MediaPlayer.enabled = false;
@@ -264,6 +267,7 @@ public class FinalsVideoPlayer : MonoBehaviour, IGameListener
         // The previous clip is stopped before the URL lookup, so the old clip is never shown while
         // the new one resolves.
         ResetVideo();
+        int request = _playRequest;
 
         CommonObject<ClientListener>.Object.Send(ClientObserver.FinalBanner);
 
@@ -308,6 +312,8 @@ public class FinalsVideoPlayer : MonoBehaviour, IGameListener
                 while (asyncResult.IsCompleted == false)
                     yield return null;
                 action.EndInvoke(asyncResult);
+                if (request != _playRequest)
+                    yield break;
 
                 // Play From Url.
                 if (string.IsNullOrEmpty(videoUrl) == false)
