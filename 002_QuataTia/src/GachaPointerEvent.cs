@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// Turns a horizontal swipe into a machine switch: rightward goes to the previous machine, anything
-/// else to the next.
+/// Turns a horizontal swipe into a machine switch: rightward goes to the previous machine, leftward
+/// to the next.
 /// </summary>
 public class GachaPointerEvent : MonoBehaviour, IDragHandler, IPointerUpHandler, IPointerDownHandler
 {
@@ -14,21 +14,21 @@ public class GachaPointerEvent : MonoBehaviour, IDragHandler, IPointerUpHandler,
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        BeginPoint = eventData.delta;
+        BeginPoint = eventData.position;
         Dragging = false;
     }
 
     public void OnDrag(PointerEventData eventData)
     {
-        // Deltas within Distance of the pointer-down delta do not count as a swipe.
-        if (Vector2.Distance(BeginPoint, eventData.delta) < Distance) return;
-        EndPoint = eventData.delta;
+        // Positions within Distance of the pointer-down position do not count as a swipe.
+        if (Vector2.Distance(BeginPoint, eventData.position) < Distance) return;
+        EndPoint = eventData.position;
         Dragging = true;
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        if(Dragging == true)
+        if(Dragging == true && Mathf.Abs(EndPoint.x - BeginPoint.x) > Mathf.Abs(EndPoint.y - BeginPoint.y))
         {
             if (BeginPoint.x < EndPoint.x)
             {

@@ -41,6 +41,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) { }
 
         public Vector2 delta { get; set; }
+        public Vector2 position { get; set; }
     }
 
     public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
