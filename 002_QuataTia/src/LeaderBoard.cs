@@ -131,7 +131,7 @@ public class LeaderBoard {
 
     public void SendProtocol_ViewBoard(byte No) {
         // Once the loaded count reaches MaxNum, no further board-7 request is sent.
-        if (No == 7 && leaderList.Count == MaxNum) {
+        if (No == 7 && MaxNum != 0 && leaderList.Count == MaxNum) {
             return;
         }
         // The loaded count is sent as the offset, so the next page follows the ones already held.
