@@ -41,8 +41,9 @@ public class LeaderBoardAttr : MonoBehaviour
             {
                 Background.SetActive(true);
             }
-            // Added on each refill without removing earlier listeners, so a reused cell can keep
-            // older handlers.
+            // Earlier listeners are removed on each refill, so a reused cell keeps only
+            // the current handler.
+            GoStageBtn.onClick.RemoveAllListeners();
             GoStageBtn.onClick.AddListener(() => { PersonalStage.Instance.OpenPersonalStage(record.CardID, 0); });
         }
         else
