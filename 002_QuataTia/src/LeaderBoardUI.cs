@@ -89,6 +89,7 @@ public class LeaderBoardUI : UIController
 		}
 		_UI.TitleObj.SetActive (true);
 		// Loads the default list whenever the form is shown.
+		LeaderIndex = 0;
 		SendProtocol_GetBoard (1);
 	}
 	
