@@ -976,10 +976,12 @@ public class LiveUI : UIController, IGameListener
         OpenLiveList();
         InitPos = _UI.EmojiObj.transform.localPosition;
         CommonObject<ClientListener>.Object.AddListener(this, ClientObserver.GetGiftLight);
+        MatchManager.Instance.OpenEvent -= MatchUIOpenEvent;
+        MatchManager.Instance.OpenEvent += MatchUIOpenEvent;
     }
 
     /// <summary>
-    /// The match event is subscribed once, in Create, and removed here on every hide.
+    /// The match event is subscribed again on every show, and removed here on every hide.
     /// </summary>
     private void OnHideForm()
     {
@@ -1035,8 +1037,8 @@ public class LiveUI : UIController, IGameListener
                 UGUI.Hierarchies[2].camera.targetTexture = null;
                 return;
             }
-            // A host is asked to confirm before EndLive. A viewer confirms leaving, but the video
-            // stops at once, before the dialog is answered.
+            // A host is asked to confirm before EndLive. A viewer confirms leaving, and the video
+            // stops only once the dialog is confirmed.
             if (_live.IsMaster)
                 MessageDialog.Show(409, null, new MessageDialog.DialogCommand(EndLive));
             else
@@ -1044,8 +1046,8 @@ public class LiveUI : UIController, IGameListener
                 MessageDialog.Show(406, null, new MessageDialog.DialogCommand(() =>
                 {
                     _live.Protocol_LiveRoomAction(1);
+                    _UI.MediaPlayerCtrl.Stop();// YoutubeVideo
                 }));
-                _UI.MediaPlayerCtrl.Stop();// YoutubeVideo
             }
         }
     }
@@ -1855,6 +1857,28 @@ public class LiveUI : UIController, IGameListener
     /// </summary>
     void InitCamera()
     {
+        if (rts != null)
+        {
+            rts.Release();
+            Destroy(rts);
+        }
+        for (int i = 0; i < camera2D.Length; ++i)
+        {
+            if (camera2D[i] != null)
+            {
+                camera2D[i].Release();
+                Destroy(camera2D[i]);
+                camera2D[i] = null;
+            }
+        }
+        dict.Clear();
+        frees.Clear();
+        if (webTex)
+        {
+            webTex.Stop();
+            Destroy(webTex);
+        }
+        webTex = null;
         rts = new RenderTexture(640, 1136, 24);
         rts.name = "Cameratexture";
         UGUI.Hierarchies[2].canvas.gameObject.SetActive(true);
@@ -2074,8 +2098,11 @@ public class LiveUI : UIController, IGameListener
                 sinfo = string.Empty;
                 isLive = false;
                 
-                MessageDialog.Show(452, new MessageDialog.DialogCommand(StartLive));
-				isResend = true;
+                MessageDialog.Show(452, new MessageDialog.DialogCommand(() =>
+                {
+                    isResend = true;
+                    StartLive();
+                }));
             }
         }
     }

@@ -39,6 +39,8 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) { }
 
         public bool Create() { return true; }
+
+        public void Release() { }
     }
 
     public struct WebCamDevice
