@@ -181,7 +181,7 @@ public class MapManager : ITimerProcess
 
         // Once the day's last slot is passed, the next check is moved to tomorrow's first start
         // time.
-        if (NextTime == EdTime)
+        if (EdTime < NowTime)
         {
             //腔扢费恅掛/腔扢费桶淏耀挕/腔扢费恅掛
             StartTime = new DateTime(NowTime.Year, NowTime.Month, NowTime.Day,
