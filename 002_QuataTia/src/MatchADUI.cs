@@ -303,6 +303,7 @@ public class MatchADUI : MonoBehaviour
         light.transform.localScale = Vector3.one;
         AudioClipManager.Instance.PlaySound(13);
         yield return new WaitForSeconds(3);
+        GameObject.Destroy(light);
         MessageDialog.Show(Message_475); 
         CloseADUI();
     }
@@ -316,6 +317,7 @@ public class MatchADUI : MonoBehaviour
         light.transform.localScale = Vector3.one;
         AudioClipManager.Instance.PlaySound(14);
         yield return new WaitForSeconds(3);
+        GameObject.Destroy(light);
         MessageDialog.Show(Message_476);
         CloseADUI();
     }
