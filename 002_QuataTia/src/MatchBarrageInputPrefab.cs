@@ -84,9 +84,9 @@ public class MatchBarrageInputPrefab : MonoBehaviour
         while (this.gameObject.activeSelf)
         {
             var selectedGameObject = EventSystem.current.currentSelectedGameObject;
-            // IndexOf returns -1 when the object is not in the list, so "< 1" also treats the
-            // first collected selectable as outside.
-            if (selectedGameObject && System.Array.IndexOf(_SelectableObjs, selectedGameObject) < 1)
+            // IndexOf returns -1 when the object is not in the list, so "< 0" treats only
+            // objects outside the panel as outside.
+            if (selectedGameObject && System.Array.IndexOf(_SelectableObjs, selectedGameObject) < 0)
             {
                 if (selectedGameObject != ic_Chat.gameObject)
                 {
