@@ -201,6 +201,7 @@ public class MatchDollObj : MonoBehaviour
         Vx = 0;
         speed = new Vector3(Vx, Vy, Vz);
         Gravity = Vector3.zero;
+        jdTime = 0;
         StopJump = false;
 
         while (!StopJump)
