@@ -176,6 +176,7 @@ public class MessageDialog
             {
                 UI.ic_MaskBack.enabled = false;
                 UIStation.Instance.CountUI();
+                yield break;
             }
 
             // Leaves a short gap so back-to-back dialogs do not appear to replace each other
@@ -226,6 +227,10 @@ public class MessageDialog
             {
                 _allShowFloatTextDialog.RemoveAt(0);
                 _allIdleDialog.Add(dialog);
+            }
+            if (_allShowFloatTextDialog.Count <= 0)
+            {
+                yield break;
             }
 
             yield return new WaitForSeconds(0.3f);
@@ -381,6 +386,10 @@ public class MessageDialog
     static public void Show(ushort id, byte num, string[] ReplaceString, DialogCommand command1 = null, DialogCommand command2 = null, DialogCommand command3 = null)
     {
         R_Message data = TableData.GetData<R_Message>(id);
+        if (data == null)
+        {
+            return;
+        }
 
         // Fills placeholders in the table message. Example: "Win {0} of {1}" has two '{', so two
         // replacement strings are used; when fewer are given, the missing ones are null.
@@ -436,7 +445,7 @@ public class MessageDialog
     /// <param name="command3">按鈕指令(3)</param>
     static public void Show(R_Message data, MessageDialog.DialogCommand command1 = null, MessageDialog.DialogCommand command2 = null, MessageDialog.DialogCommand command3 = null)
     {
-        SetParams(data, data.Msg1, command1, command2, command3);
+        SetParams(data, data == null ? null : data.Msg1, command1, command2, command3);
     }
 
     /// <summary>
@@ -447,6 +456,10 @@ public class MessageDialog
     static public void ShowContent(ushort id, object[] contentArgs, DialogCommand command1 = null, DialogCommand command2 = null, DialogCommand command3 = null)
     {
         R_Message data = TableData.GetData<R_Message>(id);
+        if (data == null)
+        {
+            return;
+        }
         SetParams(data, string.Format(data.Msg1, contentArgs), command1, command2, command3);
     }
 
