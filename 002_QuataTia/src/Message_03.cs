@@ -30,6 +30,7 @@ public class Message_03 : MonoBehaviour, IMessageDialog
         RectTransform frame_rt = ic_Frame.GetComponent<RectTransform>();
 
         SetAlpha(1);
+        ic_Context.canvasRenderer.SetAlpha(1f);
         Vector2 frame_pos = Vector2.zero;
         frame_rt.anchoredPosition = frame_pos;
         ic_Frame.transform.localPosition = Vector3.zero;

@@ -100,6 +100,11 @@ namespace UnityEngine
         public int sortingOrder;
     }
 
+    public sealed class CanvasRenderer : Component
+    {
+        public void SetAlpha(float alpha) { }
+    }
+
     public sealed class SpriteRenderer : Component
     {
         public Color color = Color.white;

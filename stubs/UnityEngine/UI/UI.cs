@@ -14,6 +14,8 @@ namespace UnityEngine.UI
 
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
 
+        public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
+
         // 立即套用目標透明度
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { m_Color.a = alpha; }
     }
