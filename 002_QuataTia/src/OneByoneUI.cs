@@ -145,6 +145,11 @@ public class OneByOneUI : UIController
     {
         RenderShare.LogingUIisSet = true;
 
+        if (rts != null)
+        {
+            rts.Release();
+            UnityEngine.Object.Destroy(rts);
+        }
         rts = new RenderTexture(640, 1136, 24);
         rts.name = "Cameratexture";
 
@@ -153,8 +158,15 @@ public class OneByOneUI : UIController
         UGUI.Hierarchies[2].camera.targetTexture.Create();
         UGUI.Hierarchies[2].camera.backgroundColor = new Color(0, 0, 0, 0);
 
+        dict.Clear();
+        frees.Clear();
         for (int i = 0; i < cam2D.Length; i++)
         {
+            if (camera2D[i] != null)
+            {
+                camera2D[i].Release();
+                UnityEngine.Object.Destroy(camera2D[i]);
+            }
             camera2D[i] = new RenderTexture(640, 1136, 24);
             camera2D[i].filterMode = FilterMode.Point;
             camera2D[i].Create();
