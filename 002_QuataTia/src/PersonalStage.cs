@@ -410,7 +410,7 @@ public class PersonalStage
 				// 圖片
 				string pictureUrl = ImageManager.GetSharedPictureUrl(CardID, FBID);
 
-				FacebookClient.ShareLink(AppSettings.FacebookShareUrl, title, content, pictureUrl, null, null);
+				FacebookClient.ShareLink(AppSettings.FacebookShareUrl, title, content, pictureUrl, CallbackFBFeed, null);
 			}
 			else
 			{
@@ -649,7 +649,8 @@ public class PersonalStage
                 }
             }
 
-            messageEndNo = MessageList[MessageList.Count - 1].MainMessage.MessageNo;
+            if (MessageList.Count == 1)
+            { messageEndNo = MessageList[MessageList.Count - 1].MainMessage.MessageNo; }
             // This count includes entries flagged as deleted. The MsgCount getter counts only
             // State 0.
             msgCount = (uint)MessageList.Count;
