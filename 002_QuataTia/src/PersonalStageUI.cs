@@ -221,6 +221,8 @@ public class PersonalStageUI : UIController, IGameListener {
     void OnShowForm()
     {
         _personal = PersonalStage.Instance;
+        MatchManager.Instance.OpenEvent -= PauseClick;
+        MatchManager.Instance.OpenEvent += PauseClick;
 
         UpdateView();
 		SetString();
@@ -1048,6 +1050,7 @@ public class PersonalStageUI : UIController, IGameListener {
         }
 
         _view.SongBtnImg[index].LoadSprite(BtnPic[1]);
+        CheckAddVideo();
 
 
         // A video that cannot be played also leaves full screen, because the player object is
