@@ -108,8 +108,7 @@ public class PersonalStageView : MonoBehaviour {
     public Text[] RankTopCount_3 = new Text[3];
 
     /// <summary>
-    /// Keyed by expiry time. Two lights added at the same DateTime.Now tick would collide and Add
-    /// would throw.
+    /// Keyed by expiry time. A light whose expiry time is already taken is moved on by one tick.
     /// </summary>
     private Dictionary<DateTime, GameObject> Light = new Dictionary<DateTime, GameObject>();
     /// <summary>
@@ -248,7 +247,10 @@ public class PersonalStageView : MonoBehaviour {
             // matching the 3 second expiry below.
             Tween.to = Obj.transform.localPosition + Vector3.down * UnityEngine.Random.Range(500, 800) + Vector3.right * (UnityEngine.Random.Range(0, 50) - 25);
 
-            Light.Add(DateTime.Now.AddSeconds(3), Obj);
+            DateTime Expire = DateTime.Now.AddSeconds(3);
+            while (Light.ContainsKey(Expire))
+                Expire = Expire.AddTicks(1);
+            Light.Add(Expire, Obj);
         }
         else
         {
