@@ -18,6 +18,8 @@ public class PicturePick
     private int _SeekPos = 0;
     private bool _IsDoneGetList = false;
     private bool _IsDoneGetAll = false;
+    private bool _IsLoading = false;
+    private int _Generation = 0;
     private List<PicturePickItem> _items = new List<PicturePickItem>();
     public int SeekPos { get { return _SeekPos; } }
     public bool IsDoneGetList { get { return _IsDoneGetList; } }
@@ -35,6 +37,10 @@ public class PicturePick
     public void CloseUI()
     {
         if (_UI) { _UI.Hide(); }
+        _UI = null;
+        _IsLoading = false;
+        // A page still loading for the closed window stops and is dropped.
+        _Generation++;
         _SeekPos = 0;
         _IsDoneGetList = false;
         _IsDoneGetAll = false;
@@ -47,8 +53,8 @@ public class PicturePick
     public List<PicturePickItem> Items { get { return _items; } }
     public void Send_GetList()
     {
-        if (_IsDoneGetAll) return;
-        // After a finished page the position moves one page ahead (0, 32, 64); while a later page
+        if (_IsDoneGetAll || _IsLoading) return;
+        // After a finished page the position moves one page ahead (0, 32, 64); while any page
         // is still loading, the call does nothing.
         if (_IsDoneGetList) _SeekPos += MAX_GET_RECORD;
         else if (_SeekPos > 0) return;
@@ -58,11 +64,13 @@ public class PicturePick
     private void Send_GetList(int seekPos)
     {
         _IsDoneGetList = false;
+        _IsLoading = true;
         App.Behaviour.StartCoroutine(Send_GetList_Coroutine(seekPos, Response_GetList));
     }
 
     IEnumerator Send_GetList_Coroutine(int seekPos, System.Action callback)
     {
+        int generation = _Generation;
         var directories = new string[] { "/sdcard/DCIM", "/sdcard/Pictures" };
         var packet = CommonObject<Packet_Character>.Object.GetDevicePictureFiles;
         if (Application.isMobilePlatform) AndroidBitmap.InitAndroidJavaClass();
@@ -71,7 +79,7 @@ public class PicturePick
         if (seekPos <= 0) _enumerator = EnumerateFiles(directories);
 
         var items = new List<PicturePickItem>(MAX_GET_RECORD);
-        while (_enumerator.MoveNext())
+        while (generation == _Generation && _enumerator.MoveNext())
         {
             // The enumerator yields either a byte array or a path, so only one of these casts is
             // non-null.
@@ -92,6 +100,7 @@ public class PicturePick
             // One file per frame keeps thumbnail decoding from stalling the game.
             yield return null;
         }
+        if (generation != _Generation) yield break;
         packet.Items = items.ToArray();
         if (callback != null) callback();
     }
@@ -147,6 +156,7 @@ public class PicturePick
     private void Response_GetList()
     {
         // A page that arrives after the window has closed is dropped.
+        _IsLoading = false;
         if (!_UI) return;
         var packet = CommonObject<Packet_Character>.Object.GetDevicePictureFiles;
         _items.AddRange(packet.Items);
