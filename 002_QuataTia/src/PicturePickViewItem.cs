@@ -60,6 +60,11 @@ public class PicturePickViewItem : MonoBehaviour
         if (idx >= allCnt)
         {
             _picturePick.Send_GetList();
+            for (int loop = 0; loop < _pictures.Length; ++loop)
+            {
+                _pictures[loop].texture = null;
+                _pictures[loop].gameObject.SetActive(false);
+            }
         }
         else
         {
@@ -172,6 +177,8 @@ public class PicturePickViewItem : MonoBehaviour
     {
         // The cell's row times 4 plus the slot gives the item index; row 2, slot 1 gives item 9.
         var itemIdx = _idx * FIELD_NUM + index;
+        if (itemIdx >= _items.Count)
+            return;
         var filePath = _items[itemIdx].FilePath;
         _picturePick.UploadPlayerPicture(filePath, itemIdx);
         _picturePick.CloseUI();
