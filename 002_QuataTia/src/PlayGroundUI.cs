@@ -30,7 +30,8 @@ public class PlayGroundUI : UIController, IGameListener
     };
 
     /// <summary>
-    /// One timestamp per leaderboard stage; the array allows three stages.
+    /// One timestamp per leaderboard stage; Create grows the array, and the boards' array, to the
+    /// stage count.
     /// </summary>
     private DateTime[] seeLeaderBoardCoolDown = new DateTime[3];
     public UnitAllLeaderBoard unitAllLeaderBoard = new UnitAllLeaderBoard();
@@ -38,6 +39,8 @@ public class PlayGroundUI : UIController, IGameListener
     protected override void Create()
     {
         stageNumber = R_CardGameParser.Instance.GetCount();
+        seeLeaderBoardCoolDown = new DateTime[Math.Max(stageNumber, seeLeaderBoardCoolDown.Length)];
+        Array.Resize(ref UnitAllLeaderBoard.Instance.singleLeaderBoard, Math.Max(stageNumber, UnitAllLeaderBoard.Instance.singleLeaderBoard.Length));
         _UIPlayGround = PrefabObject.GetComponent<UI_PlayGround>();
         _UIPlayGround._currencySystem.Init();
         LoadUILableString();
@@ -144,7 +147,7 @@ public class PlayGroundUI : UIController, IGameListener
     //向server要資料
     public void SeeLeaderBoardByID(int stageID)
     {
-        // Stage ids are 1-based, so stage 1 uses slot 0. Ids above 3 run past the cooldown array.
+        // Stage ids are 1-based, so stage 1 uses slot 0.
         int idx = stageID - 1;
         UnitAllLeaderBoard.Instance.leaderBoardStageToSee = idx;
         // Set before the request so the reply handler in ShowLeaderBoard draws the board.
@@ -185,7 +188,7 @@ public class PlayGroundUI : UIController, IGameListener
     private void ShowFirstThree()
     {
         CardLeaderBoard record;
-        //leaderBoardStageToSee是0~2
+        //leaderBoardStageToSee從0起
         int index = UnitAllLeaderBoard.Instance.leaderBoardStageToSee;
         //一下為初始化
         _UIPlayGround.St1Img.texture = _UIPlayGround.DefaultImg;
