@@ -205,7 +205,7 @@ public class PlayerControl : MonoBehaviour
             {
                 //每秒
                 byte second = (byte)_lastUpdateTime;
-                _serverTime = _serverTime.AddSeconds(_lastUpdateTime);
+                _serverTime = _serverTime.AddSeconds(second);
                 _lastUpdateTime -= second;
             }
 
