@@ -79,8 +79,13 @@ public class RecordVotingItem : MonoBehaviour
             Rect.sizeDelta = new Vector2(newSacle, Rect.sizeDelta.y);
         }
         bool isEmpty = _item.TicketNum == 0;
-        // A zero count leaves both ticket texts untouched, so a reused cell keeps whatever the
+        // A zero count clears both ticket texts, so a reused cell does not keep what the
         // previous row showed.
+        if (isEmpty)
+        {
+            ic_Ticket.text = string.Empty;
+            ic_Ticket2.text = string.Empty;
+        }
         if (!isEmpty)
         {
             ic_Ticket.text = _item.TicketNum.ToString();
