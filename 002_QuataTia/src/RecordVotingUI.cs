@@ -101,8 +101,8 @@ public class RecordVotingUI : UIController
                 break;
             case 1:
                 view.ic_Text_Title.text = R_String.Get(STRING_414);
-                // This board's visibility follows the often list's length, not MixList's.
-                bool hasRecent = Packet.OftenList.Length > 0;
+                // This board's visibility follows MixList's length.
+                bool hasRecent = _RecordVoting.MixList.Count > 0;
                 if (hasRecent)
                 {
                     _RecordVoting.Items.Clear();
