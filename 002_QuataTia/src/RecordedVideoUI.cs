@@ -222,6 +222,7 @@ public class RecordedVideoUI : UIController
     {
 		RenderShare.LogingUIisSet = true;
         
+		if (rts != null) rts.Release ();
 		rts = new RenderTexture (640,1136,24);
 		rts.name = "Cameratexture";
 		UGUI.Hierarchies [2].canvas.gameObject.SetActive (true);
@@ -231,6 +232,7 @@ public class RecordedVideoUI : UIController
 
 		// Three textures rotate between Unity rendering and the plugin encoding.
 		for (int i = 0; i < camera2D.Length; i++) {
+			if (camera2D [i] != null) camera2D [i].Release ();
 			camera2D [i] = new RenderTexture (640, 1136, 24);
             camera2D [i].filterMode = FilterMode.Point;
 			camera2D [i].Create ();
@@ -244,7 +246,7 @@ public class RecordedVideoUI : UIController
 			Debug.Log ("初始 ID:"+info.id+ " tex:"+info.tex);
 		}
 
-        // If several devices match, the last one wins, and earlier ones were already started.
+        // If several devices match, the first one is used.
         for (int i = 0; i < WebCamTexture.devices.Length; i++)
         {
             if (isFront)
@@ -253,6 +255,7 @@ public class RecordedVideoUI : UIController
                 {
                     webTex= new WebCamTexture(WebCamTexture.devices[i].name, 640, 1136, 60);
                     webTex.Play();
+                    break;
                 }
             }
             else
@@ -261,6 +264,7 @@ public class RecordedVideoUI : UIController
                 {
                     webTex = new WebCamTexture(WebCamTexture.devices[i].name, 640, 1136, 60);
                     webTex.Play();
+                    break;
                 }
             }
         }
@@ -433,7 +437,7 @@ public class RecordedVideoUI : UIController
     void StopRecord()
 	{
         AudioClipManager.Instance.PlaySound(1);
-        App.Behaviour.StartCoroutine (LoadVideoImage ());
+        if (Record) App.Behaviour.StartCoroutine (LoadVideoImage ());
 		_view.StopBtn.gameObject.SetActive(false);
 		_view.UploadBtn.gameObject.SetActive(true);
         _view.ReRecordBtn.gameObject.SetActive(true);
