@@ -57,6 +57,7 @@ public class Roulette : MonoBehaviour,  IGameListener
     public Text GetRewardAct;
 
     private bool OnPlay = false;
+    private bool WaitReply = false;
     private uTools.uTweenRotation RotObj;
     private const int RewardAngle = 60;
     private const int TurnRound = 10;
@@ -83,6 +84,7 @@ public class Roulette : MonoBehaviour,  IGameListener
     void OnEnable()
     {
         CommonObject<ClientListener>.Object.AddListener((IGameListener)this, ClientObserver.RouletteReward);
+        WaitReply = false;
         RouletteObj.onClick.RemoveAllListeners();
         RouletteObj.onClick.AddListener(StartOnClick);
     }
@@ -155,12 +157,13 @@ public class Roulette : MonoBehaviour,  IGameListener
     {
 
 
-        if (OnPlay) return;
+        if (OnPlay || WaitReply) return;
         else
         {
             AudioClipManager.Instance.PlaySound((int)eSoundItem.Button3);
         }
         StartBtn.enabled = false;
+        WaitReply = true;
         PlayerControl.CurrentControl.Send_Turn_Roulette();
 
     }
