@@ -70,6 +70,8 @@ public class SignUpRuleInfo : MonoBehaviour
     private R_GameInfomation Data;
     private MediaPlayerCtrl _ctrl;
     private string url;
+    private Coroutine videoRoutine;
+    private System.IAsyncResult pendingRequest;
 
     private bool VideoIsReady;
     private float timer_f;
@@ -222,7 +224,11 @@ public class SignUpRuleInfo : MonoBehaviour
             }
         });
     
-        StartCoroutine(Process_YoutubeVedio());
+        if (videoRoutine != null)
+        {
+            StopCoroutine(videoRoutine);
+        }
+        videoRoutine = StartCoroutine(Process_YoutubeVedio());
         if (!string.IsNullOrEmpty(YoutubeKey))
         {
             ShowPic.LoadYoutubeHDSprite(YoutubeKey);
@@ -268,8 +274,15 @@ public class SignUpRuleInfo : MonoBehaviour
             yield return null;
         }
 
+        // Only one request may write url at a time, so wait for an earlier one to finish.
+        while (pendingRequest != null && !pendingRequest.IsCompleted)
+        {
+            yield return null;
+        }
+
         System.Action ac = RequestVideo;
         var handler = ac.BeginInvoke(null, null);
+        pendingRequest = handler;
 
         if (handler != null)
         {

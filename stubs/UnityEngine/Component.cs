@@ -74,6 +74,8 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) { Scheduler.Stop(this, c => c.m_Routine == routine); }
 
+        public void StopCoroutine(Coroutine routine) { Scheduler.Stop(this, c => c == routine); }
+
         public void StopAllCoroutines() { Scheduler.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time) { Scheduler.Invoke(this, methodName, time, -1f); }
