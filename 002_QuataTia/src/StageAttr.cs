@@ -31,6 +31,7 @@ public class StageAttr : MonoBehaviour
         TimeSpan timeSpan = new TimeSpan(0, 0, (int)stageData.StageTime);
         challengeTime.text = "挑戰時間：" + string.Format("{0}秒", timeSpan.TotalSeconds);
         dollImage.LoadSprite(stageData.StageRoll);
+        enterStage.onClick.RemoveAllListeners();
         enterStage.onClick.AddListener(() => 
         {
             // The cost is saved before the stage is chosen so the cost check sees this stage's
