@@ -94,7 +94,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
         this.Index = idx;
         // Reply rows left over from the row this cell showed before go back to the pool first.
         // Otherwise a reused cell would keep the replies of another message.
-        for (int i = 0; i < this.view.ReplyObj.transform.childCount; i++)
+        for (int i = this.view.ReplyObj.transform.childCount - 1; i >= 0; i--)
         {
             this.prefabPool.ReturnObjectToPool(this.view.ReplyObj.transform.GetChild(i).gameObject);
         }
@@ -850,7 +850,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
             {
                 // Children from index 6 on go back to the pool. The height is fixed at 730, and
                 // btnPos is not added here.
-                for (int i = 0; i < view.ReplyObj.transform.childCount; i++)
+                for (int i = view.ReplyObj.transform.childCount - 1; i >= 0; i--)
                 {
                     if (i > 5)
                     {
