@@ -68,10 +68,12 @@ public class TrackGridCallBack : MonoBehaviour {
 			TimeObj.SetActive (videoData.IsSubmit == 2);
 			Review.gameObject.SetActive (!(videoData.IsSubmit == 2));
 
-			// Status 7 and above overrides the text for 3 and above; otherwise Review keeps the
-			// text set in Awake.
+			// Status 7 and above overrides the text for 3 and above; otherwise Review shows the
+			// default review text.
 			if (videoData.IsSubmit >= 3) {
 				Review.text = R_String.Get (Message_122);
+			} else {
+				Review.text = R_String.Get (Message_161);
 			}
 			if (videoData.IsSubmit >= 7) {
 				Review.text = R_String.Get (Message_164);
@@ -86,6 +88,7 @@ public class TrackGridCallBack : MonoBehaviour {
 		}
 		else
 		{
+			videoData = null;
 			r_condition = CommonObject<EditSong>.Object.ConditionList [idx];
 			playerLV = PlayerControl.CurrentControl.PlayerData.Lv;
 			playerCharm = PlayerControl.CurrentControl.PlayerData.Meili;
@@ -131,8 +134,8 @@ public class TrackGridCallBack : MonoBehaviour {
 			}
 		}
 
-		// videoData can remain from an earlier filled row, since reused cells do not clear it for
-		// empty slots.
+		// videoData is cleared for empty slots, so it only holds the track of a filled
+		// row.
 		if (videoData != null && videoData.IsSubmit == 2) {
 			if (videoData.IsMaster) {
 				MessageDialog.Show (Message_156);
