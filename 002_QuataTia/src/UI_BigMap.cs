@@ -765,7 +765,9 @@ public class UI_BigMap : MonoBehaviour
             {
                 if (string.IsNullOrEmpty(data.PlayLink))
                 {
-                    RequestVideo();
+                    StopAllCoroutines();
+                    StartCoroutine(Process_PlayLink());
+                    return;
                 }
                 VideoPic.SetActive(false);
                 boardVideo = true;
@@ -915,7 +917,7 @@ public class UI_BigMap : MonoBehaviour
             PlayAct.EndInvoke(Iar);
 
             // An empty link removes the entry from MapManager and moves on to the next item.
-            if (!string.IsNullOrEmpty(data.YoutubeLink.Trim()))
+            if (!string.IsNullOrEmpty(data.YoutubeLink.Trim()) && !string.IsNullOrEmpty(data.PlayLink))
             {
                 _ctrl.OnVideoFirstFrameReady = () =>
                 {
@@ -979,22 +981,38 @@ public class UI_BigMap : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on a pool thread when called from Process_YoutubeVedio. It also runs on the main thread
-    /// from SetBoard when PlayLink is empty. An empty result drops the entry and advances.
+    /// Runs on a pool thread when called from Process_YoutubeVedio or Process_PlayLink. It only
+    /// looks up the link; the calling coroutine drops an empty result and advances.
     /// </summary>
     void RequestVideo()
     {
         string NewMatch = CommonObject<YoutubeVideo>.Object.GetYoutubeID(data.YoutubeLink.Trim());
         data.PlayLink = CommonObject<YoutubeVideo>.Object.RequestVideo(NewMatch, SystemPreference.Self.VideoQuality);
-        if (string.IsNullOrEmpty(data.PlayLink))
+    }
+
+    /// <summary>
+    /// Looks up a missing link on a pool thread, then plays it through SetBoard, or drops the
+    /// entry and advances when the result is empty.
+    /// </summary>
+    IEnumerator Process_PlayLink()
+    {
+        Action PlayAct = RequestVideo;
+        IAsyncResult Iar = PlayAct.BeginInvoke(null, null);
+        while (!Iar.IsCompleted)
+            yield return null;
+        PlayAct.EndInvoke(Iar);
+
+        if (!string.IsNullOrEmpty(data.PlayLink))
         {
-            boardVideo = false;
-            _ctrl.Stop();
-            _ctrl.UnLoad();
-            GC.Collect();
-            MapManager.Instance.ErrorVideoRemove();
-            NextData();
+            SetBoard();
+            yield break;
         }
+        boardVideo = false;
+        _ctrl.Stop();
+        _ctrl.UnLoad();
+        GC.Collect();
+        MapManager.Instance.ErrorVideoRemove();
+        NextData();
     }
 
     /// <summary>
