@@ -258,7 +258,7 @@ public class VideoList
         {
             if (str == "Pre")
             {
-                if (VideoListInt.IndexOf(NowVideoIdx) == 0)
+                if (VideoListInt.IndexOf(NowVideoIdx) <= 0)
                 {
                     return VideoListInt[VideoListInt.Count - 1];
                 }
