@@ -200,8 +200,8 @@ public class VideoListUI : UIController
         }
 
         // The clock is refreshed every frame only after the first frame of the current video is
-        // ready. SetYoutubeVideo clears VideoIsReady, so the text freezes while the next video
-        // loads.
+        // ready or its load failed. SetYoutubeVideo clears VideoIsReady, so the text freezes while
+        // the next video loads.
         if (VideoIsReady == true)
         {
             // The player reports times in milliseconds. If the values are integers, 125000 ms
@@ -259,8 +259,8 @@ public class VideoListUI : UIController
     }
 
     /// <summary>
-    /// Loads the first song only. Playback always begins at index 0 of the list and not at
-    /// VideoIndex. An empty list does nothing and leaves the player disabled.
+    /// Loads the first song only. Playback always begins at index 0 of the list, and VideoIndex is
+    /// set to 0 with it. An empty list does nothing and leaves the player disabled.
     /// </summary>
     IEnumerator Process_YoutubeVedio()
     {
@@ -355,9 +355,12 @@ public class VideoListUI : UIController
                     {
                         _View.MediaPlayerCtrl.m_TargetMaterial[0].GetComponent<RawImage>().color = Color.clear;
                         CommonFunction.DebugError(string.Format("影片錯誤：{0}, {1}", (int)errorCode, (int)errorCodeExtra));
+                        VideoIsReady = true;
                     };
 
                     _View.YoutubeObj.SetActive(true);
+                    VideoIndex = 0;
+                    SetPlayImage();
                     string url = CommonObject<YoutubeVideo>.Object.RequestVideo(_VideoList.GetData[0].Url, SystemPreference.Self.VideoQuality);
                     _View.MediaPlayerCtrl.Load(url);
                     _View.VideoPic.gameObject.SetActive(false);
@@ -452,6 +455,7 @@ public class VideoListUI : UIController
                 {
                     _View.MediaPlayerCtrl.m_TargetMaterial[0].GetComponent<RawImage>().color = Color.clear;
                     CommonFunction.DebugError(string.Format("影片錯誤：{0}, {1}", (int)errorCode, (int)errorCodeExtra));
+                    VideoIsReady = true;
                 };
 
                 _View.YoutubeObj.SetActive(true);
@@ -511,8 +515,8 @@ public class VideoListUI : UIController
     //往前一首
     void PreVideo()
     {
-        // Skipping is ignored until the current video has shown its first frame, so a second load
-        // cannot start during one already in progress.
+        // Skipping is ignored until the current video has shown its first frame or failed to load,
+        // so a second load cannot start during one already in progress.
         if (VideoIsReady == false)
         {
             return;
@@ -562,7 +566,8 @@ public class VideoListUI : UIController
 
     /// <summary>
     /// Sets VideoIsReady to false before anything else, so skip buttons and song taps are blocked
-    /// until OnVideoFirstFrameReady fires for the new load. index must be within GetData.
+    /// until OnVideoFirstFrameReady fires for the new load or the load fails. index must be within
+    /// GetData.
     /// </summary>
     void SetYoutubeVideo(int index)
     {
@@ -599,8 +604,8 @@ public class VideoListUI : UIController
     }
 
     /// <summary>
-    /// On the last index this wraps to 0 directly. Otherwise it defers to NextVideo, which applies
-    /// the order or shuffle mode and is ignored while VideoIsReady is false.
+    /// On the last index this wraps to 0 directly. Otherwise it sets VideoIsReady again, since
+    /// SetYoutubeVideo cleared it, and defers to NextVideo, which applies the order or shuffle mode.
     /// </summary>
     void SetUpNextVideo()
     {
@@ -612,6 +617,7 @@ public class VideoListUI : UIController
         }
         else
         {
+            VideoIsReady = true;
             NextVideo();
         }
     }
