@@ -113,6 +113,8 @@ public class VideoPick
             }
         }
         _videoList.Clear();
+        _generation++;
+        _isLoading = false;
     }
     public List<VideoPickItem> VideoList { get { return _videoList; } }
     
@@ -120,12 +122,12 @@ public class VideoPick
     
 
     /// <summary>
-    /// Only advances once the previous page has arrived; while a page is still loading, repeated
-    /// calls after the first page return without doing anything.
+    /// Only advances once the previous page has arrived; while any page is still loading, repeated
+    /// calls return without doing anything.
     /// </summary>
     public void Send_GetList()
     {
-        if (_IsDoneGetAll)
+        if (_IsDoneGetAll || _isLoading)
         {
             return;
         }
@@ -145,16 +147,20 @@ public class VideoPick
     }
     
     private IEnumerator<string> _enumerator;
+    private bool _isLoading;
+    private int _generation;
     
     private void Send_GetList(int seekPos)
     {
         _IsDoneGetList = false;
+        _isLoading = true;
         
         App.Behaviour.StartCoroutine(Send_GetList_Coroutine(seekPos, Response_GetList));
     }
     
     private IEnumerator Send_GetList_Coroutine(int seekPos, Action callback)
     {
+        int generation = _generation;
         string[] directories={
             "/sdcard/DCIM", "/sdcard/Pictures"
         };
@@ -172,7 +178,7 @@ public class VideoPick
         }
         
         List<VideoPickItem> lis = new List<VideoPickItem>(MAX_GET_RECORD);    
-        while (_enumerator.MoveNext())
+        while (generation == _generation && _enumerator.MoveNext())
         {
             byte[] fileBytes = null;
             string filePath = _enumerator.Current;
@@ -213,6 +219,12 @@ public class VideoPick
             }
             yield return null;    
         }
+
+        if (generation != _generation)
+        {
+            yield break;
+        }
+        _isLoading = false;
 
         // The callback reads this shared packet, so only one page may be loading at a time.
         packet.Items = lis.ToArray();
