@@ -743,6 +743,7 @@ public class PersonalStageUI : UIController, IGameListener {
                         _view.MediaPlayerCtrl.m_TargetMaterial[0].GetComponent<RawImage>().color = Color.clear;
                         MessageDialog.Show(MSG_008);
                         CommonFunction.DebugError(string.Format("影片錯誤：{0}, {1}", (int)errorCode, (int)errorCodeExtra));
+                        VideoIsReady = true;
                     };
 
                     // The first video is checked again after the URLs resolve, and this time a
@@ -876,7 +877,7 @@ public class PersonalStageUI : UIController, IGameListener {
                     _view.MediaPlayerCtrl.m_TargetMaterial[0].GetComponent<RawImage>().color = Color.clear;
                     MessageDialog.Show(MSG_008);
                     CommonFunction.DebugError(string.Format("影片錯誤：{0}, {1}", (int)errorCode, (int)errorCodeExtra));
-
+                    VideoIsReady = true;
                 };
 
                 if (_personal.Video[i].IsSubmit >= 3)
@@ -1265,7 +1266,8 @@ public class PersonalStageUI : UIController, IGameListener {
     }
 
     /// <summary>
-    /// Ignored until the first frame has played, and ignored when re-selecting the current video.
+    /// Ignored until the first frame has played or a load failed, and ignored when re-selecting the
+    /// current video.
     /// This avoids reloading the same video, or switching while the player is still starting up.
     /// </summary>
     private void SongBtnClick(int index)
