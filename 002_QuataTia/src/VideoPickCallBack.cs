@@ -65,6 +65,11 @@ public class VideoPickCallBack : MonoBehaviour
         if (bWrongReq)
         {
             _videoPick.Send_GetList();
+            for (int i = 0; i < _pictures.Length; i++)
+            {
+                _pictures[i].texture = null;
+                _pictures[i].gameObject.SetActive(false);
+            }
             return;
         }
         
@@ -153,6 +158,10 @@ public class VideoPickCallBack : MonoBehaviour
     private void SelectPicture(int index)
     {
         int selIndex = _idx * FIELD_NUM + index;
+        if (selIndex >= _items.Count)
+        {
+            return;
+        }
         string value = _items[selIndex].FilePath;
         UIStation.Class<VideoPickUI>().SelectVideo(_items[selIndex]);
         Debug.Log(value);
