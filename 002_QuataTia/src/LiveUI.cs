@@ -1901,8 +1901,7 @@ public class LiveUI : UIController, IGameListener
             buff.rtex = camera2D[i];
             dict.Add(unityptr.ToInt32(), buff);
         }
-        // The loop does not break, so when there are several front-facing cameras the last one
-        // wins. With none, webTex is not assigned here.
+        // The first front-facing camera is used. With none, webTex is not assigned here.
         for (int dev = 0; dev < WebCamTexture.devices.Length; ++dev)
         {
             if(WebCamTexture.devices[dev].isFrontFacing == true)
@@ -1911,6 +1910,7 @@ public class LiveUI : UIController, IGameListener
                 webTex.Play();
 
                 baseRotation = _UI.CameraImg.transform.rotation;
+                break;
             }
         }
 

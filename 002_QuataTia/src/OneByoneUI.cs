@@ -181,6 +181,10 @@ public class OneByOneUI : UIController
         }
 
 #if !UNITY_EDITOR
+        if (webTex)
+        {
+            webTex.Stop();
+        }
         for (int i = 0; i < WebCamTexture.devices.Length; i++)
         {
             if (WebCamTexture.devices[i].isFrontFacing)
@@ -189,6 +193,7 @@ public class OneByOneUI : UIController
                 webTex.Play();
 
                 baseRotation = _View.ic_CameraImg.transform.rotation;
+                break;
             }
         }
 #endif
