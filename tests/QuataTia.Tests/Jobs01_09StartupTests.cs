@@ -175,6 +175,16 @@ public class Jobs01_09StartupTests
         Harness.Run("click Message_02(Clone)/[ic_Button_2]");
         Assert.Null(Dialog("Message_02"));
 
+        // 上一個對話框剛收掉、佇列還在收尾 (0.3 秒) 時連來兩則：兩則都會顯示
+        Harness.Frames(1);
+        Harness.Send("2 9 u16:7");
+        Harness.Send("2 9 u16:8");
+        Harness.ShowsText("Message 7.");
+        Harness.Wait(0.5);
+        Harness.Run("click Message_01(Clone)/[ic_Button_1]");
+        Harness.ShowsText("Message 8.");
+        Harness.Run("click Message_01(Clone)/[ic_Button_1]");
+
         Harness.Send("2 2 s:Hello");
         Harness.Send("2 8 u16:60000");  // 沒有這列跑馬燈：不播
         Harness.Send("2 8 u16:2");

@@ -357,6 +357,24 @@ public class Jobs28_41ProfileTests
         Assert.Equal("Dan", RecordVoting.Instance.MixList[0].AliasName);
     }
 
+    // 40 規則：沒有常投的歌手、只有最近投的：切到最近榜仍列出最近投的歌手
+    [Fact]
+    public void Job40_TheRecentBoardListsItsSingersWhenNoneIsOftenSupported()
+    {
+        Map();
+        Harness.Send("3 1 u8:6 u16:" + (int)EPlayerCountKind.Voting + " u16:1");
+        Harness.Until(() => PlayerControl.CurrentControl.PlayerData.StaticSignCount.GetCount((byte)EPlayerCountKind.Voting) == 1);
+        Harness.Run("click Vote");
+        RecordVotingUI records = Harness.Opened<RecordVotingUI>();
+        Harness.Received(9, 8);
+        Harness.Send("9 9 u8:0 u8:1 s: u32:2004 s:Dan");
+        Harness.Until(() => RecordVoting.Instance.IsGetDone);
+        records.view.m_Button[1].toggle.isOn = true;
+        Assert.Single(RecordVoting.Instance.Items);
+        Assert.Equal("Dan", RecordVoting.Instance.Items[0].AliasName);
+        Assert.Equal(1, records.view.ic_ScrollRect.totalCount);
+    }
+
     [Fact]
     public void Job41_FriendRecommendationsScreenShowsItsEmptyRecommendPage()
     {

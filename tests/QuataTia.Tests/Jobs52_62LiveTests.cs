@@ -157,7 +157,46 @@ public class Jobs52_62LiveTests
                 idx = list.GetSongIndex("Next", idx);
         }
         Assert.Equal(3, seen.Count);
+
+        // 隨機順序排好之後才加入的歌，它的上一首仍在清單之內
+        list.AddList(new SongData { SongName = "D", Url = "uD", CardID = 1, FBID = "" }, out result);
+        Assert.InRange(list.GetSongIndex("Pre", 3), 0, 3);
         list.setRandomBool(false);
+    }
+
+    // 52 規則：沒有網址的歌關掉提示後播下一首；關掉再開時從第一首播，歌名與播放記號跟著它
+    [Fact]
+    public void PlaylistSkipsASongWithoutALinkAndReopensAtTheFirstSong()
+    {
+        Harness.Login();
+        VideoList.Instance.setRandomBool(false);
+        VideoList.Instance.GetData = new List<SongData>();
+        string result;
+        VideoList.Instance.AddList(new SongData { SongName = "SongA", Url = "https://youtu.be/aaa", CardID = 2001, FBID = "" }, out result);
+        VideoList.Instance.AddList(new SongData { SongName = "SongB", Url = "", CardID = 2002, FBID = "" }, out result);
+        VideoList.Instance.AddList(new SongData { SongName = "SongC", Url = "https://youtu.be/ccc", CardID = 2003, FBID = "" }, out result);
+        Harness.Run("click SignUP");
+        VideoListUI ui = Harness.Opened<VideoListUI>();
+        VideoListView view = View<VideoListView>();
+        Harness.Pool<VideoListSongCellBack>(view.VerticalScroll);
+        view.Content = view.VerticalScroll.content.gameObject;  // 預製物件裡，歌曲清單的內容就是 Content
+        Harness.Frames(5);
+        Assert.Equal("SongA", view.SongName.text);
+        Harness.Cell<VideoListSongCellBack>(view.VerticalScroll, 1).SongBtn.onClick.Invoke();
+        Harness.ShowsText("Message 106.");  // 沒有網址
+        Harness.Run("click [ic_Button_1]");
+        Harness.Frames(5);
+        Assert.Equal(2, ui.VideoIndex);
+        Assert.Equal("SongC", view.SongName.text);
+
+        ui.Hide();
+        Harness.Frames(3);
+        Harness.Run("click SignUP");
+        Harness.Opened<VideoListUI>();
+        Harness.Frames(5);
+        Assert.Equal("SongA", view.SongName.text);
+        Assert.True(Harness.Cell<VideoListSongCellBack>(view.VerticalScroll, 0).PlayImage.activeSelf);
+        Assert.False(Harness.Cell<VideoListSongCellBack>(view.VerticalScroll, 2).PlayImage.activeSelf);
     }
 
     const string Row1 = " u8:1 s: u32:2001 s:Amy s:SongA u16:1 u8:1 u32:50 u8:1";
@@ -174,6 +213,15 @@ public class Jobs52_62LiveTests
         Assert.Equal(2, View<LeaderBoardView>().VerticalScroll.totalCount);
         Assert.EndsWith("12", View<LeaderBoardView>().MyRank.text);
 
+        // 關掉再開又要第一榜；第一榜沒有人時，人氣榜照樣要得到
+        Harness.Run("click BackBtn");
+        Harness.Until(() => !Harness.Shown<LeaderBoardUI>());
+        Harness.ClearReceived();
+        Harness.Building(UIStation.Class<BigMapUI>(), "LeaderBoard");
+        Harness.Opened<LeaderBoardUI>();
+        Assert.Equal("11 1 []", Harness.Received(11, 1));
+        Harness.Send("11 1 u32:0 u8:0");
+        Harness.Until(() => LeaderBoard.Instance.LeaderList.Count == 0);
         Harness.Run("click ClassButton[1]");
         Assert.Equal("11 7 [00-00]", Harness.Received(11, 7));
     }
@@ -256,6 +304,31 @@ public class Jobs52_62LiveTests
         HostRoom();
         Assert.Equal("My Show", Live.Instance.LiveMaster.LiveListData.Title);
         Assert.True(Live.Instance.LiveRoomDone);
+
+        // 回到前景時不重新開播 (返回鍵關掉 452)，下台後再開一台仍送出串流代號 (14,3)
+        Harness.Run("home");
+        Harness.ShowsText("Message 452.");
+        Harness.Run("back");
+        Harness.Run("click BackBtn");
+        Harness.ShowsText("Message 409.");
+        Harness.Run("click [ic_Button_2]");
+        Harness.Received(14, 11);
+        Harness.Send("14 11 u8:0");
+        Harness.Until(() => !Live.Instance.LiveRoomDone);
+        Harness.Received(14, 1);
+        Harness.Send(Rooms);
+        Harness.Wait(1);
+        Harness.ClearReceived();
+        Harness.Run("click CreateBtn");
+        Harness.Run("type CreateTitle Again");
+        Harness.Run("click ClickCreate");
+        Harness.Received(14, 2);
+        Harness.Send("14 2 u8:0");
+        Harness.Until(() => Live.Instance.IsMaster);
+        Harness.ShowsText("\"Text 683\"");
+        Harness.Run("click StartLiveBtn");
+        UIStation.Class<LiveUI>().gameObject.SendMessage("OnLiveReply", "Start: def456");
+        Assert.Equal("14 3 [06-00-64-65-66-34-35-36]", Harness.Received(14, 3));
     }
 
     // 57
@@ -277,6 +350,28 @@ public class Jobs52_62LiveTests
         Assert.False(Live.Instance.IsMaster);
         Assert.Equal("vid2002", Live.Instance.LiveMaster.UrlID);
         Assert.True(View<LiveView>().TrackBtn.gameObject.activeSelf);
+    }
+
+    // 57 規則：直播列表關掉再開後加入房間，比賽一開就離開直播間 (14,11)
+    [Fact]
+    public void AReopenedLiveScreenLeavesTheRoomWhenTheContestOpens()
+    {
+        OpenLiveList();
+        Harness.Run("click BackBtn");
+        Harness.Until(() => !Harness.Shown<LiveUI>());
+        BigMapUI map = UIStation.Class<BigMapUI>();
+        Harness.Building(map, "LiveShow");
+        Harness.Send(Rooms);
+        Harness.Opened<LiveUI>();
+        Harness.Pool<LiveGridCallBack>(View<LiveView>().LoopScrollRect_Live);
+        Join();
+        Harness.ClearReceived();
+        map.bigmap.SendMessage("contest");
+        Harness.Received(4, 1);
+        Harness.Send("4 2 u8:2 u8:2 u8:1 s:fb1 u32:1001 s:Alice u8:2 s:fb2 u32:1002 s:Bob");
+        Harness.Send("4 2 u8:1 s:https://www.youtube.com/watch?v=abcdefghijk");
+        Harness.Opened<MatchUI>();
+        Assert.Equal("14 11 [01]", Harness.Received(14, 11));
     }
 
     // 58

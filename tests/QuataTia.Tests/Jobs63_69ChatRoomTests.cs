@@ -228,6 +228,18 @@ public class Jobs63_69ChatRoomTests
         Harness.Frames(5);
         Button(post).onClick.Invoke();
         Harness.ShowsText("Message 115.");  // 還沒領票
+        Harness.Run("click [ic_Button_1]");
+
+        // 領到票後投票：每一格聊天都會掛上確認鈕，按一次只送一票
+        Harness.Send("3 3 u8:1 u16:4 u16:2 u8:1 u16:3 u8:1 u16:4 u8:1 u16:5 u8:1");
+        Harness.Send("3 3 u8:2 u16:1 u16:1 u16:3");
+        Harness.Frames(5);
+        Button(post).onClick.Invoke();
+        Assert.True(View().VoteObj.activeSelf);
+        View().SendVote.onClick.Invoke();
+        Harness.Received(9, 7);
+        Harness.Wait(0.5);
+        Assert.Equal(1, Harness.Count(9, 7));
     }
 
     static UnityEngine.UI.Button Button(ChatRoomTalkItem post)

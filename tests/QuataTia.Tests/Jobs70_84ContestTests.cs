@@ -248,6 +248,26 @@ public class Jobs70_84ContestTests
         Harness.Until(() => !UIStation.Class<FinalsUI>().Visible && map.gameObject.activeSelf);
     }
 
+    // 決賽畫面開好之前連來幾次狀態：只開一次，關掉後地圖留著、決賽不再自己打開
+    [Fact]
+    public void Job78_StatesBeforeTheFinalsAreOpenOpenThemOnce()
+    {
+        BigMapUI map = Harness.Login();
+        PlayerControl.CurrentControl.PlayerData.PhoneIsTied = true;
+        map.bigmap.SendMessage("Arena");
+        Harness.Received(4, 21);
+        Harness.Send("4 24 u8:1");
+        Harness.Send("4 24 u8:0");
+        Harness.Send("4 24 u8:4");
+        Harness.Opened<FinalsUI>();
+        Harness.Frames(5);
+        Harness.Send("4 34");
+        Harness.Until(() => !UIStation.Class<FinalsUI>().Visible && map.gameObject.activeSelf);
+        Harness.Wait(1.5);
+        Assert.True(map.gameObject.activeSelf);
+        Assert.False(UIStation.Class<FinalsUI>().Visible);
+    }
+
     [Fact]
     public void Job79_FinalsPlayTheLiveStreamOrTheSponsorAdsAndTheBanner()
     {

@@ -195,6 +195,9 @@ public class Jobs85_98GamesTests : IDisposable
 
         roulette.RouReward.StartBtn.onClick.Invoke();
         Harness.Received(6, 3);
+        Harness.ClearReceived();
+        roulette.RouReward.RouletteObj.onClick.Invoke();  // 回覆之前再點轉盤：不再要一次
+        Harness.NotSent(6, 3);
         Harness.Send("6 3 u8:1 u8:2");
         Harness.Until(() => roulette.RouReward.ShowReward.activeSelf, 5);
         Assert.Equal("Diamond", roulette.RouReward.GetRewardName.text);
