@@ -13,7 +13,7 @@ public class AbRequestUI : UIController
 
     protected override void OnBackPressed()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         base.OnBackPressed();
     }
 }

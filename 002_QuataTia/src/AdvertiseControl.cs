@@ -37,7 +37,7 @@ public class AdvertiseControl
 
     public void GoClick()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         if (!string.IsNullOrEmpty(Data.Url))
         {
             Application.OpenURL(Data.Url);

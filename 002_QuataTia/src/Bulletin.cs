@@ -73,7 +73,7 @@ public class Bulletin : MonoBehaviour {
 		}
 		StartCoroutine(RePosition());
 		
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 	}
 	
 	IEnumerator RePosition()

@@ -62,7 +62,7 @@ public class BulletinNote: MonoBehaviour
         Application.OpenURL(UpperObj.BulletinURL);
         }
 
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ public class BulletinNote: MonoBehaviour
             UIStation.Class<BulletinUI>().ResetBtn();
         }
 
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>

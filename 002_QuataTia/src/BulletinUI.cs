@@ -28,7 +28,7 @@ public class BulletinUI : UIController
     void GoBack()
     {
         Hide();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>

@@ -263,7 +263,7 @@ public class ChatRoomTalkItem : MonoBehaviour
         R_GameInfomation gameInfo = TableData.GetData<R_GameInfomation>(1);
         PlayerControl.CurrentControl.SendVote(ChatRoom.Instance.Singer_CardID, gameInfo.Index);
         RecordVoting.Instance.AddVotingInfo(ChatRoom.Instance.Singer_CardID, string.Empty, ChatRoom.Instance.Singer_NickName);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void OpenPersonal()

@@ -38,7 +38,7 @@ public class EditSongUI : UIController {
 		_view.CancelBtn.onClick.AddListener(()=>
 			{
 				CancelClick();
-				AudioClipManager.Instance.PlaySound(1);
+				AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 			});
 		_view.YoutubeBtn.onClick.AddListener(()=>
 			{
@@ -47,13 +47,13 @@ public class EditSongUI : UIController {
 		_view.SelectBtn.onClick.AddListener(()=>
 			{
 				VideoPick.Instant.OpenUI(VideoPick.VideoPickState.EditSong, (byte)TrackIndex);
-				AudioClipManager.Instance.PlaySound(1);
+				AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 			});
 
 		_view.RecordBtn.onClick.AddListener(() =>
 			{
 				RecordedVideo.Instant.OpenUI(RecordedVideo.RecordedVideoState.EditSong,(byte)TrackIndex);
-				AudioClipManager.Instance.PlaySound(1);
+				AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 			});
 
 		// Clicking outside the chooser resets TrackIndex to 0.
@@ -101,7 +101,7 @@ public class EditSongUI : UIController {
 
 	void ReturnClick()
 	{
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 		Hide ();
 	}
 
@@ -113,7 +113,7 @@ public class EditSongUI : UIController {
 	{
 		_view.MessageObj.SetActive(true);
 		_view.Background.SetActive(true);
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 	}
 
 	string normalizeURL;
@@ -141,7 +141,7 @@ public class EditSongUI : UIController {
 
 
 		PlayerControl.CurrentControl.SendEdit ((byte)TrackIndex, _view.Input_SongName.text, _view.Input_URL.text);
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 	}
 
 	void CancelClick()

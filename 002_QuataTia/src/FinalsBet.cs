@@ -31,7 +31,7 @@ public class FinalsBet : MonoBehaviour
         {
             return;
         }
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         PlayerControl.CurrentControl.Send_Finals_BetChoice(choice);
     }
 

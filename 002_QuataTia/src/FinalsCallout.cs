@@ -14,13 +14,13 @@ public class FinalsCallout : MonoBehaviour
     {
         ic_Accept.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             ic_Accept.gameObject.SetActive(false);
             PlayerControl.CurrentControl.Send_Ask_VideoResult(1);
         });
         ic_Refuse.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             PlayerControl.CurrentControl.Send_Ask_VideoResult(0);
             CloseCallOut();
         });

@@ -388,11 +388,11 @@ public class GachaManager : ITimerProcess
 
         if (Num == 1)
         {
-            AudioClipManager.Instance.PlaySound(15);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundGacha);
         }
         else
         {
-            AudioClipManager.Instance.PlaySound(17);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundGacha2);
         }
     }
 
@@ -407,7 +407,7 @@ public class GachaManager : ITimerProcess
         ShowGift = true;
         _GiftTime = System.DateTime.Now.AddSeconds(2.0);
         _UI._View.Light_eu_040.SetActive(true);
-        AudioClipManager.Instance.PlaySound(18);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundAward2);
 
         if (GetNum != GiftNum)
         {
@@ -431,7 +431,7 @@ public class GachaManager : ITimerProcess
         _UI._View.BtnOne_Repeat.gameObject.SetActive(true);
         _UI._View.BtnOne_Receive.gameObject.SetActive(true);
         _UI._View.Light_eu_040.SetActive(false);
-        AudioClipManager.Instance.PlaySound(16);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundAward);
 
         StaticSign _sign = PlayerControl.CurrentControl.PlayerData.DollSign;
         if (GetNum == 1)

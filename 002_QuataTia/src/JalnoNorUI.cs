@@ -10,7 +10,7 @@ public class JalnoNorUI : UIController
         _view = PrefabObject.GetComponent<JalnoNorView>();
         _view.BackBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             Hide();
         });
         EventHandler.OnShowForm = OnShowForm;

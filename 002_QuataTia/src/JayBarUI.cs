@@ -13,7 +13,7 @@ public class JayBarUI : UIController, IGameListener
         _view = PrefabObject.GetComponent<JayBarView>();
         _view.BackBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             Hide();
         });
         _view.DailyTab.onValueChanged.AddListener(on =>
@@ -82,7 +82,7 @@ public class JayBarUI : UIController, IGameListener
     // 領取獎勵，結果由 BarManager.ShowMsg 顯示
     void GetReward(int idx)
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         BarManager.Instance.GetRewardMsg(_list[idx].Reward);
         PlayerControl.CurrentControl.Send_GetJBReward(_list[idx].No);
     }

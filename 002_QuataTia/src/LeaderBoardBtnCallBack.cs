@@ -24,6 +24,6 @@ public class LeaderBoardBtnCallBack : MonoBehaviour {
         // The board numbered 2 is requested as board 7, which pages.
         if( data.No == 2) LeaderBoard.Instance.SendProtocol_ViewBoard( 7 );
         else             LeaderBoard.Instance.SendProtocol_ViewBoard( data.No );
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 }

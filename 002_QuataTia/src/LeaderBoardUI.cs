@@ -29,7 +29,7 @@ public class LeaderBoardUI : UIController
 		_UI = PrefabObject.GetComponent <LeaderBoardView> ();
 		//返回
 		_UI.BackBtn.onClick.AddListener (()=>{
-			AudioClipManager.Instance.PlaySound(1);
+			AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 			Recommend.Instant.CloseUI();
 			this.Hide ();
 		});

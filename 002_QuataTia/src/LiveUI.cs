@@ -960,7 +960,7 @@ public class LiveUI : UIController, IGameListener
             PlayerControl.CurrentControl.SendVote(_live.LiveMaster.CardID, gameInf.Index);
             // Add Vote Information
             RecordVoting.Instance.AddVotingInfo(_live.LiveMaster.CardID, _live.LiveMaster.LiveListData.FBID, _live.LiveMaster.LiveListData.NickName);
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         });
         EventHandler.OnShowForm = OnShowForm;
         EventHandler.OnHideForm = OnHideForm;
@@ -1328,7 +1328,7 @@ public class LiveUI : UIController, IGameListener
         _UI.ChatObj.SetActive(false);
         CloseEmoji();
         UIStation.Class<GiftUI>().SetShow(_live.LiveMaster.CardID, 0);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
     void TrackMaster()
     {

@@ -18,19 +18,19 @@ public class MailBoxUI : UIController, IGameListener
         MailBox mailBox = CommonObject<MailBox>.Object;
         _view.BackBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             mailBox.CloseUI();
         });
         _view.ic_Mail.onValueChanged.AddListener(ShowMail);
         _view.ic_GetBonus.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             mailBox.MailID = MailList[_view.ic_Mail.value].ID;
             PlayerControl.CurrentControl.Mail_GetBonus();
         });
         _view.ic_Contact.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             CommonObject<Contact>.Object.OpenUI(ContactTargets.需要幫忙);
         });
         EventHandler.OnShowForm = OnShowForm;

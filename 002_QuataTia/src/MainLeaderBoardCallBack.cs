@@ -58,6 +58,6 @@ public class MainLeaderBoardCallBack : MonoBehaviour
 	{
         Debug.Log("More按鈕 ID:" + index);
         LeaderBoard.Instance.OpenUI();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 }

@@ -72,6 +72,6 @@ public class MainLeaderBoardCallBack2 : MonoBehaviour
     {
         Debug.Log("點擊用戶:" + index);
         PersonalStage.Instance.OpenPersonalStage(PlayerControl.CurrentControl.PlayerData.CardID, 0);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 }

@@ -301,7 +301,7 @@ public class MatchADUI : MonoBehaviour
         light.SetActive(true);
         light.transform.localPosition = new Vector3(0, -100, 0);
         light.transform.localScale = Vector3.one;
-        AudioClipManager.Instance.PlaySound(13);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundCorrect);
         yield return new WaitForSeconds(3);
         GameObject.Destroy(light);
         MessageDialog.Show(Message_475); 
@@ -315,7 +315,7 @@ public class MatchADUI : MonoBehaviour
         light.SetActive(true);
         light.transform.localPosition = new Vector3(0, -100, 0);
         light.transform.localScale = Vector3.one;
-        AudioClipManager.Instance.PlaySound(14);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundFailed);
         yield return new WaitForSeconds(3);
         GameObject.Destroy(light);
         MessageDialog.Show(Message_476);

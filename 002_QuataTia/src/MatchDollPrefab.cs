@@ -114,7 +114,7 @@ public class MatchDollPrefab : MonoBehaviour
         // Each light destroys itself after 4 seconds, so overlapping lights may pile up while that
         // many are active.
         UnityEngine.Object.Destroy(Light, 4.0f);
-        AudioClipManager.Instance.PlaySound(21);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundSupComplet);
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ public class MatchSettingPrefab : MonoBehaviour
     {
         LeaveBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             MatchManager.Instance.CloseMatchUI();
         });
     }

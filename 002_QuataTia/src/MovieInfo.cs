@@ -69,7 +69,7 @@ public class MovieInfo : MonoBehaviour
     public void PlayMovie()
     {
         playMode = true;
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         VideoPic.gameObject.SetActive(false);
         _ctrl.Play();
         FullScreen();

@@ -11,7 +11,7 @@ public class NewMessageUI : UIController
         _view = PrefabObject.GetComponent<NewMessageView>();
         _view.ic_Join.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             MsgData msg = _msg;
             Close();
             ChatRoom.Instance.OpenUI();

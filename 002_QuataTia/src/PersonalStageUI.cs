@@ -155,11 +155,11 @@ public class PersonalStageUI : UIController, IGameListener {
             R_GameInfomation r = TableData.GetData<R_GameInfomation>(1);
             PlayerControl.CurrentControl.SendVote(_personal.CardID, r.Index);
             RecordVoting.Instance.AddVotingInfo(_personal.CardID, _personal.FBID, _personal.Name);
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         });
         _view.CancelVote.onClick.AddListener(()=> {
             _view.VoteObj.SetActive(false);
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         });
         // Tapping the empty area shows the controls again and restarts the 3-second hide
         // countdown, but only once the video URLs have been resolved.
@@ -211,7 +211,7 @@ public class PersonalStageUI : UIController, IGameListener {
             UIStation.Class<GiftUI>().GoBack();
         }
 
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -274,7 +274,7 @@ public class PersonalStageUI : UIController, IGameListener {
     /// </summary>
     private void SongClick()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 
         int selectIndex = UIStation.Class<PersonalStageUI>().GetVideoIndex;
         SongData temp = new SongData();
@@ -314,7 +314,7 @@ public class PersonalStageUI : UIController, IGameListener {
             string[] _list = { string.Format("{0}", temp.SongName) };
             MessageDialog.Show(352, (byte)_list.Length, _list, null,
                 () => {
-                    AudioClipManager.Instance.PlaySound(1);
+                    AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
                     VideoList.Instance.RemoveList(temp.SongName);
                     _view.EditPic.LoadSprite(nofollowPic);
                     IsAddVideo = false;
@@ -1004,7 +1004,7 @@ public class PersonalStageUI : UIController, IGameListener {
 
         SetYoutubeVideo(VideoIndex);
         timer_f = 0;
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void NextVideo()
@@ -1021,7 +1021,7 @@ public class PersonalStageUI : UIController, IGameListener {
         }
         SetYoutubeVideo(VideoIndex);
         timer_f = 0;
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void LoadYoutubeSprite(string url)
@@ -1360,7 +1360,7 @@ public class PersonalStageUI : UIController, IGameListener {
     {
         CommonObject<EditSong>.Object.OpenUI();
         PauseClick();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -1369,7 +1369,7 @@ public class PersonalStageUI : UIController, IGameListener {
     private void NoticeClick()
     {
         CommonObject<FAQ>.Object.OpenUI(FAQ_Categories.活動相關);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         PauseClick();
     }
 
@@ -1379,7 +1379,7 @@ public class PersonalStageUI : UIController, IGameListener {
     private void ReportClick()
     {
         CommonFunction.MailInform(_personal.CardID, _personal.Name);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -1394,7 +1394,7 @@ public class PersonalStageUI : UIController, IGameListener {
                 Application.OpenURL("https://support.example/bug-report");
             },
         null);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -1404,7 +1404,7 @@ public class PersonalStageUI : UIController, IGameListener {
 	{
         UIStation.Class<GiftUI>().SetShow(PersonalStage.Instance.CardID, 0);
 
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -1415,7 +1415,7 @@ public class PersonalStageUI : UIController, IGameListener {
 		OpenMessageDialog (0);
         VerticalScroll.RefillCells(1);
 
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
 	/// <summary>
@@ -1564,7 +1564,7 @@ public class PersonalStageUI : UIController, IGameListener {
 		_view.DonateText.text = R_String.Get(Message_132);//本月總打賞
 		int totalCount = donation.DonationCount;
 		_view.CmarmValue.text = string.Format(" {0} {1}", R_String.Get(Message_133), CommonObject<Donation>.Object.TargetCharm);//本月總打賞主播
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 
         GiftData temp;
         int num;
@@ -1705,7 +1705,7 @@ public class PersonalStageUI : UIController, IGameListener {
 	{
 		string str = _view.InputMsg.text;
 
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         if (!_personal.Check_Message(str))
         {
             return;
@@ -1737,7 +1737,7 @@ public class PersonalStageUI : UIController, IGameListener {
     /// </summary>
     private void OpenEmoji()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     public void RefreshView(int idx)

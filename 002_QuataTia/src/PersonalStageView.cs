@@ -124,7 +124,7 @@ public class PersonalStageView : MonoBehaviour {
         FeaturesBtn.onClick.AddListener(() =>
         {
             MenuObj.SetActive(!MenuObj.activeSelf);
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         });
 
         DonateUI.SetActive(false);

@@ -11,7 +11,7 @@ public class PhoneLoginUI : UIController
         PhoneLogin phoneLogin = CommonObject<PhoneLogin>.Object;
         _view.BackBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             phoneLogin.CloseUI();
         });
         _view.ic_SendTie.onClick.AddListener(() =>

@@ -97,7 +97,7 @@ public class PlayGroundUI : UIController, IGameListener
             int        leaderboardWantToSee    = i + 1;
             _UIPlayGround.LeaderBoardStages[i].GetComponent<Button>().onClick.AddListener(() =>
             {
-                AudioClipManager.Instance.PlaySound(1);
+                AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
                 ChangeLeaderBoardStaegeColor(leaderboardWantToSee);
                 SeeLeaderBoardByID(leaderboardWantToSee);
             });
@@ -127,7 +127,7 @@ public class PlayGroundUI : UIController, IGameListener
         // Only 0 starts a round; any other value is ignored here.
         if (result == 0)
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             CardGameCanGetIn.Instance.scoreBoardLock = 0;
             // Reuses the existing game form if there is one, otherwise shows a new one whose
             // Create starts the game.
@@ -356,7 +356,7 @@ public class PlayGroundUI : UIController, IGameListener
 
     public void UIBackBtnOnClick()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         // While the leaderboard is open, back closes only the leaderboard.
         if ( UnitAllLeaderBoard.Instance.leaderBoardLock == true)
         {
@@ -371,21 +371,21 @@ public class PlayGroundUI : UIController, IGameListener
 
     private void ClosePlayGroundUI()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         // Clears the play lock so the playground can be opened again.
         CardGameCanGetIn.Instance.playCardGameLock = 0;
         UIStation.Class<PlayGroundUI>().Hide();
     }
     private void UISeeLeaderBoardBtnOnClick()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         ChangeLeaderBoardStaegeColor(1);
         SeeLeaderBoardByID(1);
     }
 
     private void ClickBackBtnWhenLeaderBoardIsOpen()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         //關閉LeaderBoardPanel
         UnitAllLeaderBoard.Instance.leaderBoardLock = false;
         _UIPlayGround.leaderBoardPanel.SetActive(false);

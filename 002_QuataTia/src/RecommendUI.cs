@@ -21,7 +21,7 @@ public class RecommendUI : UIController {
         _view.BackBtn.onClick.AddListener(() => {
             Recommend.Instant.CloseUI();
             LeaderBoard.Instance.CloseUI();
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         });
         // Moves the leaderboard UI to this prefab's depth so both share the same z.
         UIStation.Class<LeaderBoardUI>().transform.position = new Vector3(0, 0, PrefabObject.transform.position.z);
@@ -34,7 +34,7 @@ public class RecommendUI : UIController {
     {
         Recommend.Instant.CloseUI();
         LeaderBoard.Instance.CloseUI();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void OnShowForm()

@@ -88,7 +88,7 @@ public class RecordedVideoUI : UIController
 
         _view.SubmitBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 
             // An empty song name blocks the confirm dialog.
             if (_view.SongName.text == string.Empty)
@@ -104,7 +104,7 @@ public class RecordedVideoUI : UIController
         
         _view.ReturnBtn.onClick.AddListener( ()=> {
 
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             StopRecord();
             _recordedVideo.CloseUI();
         });
@@ -114,7 +114,7 @@ public class RecordedVideoUI : UIController
 
     protected override void OnBackPressed()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 
         StopRecord();
         _recordedVideo.CloseUI();
@@ -401,7 +401,7 @@ public class RecordedVideoUI : UIController
 
 	private void StartRecord()
 	{
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         try{
             string APPPath = Application.persistentDataPath;
             
@@ -436,7 +436,7 @@ public class RecordedVideoUI : UIController
     /// </summary>
     void StopRecord()
 	{
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         if (Record) App.Behaviour.StartCoroutine (LoadVideoImage ());
 		_view.StopBtn.gameObject.SetActive(false);
 		_view.UploadBtn.gameObject.SetActive(true);
@@ -500,7 +500,7 @@ public class RecordedVideoUI : UIController
     /// </summary>
     void ChangeCamera()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         isFront = !isFront;
         StopRecord();
         Init();
@@ -509,13 +509,13 @@ public class RecordedVideoUI : UIController
 
     void ClickRerecord()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         MessageDialog.Show(Message_130, null, ReRecord, null);
     }
 
     void ReRecord()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 
         Init();
         InitCamera();
@@ -523,7 +523,7 @@ public class RecordedVideoUI : UIController
 
     void OpenUploadWindow()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         _view.UploadObj.SetActive(true);
     }
 
@@ -559,12 +559,12 @@ public class RecordedVideoUI : UIController
 
     void PlayVideo()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         Handheld.PlayFullScreenMovie(Application.persistentDataPath + "/" + savename, Color.black);
     }
 
 	void CancelClick(){
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 
         _view.Input_SongName.text = string.Empty;
         _view.UploadObj.gameObject.SetActive(false);

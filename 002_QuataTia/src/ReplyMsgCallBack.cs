@@ -99,7 +99,7 @@ public class ReplyMsgCallBack : MonoBehaviour {
         // the main message's author.
         uint CardID = PersonalStage.Instance.MessageList[MessageIndex].MainMessage.CardID;
         UIStation.Class<PersonalStageUI>().OpenMessageDialog(1, MainMsgTrans, MessageNo, CardID);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void DeleteClick()
@@ -118,6 +118,6 @@ public class ReplyMsgCallBack : MonoBehaviour {
         // Pauses stage playback while the character profile is open.
         CommonObject<Character>.Object.OpenUI(messageData.CardID);
         UIStation.Class<PersonalStageUI>().PauseClick();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 }

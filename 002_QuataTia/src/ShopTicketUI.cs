@@ -69,7 +69,7 @@ public class ShopTicketUI : UIController, IGameListener
     void GoBack()
     {
         Hide();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>

@@ -102,7 +102,7 @@ public class SignUpRuleInfo : MonoBehaviour
         PauseVideoBtn.onClick.AddListener(PauseClick);
         PlayVideoBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             _ctrl.Play();
             PlayVideoBtn.gameObject.SetActive(false);
             PauseVideoBtn.gameObject.SetActive(true);
@@ -215,7 +215,7 @@ public class SignUpRuleInfo : MonoBehaviour
                 dataInfo.SetIndex(index);
                 SignUpManager.Instance.SignIndex = Data.Index;
                 UIStation.Class<SignUpUI>().CloseScrollRect();
-                AudioClipManager.Instance.PlaySound(1);
+                AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
                 PauseClick();
             }
             else

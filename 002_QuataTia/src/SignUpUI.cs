@@ -60,12 +60,12 @@ public class SignUpUI : UIController
         // Sending always goes through a confirm dialog; SendAccess runs only on confirm.
         dataInfo.GoSignUp.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             MessageDialog.Show(MsgID122, SendAccess, SendCancel);
         });
         dataInfo.CancelBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             signUPmain.DirectSignObj.SetActive(false);
         });
         // Back steps out one level: direct sign-up to the select view, then the form to the list,
@@ -73,7 +73,7 @@ public class SignUpUI : UIController
         // same.
         signUPmain.BackBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             if (signUPmain.DataFillObj.activeSelf)
             {
                 if (signUPmain.DirectSignObj.activeSelf)
@@ -92,24 +92,24 @@ public class SignUpUI : UIController
             {
                 Hide();
             }
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         });
 
         signUPmain.DirectBtn.onClick.AddListener(() =>
         {
             signUPmain.DirectSignObj.SetActive(true);
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         });
 
         signUPmain.SelectVideoBtn.onClick.AddListener(() =>
         {
             VideoPick.Instant.OpenUI(VideoPick.VideoPickState.SignUP, 0);
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         });
 
         signUPmain.RecordBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             RecordedVideo.Instant.OpenUI(RecordedVideo.RecordedVideoState.SignUP, 0);
         });
 
@@ -120,7 +120,7 @@ public class SignUpUI : UIController
 
     protected override void OnBackPressed()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         if (signUPmain.DataFillObj.activeSelf)
         {
             if (signUPmain.DirectSignObj.activeSelf)
@@ -139,7 +139,7 @@ public class SignUpUI : UIController
         {
             Hide();
         }
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void OnShowForm()

@@ -445,14 +445,14 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
             stage.FBFeed(2);
         }
 
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void LineShare()
     {
         Application.OpenURL(string.Format(CStr.LineShareLink, R_String.Get(924), R_String.Get(926)));
         BarManager.Instance.CheckAndSend();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void NoVideoBtn1Click()
@@ -460,7 +460,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
         if (!PlayerControl.CurrentControl.PlayerData.IsApplied)
         {
             UIStation.Class<SignUpUI>().Show();
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         }
         else
         {
@@ -471,14 +471,14 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
     private void NoVideoBtn2Click()
     {
         UIStation.Class<PersonalStageUI>().OpenMessageDialog(0, null, 0, 0);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void PicClick()
     {
         CommonObject<Character>.Object.OpenUI(this.stage.CardID);
         UIStation.Class<PersonalStageUI>().PauseClick();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void FollowClick()
@@ -493,7 +493,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
         {
             CommonObject<Character>.Object.Send_SetTrack(this.stage.CardID, !this.stage.IsFollow);
         }
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -610,14 +610,14 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
     private void ReplyClick()
     {
         UIStation.Class<PersonalStageUI>().OpenMessageDialog(1, this.transform, msgData.MainMessage.MessageNo, msgData.MainMessage.CardID);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     private void MsgPicClick()
     {
         CommonObject<Character>.Object.OpenUI(this.msgData.MainMessage.CardID);
         UIStation.Class<PersonalStageUI>().PauseClick();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -843,7 +843,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
                     PlayerControl.CurrentControl.SendMessageBoard_ViewReply(this.stage.CardID, this.msgData.MainMessage.MessageNo,
                         this.msgData.ReplyMessage[this.msgData.ReplyMessage.Count - 1].ReplyNo);
                 	UIStation.Class<PersonalStageUI>().SetTransform = this.transform;
-                    AudioClipManager.Instance.PlaySound(1);
+                    AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
                 }
             }
             else

@@ -144,7 +144,7 @@ public class TrackGridCallBack : MonoBehaviour {
 			}
 		} else {
 			UIStation.Class<EditSongUI>().OpenSelectWindow((byte)(index + 1));
-			AudioClipManager.Instance.PlaySound(1);
+			AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 		}
 
 
@@ -154,6 +154,6 @@ public class TrackGridCallBack : MonoBehaviour {
 	{
 		// The server expects a 1-based track number.
 		PlayerControl.CurrentControl.Send_SetMasterSong((byte)(index+1));
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 	}
 }

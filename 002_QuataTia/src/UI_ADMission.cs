@@ -113,13 +113,13 @@ public class UI_ADMission : MonoBehaviour, IGameListener
 
 
 
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void OnQA()
     {
         CommonObject<FAQ>.Object.OpenUI(FAQ_Categories.APP相關);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     public void Init()

@@ -166,7 +166,7 @@ public class UI_BigMap : MonoBehaviour
         PauseVideoBtn.onClick.AddListener(PauseClick);
         PlayVideoBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             _ctrl.Play();
             PlayVideoBtn.gameObject.SetActive(false);
             PauseVideoBtn.gameObject.SetActive(true);
@@ -459,7 +459,7 @@ public class UI_BigMap : MonoBehaviour
     {
         CommonObject<CharacterSearch>.Object.OpenUI();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -478,14 +478,14 @@ public class UI_BigMap : MonoBehaviour
                     HorizontalScrollRect[i].horizontalNormalizedPosition = 0.32f;
                 }
             }
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void OnSystem()
     {
         UIStation.Class<SystemPreferenceUI>().Show();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void OnReport()
@@ -494,19 +494,19 @@ public class UI_BigMap : MonoBehaviour
         {
             Application.OpenURL(FansLink);
         });
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
     void OnQA()
     {
         CommonObject<FAQ>.Object.OpenUI(FAQ_Categories.APP相關);
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
     void OnContract()
     {
         CommonObject<FAQ>.Object.OpenUI(FAQ_Categories.使用者合約);
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
     /// <summary>
     /// HideAction must be assigned before any menu action is used, because it is called without a
@@ -522,12 +522,12 @@ public class UI_BigMap : MonoBehaviour
     {
         CommonObject<MailBox>.Object.OpenUI();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void FAQClick()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -540,21 +540,21 @@ public class UI_BigMap : MonoBehaviour
 
         UIStation.Class<AbRequestUI>().Show();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void VoteClick()
     {
         CommonObject<RecordVoting>.Object.OpenUI(PlayerControl.CurrentControl.PlayerData.CardID);
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void PostClick()
     {
         CommonObject<UI_Bulletin>.Object.OpenUI(0);
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     /// <summary>
@@ -584,7 +584,7 @@ public class UI_BigMap : MonoBehaviour
                 CloseMenu();
                 break;
         }
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void Amusement()
@@ -595,28 +595,28 @@ public class UI_BigMap : MonoBehaviour
     {
         UIStation.Class<LeaderBoardUI>().Show();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void Bar()
     {
         UIStation.Class<JayBarUI>().Show();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void Follow()
     {
         CommonObject<FansList>.Object.OpenUI(FansList.ContentPage.Track, PlayerControl.CurrentControl.PlayerData.CardID);
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void Fans()
     {
         if (string.IsNullOrEmpty(FansLink))
             return;
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         Application.OpenURL(FansLink);
     }
 
@@ -635,41 +635,41 @@ public class UI_BigMap : MonoBehaviour
         {
             PlayerControl.CurrentControl.Send_Ask_Arena();
         }
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void Scout()
     {
         UIStation.Class<VideoListUI>().Show();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void contest()
     {
         PlayerControl.CurrentControl.Send_Ask_Contest();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void LiveShow()
     {
         Live.Instance.Protocol_OpenLiveUI();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void LiveChat()
     {
         ChatRoom.Instance.OpenUI();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void Cashapon()
     {
         UIStation.Class<GashaponUI>().Show();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void Club()
@@ -680,14 +680,14 @@ public class UI_BigMap : MonoBehaviour
     {
         CommonObject<Character>.Object.OpenUI(PlayerControl.CurrentControl.PlayerData.CardID);
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void Mall()
     {
         UIStation.Class<ShopTicketUI>().Show();
         CloseMenu();
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void PauseClick()

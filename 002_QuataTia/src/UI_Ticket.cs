@@ -54,7 +54,7 @@ public class UI_Ticket : MonoBehaviour
 	// 兌換會員卡
 	void GetAndCheck ()
 	{
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 		// Redeems whichever ticket was last loaded by SetData.
 		ShopTicketManager.Instance.GetTicket(data);	
 	}

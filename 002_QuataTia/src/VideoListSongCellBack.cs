@@ -78,14 +78,14 @@ public class VideoListSongCellBack : MonoBehaviour
 	private void BtnClick() 
 	{
 		// 播放歌曲
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 		UIStation.Class<VideoListUI>().SongBtnClick(MyNum);
 	}
 
 	private void RemoveClick() 
 	{
 		// 刪除名單
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 		UIStation.Class<VideoListUI>().RemoveSongClick(MyNum);
 		Debug.Log ("RemoveClick");
 	}
@@ -93,7 +93,7 @@ public class VideoListSongCellBack : MonoBehaviour
 	private void MoreClick() 
 	{
 		// 前往個人頁面
-		AudioClipManager.Instance.PlaySound(1);
+		AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
 		UIStation.Class<VideoListUI>().OpenPersonalStage(MyNum);
 	}
 }

@@ -40,7 +40,7 @@ public class VideoListUI : UIController
         _View = PrefabObject.GetComponent<VideoListView>();
         _View.BackBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             Hide();
         });
         _View.RandomBtn.onClick.AddListener(() => RandomBtnClick());
@@ -175,7 +175,7 @@ public class VideoListUI : UIController
     {
         MessageDialog.Show(MSG_351, () =>
          {
-             AudioClipManager.Instance.PlaySound(1);
+             AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
              Hide();
              UIStation.Class<LeaderBoardUI>().Show();
          });
@@ -531,7 +531,7 @@ public class VideoListUI : UIController
         SetYoutubeVideo(VideoIndex);
         SetPlayImage();
         timer_f = 0.0f;
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     //往後一首
@@ -551,7 +551,7 @@ public class VideoListUI : UIController
         SetYoutubeVideo(VideoIndex);
         SetPlayImage();
         timer_f = 0.0f;
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
 
     void LoadYoutubeSprite(string url)
@@ -777,7 +777,7 @@ public class VideoListUI : UIController
         string[] temData = new string[] { string.Format("{0}", _VideoList.GetData[SongNum].SongName) };
         MessageDialog.Show(MSG_352, (byte)temData.Length, temData, null, () =>
             {
-                AudioClipManager.Instance.PlaySound(1);
+                AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
                 _VideoList.RemoveList(_VideoList.GetData[SongNum].SongName);
             });
     }
@@ -805,7 +805,7 @@ public class VideoListUI : UIController
     /// </summary>
     protected override void OnBackPressed()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         Recommend.Instant.CloseUI();
         Hide();
     }

@@ -165,7 +165,7 @@ public class VideoPickCallBack : MonoBehaviour
         string value = _items[selIndex].FilePath;
         UIStation.Class<VideoPickUI>().SelectVideo(_items[selIndex]);
         Debug.Log(value);
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
     }
     /// <summary>
     /// Reached through BroadcastMessage with SeekPos, and only the row containing that index

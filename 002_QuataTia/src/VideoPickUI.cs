@@ -33,7 +33,7 @@ public class VideoPickUI : UIController
             
         _view.Return.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             _videoPick.CloseUI();
         });
         _view.ScrollItem.SetActive(false);
@@ -48,7 +48,7 @@ public class VideoPickUI : UIController
 
         _view.SubmitBtn.onClick.AddListener(() =>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             // An empty name shows a dialog and stops; otherwise the user confirms before the
             // upload starts.
             if (_view.SongName.text == string.Empty)
@@ -61,7 +61,7 @@ public class VideoPickUI : UIController
 
         _view.CancelBtn.onClick.AddListener(()=>
         {
-            AudioClipManager.Instance.PlaySound(1);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
             _view.SongInput.text = "";
             _view.SubmitObj.SetActive(false);
         });
@@ -80,7 +80,7 @@ public class VideoPickUI : UIController
 
     protected override void OnBackPressed()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         _videoPick.CloseUI();
     }
 
@@ -240,14 +240,14 @@ public class VideoPickUI : UIController
     VideoPickItem _item;
     private void PlayVideo()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         // Requires SelectVideo to have run first, since _item is otherwise null.
         Handheld.PlayFullScreenMovie(_item.FilePath, Color.black, FullScreenMovieControlMode.Full);
     }
     
     private void ClickUpload()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         _view.SubmitObj.SetActive(true);
     }
 
@@ -260,7 +260,7 @@ public class VideoPickUI : UIController
     }
     private void Reselect()
     {
-        AudioClipManager.Instance.PlaySound(1);
+        AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         _view.SelectObj.SetActive(true);
         _view.UploadObj.SetActive(false);
     }

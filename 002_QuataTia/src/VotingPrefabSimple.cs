@@ -159,7 +159,7 @@ public class VotingPrefabSimple : MonoBehaviour
         {
             SingerData data = _Match.SingerList[idx];
             PlayerControl.CurrentControl.Send_Vote_for_Singer(data.No, data.CardID);
-            AudioClipManager.Instance.PlaySound(19);
+            AudioClipManager.Instance.PlaySound(GlobalConst.soundVoteSuccess);
         }
     }
 }
