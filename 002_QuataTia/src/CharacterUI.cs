@@ -704,10 +704,10 @@ public class CharacterUI : UIController, IGameListener
     void IGameListener.OnMessage(int observer)
     {
 
-            if (observer == 22)
+            if (observer == (int)ClientObserver.GetGiftLight)
             {
                 int LayerCount = this.gameObject.transform.parent.childCount;
-                // Reacts to observer 22 only while this screen is the last sibling, that is, on
+                // Reacts to the gift light only while this screen is the last sibling, that is, on
                 // top of its layer.
                 if (this.gameObject.transform.parent.GetChild(LayerCount - 1) == this.gameObject.transform)
                 {

@@ -613,8 +613,8 @@ public class ChatRoomUI : UIController, IGameListener
     {
         switch (observer)
         {
-            // Observer 22 is the one this screen asks for in OnShowForm, the gift light.
-            case 22:
+            // The gift light, which this screen asks for in OnShowForm.
+            case (int)ClientObserver.GetGiftLight:
                 _view.CheckGiftLight();
                 break;
         }

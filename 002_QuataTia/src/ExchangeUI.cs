@@ -21,7 +21,7 @@ public class ExchangeUI : UIController, IGameListener
 	{
 		switch (observer)
 		{
-		case 10:
+		case (int)ClientObserver.PlayerDiamond:
 			exchangeUI.Diamond.text = _player.Diamond.ToString ();
 			break;
 		}

@@ -157,13 +157,12 @@ public class UI_ADMission : MonoBehaviour, IGameListener
     }
 
     /// <summary>
-    /// Observer 10 is the diamond change and 11 the gold change; the Text checks skip updates after
-    /// the labels are destroyed.
+    /// The Text checks skip updates after the labels are destroyed.
     /// </summary>
     void IGameListener.OnMessage(int observer)
     {
         // 鑽石變動
-        if (observer == 10)
+        if (observer == (int)ClientObserver.PlayerDiamond)
         {
             if (Diamond != null)
             {
@@ -173,7 +172,7 @@ public class UI_ADMission : MonoBehaviour, IGameListener
         }
 
         // 金幣變動
-        if (observer == 11)
+        if (observer == (int)ClientObserver.PlayerGold)
         {
             if (Gold != null)
             {
