@@ -265,7 +265,7 @@ public class CardGameControler : MonoBehaviour
 
     public void ReSetPlayCardGameLock()
     {
-        CardGameCanGetIn.Instance.playCardGameLock = 0;
+        CardGameCanGetIn.Instance.playCardGameLock = CardGameCanGetIn.GAME_LOCK_NOT_ENTER;
     }
 
     /// <summary>

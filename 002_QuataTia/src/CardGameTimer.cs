@@ -72,7 +72,7 @@ public class CardGameTimer : MonoBehaviour
     void EndGame()
     {
         CardGameCanGetIn.Instance.gameStart = false;
-        CardGameCanGetIn.Instance.scoreBoardLock = 1;
+        CardGameCanGetIn.Instance.scoreBoardLock = CardGameCanGetIn.SCOREBOARD_LOCK_CAN_SEE;
         ClientSend_FinishCardGame();
         _cardGamePanel.ScoreBlackBoard.SetActive(true);
         // Scores are cleared right after the send call, so that call must use them before this

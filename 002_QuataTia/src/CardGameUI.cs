@@ -315,7 +315,7 @@ public class CardGameUI : UIController, IGameListener
         {
             // Only a result for a round started from this form is shown; StartGameByMode sets the
             // lock to 0 before a new round.
-            if (CardGameCanGetIn.Instance.scoreBoardLock == 1)
+            if (CardGameCanGetIn.Instance.scoreBoardLock == CardGameCanGetIn.SCOREBOARD_LOCK_CAN_SEE)
             {
                 // 0 is a scored result with a server rank; 1 to 4 show the client's own pair count
                 // with a message and rank 0. Other values show nothing.

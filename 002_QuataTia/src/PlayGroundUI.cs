@@ -128,7 +128,7 @@ public class PlayGroundUI : UIController, IGameListener
         if (result == 0)
         {
             AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
-            CardGameCanGetIn.Instance.scoreBoardLock = 0;
+            CardGameCanGetIn.Instance.scoreBoardLock = CardGameCanGetIn.SCOREBOARD_LOCK_NOT_SEE;
             // Reuses the existing game form if there is one, otherwise shows a new one whose
             // Create starts the game.
             if (UIStation.Exist<CardGameUI>())
@@ -373,7 +373,7 @@ public class PlayGroundUI : UIController, IGameListener
     {
         AudioClipManager.Instance.PlaySound(GlobalConst.soundClick);
         // Clears the play lock so the playground can be opened again.
-        CardGameCanGetIn.Instance.playCardGameLock = 0;
+        CardGameCanGetIn.Instance.playCardGameLock = CardGameCanGetIn.GAME_LOCK_NOT_ENTER;
         UIStation.Class<PlayGroundUI>().Hide();
     }
     private void UISeeLeaderBoardBtnOnClick()

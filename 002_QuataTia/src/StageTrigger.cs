@@ -36,9 +36,9 @@ public class StageTrigger
     /// </summary>
     public void ChooseStage(int UserStageChoose)
     {
-        if (CardGameCanGetIn.Instance.playCardGameLock == 0)
+        if (CardGameCanGetIn.Instance.playCardGameLock == CardGameCanGetIn.GAME_LOCK_NOT_ENTER)
         {
-            CardGameCanGetIn.Instance.playCardGameLock = 1;
+            CardGameCanGetIn.Instance.playCardGameLock = CardGameCanGetIn.GAME_LOCK_CHOOSE_STAGE;
             CardGameCanGetIn.Instance.cardGameIdWantToPlay = UserStageChoose;
             int signId = TableData.GetData<R_CardGame>(1).DaySignID;
             int SignCount = PlayerControl.CurrentControl.PlayerData.StaticSignCount.GetCount(signId);
@@ -134,16 +134,16 @@ public class StageTrigger
     }
     static void ReSetPlayCardGameLock()
     {
-        CardGameCanGetIn.Instance.playCardGameLock = 0;
+        CardGameCanGetIn.Instance.playCardGameLock = CardGameCanGetIn.GAME_LOCK_NOT_ENTER;
 
     }
     public void CheckCanEnterOrNot()
     {
         // Only a pending choice sends; moving to 2 stops a second tap or callback from sending
         // twice.
-        if (CardGameCanGetIn.Instance.playCardGameLock == 1)
+        if (CardGameCanGetIn.Instance.playCardGameLock == CardGameCanGetIn.GAME_LOCK_CHOOSE_STAGE)
         {
-            CardGameCanGetIn.Instance.playCardGameLock = 2;
+            CardGameCanGetIn.Instance.playCardGameLock = CardGameCanGetIn.GAME_LOCK_ENTER_GAME;
             var gameID = (byte)CardGameCanGetIn.Instance.cardGameIdWantToPlay;
 
             PlayerControl.CurrentControl.Send_ChallengeCardGame(gameID);

@@ -47,9 +47,9 @@
         {
             cardGameIdWantToPlay = 0;
             cardGameIdWantCostDimand = 0;
-            playCardGameLock = 0;
+            playCardGameLock = GAME_LOCK_NOT_ENTER;
             getIN = 0;
-            scoreBoardLock = 0;
+            scoreBoardLock = SCOREBOARD_LOCK_NOT_SEE;
             gameStart = false;
         }
 
@@ -58,9 +58,9 @@
         /// </summary>
         public void ResetDataWithOutStageInfo()
         {
-            playCardGameLock = 0;
+            playCardGameLock = GAME_LOCK_NOT_ENTER;
             getIN = 0;
-            scoreBoardLock = 0;
+            scoreBoardLock = SCOREBOARD_LOCK_NOT_SEE;
             gameStart = false;
         }
     }
