@@ -44,13 +44,13 @@ public class ADDescItem : MonoBehaviour
 
         if (Data.Kind != 1)
         {
-            LinkTxt.text = R_String.Get(GlobalConst.DescLinkName[(int)Data.Kind]);
+            LinkTxt.text = R_String.Get(GlobalConst.DescLinkName[Data.Kind]);
         }
         else
         {
             // For Kind 1, the string ID one past the base entry labels the state where the action
             // is available.
-            LinkTxt.text = CanDoAction ? R_String.Get(GlobalConst.DescLinkName[(int)Data.Kind] + 1) : R_String.Get(GlobalConst.DescLinkName[(int)Data.Kind]);
+            LinkTxt.text = CanDoAction ? R_String.Get(GlobalConst.DescLinkName[Data.Kind] + 1) : R_String.Get(GlobalConst.DescLinkName[Data.Kind]);
         }
     }
     private void CheckOpen()
@@ -100,7 +100,7 @@ public class ADDescItem : MonoBehaviour
             case QAStatus.HasSgin_End:
                 // Message 182 is shown before the end-sign request is sent. Both collected-reward
                 // and already-signed states take this path.
-                MessageDialog.Show((ushort)182, null, null, null);
+                MessageDialog.Show(182, null, null, null);
                 PlayerControl.CurrentControl.Send_AskEndSign((byte)Data.Idx);
                 gameObject.SetActive(false);
                 break;

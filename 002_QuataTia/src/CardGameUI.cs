@@ -143,7 +143,7 @@ public class CardGameUI : UIController, IGameListener
     private void GenSingleCard(int index)
     {
         //gen one card
-        _cardGamePanel.duplicateObject[index] = Instantiate(_cardGamePanel.originImage) as GameObject;
+        _cardGamePanel.duplicateObject[index] = Instantiate(_cardGamePanel.originImage);
         _cardGamePanel.duplicateObject[index].transform.SetParent(_cardGamePanel.gamePalel.transform);
         _cardGamePanel.duplicateObject[index].transform.localPosition = Vector3.zero;
         _cardGamePanel.duplicateObject[index].transform.localScale    = Vector3.one;

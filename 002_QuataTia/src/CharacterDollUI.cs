@@ -91,7 +91,7 @@ public class CharacterDollUI : UIController
                 Object.DestroyImmediate(_doll_effect);
 
             if (slot.Prefab)
-                _doll_effect = Object.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect = Object.Instantiate(slot.Prefab, slot.transform, false);
         };
 
 

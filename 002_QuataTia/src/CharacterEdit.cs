@@ -128,7 +128,7 @@ public class CharacterEdit
 
             // The try block also catches bad dates such as 31 February, as well as text that does
             // not fit in a byte.
-            DateTime selectdate = new DateTime((int)date.Year, (int)date.Month, (int)date.Day);
+            DateTime selectdate = new DateTime(date.Year, date.Month, date.Day);
             DateTime nowdate = PlayerControl.CurrentControl.ServerTime;
             if (selectdate > nowdate)
                 throw new Exception("生日不合理！");

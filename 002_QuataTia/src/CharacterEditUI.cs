@@ -178,7 +178,7 @@ public class CharacterEditUI : UIController
         view.ic_Gender_Boy.isOn = players.Gender == 0;
 
         //Area資料格式整理
-        view.ic_Area.value = (int)players.CityID;
+        view.ic_Area.value = players.CityID;
 
         string captionText = players.Birth.Year > 0 ? players.Birth.Year.ToString() : view.ic_BirthYear_Text.text;
         // FindIndex returns -1 if the stored year is outside the 100-year list; the caption is

@@ -181,7 +181,7 @@ public class ChatRoom
             view.ic_DollPic[i].LoadDoll(list[i].No);
             view.ic_DollPic2[i].gameObject.SetActive(list[i].Applied == 1);
             view.ic_DollName[i].text = list[i].NickName;
-            R_Doll doll = TableData.GetData<R_Doll>((int)list[i].No);
+            R_Doll doll = TableData.GetData<R_Doll>(list[i].No);
             view.ic_EffectSolt[i].LoadParticle(doll == null ? 0 : doll.EffectID);
         }
     }

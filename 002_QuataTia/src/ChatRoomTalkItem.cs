@@ -101,12 +101,12 @@ public class ChatRoomTalkItem : MonoBehaviour
         // own plain messages use A1 and their vote posts use B1.
         if (_item.CardID == PlayerControl.CurrentControl.PlayerData.CardID)
         {
-            A1.SetActive(_item.Singer_CardID == (uint)0);
+            A1.SetActive(_item.Singer_CardID == 0);
             A2.SetActive(false);
             A3.SetActive(false);
-            B1.SetActive(_item.Singer_CardID != (uint)0);
+            B1.SetActive(_item.Singer_CardID != 0);
             B2.SetActive(false);
-            if (_item.Singer_CardID != (uint)0)
+            if (_item.Singer_CardID != 0)
             {
                 B1_Head.LoadPersonalImage(_item.CardID, _item.FBID);
                 // Any nonzero Applied value shows the applied mark.
@@ -162,9 +162,9 @@ public class ChatRoomTalkItem : MonoBehaviour
             // the singer check comes before the A2 check.
             A1.SetActive(false);
             B1.SetActive(false);
-            B2.SetActive(_item.Singer_CardID != (uint)0);
+            B2.SetActive(_item.Singer_CardID != 0);
 
-            if (_item.Singer_CardID != (uint)0)
+            if (_item.Singer_CardID != 0)
             {
                 A2.SetActive(false);
                 A3.SetActive(false);
@@ -269,7 +269,7 @@ public class ChatRoomTalkItem : MonoBehaviour
     private void OpenPersonal()
     {
         // Only vote posts carry a singer to open.
-        if (_item.Singer_CardID != (uint)0)
+        if (_item.Singer_CardID != 0)
         {
             PersonalStage.Instance.OpenPersonalStage(_item.Singer_CardID, 0);
         }
@@ -280,10 +280,10 @@ public class ChatRoomTalkItem : MonoBehaviour
         var gameInfo = TableData.GetData<R_GameInfomation>(1);
 
         //報有限制
-        var TStart = new System.DateTime((int)gameInfo.TicketTimeSYY, (int)gameInfo.TicketTimeSMM, (int)gameInfo.TicketTimeSDD, (int)gameInfo.TicketTimeSHH, 0, 0);
+        var TStart = new System.DateTime(gameInfo.TicketTimeSYY, gameInfo.TicketTimeSMM, gameInfo.TicketTimeSDD, gameInfo.TicketTimeSHH, 0, 0);
         // Both bounds have hour resolution, with minutes and seconds set to zero. The DateTime
         // constructor throws if the table holds an invalid date.
-        var TEnd = new System.DateTime((int)gameInfo.TicketTimeEYY, (int)gameInfo.TicketTimeEMM, (int)gameInfo.TicketTimeEDD, (int)gameInfo.TicketTimeEHH, 0, 0);
+        var TEnd = new System.DateTime(gameInfo.TicketTimeEYY, gameInfo.TicketTimeEMM, gameInfo.TicketTimeEDD, gameInfo.TicketTimeEHH, 0, 0);
 
 
         string[] Str = new string[1];

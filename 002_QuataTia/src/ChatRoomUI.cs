@@ -118,70 +118,70 @@ public class ChatRoomUI : UIController, IGameListener
                     if (_doll_effect[0])
                         GameObject.DestroyImmediate(_doll_effect[0]);
                     if (slot.Prefab)
-                        _doll_effect[0] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                        _doll_effect[0] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
                 });
         _view.ic_EffectSolt[1].OnCompleted = (slot =>
         {
             if (_doll_effect[1])
                 GameObject.DestroyImmediate(_doll_effect[1]);
             if (slot.Prefab)
-                _doll_effect[1] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[1] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
         _view.ic_EffectSolt[2].OnCompleted = (slot =>
         {
             if (_doll_effect[2])
                 GameObject.DestroyImmediate(_doll_effect[2]);
             if (slot.Prefab)
-                _doll_effect[2] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[2] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
         _view.ic_EffectSolt[3].OnCompleted = (slot =>
         {
             if (_doll_effect[3])
                 GameObject.DestroyImmediate(_doll_effect[3]);
             if (slot.Prefab)
-                _doll_effect[3] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[3] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
         _view.ic_EffectSolt[4].OnCompleted = (slot =>
         {
             if (_doll_effect[4])
                 GameObject.DestroyImmediate(_doll_effect[4]);
             if (slot.Prefab)
-                _doll_effect[4] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[4] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
         _view.ic_EffectSolt[5].OnCompleted = (slot =>
         {
             if (_doll_effect[5])
                 GameObject.DestroyImmediate(_doll_effect[5]);
             if (slot.Prefab)
-                _doll_effect[5] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[5] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
         _view.ic_EffectSolt[6].OnCompleted = (slot =>
         {
             if (_doll_effect[6])
                 GameObject.DestroyImmediate(_doll_effect[6]);
             if (slot.Prefab)
-                _doll_effect[6] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[6] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
         _view.ic_EffectSolt[7].OnCompleted = (slot =>
         {
             if (_doll_effect[7])
                 GameObject.DestroyImmediate(_doll_effect[7]);
             if (slot.Prefab)
-                _doll_effect[7] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[7] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
         _view.ic_EffectSolt[8].OnCompleted = (slot =>
         {
             if (_doll_effect[8])
                 GameObject.DestroyImmediate(_doll_effect[8]);
             if (slot.Prefab)
-                _doll_effect[8] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[8] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
         _view.ic_EffectSolt[9].OnCompleted = (slot =>
         {
             if (_doll_effect[9])
                 GameObject.DestroyImmediate(_doll_effect[9]);
             if (slot.Prefab)
-                _doll_effect[9] = GameObject.Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect[9] = GameObject.Instantiate(slot.Prefab, slot.transform, false);
         });
 
         // Each list starts with its template item and holder hidden and no cells, until data

@@ -346,7 +346,7 @@ public class ChatRoomView : MonoBehaviour
 			GiftPic.enabled = false;
 			GiftPic.LoadSprite(tmpgift.IconName);
 
-			GameObject gift = GameObject.Instantiate(GiftObj) as GameObject;
+			GameObject gift = GameObject.Instantiate(GiftObj);
 			gift.name = GiftID.ToString();
 			gift.transform.SetParent(GiftObj.transform.parent);
 			// Range(-50, 50) gives -50 to 49. Pushing the value outward gives x from -430 to -381
@@ -399,7 +399,7 @@ public class ChatRoomView : MonoBehaviour
 
 			GiftPic.enabled = false;
 
-			GameObject gift = GameObject.Instantiate(GiftObj) as GameObject;
+			GameObject gift = GameObject.Instantiate(GiftObj);
 			gift.name = GiftID.ToString();
 			gift.transform.SetParent(GiftObj.transform.parent);
 			gift.transform.localPosition = (Vector3.right * 320) + (Vector3.down * 600);

@@ -270,7 +270,7 @@ public class EtceteraPlugin : MonoBehaviour
         {
             try
             {
-                DateTime endtime = new DateTime((int)timeData.eYear, (int)timeData.eMonth, (int)timeData.eDay, (int)timeData.eHour, (int)timeData.eMinute, 0);
+                DateTime endtime = new DateTime(timeData.eYear, timeData.eMonth, timeData.eDay, timeData.eHour, timeData.eMinute, 0);
                 if (scheduleTime >= endtime)
                 {
                     scheduleTime = DateTime.MinValue;

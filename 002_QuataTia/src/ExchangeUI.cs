@@ -55,7 +55,7 @@ public class ExchangeUI : UIController, IGameListener
 		// Suggests enough diamonds to cover the shortfall, rounded up: needing 23 more gold at
 		// ratio 5 gives 5. _Def keeps the last value when there is no shortfall.
 		if (_NeedGold != 0 && _NeedGold > _player.Gold) {
-			_Def = (uint)Math.Ceiling ((double)(_NeedGold - _player.Gold) / (double)Ratio);
+			_Def = (uint)Math.Ceiling ((_NeedGold - _player.Gold) / (double)Ratio);
 		}
 		// The suggestion is capped at the player's diamonds, so it can be 0.
 		if (_player.Diamond >= _Def) {

@@ -80,7 +80,7 @@ public class FinalsUI : UIController
         BetUpdate_InvestPoints();
         BetUpdate_SongData();
         BetUpdate_ImageRankLevel();
-        VideoUpdate((byte)1);
+        VideoUpdate(1);
         SoundUpdate();
         SetBarrageEnable(_finalsControl.CanBarrage);
         if (_finalsControl.BarrageState == 1)
@@ -155,7 +155,7 @@ public class FinalsUI : UIController
             SetFrame(FinalsFrame.廣告結束);
 
         // Only action 1 restarts the stream; any other value just refreshes the ad and live frame.
-        if (action == (byte)1)
+        if (action == 1)
             _UI.ic_LiveVideo.Play(_finalsControl.Data.VideoUrl);
     }
     private void VideoUpdate_Advertise()
@@ -327,7 +327,7 @@ public class FinalsUI : UIController
     {
         _UI.ic_BarrageInput.SetBarrageState(state);
         // State 0 shows the sent icon for two seconds, then hides it.
-        if (state == (byte)0)
+        if (state == 0)
         {
             StartCoroutine(ShowSendBarrageIcon());
         }

@@ -52,7 +52,7 @@ public class FinalsVideoPlayer : MonoBehaviour, IGameListener
                 //計算影片長寬比
                 int width = ic_MediaPlayer.GetVideoWidth();
                 int height = ic_MediaPlayer.GetVideoHeight();
-                float w_h = (float)width / (float)height;
+                float w_h = width / (float)height;
 
                 //計算 RawImage 的長寬比
                 float RawWidth = _VideoRect.width;

@@ -67,7 +67,7 @@ public class ItemSendUI : UIController
         {
             // Looked up by the selected item's ID cast to int; the name fills the same format as
             // an empty selection.
-            var reward = TableData.GetData<R_Item>((int)_item.ID);
+            var reward = TableData.GetData<R_Item>(_item.ID);
             _sendUI.ic_ItemName.text = string.Format(R_String.Get(579), reward.Name);
         }
     }

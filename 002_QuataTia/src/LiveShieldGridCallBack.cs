@@ -29,7 +29,7 @@ public class LiveShieldGridCallBack : MonoBehaviour {
     Name.text = data.NickName;
     // CityID is cast to an index into the city name table, so it must be within that table's
     // range.
-    CityAge.text = string.Format("{0} {1}", CStr.CityName[(int)data.CityID], data.Age);
+    CityAge.text = string.Format("{0} {1}", CStr.CityName[data.CityID], data.Age);
   }
 
   private void UnShieldClick() {

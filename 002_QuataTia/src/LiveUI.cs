@@ -406,7 +406,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[0] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[0] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[1].OnCompleted = (slot) =>
@@ -417,7 +417,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[1] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[1] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[2].OnCompleted = (slot) =>
@@ -428,7 +428,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[2] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[2] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[3].OnCompleted = (slot) =>
@@ -439,7 +439,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[3] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[3] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[4].OnCompleted = (slot) =>
@@ -450,7 +450,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[4] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[4] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[5].OnCompleted = (slot) =>
@@ -461,7 +461,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[5] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[5] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[6].OnCompleted = (slot) =>
@@ -472,7 +472,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[6] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[6] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[7].OnCompleted = (slot) =>
@@ -483,7 +483,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[7] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[7] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[8].OnCompleted = (slot) =>
@@ -494,7 +494,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[8] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[8] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[9].OnCompleted = (slot) =>
@@ -505,7 +505,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[9] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[9] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Front[10].OnCompleted = (slot) =>
@@ -516,7 +516,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_front[10] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_front[10] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
 
@@ -528,7 +528,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[0] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[0] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[1].OnCompleted = (slot) =>
@@ -539,7 +539,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[1] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[1] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[2].OnCompleted = (slot) =>
@@ -550,7 +550,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[2] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[2] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[3].OnCompleted = (slot) =>
@@ -561,7 +561,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[3] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[3] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[4].OnCompleted = (slot) =>
@@ -572,7 +572,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[4] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[4] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[5].OnCompleted = (slot) =>
@@ -583,7 +583,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[5] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[5] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[6].OnCompleted = (slot) =>
@@ -594,7 +594,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[6] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[6] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[7].OnCompleted = (slot) =>
@@ -605,7 +605,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[7] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[7] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[8].OnCompleted = (slot) =>
@@ -616,7 +616,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[8] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[8] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[9].OnCompleted = (slot) =>
@@ -627,7 +627,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[9] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[9] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[10].OnCompleted = (slot) =>
@@ -638,7 +638,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[10] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[10] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[11].OnCompleted = (slot) =>
@@ -649,7 +649,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[11] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[11] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[12].OnCompleted = (slot) =>
@@ -660,7 +660,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[12] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[12] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[13].OnCompleted = (slot) =>
@@ -671,7 +671,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[13] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[13] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[14].OnCompleted = (slot) =>
@@ -682,7 +682,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[14] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[14] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[15].OnCompleted = (slot) =>
@@ -693,7 +693,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[15] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[15] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[16].OnCompleted = (slot) =>
@@ -704,7 +704,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[16] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[16] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[17].OnCompleted = (slot) =>
@@ -715,7 +715,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[17] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[17] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[18].OnCompleted = (slot) =>
@@ -726,7 +726,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[18] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[18] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[19].OnCompleted = (slot) =>
@@ -737,7 +737,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[19] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[19] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[20].OnCompleted = (slot) =>
@@ -748,7 +748,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[20] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[20] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[21].OnCompleted = (slot) =>
@@ -759,7 +759,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[21] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[21] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[22].OnCompleted = (slot) =>
@@ -770,7 +770,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[22] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[22] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[23].OnCompleted = (slot) =>
@@ -781,7 +781,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[23] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[23] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[24].OnCompleted = (slot) =>
@@ -792,7 +792,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[24] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[24] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[25].OnCompleted = (slot) =>
@@ -803,7 +803,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[25] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[25] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[26].OnCompleted = (slot) =>
@@ -814,7 +814,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[26] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[26] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[27].OnCompleted = (slot) =>
@@ -825,7 +825,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[27] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[27] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[28].OnCompleted = (slot) =>
@@ -836,7 +836,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[28] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[28] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[29].OnCompleted = (slot) =>
@@ -847,7 +847,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[29] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[29] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[30].OnCompleted = (slot) =>
@@ -858,7 +858,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[30] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[30] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[31].OnCompleted = (slot) =>
@@ -869,7 +869,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[31] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[31] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[32].OnCompleted = (slot) =>
@@ -880,7 +880,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[32] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[32] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[33].OnCompleted = (slot) =>
@@ -891,7 +891,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[33] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[33] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[34].OnCompleted = (slot) =>
@@ -902,7 +902,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[34] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[34] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[35].OnCompleted = (slot) =>
@@ -913,7 +913,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[35] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[35] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[36].OnCompleted = (slot) =>
@@ -924,7 +924,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[36] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[36] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         _UI.ic_Doll_Effect_Back[37].OnCompleted = (slot) =>
@@ -935,7 +935,7 @@ public class LiveUI : UIController, IGameListener
             }
             if (slot.Prefab)
             {
-                _doll_effect_back[37] = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+                _doll_effect_back[37] = Instantiate(slot.Prefab, slot.transform, false);
             }
         };
         // 送禮
@@ -1304,7 +1304,7 @@ public class LiveUI : UIController, IGameListener
         _UI.Video.transform.localScale = new Vector3(1f, 1f, 1f);
         int _iVideoWidth = _UI.MediaPlayerCtrl.GetVideoWidth();
         int _iVideoHeight = _UI.MediaPlayerCtrl.GetVideoHeight();
-        float _iVideoScale = ((float)_iVideoHeight / (float)_iVideoWidth);
+        float _iVideoScale = (_iVideoHeight / (float)_iVideoWidth);
         _UI.Video.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(460, 620);
         if (_iVideoScale > 1)
         {
@@ -1353,8 +1353,8 @@ public class LiveUI : UIController, IGameListener
     {
         R_GameInfomation gameInf = TableData.GetData<R_GameInfomation>(1);
         // The period bounds are built to the hour from table row 1.
-        System.DateTime voteStart = new System.DateTime((int)gameInf.TicketTimeSYY, (int)gameInf.TicketTimeSMM, (int)gameInf.TicketTimeSDD, (int)gameInf.TicketTimeSHH, 0, 0);
-        System.DateTime voteEnd = new System.DateTime((int)gameInf.TicketTimeEYY, (int)gameInf.TicketTimeEMM, (int)gameInf.TicketTimeEDD, (int)gameInf.TicketTimeEHH, 0, 0);
+        System.DateTime voteStart = new System.DateTime(gameInf.TicketTimeSYY, gameInf.TicketTimeSMM, gameInf.TicketTimeSDD, gameInf.TicketTimeSHH, 0, 0);
+        System.DateTime voteEnd = new System.DateTime(gameInf.TicketTimeEYY, gameInf.TicketTimeEMM, gameInf.TicketTimeEDD, gameInf.TicketTimeEHH, 0, 0);
 
         string[] str = new string[1];
         if (!CommonObject<PhoneLogin>.Object.AccountIsTied)
@@ -1415,7 +1415,7 @@ public class LiveUI : UIController, IGameListener
             _UI.ic_Doll_Pic_Front[i].LoadDoll(_live.Front_List[i].No);
             _UI.ic_Doll_Pic2_Front[i].gameObject.SetActive(_live.Front_List[i].Applied == 1);
             _UI.ic_Doll_Name_Front[i].text = _live.Front_List[i].NickName;
-            _dollData = TableData.GetData<R_Doll>((int)_live.Front_List[i].No);
+            _dollData = TableData.GetData<R_Doll>(_live.Front_List[i].No);
             int code;
             if (_dollData == null) code = 0; else code = _dollData.EffectID;
             _UI.ic_Doll_Effect_Front[i].LoadParticle(code);
@@ -1426,7 +1426,7 @@ public class LiveUI : UIController, IGameListener
             _UI.ic_Doll_Pic_Back[i].LoadDoll(_live.Back_List[i].No);
             _UI.ic_Doll_Pic2_Back[i].gameObject.SetActive(_live.Back_List[i].Applied == 1);
             _UI.ic_Doll_Name_Back[i].text = _live.Back_List[i].NickName;
-            _dollData = TableData.GetData<R_Doll>((int)_live.Back_List[i].No);
+            _dollData = TableData.GetData<R_Doll>(_live.Back_List[i].No);
             int code;
             if (_dollData == null) code = 0; else code = _dollData.EffectID;
             _UI.ic_Doll_Effect_Back[i].LoadParticle(code);

@@ -163,7 +163,7 @@ public class MapManager : ITimerProcess
                 continue;
             }
             //眕框遘腔叫峈狟陰?岆奻,菴掩釬湮
-            if ((object)NowAnnounce == (object)AnnounceList[i])
+            if (NowAnnounce == AnnounceList[i])
             {
                 return;
             }

@@ -66,7 +66,7 @@ public class MatchDollObj : MonoBehaviour
         ic_Doll_Effect.OnCompleted = (slot) =>
         {
             if (doll_effect) Object.DestroyImmediate(doll_effect);
-            if (slot.Prefab) doll_effect = Instantiate(slot.Prefab, slot.transform, false) as GameObject;
+            if (slot.Prefab) doll_effect = Instantiate(slot.Prefab, slot.transform, false);
         };
 	}
 

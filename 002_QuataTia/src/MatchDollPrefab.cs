@@ -98,7 +98,7 @@ public class MatchDollPrefab : MonoBehaviour
     public void SetReachedLight(byte id, uint count)
     {
         GameObject Light;
-        Light = UnityEngine.Object.Instantiate(ic_Sup_Light_3) as GameObject;
+        Light = UnityEngine.Object.Instantiate(ic_Sup_Light_3);
         Light.transform.SetParent(Self.transform.parent);
         float Xpos = UnityEngine.Random.Range(-400f, 405f);
         Light.transform.localPosition = new Vector3(Xpos, -50, 0);
@@ -136,7 +136,7 @@ public class MatchDollPrefab : MonoBehaviour
     private void PlayHelpLight(int index, byte id)
     {
         GameObject Light;
-        Light = UnityEngine.Object.Instantiate(ic_Sup_Light_1) as GameObject;
+        Light = UnityEngine.Object.Instantiate(ic_Sup_Light_1);
         Light.transform.SetParent(ic_Doll_Obj[index].transform);
         Light.transform.localPosition = ic_Doll_Obj[index].transform.Find("Image_doll").localPosition + Vector3.up * 50;
         Light.transform.localScale = Vector3.one;
@@ -170,7 +170,7 @@ public class MatchDollPrefab : MonoBehaviour
     private void PlayHelpLight_NoDoll(byte id)
     {
         GameObject Light;
-        Light = UnityEngine.Object.Instantiate(ic_Sup_Light_2) as GameObject;
+        Light = UnityEngine.Object.Instantiate(ic_Sup_Light_2);
         Light.transform.SetParent(Self.transform);
         float Xpos = UnityEngine.Random.Range(-405f, 405f);
         Light.transform.localPosition = new Vector3(Xpos, -100, 0);

@@ -250,7 +250,7 @@ public class MatchUI : UIController, ITimerProcess
         int height = _MediaPlayer.GetVideoHeight();
         // Height over width; for example 720 / 1280 gives 0.5625 for landscape, 1920 / 1080 gives
         // about 1.78 for portrait.
-        float h2w = (float)height / (float)width;
+        float h2w = height / (float)width;
 
 
         // Base box is 1016 x 640 before any scaling.

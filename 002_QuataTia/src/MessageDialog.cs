@@ -531,7 +531,7 @@ public class MessageDialog
         {
             // A quit prompt counts as already queued only when it uses this same table entry and
             // sits on layer 7.
-            return ((object)it._data == (object)data && it._layer == 7);
+            return (it._data == data && it._layer == 7);
         };
         if (_allShowDialog.Find(isNotExit) != null)
         {

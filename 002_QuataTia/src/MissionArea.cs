@@ -28,7 +28,7 @@ public class MissionArea : MonoBehaviour , ITimerProcess, IGameListener{
     void OnDisable()
     {
         UnitySingletonPersistent<TimerScaleManager>.Instance.RemoveProcess(this);
-        CommonObject<ClientListener>.Object.RemoveListener((IGameListener)this, ClientObserver.Roulette);
+        CommonObject<ClientListener>.Object.RemoveListener(this, ClientObserver.Roulette);
     }
     public void ScrollCellIndex(int idx)
     {
@@ -58,7 +58,7 @@ public class MissionArea : MonoBehaviour , ITimerProcess, IGameListener{
         MissionBtn.onClick.AddListener(BtnOnClick);
 
         UnitySingletonPersistent<TimerScaleManager>.Instance.AddProcess(this);
-        CommonObject<ClientListener>.Object.AddListener((IGameListener)this, ClientObserver.Roulette);
+        CommonObject<ClientListener>.Object.AddListener(this, ClientObserver.Roulette);
 
         _summonLastTime = ShopTicketManager.Instance.getColdTime;
     }

@@ -29,9 +29,9 @@ public class MobileADUnit : MonoBehaviour
         // A birth year of 0 means no birthday is known, so a fixed default date is sent instead.
         // Otherwise month and day must form a valid date, or the DateTime constructor throws.
         DateTime Birthday = (PlayerControl.CurrentControl.PlayerData.Birth.Year == 0) ? new DateTime(1990, 1, 1)
-            : new DateTime((int)PlayerControl.CurrentControl.PlayerData.Birth.Year
-                , (int)PlayerControl.CurrentControl.PlayerData.Birth.Month
-                            , (int)PlayerControl.CurrentControl.PlayerData.Birth.Day);
+            : new DateTime(PlayerControl.CurrentControl.PlayerData.Birth.Year
+                , PlayerControl.CurrentControl.PlayerData.Birth.Month
+                            , PlayerControl.CurrentControl.PlayerData.Birth.Day);
 
         return new AdRequest.Builder()
                 .SetGender(ADFit)

@@ -583,7 +583,7 @@ public class PersonalStageUI : UIController, IGameListener {
         _view.Video.transform.localScale = new Vector3(1f, 1f, 1f);
         int w = _view.MediaPlayerCtrl.GetVideoWidth();
         int h = _view.MediaPlayerCtrl.GetVideoHeight();
-        float r = (float)h / (float)w;
+        float r = h / (float)w;
         // The height is reset to 405 each time because the landscape branch enlarges it.
         _view.Video.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(640f, 405f);
 
@@ -1438,15 +1438,15 @@ public class PersonalStageUI : UIController, IGameListener {
         R_GameInfomation r = TableData.GetData<R_GameInfomation>(1);
         // The voting window is built from table row 1 with whole hours. The start is inclusive,
         // and the end is excluded by the final check.
-        System.DateTime dateStart = new System.DateTime((int)r.TicketTimeSYY,
-            (int)r.TicketTimeSMM,
-            (int)r.TicketTimeSDD,
-            (int)r.TicketTimeSHH,
+        System.DateTime dateStart = new System.DateTime(r.TicketTimeSYY,
+            r.TicketTimeSMM,
+            r.TicketTimeSDD,
+            r.TicketTimeSHH,
             0, 0);
-        System.DateTime dateEnd = new System.DateTime((int)r.TicketTimeEYY,
-            (int)r.TicketTimeEMM,
-            (int)r.TicketTimeEDD,
-            (int)r.TicketTimeEHH,
+        System.DateTime dateEnd = new System.DateTime(r.TicketTimeEYY,
+            r.TicketTimeEMM,
+            r.TicketTimeEDD,
+            r.TicketTimeEHH,
             0, 0);
         string[] _list = new string[1];
 

@@ -253,7 +253,7 @@ public class ProtocolDecoder : MonoBehaviour
     {
         _control.Network.DoDisconnect();
         CommonObject<Loading>.Object.Show(LoadingKind.Connect, false);
-        MessageDialog.Show((ushort)172, CommonFunction.OpenGameStoreUrl);
+        MessageDialog.Show(172, CommonFunction.OpenGameStoreUrl);
     }
 
     void ShowMessage_FileUpdate()
@@ -323,7 +323,7 @@ public class ProtocolDecoder : MonoBehaviour
                 break;
 
             case 9:
-                MessageDialog.Show((ushort)20);
+                MessageDialog.Show(20);
                 break;
 
             case 10:
@@ -653,7 +653,7 @@ public class ProtocolDecoder : MonoBehaviour
                 _control.Network.IsSendFail = false;
                 CommonObject<Loading>.Object.Show(LoadingKind.Connect, false);
                 _rcvContent.Length = 0;
-                MessageDialog.Show((ushort)175);
+                MessageDialog.Show(175);
                 Login.Instance.IsLogin = false;
                 break;
 
@@ -692,7 +692,7 @@ public class ProtocolDecoder : MonoBehaviour
                 {
                     CommonObject<Loading>.Object.Show(LoadingKind.Connect, false);
                     _rcvContent.Length = 0;
-                    MessageDialog.Show((ushort)173);
+                    MessageDialog.Show(173);
                     break;
                 }
 
@@ -836,12 +836,12 @@ public class ProtocolDecoder : MonoBehaviour
                 {
                     var gold = PlayerPacket.DecodeUInt32();
                     var currentGoldBid = new[] { $"{gold}" };
-                    MessageDialog.Show((ushort)337, (byte)currentGoldBid.Length, currentGoldBid);
+                    MessageDialog.Show(337, (byte)currentGoldBid.Length, currentGoldBid);
                 }
                 break;
 
             case 1:    //24小時防沉迷
-                MessageDialog.Show((ushort)338);
+                MessageDialog.Show(338);
                 break;
 
             case 2:    //金幣已達上限
@@ -1423,7 +1423,7 @@ public class ProtocolDecoder : MonoBehaviour
         var isTied = PlayerControl.CurrentControl.PlayerData.PhoneIsTied;
         if (!isTied)
         {
-            MessageDialog.Show((ushort)511, () =>
+            MessageDialog.Show(511, () =>
             {
               CommonObject<PhoneLogin>.Object.OpenUI(Protocol_TV_22);
             });
@@ -1958,7 +1958,7 @@ public class ProtocolDecoder : MonoBehaviour
                     {
                         UInt16 signNo = PlayerPacket.DecodeUInt8();
                         Byte signValue = PlayerPacket.DecodeUInt8();
-                        _controlData.DollSign.Update((UInt16)signNo, (Byte)signValue);
+                        _controlData.DollSign.Update(signNo, signValue);
                     }
                 }
                 break;
@@ -2170,7 +2170,7 @@ public class ProtocolDecoder : MonoBehaviour
                 var giftCount = PlayerPacket.DecodeUInt8();
                 DonationData donation;
                 List<DonationData> donationDataList = new List<DonationData>();
-                for (int i = 0; i < (int)giftCount; ++i)
+                for (int i = 0; i < giftCount; ++i)
                 {
                     donation = new DonationData();
                     donation.Rank = PlayerPacket.DecodeUInt8();
@@ -2443,7 +2443,7 @@ public class ProtocolDecoder : MonoBehaviour
         byte action = PlayerPacket.DecodeUInt8();
         if (action == 1)  //OK，新增
         {
-            MessageDialog.Show((ushort)160);
+            MessageDialog.Show(160);
 
             if (UIStation.Exist<PersonalStageUI>())
             {
@@ -2508,7 +2508,7 @@ public class ProtocolDecoder : MonoBehaviour
     void Protocol_SignUp_4()
     {
         byte _state = PlayerPacket.DecodeUInt8();
-        PlayerControl.CurrentControl.PlayerData.IsApplied = (_state != (byte)SIGNUP_FLAG.APPLY_STATE_UNAPPLIED);
+        PlayerControl.CurrentControl.PlayerData.IsApplied = (_state != SIGNUP_FLAG.APPLY_STATE_UNAPPLIED);
         PlayerControl.CurrentControl.PlayerData.SignUpState = _state;
     }
 
@@ -2733,15 +2733,15 @@ public class ProtocolDecoder : MonoBehaviour
                 break;
 
             case 1:
-                MessageDialog.Show((ushort)251);
+                MessageDialog.Show(251);
                 break;
 
             case 2:
-                MessageDialog.Show((ushort)256);
+                MessageDialog.Show(256);
                 break;
 
             case 3:
-                MessageDialog.Show((ushort)255);
+                MessageDialog.Show(255);
                 break;
 
             case 4:
@@ -2805,7 +2805,7 @@ public class ProtocolDecoder : MonoBehaviour
 
 
             case 1:
-                { MessageDialog.Show((ushort)254); }
+                { MessageDialog.Show(254); }
                 break;
 
             case 2:
@@ -2917,7 +2917,7 @@ public class ProtocolDecoder : MonoBehaviour
         byte index = PlayerPacket.DecodeUInt8();  // 0 -> 一般人  1 -> MC
         if (index == 1 && ChatRoom.Instance._ChatRoomInfo.CardID != PlayerControl.CurrentControl.PlayerData.CardID)  //chatRoom已關閉
         {
-            MessageDialog.Show((ushort)264);
+            MessageDialog.Show(264);
         }
         ChatRoom.Instance.ExitChatRoomUI();
     }
@@ -3013,7 +3013,7 @@ public class ProtocolDecoder : MonoBehaviour
         byte IsSend = PlayerPacket.DecodeUInt8();
         if (IsSend == 0)
         {
-            MessageDialog.Show((ushort)266);
+            MessageDialog.Show(266);
         }
     }
 
@@ -3089,7 +3089,7 @@ public class ProtocolDecoder : MonoBehaviour
 
     void Protocol_Mission_7()
     {
-        CalScore.Instance.serverBackResult = (int)PlayerPacket.DecodeUInt8();
+        CalScore.Instance.serverBackResult = PlayerPacket.DecodeUInt8();
         if (CalScore.Instance.serverBackResult == 0)
         {
             CalScore.Instance.serverBackTotalBingo = (int)PlayerPacket.DecodeUInt32();
@@ -3101,7 +3101,7 @@ public class ProtocolDecoder : MonoBehaviour
 
     void Protocol_Mission_8()
     {
-        int _stage = (int)PlayerPacket.DecodeUInt8();
+        int _stage = PlayerPacket.DecodeUInt8();
         int _stageIndex = _stage - 1;
         bool _validStage = IsValidIndex(UnitAllLeaderBoard.Instance.singleLeaderBoard, _stageIndex);
         if (_validStage)
@@ -3306,7 +3306,7 @@ public class ProtocolDecoder : MonoBehaviour
         byte rcvResult = PlayerPacket.DecodeUInt8();
         if (rcvResult == 1 && !Live.Instance.IsMaster)
         {
-            MessageDialog.Show((ushort)410, () =>
+            MessageDialog.Show(410, () =>
             {
                 Live.Instance.ClearData();
                 Live.Instance.Protocol_OpenLiveUI();
@@ -3432,7 +3432,7 @@ public class ProtocolDecoder : MonoBehaviour
                 break;
 
             case (byte)ItemReceiveResultType.FUN_NO_OPEN:
-                MessageDialog.Show((ushort)283);
+                MessageDialog.Show(283);
                 break;
         }
 

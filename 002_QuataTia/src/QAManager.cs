@@ -108,7 +108,7 @@ public class QAManager
 
                 MessageDialog.Show(181, 2, new string[] {
                     string.Format("{0}", ShowRes[i].RewordNum * (1+ correctNum)),
-                    CStr.RewardKind[(int)ShowRes[i].RKind] });
+                    CStr.RewardKind[ShowRes[i].RKind] });
 
                 return;
             }

@@ -35,10 +35,10 @@ public class QuastionList : MonoBehaviour {
         MissionPic.LoadSprite(Data.Icon);
         // The enum values of RKind and Kind index these lookup arrays directly, so every enum
         // value needs an entry in each array.
-        RewardKind.LoadSprite(CStr.GiftIcon[(int)Data.RKind]);
-        MissionKind.text = R_String.Get(GlobalConst.MissionKindName[(int)Data.Kind]);
-        MissionKind.color = GlobalConst.MKindWordColor[(int)Data.Kind];
-        PicBGKind.color = GlobalConst.MKindBackColor[(int)Data.Kind];
+        RewardKind.LoadSprite(CStr.GiftIcon[Data.RKind]);
+        MissionKind.text = R_String.Get(GlobalConst.MissionKindName[Data.Kind]);
+        MissionKind.color = GlobalConst.MKindWordColor[Data.Kind];
+        PicBGKind.color = GlobalConst.MKindBackColor[Data.Kind];
         GameName.text = Data.Name;
         MissionNote.text = Data.MNote;
         RewardNote.text = Data.RNote;

@@ -79,11 +79,11 @@ public class Roulette : MonoBehaviour,  IGameListener
 
     void OnDisable()
     {
-        CommonObject<ClientListener>.Object.RemoveListener((IGameListener)this, ClientObserver.RouletteReward);
+        CommonObject<ClientListener>.Object.RemoveListener(this, ClientObserver.RouletteReward);
     }
     void OnEnable()
     {
-        CommonObject<ClientListener>.Object.AddListener((IGameListener)this, ClientObserver.RouletteReward);
+        CommonObject<ClientListener>.Object.AddListener(this, ClientObserver.RouletteReward);
         WaitReply = false;
         RouletteObj.onClick.RemoveAllListeners();
         RouletteObj.onClick.AddListener(StartOnClick);

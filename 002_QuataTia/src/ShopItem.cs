@@ -29,7 +29,7 @@ public class ShopItem : MonoBehaviour , IGameListener{
 
     void OnDisable()
     {
-        CommonObject<ClientListener>.Object.RemoveListener((IGameListener)this, ClientObserver.ServerSignUpdateEvent);
+        CommonObject<ClientListener>.Object.RemoveListener(this, ClientObserver.ServerSignUpdateEvent);
     }
     public void ScrollCellIndex(int idx)
     {
@@ -70,7 +70,7 @@ public class ShopItem : MonoBehaviour , IGameListener{
 
         ItemBtn.onClick.RemoveAllListeners();
         ItemBtn.onClick.AddListener(BtnOnClick);
-        CommonObject<ClientListener>.Object.AddListener((IGameListener)this, ClientObserver.ServerSignUpdateEvent);
+        CommonObject<ClientListener>.Object.AddListener(this, ClientObserver.ServerSignUpdateEvent);
     }
     void BtnOnClick()
     {

@@ -54,7 +54,7 @@ public class SignUpUI : UIController
         dataInfo.Age.text = "年齡   " + player.Age;
         dataInfo.AddArea.text = "地區   " + player.CityName;
         // Gender is cast to an index into SexPic; a value past the array's end throws.
-        dataInfo.Sex.LoadSprite(SexPic[(int)player.Gender]);
+        dataInfo.Sex.LoadSprite(SexPic[player.Gender]);
         dataInfo.UserPic.LoadPersonalImage(player.CardID, player.FacebookUserID);
 
         // Sending always goes through a confirm dialog; SendAccess runs only on confirm.

@@ -28,7 +28,7 @@ public class StageAttr : MonoBehaviour
         stageName.text = stageData.StageName;
         CheckCostFreeOrDimImg();
         //time
-        TimeSpan timeSpan = new TimeSpan(0, 0, (int)stageData.StageTime);
+        TimeSpan timeSpan = new TimeSpan(0, 0, stageData.StageTime);
         challengeTime.text = "挑戰時間：" + string.Format("{0}秒", timeSpan.TotalSeconds);
         dollImage.LoadSprite(stageData.StageRoll);
         enterStage.onClick.RemoveAllListeners();

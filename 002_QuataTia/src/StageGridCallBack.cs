@@ -315,7 +315,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
                 {
                     if (i < poolCount)
                     {
-                        RectTransform child = this.view.ReplyObj.transform.GetChild(i).gameObject.GetComponent<RectTransform>() as RectTransform;
+                        RectTransform child = this.view.ReplyObj.transform.GetChild(i).gameObject.GetComponent<RectTransform>();
                         child.gameObject.SetActive(true);
                         child.SendMessage("SetTransForm", this.transform);
                         child.SendMessage("SetMessageIndex", this.Index - 2);
@@ -323,7 +323,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
                     }
                     else
                     {
-                        RectTransform r = this.prefabPool.GetObjectFromPool(prefabPoolName).GetComponent<RectTransform>() as RectTransform;
+                        RectTransform r = this.prefabPool.GetObjectFromPool(prefabPoolName).GetComponent<RectTransform>();
                         r.transform.SetParent(this.view.ReplyObj.transform, false);
                         r.gameObject.SetActive(true);
                         r.SendMessage("SetTransForm", this.transform);
@@ -710,7 +710,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
         {
             if (i < poolCount)
             {
-                RectTransform child = this.view.ReplyObj.transform.GetChild(i).gameObject.GetComponent<RectTransform>() as RectTransform;
+                RectTransform child = this.view.ReplyObj.transform.GetChild(i).gameObject.GetComponent<RectTransform>();
                 child.gameObject.SetActive(true);
                 child.SendMessage("SetTransForm", this.transform);
                 child.SendMessage("SetMessageIndex", this.Index - 2);
@@ -718,7 +718,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
             }
             else
             {
-                RectTransform r = this.prefabPool.GetObjectFromPool(prefabPoolName).GetComponent<RectTransform>() as RectTransform;
+                RectTransform r = this.prefabPool.GetObjectFromPool(prefabPoolName).GetComponent<RectTransform>();
                 r.transform.SetParent(this.view.ReplyObj.transform, false);
                 r.gameObject.SetActive(true);
                 r.SendMessage("SetTransForm", this.transform);
@@ -780,7 +780,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
                 {
                     if (i < poolCount)
                     {
-                        RectTransform child = this.view.ReplyObj.transform.GetChild(i).gameObject.GetComponent<RectTransform>() as RectTransform;
+                        RectTransform child = this.view.ReplyObj.transform.GetChild(i).gameObject.GetComponent<RectTransform>();
                         child.gameObject.SetActive(true);
                         child.SendMessage("SetTransForm", this.transform);
                         child.SendMessage("SetMessageIndex", this.Index - 2);
@@ -788,7 +788,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
                     }
                     else
                     {
-                        RectTransform r = this.prefabPool.GetObjectFromPool(prefabPoolName).GetComponent<RectTransform>() as RectTransform;
+                        RectTransform r = this.prefabPool.GetObjectFromPool(prefabPoolName).GetComponent<RectTransform>();
                         r.transform.SetParent(this.view.ReplyObj.transform, false);
                         r.gameObject.SetActive(true);
                         r.SendMessage("SetTransForm", this.transform);
@@ -911,7 +911,7 @@ public class StageGridCallBack : MonoBehaviour, IGameListener
         }
 
 
-        if ((this.Index == 2) && this.stage.MessageList.Count != (long)this.stage.TotalMsgCount && this.stage.MessageList.Count < 50 && this.stage.MessageEndNo != 0)
+        if ((this.Index == 2) && this.stage.MessageList.Count != this.stage.TotalMsgCount && this.stage.MessageList.Count < 50 && this.stage.MessageEndNo != 0)
         {
             this.stage.SeeMoreMessage();
         }

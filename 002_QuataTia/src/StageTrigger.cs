@@ -92,7 +92,7 @@ public class StageTrigger
     private void UseDimToPlay()
     {
         // Too few diamonds offers the shop (602) instead of entering.
-        if ((long)PlayerControl.CurrentControl.PlayerData.Diamond < CardGameCanGetIn.Instance.cardGameIdWantCostDimand)
+        if (PlayerControl.CurrentControl.PlayerData.Diamond < CardGameCanGetIn.Instance.cardGameIdWantCostDimand)
         {
             MessageDialog.Show(MsgID602, ClickReturnButton, GoShop);
         }

@@ -97,7 +97,7 @@ public class TableDataReader
     {
         // Doubling a length above about 1.07 billion overflows int. A negative result makes
         // ReadBytes throw ArgumentOutOfRangeException.
-        Int32 nLength = ((int)br.ReadInt32()) * 2;
+        Int32 nLength = br.ReadInt32() * 2;
         // ReadBytes returns fewer bytes at end of stream instead of throwing, so a truncated
         // string decodes short. The following reads then start from the wrong place.
         byte[] buffer = br.ReadBytes(nLength);

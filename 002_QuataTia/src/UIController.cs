@@ -98,7 +98,7 @@ public class UIController : MonoBehaviour
     public void LoadPrefab(GameObject prefab)
     {
         transform.SetParent(UGUI.Hierarchies[0].layers[OrderIndex].transform, false);
-        _prefabObject = Instantiate(prefab, transform, false) as GameObject;
+        _prefabObject = Instantiate(prefab, transform, false);
         _prefabObject.name = prefab.name;
         Create();
         _isReady = true;

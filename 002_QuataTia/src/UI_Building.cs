@@ -133,7 +133,7 @@ public class UI_Building : MonoBehaviour
 			
 			if ( friendlist == null)
 			{
-				var itemX = UnityEngine.Object.Instantiate(FriendItem) as GameObject;
+				var itemX = UnityEngine.Object.Instantiate(FriendItem);
 				itemX.transform.SetParent(FriendParent.transform);
 				itemX.SetActive (true);
 				itemX.transform.localScale = Vector3.one;
@@ -143,7 +143,7 @@ public class UI_Building : MonoBehaviour
 			}
 			else if(friendlist.Length <= i)
 			{
-				var itemX = UnityEngine.Object.Instantiate(FriendItem) as GameObject;
+				var itemX = UnityEngine.Object.Instantiate(FriendItem);
 				itemX.transform.SetParent(FriendParent.transform);
 				itemX.SetActive (true);
 				itemX.transform.localScale = Vector3.one;

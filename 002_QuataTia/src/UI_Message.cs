@@ -83,7 +83,7 @@ public class UI_Message : MonoBehaviour, IMessageDialog
         GameObject prefab = _prefabs[kind];
         Transform parent = _layerForms[layer];
 
-        GameObject clone = _clonePrefabs[(int)kind];
+        GameObject clone = _clonePrefabs[kind];
         if (!clone)
         {
             prefab = _prefabs[kind];
