@@ -100,12 +100,12 @@ namespace UnityEngine
                     {
                         if (!Inspected(f) || t == typeof(Toggle) && f.FieldType == typeof(ToggleGroup)) continue;
                         var v = f.GetValue(target);
-                        var v2 = Blank(f.FieldType, v, FieldName(f), owner);
-                        if (!ReferenceEquals(v, v2)) f.SetValue(target, v2);
-                        var toggle = ReferenceEquals(v, v2) ? null : v2 as Toggle;
+                        var filled = Blank(f.FieldType, v, FieldName(f), owner);
+                        if (!ReferenceEquals(v, filled)) f.SetValue(target, filled);
+                        var toggle = ReferenceEquals(v, filled) ? null : filled as Toggle;
                         if (toggle == null || f.IsDefined(typeof(HeaderAttribute), false))
                         {
-                            group = v2 as ToggleGroup;
+                            group = filled as ToggleGroup;
                             last = null;
                         }
                         if (toggle == null) continue;

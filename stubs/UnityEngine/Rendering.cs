@@ -85,7 +85,7 @@ namespace UnityEngine
         public Color backgroundColor;
         public RenderTexture targetTexture;
 
-        public static Camera main { get { return (Camera)FindObjectOfType(typeof(Camera)); } }
+        public static Camera main { get { return FindObjectOfType<Camera>(); } }
 
         public void Render() { }
 

@@ -89,10 +89,10 @@ public static class Program
                 {
                     return false;
                 }
-                var button = go.GetComponents<Button>();
-                if (button.Length != 0)
+                var buttons = go.GetComponents<Button>();
+                if (buttons.Length != 0)
                 {
-                    button[0].onClick.Invoke();
+                    buttons[0].onClick.Invoke();
                     break;
                 }
                 // 沒有 Button 時如同觸控：交給物件的 IPointerClickHandler (例如地圖建築 MapInfo)
@@ -262,7 +262,7 @@ public static class Program
         {
             if (c is Text)
             {
-                sb.Append(" \"").Append(("" + ((Text)c).text).Replace("\n", "\\n")).Append('"');
+                sb.Append(" \"").Append(((Text)c).text.Replace("\n", "\\n")).Append('"');
             }
             else if (c is Button)
             {
