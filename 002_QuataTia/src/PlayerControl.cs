@@ -126,7 +126,7 @@ public class PlayerControl : MonoBehaviour
     {
         // Every outgoing packet is written through this socket's packet, so PlayerPacket must be
         // taken from it after construction.
-        _Socket = new PlayerSocket(1536);
+        _Socket = new PlayerSocket(GlobalConst.SERVER_IP_PORT);
         _Socket.OnConnectError = CallbackConnectError;
         _Socket.OnSendError = OnSendError;
         PlayerPacket = _Socket.GetPacket();

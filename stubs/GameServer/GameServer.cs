@@ -20,7 +20,7 @@ public static class GameServer
 
     public static void Main(string[] args)
     {
-        TcpListener listener = Start(args.Length > 0 ? int.Parse(args[0]) : 1536);
+        TcpListener listener = Start(args.Length > 0 ? int.Parse(args[0]) : GlobalConst.SERVER_IP_PORT);
         Console.WriteLine(USAGE);
 
         while (true)
@@ -90,8 +90,8 @@ public static class GameServer
     private static void Serve(Socket client)
     {
         PlayerPacket packet = new PlayerPacket();
-        packet.AddProtocolCallback(1, 1, () => Login(client, packet));
-        packet.AddProtocolCallback(1, 8, () => Send(client, packet.PackFrame(1, 8)));
+        packet.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 1, () => Login(client, packet));
+        packet.AddProtocolCallback(GlobalConst.PROTOCOL_LOGIN, 8, () => Send(client, packet.PackFrame(GlobalConst.PROTOCOL_LOGIN, 8)));
 
         List<byte> stream = new List<byte>();
         byte[] buffer = new byte[8192];
@@ -147,7 +147,7 @@ public static class GameServer
         }
 
         packet.EncodeUInt8(0);                  // Login_1 result: success
-        Send(client, packet.PackFrame(1, 1));
+        Send(client, packet.PackFrame(GlobalConst.PROTOCOL_LOGIN, 1));
 
         packet.EncodeUInt8(0);                  // Login_4 PLAYER_ENTER: LoginWay
         packet.EncodeUInt32(cardID);
@@ -176,7 +176,7 @@ public static class GameServer
         packet.EncodeUInt8(0);                  // HasAppValue
         packet.EncodeUInt32(0);                 // StarPoint
         packet.EncodeUInt64(0);                 // StarBankNote
-        Send(client, packet.PackFrame(1, 4));
+        Send(client, packet.PackFrame(GlobalConst.PROTOCOL_LOGIN, 4));
 
         DateTime now = DateTime.Now;            // Login_5 server time
         packet.EncodeUInt16((ushort)now.Year);
@@ -184,7 +184,7 @@ public static class GameServer
         packet.EncodeUInt8((byte)now.Day);
         packet.EncodeUInt8((byte)now.Hour);
         packet.EncodeUInt8((byte)now.Minute);
-        Send(client, packet.PackFrame(1, 5));
+        Send(client, packet.PackFrame(GlobalConst.PROTOCOL_LOGIN, 5));
         Console.WriteLine("login " + account + " -> card " + cardID);
     }
 
