@@ -257,7 +257,6 @@ public static class Harness
         ServeFiles(_filePort);
     }
 
-    // 檔案伺服器與上傳頁 (同 start.sh 的 stubs/FileServer)，服務 002_QuataTia/data/FileServer
     public static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -267,6 +266,7 @@ public static class Harness
         return port;
     }
 
+    // 檔案伺服器與上傳頁 (同 start.sh 的 stubs/FileServer)，服務 002_QuataTia/data/FileServer
     public static HttpListener ServeFiles(int port)
     {
         string root = Path.Combine(Repo, "002_QuataTia", "data", "FileServer");

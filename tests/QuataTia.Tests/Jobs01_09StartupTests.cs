@@ -26,7 +26,7 @@ public class Jobs01_09StartupTests
             s_FileIP = Regex.Match(File.ReadAllText(Path.Combine(shipped, GlobalPath.FILE_IP_XML)), "IP=\"([^\"]+)\"").Groups[1].Value;
         }
         Harness.Reset();
-        string data = Path.Combine(Path.GetTempPath(), "quatatia-tests", "data-j9-" + Guid.NewGuid().ToString("N"));
+        string data = Path.Combine(Path.GetTempPath(), "quatatia-tests", "data-fileip-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(data, "StreamingAssets"));
         File.WriteAllText(Path.Combine(data, "StreamingAssets", GlobalPath.GAME_IP_XML), s_GameIP);
         File.WriteAllText(Path.Combine(data, "StreamingAssets", GlobalPath.FILE_IP_XML), "<FileIP>" + string.Format(fileServers, s_FileIP) + "</FileIP>");

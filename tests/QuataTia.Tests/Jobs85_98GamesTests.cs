@@ -175,7 +175,7 @@ public class Jobs85_98GamesTests : IDisposable
         GachaView view = OpenGacha("u8:2 u16:1 u16:5 u8:0 u16:2 u16:50 u8:0");
         view.BtnTen_Repeat.onClick.Invoke();
         Harness.NotSent(16, 3);
-        // 第 2 台收鑽石 (10×10)，玩家 100 鑽足夠；金幣 1000 不夠第 1 台十連 (每抽 100)? 剛好夠
+        // 第 2 台收鑽石 (10×10)，玩家的 100 鑽剛好夠
         view.Btn_R.onClick.Invoke();
         Assert.Equal("Limited machine", view.Name.text);
         view.BtnTen_Repeat.onClick.Invoke();
