@@ -587,7 +587,7 @@ public class CharacterUI : UIController, IGameListener
             return;
 
         //設定表演的禮物ID
-        List<byte> GetGiftIDList = new List<byte>();
+        List<byte> GetGiftIDList;
 
 
         if (!GiftManager.Instance.TryShowGetGiftLight(out GetGiftIDList))

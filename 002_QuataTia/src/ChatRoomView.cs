@@ -320,16 +320,16 @@ public class ChatRoomView : MonoBehaviour
 	// 送禮物，在其他功能時就會幫忙啟動了
 	public void CheckGiftLight()
 	{
-		List<byte> Ltmp = new List<byte>();
-		if(GiftManager.Instance.TryShowGetGiftLight(out Ltmp) == true)
+		List<byte> GiftIDs;
+		if(GiftManager.Instance.TryShowGetGiftLight(out GiftIDs) == true)
 		{
-			for(int i = 0; i < Ltmp.Count; i++)
+			for(int i = 0; i < GiftIDs.Count; i++)
 			{
-				ShowGetGiftLight(Ltmp[i]);
+				ShowGetGiftLight(GiftIDs[i]);
 			}
 
-			Ltmp.Clear();
-			Ltmp = null;
+			GiftIDs.Clear();
+			GiftIDs = null;
 		}
 	}
 

@@ -394,16 +394,16 @@ public class LiveView : MonoBehaviour
     //檢查有無背景圖燈光
     public void CheckGiftLight()
     {
-        List<byte> id = new List<byte>();
+        List<byte> GiftIDs;
         // Nothing is shown when GiftManager reports no pending lights.
-        if (!GiftManager.Instance.TryShowGetGiftLight(out id))
+        if (!GiftManager.Instance.TryShowGetGiftLight(out GiftIDs))
             return;
-        for (int i = 0; i < id.Count; i++)
+        for (int i = 0; i < GiftIDs.Count; i++)
         {
-            ShowGetGiftLight(id[i]);
+            ShowGetGiftLight(GiftIDs[i]);
         }
-        id.Clear();
-        id = null;
+        GiftIDs.Clear();
+        GiftIDs = null;
     }
     //顯示背景圖燈光
     private void ShowGetGiftLight(byte GiftID)

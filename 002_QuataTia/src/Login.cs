@@ -352,9 +352,9 @@ public class Login
         Array.Reverse(chars);
 
         // Create the MD5 bytes.  
-        var bss1 = Encoding.UTF8.GetBytes(new string(chars));
-        var sp1 = new MD5CryptoServiceProvider();
-        var hashval = sp1.ComputeHash(bss1);
+        var reversedBytes = Encoding.UTF8.GetBytes(new string(chars));
+        var md5 = new MD5CryptoServiceProvider();
+        var hashval = md5.ComputeHash(reversedBytes);
 
         // Create the MD5 string  
         password = System.BitConverter.ToString(hashval).Replace("-", string.Empty).ToLower();

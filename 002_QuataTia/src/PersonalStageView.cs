@@ -196,7 +196,7 @@ public class PersonalStageView : MonoBehaviour {
     /// </summary>
     public void CheckGiftLight()
     {
-        List<byte> GiftList = new List<byte>();
+        List<byte> GiftList;
 
         if (!GiftManager.Instance.TryShowGetGiftLight(out GiftList))
             return;

@@ -214,8 +214,7 @@ public class PlayerData
 
     /// <summary>
     /// Reports the first of bits 0, 1, 2 that is set in the raw byte as 1, 2 or 3; with none set it
-    /// returns 3. Example: raw 6 (bits 1 and 2) gives 2. tempValue and tempUnity are not read. The
-    /// setter stores the raw byte unchanged.
+    /// returns 3. Example: raw 6 (bits 1 and 2) gives 2. The setter stores the raw byte unchanged.
     /// </summary>
     public byte DownloadAppValue
     {
@@ -223,9 +222,7 @@ public class PlayerData
         {
             int tempCount = 3;
             byte[] tempBit = { 0, 1, 2 };
-            byte[] tempValue = { 3, 4, 5 };
             byte[] tempReturn = { 1, 2, 3 };
-            byte[] tempUnity = { 7, 8, 9 };
             for (int i = 0; i < tempCount; i++)
             {
                 if (CommonFunction.GetBit(_DownloadAppValue, tempBit[i]))

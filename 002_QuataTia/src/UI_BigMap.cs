@@ -1096,7 +1096,7 @@ public class UI_BigMap : MonoBehaviour
         if (leaveUI)
             return;
 
-        List<byte> GiftIDs = new List<byte>();
+        List<byte> GiftIDs;
 
         if (!GiftManager.Instance.TryShowGetGiftLight(out GiftIDs))
             return;
