@@ -15,10 +15,10 @@ mkfifo .run/server.in
 exec 3<>.run/server.in
 mono stubs/GameServer/bin/Debug/net48/GameServer.exe 1536 <&3 >.run/server.log 2>&1 &
 server=$!
-(cd 002_QuataTia/data/FileServer && exec python3 "$repo/stubs/FileServer/FileServer.py" 8380 "$repo/.run/upload") >.run/http.log 2>&1 &
+(cd data/FileServer && exec python3 "$repo/stubs/FileServer/FileServer.py" 8380 "$repo/.run/upload") >.run/http.log 2>&1 &
 http=$!
 trap 'kill $server $http 2>/dev/null; rm -f .run/server.in' EXIT
 for i in $(seq 50); do (exec 4<>/dev/tcp/127.0.0.1/8380) 2>/dev/null && break; sleep 0.1; done
 
-UNITY_DATA_PATH="$repo/002_QuataTia/data" UNITY_PERSISTENT_DATA_PATH="$repo/.run/persistent" \
+UNITY_DATA_PATH="$repo/data" UNITY_PERSISTENT_DATA_PATH="$repo/.run/persistent" \
     mono stubs/UnityPlayer/bin/Debug/net48/UnityPlayer.exe

@@ -266,10 +266,10 @@ public static class Harness
         return port;
     }
 
-    // 檔案伺服器與上傳頁 (同 start.sh 的 stubs/FileServer)，服務 002_QuataTia/data/FileServer
+    // 檔案伺服器與上傳頁 (同 start.sh 的 stubs/FileServer)，服務 data/FileServer
     public static HttpListener ServeFiles(int port)
     {
-        string root = Path.Combine(Repo, "002_QuataTia", "data", "FileServer");
+        string root = Path.Combine(Repo, "data", "FileServer");
         var http = new HttpListener();
         http.Prefixes.Add("http://127.0.0.1:" + port + "/");
         http.Start();

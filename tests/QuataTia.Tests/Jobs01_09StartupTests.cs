@@ -116,7 +116,7 @@ public class Jobs01_09StartupTests
     public void EveryListedTableIsDownloadedAndLoaded()
     {
         Harness.Boot();
-        string android = Path.Combine(Harness.Repo, "002_QuataTia", "data", "FileServer", "android");
+        string android = Path.Combine(Harness.Repo, "data", "FileServer", "android");
         var list = new XmlDocument();
         list.Load(Path.Combine(android, GlobalPath.UPDATE_LIST_XML));
         foreach (XmlElement file in list.DocumentElement.SelectNodes("File"))
