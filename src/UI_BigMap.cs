@@ -945,12 +945,7 @@ public class UI_BigMap : MonoBehaviour
                 };
                 _ctrl.OnVideoError = (MediaPlayerCtrl.MEDIAPLAYER_ERROR errorCode, MediaPlayerCtrl.MEDIAPLAYER_ERROR errorCodeExtra) =>
                 {
-                    boardVideo = false;
-                    _ctrl.Stop();
-                    _ctrl.UnLoad();
-                    GC.Collect();
-                    MapManager.Instance.ErrorVideoRemove();
-                    NextData();
+                    DropVideo();
                 };
                 YoutubeBtn.onClick.RemoveAllListeners();
                 YoutubeBtn.onClick.AddListener(() =>
@@ -965,12 +960,7 @@ public class UI_BigMap : MonoBehaviour
             }
             else
             {
-                boardVideo = false;
-                _ctrl.Stop();
-                _ctrl.UnLoad();
-                GC.Collect();
-                MapManager.Instance.ErrorVideoRemove();
-                NextData();
+                DropVideo();
             }
         }
         else
@@ -1007,6 +997,15 @@ public class UI_BigMap : MonoBehaviour
             SetBoard();
             yield break;
         }
+        DropVideo();
+    }
+
+    /// <summary>
+    /// Unloads a video that has no playable link or failed to play, removes its entry from
+    /// MapManager and moves on to the next item.
+    /// </summary>
+    void DropVideo()
+    {
         boardVideo = false;
         _ctrl.Stop();
         _ctrl.UnLoad();
