@@ -650,10 +650,7 @@ public class CharacterUI : UIController, IGameListener
 
 
             // Lifetime matches the 3-second tween duration.
-            System.DateTime expire = System.DateTime.Now.AddSeconds(3);
-            while (Light.ContainsKey(expire))
-                expire = expire.AddTicks(1);
-            Light.Add(expire, Obj);
+            GiftManager.AddLight(Light, Obj);
         }
         else
         {

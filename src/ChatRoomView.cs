@@ -367,9 +367,7 @@ public class ChatRoomView : MonoBehaviour
 			utp.from = gift.transform.localPosition;
 			utp.to = Vector3.down * UnityEngine.Random.Range(0,150) + Vector3.right * UnityEngine.Random.Range(-50, 50);
 			utp.method = uTools.EaseType.easeInOutExpo;
-			DateTime tmpEnd = DateTime.Now.AddSeconds(3);
-			while(Light.ContainsKey(tmpEnd)) tmpEnd = tmpEnd.AddTicks(1);
-			Light.Add(tmpEnd, gift);
+			GiftManager.AddLight(Light, gift);
 		}
 		else
 		{

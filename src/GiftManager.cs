@@ -18,6 +18,18 @@ public class GiftManager
         Init();
     }
 
+    /// <summary>
+    /// Adds a small gift light to a screen's lights under the time it expires, three seconds from
+    /// now; a time already taken is moved on by one tick, so lights shown together never share a key.
+    /// </summary>
+    public static void AddLight(Dictionary<System.DateTime, UnityEngine.GameObject> lights, UnityEngine.GameObject light)
+    {
+        System.DateTime expire = System.DateTime.Now.AddSeconds(3);
+        while (lights.ContainsKey(expire))
+            expire = expire.AddTicks(1);
+        lights.Add(expire, light);
+    }
+
     public static GiftManager Instance
     {
         get

@@ -441,10 +441,7 @@ public class LiveView : MonoBehaviour
             _pos.method = EaseType.easeInOutExpo;
             // The 3-second lifetime matches the tween duration, so the light is removed once its
             // move ends.
-            System.DateTime _end = System.DateTime.Now.AddSeconds(3);
-            while (Light.ContainsKey(_end))
-                _end = _end.AddTicks(1);
-            Light.Add(_end, _Gift);
+            GiftManager.AddLight(Light, _Gift);
         }
         else
         {

@@ -247,10 +247,7 @@ public class PersonalStageView : MonoBehaviour {
             // matching the 3 second expiry below.
             Tween.to = Obj.transform.localPosition + Vector3.down * UnityEngine.Random.Range(500, 800) + Vector3.right * (UnityEngine.Random.Range(0, 50) - 25);
 
-            DateTime Expire = DateTime.Now.AddSeconds(3);
-            while (Light.ContainsKey(Expire))
-                Expire = Expire.AddTicks(1);
-            Light.Add(Expire, Obj);
+            GiftManager.AddLight(Light, Obj);
         }
         else
         {

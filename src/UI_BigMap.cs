@@ -1140,12 +1140,8 @@ public class UI_BigMap : MonoBehaviour
             // after which Update destroys the object.
             GPosUtween.to = Gift.transform.localPosition + Vector3.down * UnityEngine.Random.Range(500, 1000) +
                            Vector3.right * UnityEngine.Random.Range(0, 50) - 25 * Vector3.right;
-            // The expiry time is the key. Update destroys the effect once DateTime.Now passes it; a
-            // time already taken is moved on by one tick.
-            DateTime Expire = DateTime.Now.AddSeconds(3);
-            while (Light.ContainsKey(Expire))
-                Expire = Expire.AddTicks(1);
-            Light.Add(Expire, Gift);
+            // The expiry time is the key. Update destroys the effect once DateTime.Now passes it.
+            GiftManager.AddLight(Light, Gift);
         }
         else
         {
