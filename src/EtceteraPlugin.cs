@@ -72,8 +72,17 @@ public class EtceteraPlugin : MonoBehaviour
 
         foreach (PushRecord tRecord in oldItems)
         {
-            EtceteraAndroid.cancelNotification(tRecord.PushID * 7 + (int)new DateTime(tRecord.Tick).DayOfWeek);
+            EtceteraAndroid.cancelNotification(RequestCode(tRecord.PushID, new DateTime(tRecord.Tick)));
         }
+    }
+
+    /// <summary>
+    /// Combines the push ID with the weekday, so each Mon/Wed/Fri time gets its own ID; the record
+    /// keeps the push ID and time, from which DeleteAllLocalNotifications works it out again.
+    /// </summary>
+    static int RequestCode(int pushID, DateTime time)
+    {
+        return pushID * 7 + (int)time.DayOfWeek;
     }
 
     // Schedules all the local push notifications
@@ -154,13 +163,10 @@ public class EtceteraPlugin : MonoBehaviour
                     continue;
                 }
 
-                // The requestCode combines the push ID with the weekday, so each Mon/Wed/Fri time
-                // gets its own ID; DeleteAllLocalNotifications works it out again from the record.
-                int requestCode = id * 7 + (int)date.DayOfWeek;
                 if (!pushTicks.Contains(newTick))
                 {
                     addRecord = true;
-                    ScheduleLocalNotification((int)seconds, "希望之星", tPush.Message, requestCode);
+                    ScheduleLocalNotification((int)seconds, "希望之星", tPush.Message, RequestCode(id, date));
                 }
 
                 PushRecord temp2 = new PushRecord();
