@@ -37,7 +37,6 @@ public class PicturePick
     public void CloseUI()
     {
         if (_UI) { _UI.Hide(); }
-        _UI = null;
         _IsLoading = false;
         // A page still loading for the closed window stops and is dropped.
         _Generation++;
