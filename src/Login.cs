@@ -265,6 +265,7 @@ public class Login
         {
             if (player.IsGameServerConnected == false)
             {
+                isConnecting = false;
                 Debug.LogError("登入失敗：連線異常");
                 MessageDialog.Show("連線異常", null, null, null);
                 yield break;

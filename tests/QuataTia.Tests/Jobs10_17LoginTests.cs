@@ -137,6 +137,25 @@ public class Jobs10_17LoginTests
         // 工作 17：確認後登出並回到登入畫面，再登入時重建介面
         Harness.Run("click Message_01(Clone)/[ic_Button_1]");
         Assert.True(PlayerControl.CurrentControl.NeverLoginSuccessfully);
+
+        // 回覆登入成功後、進入之前斷線：顯示連線異常，之後仍能登入
+        TcpListener dropping = new TcpListener(IPAddress.Loopback, 0);
+        dropping.Start();
+        server.IP = "127.0.0.1:" + ((IPEndPoint)dropping.LocalEndpoint).Port;
+        new Thread(() =>
+        {
+            Socket client = dropping.AcceptSocket();
+            client.Receive(new byte[256]);
+            var packet = new PlayerPacket();
+            packet.EncodeUInt8(0);
+            client.Send(packet.PackFrame(1, 1));
+            client.Close();
+        }) { IsBackground = true }.Start();
+        Harness.Run("click ic_UserLogin");
+        Harness.Until(() => Shows("連線異常"));
+        dropping.Stop();
+        Assert.False(Login.Instance.IsConnecting);
+        Harness.Run("click Message_01(Clone)/[ic_Button_1]");
         server.IP = liveIP;
         Harness.Run("click ic_UserLogin");
         UntilMap();
