@@ -352,8 +352,10 @@ public class Login
         var chars = account.ToCharArray();
         Array.Reverse(chars);
 
-        // Create the MD5 bytes.  
-        var reversedBytes = Encoding.UTF8.GetBytes(new string(chars));
+        // Create the MD5 bytes of the reversed account and a random salt.
+        var salt = new byte[16];
+        new RNGCryptoServiceProvider().GetBytes(salt);
+        var reversedBytes = Encoding.UTF8.GetBytes(new string(chars) + System.BitConverter.ToString(salt));
         var md5 = new MD5CryptoServiceProvider();
         var hashval = md5.ComputeHash(reversedBytes);
 

@@ -210,9 +210,9 @@ public class Jobs10_17LoginTests
         Assert.Equal(account, PlayerPrefs.GetString(Login.PREFS_ACCOUNT));
     }
 
-    // 快速登入的帳號：32 位十六進位；密碼為反轉帳號的 MD5 小寫十六進位；每次不同
+    // 快速登入的帳號：32 位十六進位；密碼為 32 位小寫十六進位，無法由帳號算出 (不是反轉帳號的 MD5)；每次不同
     [Fact]
-    public void GeneratedAccountPasswordIsTheMd5OfTheReversedAccount()
+    public void GeneratedAccountPasswordIsNotDerivedFromTheAccount()
     {
         var login = new Login();
         string account, password, other, otherPassword;
@@ -222,7 +222,8 @@ public class Jobs10_17LoginTests
         Array.Reverse(reversed);
         byte[] md5 = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(new string(reversed)));
         Assert.Matches("^[0-9a-fA-F]{32}$", account);
-        Assert.Equal(BitConverter.ToString(md5).Replace("-", "").ToLower(), password);
+        Assert.Matches("^[0-9a-f]{32}$", password);
+        Assert.NotEqual(BitConverter.ToString(md5).Replace("-", "").ToLower(), password);
         Assert.NotEqual(account, other);
         Assert.NotEqual(password, otherPassword);
     }
